@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker event with no data. Only its type matters to listeners.
+/// </summary>
+public class AdExtraHammerFinishEvent : PelviRio.CitrusGameEvent
+{
+}

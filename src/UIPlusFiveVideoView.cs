@@ -1,0 +1,5 @@
+using UnityEngine;
+using PelviRio;
+
+public class PlusFiveVideoEvent : CitrusGameEvent { }
+public class PlusFiveVideoSkipEvent : CitrusGameEvent { }
