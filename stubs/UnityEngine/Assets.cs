@@ -1,0 +1,185 @@
+// Stand-in for Unity's assets and the components that play them: sprites, textures, materials,
+// curves, animators (state names only; clips are missing art and last no time), particle systems
+// (play for their duration), renderers, canvases, WWW (no network: every request ends in an error)
+// and Resources (text files from the Resources folder beside the game, else blank placeholders).
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public class Texture2D : Object
+	{
+		public Texture2D() { }
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public int width { get; set; }
+		public int height { get; set; }
+	}
+
+	public class Sprite : Object
+	{
+		public Texture2D texture { get; private set; }
+		public Rect rect { get; private set; }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+		{
+			return new Sprite { texture = texture, rect = rect, name = texture != null ? texture.name : string.Empty };
+		}
+	}
+
+	public class Material : Object
+	{
+		public Material() { }
+		public Material(Material source) { name = source.name; color = source.color; mainTextureOffset = source.mainTextureOffset; }
+		public Color color { get; set; } = Color.white;
+		public Vector2 mainTextureOffset { get; set; }
+	}
+
+	public class TextAsset : Object
+	{
+		public TextAsset(string text) { this.text = text; }
+		public string text { get; private set; }
+		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
+	}
+
+	public class AnimationCurve
+	{
+		readonly List<Keyframe> mKeys = new List<Keyframe>();
+		public AnimationCurve(params Keyframe[] keys) { mKeys.AddRange(keys); }
+
+		/// <summary>Linear between the keys; a curve without keys gives 0.</summary>
+		public float Evaluate(float time)
+		{
+			if (mKeys.Count == 0) return 0f;
+			if (time <= mKeys[0].time) return mKeys[0].value;
+			for (int i = 1; i < mKeys.Count; i++)
+				if (time <= mKeys[i].time)
+				{
+					Keyframe a = mKeys[i - 1], b = mKeys[i];
+					return a.value + (b.value - a.value) * (time - a.time) / (b.time - a.time);
+				}
+			return mKeys[mKeys.Count - 1].value;
+		}
+	}
+
+	public struct Keyframe
+	{
+		public float time, value;
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
+	}
+
+	public class Renderer : Component
+	{
+		public Material[] sharedMaterials { get; set; } = new Material[0];
+		public bool enabled { get; set; } = true;
+	}
+
+	public class Canvas : Behaviour
+	{
+		public int sortingOrder { get; set; }
+	}
+
+	public class ParticleSystem : Component
+	{
+		float mStopAt = float.NegativeInfinity;
+		/// <summary>How long one play lasts; a blank system has nothing to play.</summary>
+		public float duration { get; set; }
+		public bool isPlaying { get { return Time.time < mStopAt; } }
+		public void Play() { mStopAt = Time.time + duration; }
+		public void Stop() { mStopAt = float.NegativeInfinity; }
+	}
+
+	public struct AnimatorStateInfo
+	{
+		internal string name;
+		public float length { get; internal set; }
+		public float normalizedTime { get; internal set; }
+		public bool IsName(string n) { return name == n; }
+	}
+
+	/// <summary>Keeps the parameters and the state played; clips are missing art and last no time.</summary>
+	public class Animator : Behaviour
+	{
+		readonly Dictionary<string, bool> mBools = new Dictionary<string, bool>();
+		readonly HashSet<string> mTriggers = new HashSet<string>();
+		string mState = string.Empty;
+
+		public float speed { get; set; } = 1f;
+		public void Play(string stateName) { mState = stateName; }
+		public void SetBool(string name, bool value) { mBools[name] = value; }
+		public bool GetBool(string name) { return mBools.TryGetValue(name, out bool v) && v; }
+		public void SetTrigger(string name) { mTriggers.Add(name); }
+		public void ResetTrigger(string name) { mTriggers.Remove(name); }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { name = mState, length = 0f, normalizedTime = 1f }; }
+	}
+
+	/// <summary>Scripts an animator state would call on entering and leaving it.</summary>
+	public class StateMachineBehaviour
+	{
+		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+	}
+
+	public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
+
+	public class Rigidbody : Component
+	{
+		public Vector3 velocity { get; set; }
+		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { velocity += force; }
+	}
+
+	/// <summary>A web request on a machine with no network: it is done at once, with an error.</summary>
+	public class WWW : YieldInstruction
+	{
+		public WWW(string url) { this.url = url; Debug.Log("WWW " + url + ": no connection"); }
+		public WWW(string url, WWWForm form) : this(url) { }
+		public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url) { }
+		public string url { get; private set; }
+		public bool isDone { get { return true; } }
+		public string error { get { return "Cannot connect to destination host"; } }
+		public string text { get { return string.Empty; } }
+		public byte[] bytes { get { return new byte[0]; } }
+		public Texture2D texture { get { return new Texture2D(); } }
+	}
+
+	public class WWWForm
+	{
+		readonly Dictionary<string, string> mFields = new Dictionary<string, string>();
+		public void AddField(string name, string value) { mFields[name] = value; }
+		public void AddField(string name, int value) { mFields[name] = value.ToString(); }
+	}
+
+	/// <summary>Text files from the Resources folder beside the game; anything else is a blank placeholder named after its path.</summary>
+	public static class Resources
+	{
+		public static string Folder { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
+
+		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+		public static Object Load(string path) { return Load(path, typeof(GameObject)); }
+
+		public static Object Load(string path, Type type)
+		{
+			if (type == typeof(TextAsset))
+			{
+				foreach (string ext in new[] { ".json", ".txt", ".bytes", "" })
+				{
+					string file = Path.Combine(Folder, path + ext);
+					if (File.Exists(file)) return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
+				}
+				return null;
+			}
+			if (type == typeof(GameObject) || type == typeof(Object))
+			{
+				GameObject go = Engine.Placeholder(Path.GetFileName(path), null, true);
+				Prefabs.Build(path, go);
+				return go;
+			}
+			if (typeof(Component).IsAssignableFrom(type))
+				return ((GameObject)Load(path, typeof(GameObject))).GetComponent(type);
+			Object asset = (Object)Activator.CreateInstance(type);
+			asset.name = Path.GetFileName(path);
+			return asset;
+		}
+
+		public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
+	}
+}

@@ -1,0 +1,84 @@
+// Values a scene or prefab would set and no code sets: Resources/Prefabs/<scene or prefab path>.json
+// holds objects by their path under the root ("" is the root), each with its components and their
+// field values. A value "@a/b" refers to the object at that path (or its component of the field's type).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+	static class Prefabs
+	{
+		internal static void Build(string path, GameObject root)
+		{
+			string file = Path.Combine(Resources.Folder, "Prefabs", path + ".json");
+			if (!File.Exists(file)) return;
+			using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file));
+			List<(Component, JsonProperty)> values = new List<(Component, JsonProperty)>();
+			foreach (JsonProperty obj in doc.RootElement.EnumerateObject())
+			{
+				GameObject go = At(root, obj.Name);
+				foreach (JsonProperty comp in obj.Value.EnumerateObject())
+				{
+					if (comp.Name == "active") { go.activeSelfFlag = comp.Value.GetBoolean(); continue; }
+					Type type = TypeOf(comp.Name);
+					Component c = go.Find(type) ?? go.AddComponent(type);
+					foreach (JsonProperty field in comp.Value.EnumerateObject()) values.Add((c, field));
+				}
+			}
+			foreach ((Component c, JsonProperty field) in values)
+			{
+				const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+				FieldInfo f = null;
+				for (Type t = c.GetType(); t != null && f == null; t = t.BaseType) f = t.GetField(field.Name, all | BindingFlags.DeclaredOnly);
+				if (f != null) f.SetValue(c, Convert(field.Value, f.FieldType, root));
+				else
+				{
+					PropertyInfo p = c.GetType().GetProperty(field.Name, all) ?? throw new MissingMemberException(c.GetType().Name, field.Name);
+					p.SetValue(c, Convert(field.Value, p.PropertyType, root));
+				}
+			}
+		}
+
+		static GameObject At(GameObject root, string path)
+		{
+			return path.Length == 0 ? root : root.transform.Find(path).gameObject;
+		}
+
+		static Type TypeOf(string name)
+		{
+			return AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
+				.First(t => (t.FullName == name || t.Name == name) && typeof(Component).IsAssignableFrom(t));
+		}
+
+		static object Convert(JsonElement value, Type type, GameObject root)
+		{
+			if (value.ValueKind == JsonValueKind.Null) return null;
+			if (value.ValueKind == JsonValueKind.String && value.GetString().StartsWith("@"))
+			{
+				GameObject go = At(root, value.GetString().Substring(1));
+				return type == typeof(GameObject) ? go : go.GetComponent(type);
+			}
+			if (type.IsEnum) return value.ValueKind == JsonValueKind.String ? Enum.Parse(type, value.GetString()) : Enum.ToObject(type, value.GetInt32());
+			if (type.IsArray)
+			{
+				Type e = type.GetElementType();
+				List<object> items = value.EnumerateArray().Select(v => Convert(v, e, root)).ToList();
+				Array array = Array.CreateInstance(e, items.Count);
+				for (int i = 0; i < items.Count; i++) array.SetValue(items[i], i);
+				return array;
+			}
+			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+			{
+				IList list = (IList)Activator.CreateInstance(type);
+				foreach (JsonElement v in value.EnumerateArray()) list.Add(Convert(v, type.GetGenericArguments()[0], root));
+				return list;
+			}
+			return value.Deserialize(type);
+		}
+	}
+}

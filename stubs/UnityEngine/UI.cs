@@ -1,0 +1,146 @@
+// Stand-in for Unity's UI (UnityEngine.UI) and events (UnityEngine.Events): what the console
+// shows (texts, buttons, input fields, image sprites) and what it clicks and types into.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	public abstract class UnityEventBase { }
+
+	public class UnityEvent : UnityEventBase
+	{
+		readonly List<UnityAction> mCalls = new List<UnityAction>();
+		public void AddListener(UnityAction call) { mCalls.Add(call); }
+		public void RemoveListener(UnityAction call) { mCalls.Remove(call); }
+		public void RemoveAllListeners() { mCalls.Clear(); }
+		public void Invoke() { foreach (UnityAction call in mCalls.ToList()) call(); }
+	}
+
+	public class UnityEvent<T0> : UnityEventBase
+	{
+		readonly List<UnityAction<T0>> mCalls = new List<UnityAction<T0>>();
+		public void AddListener(UnityAction<T0> call) { mCalls.Add(call); }
+		public void RemoveListener(UnityAction<T0> call) { mCalls.Remove(call); }
+		public void RemoveAllListeners() { mCalls.Clear(); }
+		public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in mCalls.ToList()) call(arg0); }
+	}
+}
+
+namespace UnityEngine.EventSystems
+{
+	public class UIBehaviour : MonoBehaviour { }
+}
+
+namespace UnityEngine.UI
+{
+	using UnityEngine.Events;
+
+	public class Graphic : Behaviour
+	{
+		public Color color { get; set; } = Color.white;
+		public Material material { get; set; }
+		public bool raycastTarget { get; set; } = true;
+	}
+
+	public class MaskableGraphic : Graphic { }
+
+	public class Text : MaskableGraphic
+	{
+		public string text { get; set; } = string.Empty;
+		public int fontSize { get; set; } = 14;
+	}
+
+	public class Image : MaskableGraphic
+	{
+		public enum Type { Simple, Sliced, Tiled, Filled }
+		public Sprite sprite { get; set; }
+		public Type type { get; set; }
+		public float fillAmount { get; set; } = 1f;
+	}
+
+	public class Selectable : Behaviour
+	{
+		public bool interactable { get; set; } = true;
+		public Graphic targetGraphic { get; set; }
+		public Image image { get { return GetComponent<Image>(); } }
+	}
+
+	public class Button : Selectable
+	{
+		public class ButtonClickedEvent : UnityEvent { }
+		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+	}
+
+	public class Toggle : Selectable
+	{
+		public class ToggleEvent : UnityEvent<bool> { }
+		bool mIsOn;
+		public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
+		public bool isOn { get { return mIsOn; } set { if (mIsOn == value) return; mIsOn = value; onValueChanged.Invoke(value); } }
+	}
+
+	public class InputField : Selectable
+	{
+		public class OnChangeEvent : UnityEvent<string> { }
+		public class SubmitEvent : UnityEvent<string> { }
+		string mText = string.Empty;
+		public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
+		public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
+		public int characterLimit { get; set; }
+		public Text textComponent { get; set; }
+		public string text
+		{
+			get { return mText; }
+			set { mText = value ?? string.Empty; onValueChanged.Invoke(mText); }
+		}
+	}
+
+	public class Dropdown : Selectable
+	{
+		public class OptionData
+		{
+			public OptionData(string text) { this.text = text; }
+			public string text { get; set; }
+		}
+		public class DropdownEvent : UnityEvent<int> { }
+		int mValue;
+		public List<OptionData> options { get; set; } = new List<OptionData>();
+		public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
+		public int value { get { return mValue; } set { if (mValue == value) return; mValue = value; onValueChanged.Invoke(value); } }
+		public void AddOptions(List<string> texts) { options.AddRange(texts.Select(t => new OptionData(t))); }
+		public void ClearOptions() { options.Clear(); }
+	}
+
+	public class Scrollbar : Selectable
+	{
+		public float size { get; set; }
+		public float value { get; set; }
+	}
+
+	public class Mask : Behaviour { }
+
+	public class Shadow : Behaviour { }
+
+	public class Outline : Shadow { }
+
+	public class RectOffset
+	{
+		public int left, right, top, bottom;
+	}
+
+	public class LayoutGroup : Behaviour
+	{
+		public RectOffset padding { get; set; } = new RectOffset();
+	}
+
+	public class GridLayoutGroup : LayoutGroup
+	{
+		public Vector2 cellSize { get; set; } = new Vector2(100, 100);
+		public Vector2 spacing { get; set; }
+		public int constraintCount { get; set; }
+	}
+}
