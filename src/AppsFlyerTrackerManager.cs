@@ -144,7 +144,7 @@ public static class AppsFlyerTrackerManager
     /// <summary>
     /// 4	支付成功
     /// </summary>
-    public static void TrackAFPaySuccess(string productID, string orderID, int coin1Number, int coin2Number)
+    public static void TrackAFPaySuccess(string productID, string orderID, int coin1Number, int coin2Number = 0)
     {
         Singleton<AppsFlyerObject>.Instance.InitAppsFlyerSDK();
         // C and D both carry the current level, and G carries the same value adjusted for being
@@ -303,7 +303,7 @@ public static class AppsFlyerTrackerManager
     /// <param name="moneyDelta">变动钻石数量</param>
     /// <param name="money">钻石数量</param>
     /// <param name="isReduce">是否是减少操作</param>
-    public static void TrackAFCurrencyChange(string triggerEvent, AnalysisConstant.ECoinType coinType, int moneyDelta, int money, bool isReduce)
+    public static void TrackAFCurrencyChange(string triggerEvent, AnalysisConstant.ECoinType coinType, int moneyDelta, int money, bool isReduce = false)
     {
         Singleton<AppsFlyerObject>.Instance.InitAppsFlyerSDK();
 
@@ -342,7 +342,7 @@ public static class AppsFlyerTrackerManager
     /// <summary>
     /// 虚拟物品变动
     /// </summary>
-    public static void TrackAFItemChange(string triggerEvent, int itemID, int itemDelta, int itemCount, bool isReduce)
+    public static void TrackAFItemChange(string triggerEvent, int itemID, int itemDelta, int itemCount, bool isReduce = false)
     {
         // Only a zero count before login setup is dropped. Non-zero counts, and any count after
         // setup, are still reported.
@@ -383,7 +383,7 @@ public static class AppsFlyerTrackerManager
     /// <summary>
     /// 体力产生变动
     /// </summary>
-    public static void TrackAFEventGetLife(string triggerEvent, int lifeDelta, bool isReduce)
+    public static void TrackAFEventGetLife(string triggerEvent, int lifeDelta, bool isReduce = false)
     {
         Singleton<AppsFlyerObject>.Instance.InitAppsFlyerSDK();
         Dictionary<string, string> dicLifeChange = new Dictionary<string, string>(){

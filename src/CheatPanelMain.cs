@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using PelviRio;
-using AnalysisConstant;
+using static AnalysisConstant;
 using System;
 using I2.Loc;
 using Facebook.Unity;

@@ -15,6 +15,13 @@ public class UserItemManager
     /// value is the key into the saved item dictionary.
     /// </summary>
     public const int goldId = 0;
+
+    /// <summary>Item ids by name, as the purchase reports ask for them.</summary>
+    public static class Type
+    {
+        public const int GOLD = goldId;
+    }
+
     public const int diamondId = 1;
     public const int loveId = 2;//unused
     public const int magicId = 3;

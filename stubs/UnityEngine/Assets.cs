@@ -5,15 +5,37 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
+	/// <summary>A texture's size and pixels; images are not decoded (no renderer here), only a PNG's size is read.</summary>
 	public class Texture2D : Object
 	{
+		Color[] mPixels = new Color[0];
 		public Texture2D() { }
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public int width { get; set; }
-		public int height { get; set; }
+		public Texture2D(int width, int height) { Resize(width, height); }
+		public int width { get; private set; }
+		public int height { get; private set; }
+
+		void Resize(int w, int h)
+		{
+			width = w;
+			height = h;
+			mPixels = new Color[w * h];
+		}
+
+		public Color GetPixel(int x, int y) { return mPixels[y * width + x]; }
+
+		public bool LoadImage(byte[] data)
+		{
+			byte[] png = { 137, 80, 78, 71, 13, 10, 26, 10 };
+			if (data == null || data.Length < 24 || !data.Take(8).SequenceEqual(png)) return false;
+			Resize(BigEndian(data, 16), BigEndian(data, 20));
+			return true;
+		}
+
+		static int BigEndian(byte[] d, int at) { return (d[at] << 24) | (d[at + 1] << 16) | (d[at + 2] << 8) | d[at + 3]; }
 	}
 
 	public class Sprite : Object
@@ -125,6 +147,7 @@ namespace UnityEngine
 	{
 		public Vector3 velocity { get; set; }
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { velocity += force; }
+		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) { AddForce(force, mode); }
 	}
 
 	/// <summary>A web request on a machine with no network: it is done at once, with an error.</summary>
@@ -132,6 +155,7 @@ namespace UnityEngine
 	{
 		public WWW(string url) { this.url = url; Debug.Log("WWW " + url + ": no connection"); }
 		public WWW(string url, WWWForm form) : this(url) { }
+		public WWW(string url, byte[] postData) : this(url) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url) { }
 		public string url { get; private set; }
 		public bool isDone { get { return true; } }

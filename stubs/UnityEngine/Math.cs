@@ -102,6 +102,7 @@ namespace UnityEngine
 	{
 		public float x, y, width, height;
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y) { }
 		public float xMin { get { return x; } }
 		public float yMin { get { return y; } }
 		public float xMax { get { return x + width; } }
@@ -115,6 +116,8 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 		public const float Infinity = float.PositiveInfinity;
 		public const float Epsilon = float.Epsilon;
+		public const float Rad2Deg = 180f / PI;
+		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Min(float a, float b) { return Math.Min(a, b); }
@@ -145,6 +148,7 @@ namespace UnityEngine
 		static System.Random sRandom = new System.Random();
 		/// <summary>Restarts the sequence from a seed, so a test can repeat a draw.</summary>
 		public static void InitState(int seed) { sRandom = new System.Random(seed); }
+		public static int seed { set { InitState(value); } }
 		public static int Range(int min, int max) { return max <= min ? min : sRandom.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)sRandom.NextDouble() * (max - min); }
 		public static float value { get { return (float)sRandom.NextDouble(); } }

@@ -136,6 +136,7 @@ namespace UnityEngine
 		public static int width { get { return 1080; } }
 		public static int height { get { return 1920; } }
 		public static int sleepTimeout { get; set; }
+		public static bool fullScreen { get; set; }
 	}
 
 	public static class SleepTimeout { public const int NeverSleep = -1; }
@@ -166,7 +167,8 @@ namespace UnityEngine
 
 	public static class Caching
 	{
-		public static bool ClearCache() { return true; }
+		/// <summary>Asset bundles are not cached on this player: there is nothing to clean.</summary>
+		public static bool CleanCache() { return true; }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
@@ -199,8 +201,15 @@ namespace UnityEngine.Profiling
 {
 	public static class Profiler
 	{
-		public static long GetTotalAllocatedMemoryLong() { return GC.GetTotalMemory(false); }
-		public static long GetTotalReservedMemoryLong() { return GC.GetTotalMemory(false); }
-		public static long GetMonoUsedSizeLong() { return GC.GetTotalMemory(false); }
+		public static uint GetTotalAllocatedMemory() { return (uint)GC.GetTotalMemory(false); }
+		public static uint GetTotalReservedMemory() { return (uint)GC.GetGCMemoryInfo().TotalCommittedBytes; }
+		public static uint GetMonoHeapSize() { return (uint)GC.GetGCMemoryInfo().HeapSizeBytes; }
+		public static uint GetMonoUsedSize() { return (uint)GC.GetTotalMemory(false); }
 	}
+}
+
+namespace UnityEngine.SocialPlatforms
+{
+	/// <summary>Marks the namespace a script imports; no social platform is used.</summary>
+	static class SocialPlatformsMarker { }
 }

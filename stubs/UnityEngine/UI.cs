@@ -60,6 +60,7 @@ namespace UnityEngine.UI
 		public Sprite sprite { get; set; }
 		public Type type { get; set; }
 		public float fillAmount { get; set; } = 1f;
+		public void SetNativeSize() { if (sprite != null) ((RectTransform)transform).sizeDelta = sprite.rect.size; }
 	}
 
 	public class Selectable : Behaviour
@@ -122,6 +123,11 @@ namespace UnityEngine.UI
 	}
 
 	public class Mask : Behaviour { }
+
+	public class CanvasScaler : Behaviour
+	{
+		public Vector2 referenceResolution { get; set; } = new Vector2(1080, 1920);
+	}
 
 	public class Shadow : Behaviour { }
 

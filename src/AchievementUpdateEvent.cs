@@ -1,0 +1,8 @@
+using PelviRio;
+
+/// <summary>
+/// Carries no data; tells listeners that achievement progress changed.
+/// </summary>
+public class AchievementUpdateEvent : CitrusGameEvent
+{
+}

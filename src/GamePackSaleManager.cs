@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>The pack sale offers, from the "PackSale" table.</summary>
+public class GamePackSaleManager : GameDataManager
+{
+    public const string Schema = "PackSale";
+
+    private static GamePackSaleManager sSelf = null;
+
+    public Dictionary<int, IDataWrapper> PackSaleDic;
+
+    public static GamePackSaleManager Instance
+    {
+        get
+        {
+            if (sSelf == null)
+            {
+                sSelf = new GamePackSaleManager();
+            }
+            return sSelf;
+        }
+    }
+
+    protected GamePackSaleManager()
+    {
+        PackSaleDic = LoadDic<GameDataPackSale>(Schema);
+    }
+
+    /// <summary>Whether the player may be offered a pack sale now.</summary>
+    public static bool CanHavePack()
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>The offer running now, or null.</summary>
+    public GameDataPackSale GetCurrentPackSale()
+    {
+        throw new NotImplementedException();
+    }
+}

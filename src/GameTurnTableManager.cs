@@ -1,0 +1,40 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>The slots of the spin wheel, from the "TurnTable" table.</summary>
+public class GameTurnTableManager : GameDataManager
+{
+    public const string Schema = "TurnTable";
+
+    public enum SpinMode
+    {
+        Ads,
+    }
+
+    private static GameTurnTableManager sSelf = null;
+
+    private Dictionary<int, IDataWrapper> mTurnTableDic;
+
+    public static GameTurnTableManager Instance
+    {
+        get
+        {
+            if (sSelf == null)
+            {
+                sSelf = new GameTurnTableManager();
+            }
+            return sSelf;
+        }
+    }
+
+    protected GameTurnTableManager()
+    {
+        mTurnTableDic = LoadDic<GameDataTurnTable>(Schema);
+    }
+
+    /// <summary>Draws the slot a spin of that mode stops on.</summary>
+    public GameDataTurnTable findReward(SpinMode mode)
+    {
+        throw new NotImplementedException();
+    }
+}

@@ -1,0 +1,32 @@
+/// <summary>
+/// Tutorial state shared by the scenes.
+/// </summary>
+public class GameTutorialManager
+{
+    /// <summary>
+    /// Indexes into the saved tutorial progress (UserStatusManager.GetTutorials).
+    /// </summary>
+    public enum TutorialType
+    {
+        Claw_Machine,
+    }
+
+    static GameTutorialManager sSelf;
+
+    public static GameTutorialManager Instance
+    {
+        get
+        {
+            if (sSelf == null)
+            {
+                sSelf = new GameTutorialManager();
+            }
+            return sSelf;
+        }
+    }
+
+    /// <summary>
+    /// True while a tutorial is running.
+    /// </summary>
+    public bool RunTutorial { get; set; }
+}

@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using PelviRio;
+
+/// <summary>
+/// Game-wide helpers: event and weekly card days, pack lookups by IAP product id, short forms of
+/// numbers and prices, pooled effects.
+/// </summary>
+public static class GameUtility
+{
+    /// <summary>
+    /// Set at start from the device's memory; low-memory devices get lighter images.
+    /// </summary>
+    public static bool isLowMemory;
+
+    /// <summary>
+    /// Day of the weekly card bought at tick that now falls on.
+    /// </summary>
+    public static long CalculateTheDayAfterTick(long tick, DateTime now)
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// Whether time falls in the seasonal event.
+    /// </summary>
+    public static bool IsInEventTime(DateTime time)
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// Days left until the seasonal event ends.
+    /// </summary>
+    public static int GetEventLeftDays()
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// Days left until the weekend sale ends.
+    /// </summary>
+    public static int WeekEndLeftDays()
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// The pack sale bought with IAP product productId.
+    /// </summary>
+    public static GameDataPackSale GetPackageSale(string productId)
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// Index of the pack option bought with IAP product productId.
+    /// </summary>
+    public static int GetPackageIndex(string productId)
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// Index of the shop pack bought with IAP product productId.
+    /// </summary>
+    public static int GetShopPackageIndex(string productId)
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// Index of the hot pack bought with IAP product productId.
+    /// </summary>
+    public static int GetHotPackageIndex(string productId)
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// The diamond product number of a diamond IAP product id.
+    /// </summary>
+    public static int SwitchDiamondIdToInt(string productId)
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// The store's localized price in a shorter form for the price labels.
+    /// </summary>
+    public static string ShortenPriceString(string price)
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// A count in a shorter form for the labels, e.g. thousands.
+    /// </summary>
+    public static string TransformToShorterForm(int number)
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// One of list, picked at random with the chances in prob (prob[i] for list[i]).
+    /// </summary>
+    public static T RandomFromList<T>(List<T> list, List<float> prob)
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// Spawns the pooled effect name under layer at position, scale and rotation, and despawns it
+    /// by itself when it has played; durationOverride, when positive, replaces the effect's own
+    /// duration. callback runs when the effect ends.
+    /// </summary>
+    public static void PlayPooledAuto(string name, Transform layer, Vector3 position, Vector3 scale, Quaternion rotation, Callback callback = null, float durationOverride = -1f)
+    {
+        throw new NotImplementedException();
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The level-goal counter of the puzzle hub.
+/// </summary>
+public class PuzzleCounter : MonoBehaviour
+{
+    /// <summary>
+    /// The badge shape shown with a goal's picture.
+    /// </summary>
+    public enum PuzzleCounterType
+    {
+        None,
+        Square,
+        Round,
+        Bubble,
+        Rocket,
+    }
+
+    /// <summary>
+    /// Index of the goal's picture among the goal sprites.
+    /// </summary>
+    public static int ChangeTypeToIndex(GameMain.TargetType type)
+    {
+        throw new NotImplementedException();
+    }
+}

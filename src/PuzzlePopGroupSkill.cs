@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// The nodes a skill pops: the blocks it targets, set off by the trigger node.
+/// </summary>
+public class PuzzlePopGroupSkill : PuzzlePopGroup
+{
+	public PuzzlePopGroupSkill(PuzzleNodeInstance trigger, List<PuzzleBlockInstance> blocks)
+	{
+		throw new NotImplementedException();
+	}
+}

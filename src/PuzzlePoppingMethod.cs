@@ -1,0 +1,12 @@
+/// <summary>
+/// How a node is popped (PuzzleNodeInstance.CreatePoppingMethod); a node may refuse some ways
+/// (PuzzleNodeInstance.CanPop).
+/// </summary>
+public class PuzzlePoppingMethod
+{
+	public enum ElimitateType
+	{
+		PuzzleItem,
+		SelfPop,
+	}
+}

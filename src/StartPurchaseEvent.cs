@@ -1,0 +1,8 @@
+using PelviRio;
+
+/// <summary>
+/// Carries no data; raised when a store purchase starts.
+/// </summary>
+public class StartPurchaseEvent : CitrusGameEvent
+{
+}

@@ -1,0 +1,19 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Popup for the daily reward of the weekly card.
+/// </summary>
+public class UICardRewardView : UIMoveAnimationView
+{
+    public Text dayText;
+
+    /// <summary>
+    /// days is the day of the card whose reward is shown (1 to 7); the callers also pass -1.
+    /// </summary>
+    public void Setup(int days)
+    {
+        throw new NotImplementedException();
+    }
+}

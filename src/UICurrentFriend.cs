@@ -1,0 +1,32 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// One Facebook friend row of the friend help view, with a check mark for picking the friend.
+/// </summary>
+public class UICurrentFriend : MonoBehaviour
+{
+    public Text nameText;
+    public Image picture;
+
+    /// <summary>
+    /// Shown while the friend is picked.
+    /// </summary>
+    public Image checkMark;
+
+    string friendFacebookId;
+
+    /// <summary>
+    /// Shows the friend's name and the picture at url; id is the friend's Facebook id.
+    /// </summary>
+    public void UpdateInformation(string name, string url, string id)
+    {
+        throw new NotImplementedException();
+    }
+
+    public string GetFriendFacebookID()
+    {
+        return friendFacebookId;
+    }
+}

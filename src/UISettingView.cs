@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The settings popup of the loading scene.
+/// </summary>
+public class UISettingView : UIMoveAnimationView
+{
+}

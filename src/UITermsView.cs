@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Popup with the terms of service.
+/// </summary>
+public class UITermsView : UIMoveAnimationView
+{
+}

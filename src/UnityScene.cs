@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Base of the scene mains. The scene main that wakes last is the current scene, reached from
+/// anywhere through GetCurrentScene.
+/// </summary>
+public class UnityScene : MonoBehaviour
+{
+    public enum SceneType
+    {
+        GameInitLoading,    // the loading scene with the play button (GameInitLoading)
+        GameMainMenu,       // the map (GameMenuMain)
+        GamePuzzleMain,     // a level being played (GameMain)
+    }
+
+    static UnityScene smCurrentScene;
+
+    /// <summary>
+    /// Set by the scene; a scene that does not set it is the loading scene.
+    /// </summary>
+    public SceneType CurrentSceneType;
+
+    /// <summary>
+    /// Prefabs given to PoolManager when the game first loads.
+    /// </summary>
+    public List<GameObject> Pools = new List<GameObject>();
+
+    /// <summary>
+    /// Layer that holds the fader of a scene change.
+    /// </summary>
+    [SerializeField]
+    Transform faderLayer;
+
+    public static UnityScene GetCurrentScene()
+    {
+        return smCurrentScene;
+    }
+
+    /// <summary>
+    /// The current scene when it has the common popups, else null.
+    /// </summary>
+    public static UnitySceneWithCommonPopups GetCurrentSceneWithCommonPopups()
+    {
+        return smCurrentScene as UnitySceneWithCommonPopups;
+    }
+
+    protected virtual void Awake()
+    {
+        smCurrentScene = this;
+    }
+
+    public Transform GetFaderLayer()
+    {
+        return faderLayer;
+    }
+
+    /// <summary>
+    /// Brings obj above the scene's mask. What the flags and the index choose is not told by the
+    /// callers.
+    /// </summary>
+    public void HiliteObject(GameObject obj, bool bFlag, int index, bool bFlag2 = true)
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// Puts every object brought forward by HiliteObject back in its place.
+    /// </summary>
+    public void RemoveAllHilite()
+    {
+        throw new NotImplementedException();
+    }
+}

@@ -1,0 +1,87 @@
+// Stand-in for the Facebook SDK for Unity (Facebook.Unity): the result interfaces, the callback
+// delegates, HttpMethod and AccessToken. Nobody is ever logged in, so there is never a token.
+using System.Collections.Generic;
+using System.Text.Json;
+
+namespace Facebook.Unity
+{
+	public delegate void FacebookDelegate<T>(T result) where T : IResult;
+	public delegate void InitDelegate();
+	public delegate void HideUnityDelegate(bool isUnityShown);
+
+	public enum HttpMethod
+	{
+		GET,
+		POST,
+		DELETE
+	}
+
+	public class AccessToken
+	{
+		/// <summary>The logged-in user's token; null, since the stand-in never logs in.</summary>
+		public static AccessToken CurrentAccessToken { get; internal set; }
+		public string TokenString { get; }
+	}
+
+	public interface IResult
+	{
+		string Error { get; }
+		IDictionary<string, object> ResultDictionary { get; }
+		string RawResult { get; }
+		bool Cancelled { get; }
+	}
+
+	public interface ILoginResult : IResult
+	{
+		AccessToken AccessToken { get; }
+	}
+
+	public interface IGraphResult : IResult
+	{
+	}
+
+	public interface IAppRequestResult : IResult
+	{
+	}
+
+	public interface IShareResult : IResult
+	{
+	}
+
+	public interface IPayResult : IResult
+	{
+	}
+
+	/// <summary>
+	/// A result the stand-in answers with: cancelled, or failed with an error message. The raw
+	/// result is the JSON of its dictionary.
+	/// </summary>
+	class StandInResult : ILoginResult, IGraphResult, IAppRequestResult, IShareResult
+	{
+		StandInResult(string error, bool cancelled)
+		{
+			Error = error;
+			Cancelled = cancelled;
+			ResultDictionary = new Dictionary<string, object>();
+			if (cancelled)
+			{
+				ResultDictionary["cancelled"] = true;
+			}
+			if (error != null)
+			{
+				ResultDictionary["error"] = error;
+			}
+			RawResult = JsonSerializer.Serialize(ResultDictionary);
+		}
+
+		public static StandInResult Cancel() { return new StandInResult(null, true); }
+		public static StandInResult Fail(string error) { return new StandInResult(error, false); }
+
+		public string Error { get; private set; }
+		public IDictionary<string, object> ResultDictionary { get; private set; }
+		public string RawResult { get; private set; }
+		public bool Cancelled { get; private set; }
+		/// <summary>No login succeeds, so a result never carries a token.</summary>
+		public AccessToken AccessToken { get { return null; } }
+	}
+}
