@@ -97,7 +97,6 @@ namespace UnityEngine
 
 	public class Canvas : Behaviour
 	{
-		public int sortingOrder { get; set; }
 	}
 
 	public class ParticleSystem : Component
@@ -112,10 +111,8 @@ namespace UnityEngine
 
 	public struct AnimatorStateInfo
 	{
-		internal string name;
 		public float length { get; internal set; }
 		public float normalizedTime { get; internal set; }
-		public bool IsName(string n) { return name == n; }
 	}
 
 	/// <summary>Keeps the parameters and the state played; clips are missing art and last no time.</summary>
@@ -131,7 +128,7 @@ namespace UnityEngine
 		public bool GetBool(string name) { return mBools.TryGetValue(name, out bool v) && v; }
 		public void SetTrigger(string name) { mTriggers.Add(name); }
 		public void ResetTrigger(string name) { mTriggers.Remove(name); }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { name = mState, length = 0f, normalizedTime = 1f }; }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { length = 0f, normalizedTime = 1f }; }
 	}
 
 	/// <summary>Scripts an animator state would call on entering and leaving it.</summary>

@@ -54,7 +54,6 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout { get; set; }
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
@@ -88,7 +87,6 @@ namespace UnityEngine
 
 		public void CancelInvoke() { Engine.CancelTimers(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelTimers(this, methodName); }
-		public bool IsInvoking(string methodName) { return Engine.HasTimer(this, methodName); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}

@@ -55,7 +55,6 @@ namespace UnityEngine
 				return p.gameObject.activeInHierarchy;
 			}
 		}
-		public bool isStatic { get; set; }
 		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value)
@@ -157,7 +156,6 @@ namespace UnityEngine
 		}
 
 		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			return Engine.AllObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();

@@ -16,7 +16,6 @@ namespace UnityEngine
 		public virtual string name { get { return mName; } set { mName = value ?? string.Empty; } }
 		public HideFlags hideFlags { get; set; }
 
-		public int GetInstanceID() { return mId; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 		public override int GetHashCode() { return mId; }
 		public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }

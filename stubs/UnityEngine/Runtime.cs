@@ -12,11 +12,7 @@ namespace UnityEngine
 	{
 		public static float time { get; private set; }
 		public static float deltaTime { get { return Engine.FrameTime * timeScale; } }
-		public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
-		public static float fixedDeltaTime { get { return Engine.FrameTime; } }
 		public static float unscaledTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float timeSinceLevelLoad { get { return time; } }
 		public static int frameCount { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 
@@ -41,10 +37,8 @@ namespace UnityEngine
 		}
 
 		public static void Log(object message) { Write(message?.ToString(), LogType.Log); }
-		public static void LogFormat(string format, params object[] args) { Write(string.Format(format, args), LogType.Log); }
 		public static void LogWarning(object message) { Write("Warning: " + message, LogType.Warning); }
 		public static void LogError(object message) { Write("Error: " + message, LogType.Error); }
-		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
 		public static void LogException(Exception e) { Engine.Report(e); }
 		public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
 		public static void Assert(bool condition, object message) { if (!condition) LogError("Assertion failed: " + message); }
@@ -64,14 +58,9 @@ namespace UnityEngine
 		internal static void RaiseLog(string message, LogType type) { logMessageReceived?.Invoke(message, string.Empty, type); }
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return false; } }
 		public static string version { get { return "1.0.0"; } }
 		public static string identifier { get { return "com.game.puzzle"; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-		public static int targetFrameRate { get; set; } = 30;
-		public static bool runInBackground { get; set; }
 
 		/// <summary>The folder named by GAME_DATA, else save/ under the current folder.</summary>
 		public static string persistentDataPath
@@ -85,9 +74,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static string temporaryCachePath { get { return persistentDataPath; } }
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
-		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
 		/// <summary>The desktop player opens no browser: the address is logged.</summary>
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
@@ -120,14 +106,8 @@ namespace UnityEngine
 		static void Set(string key, object value) { Values[key] = JsonSerializer.SerializeToElement(value); Save(); }
 
 		public static void Save() { File.WriteAllText(sFile ?? Path.Combine(Application.persistentDataPath, "playerprefs.json"), JsonSerializer.Serialize(Values)); }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
-		public static void SetString(string key, string value) { Set(key, value); }
 		public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? (int)e.GetDouble() : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? (float)e.GetDouble() : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue; }
 	}
 
@@ -135,11 +115,9 @@ namespace UnityEngine
 	{
 		public static int width { get { return 1080; } }
 		public static int height { get { return 1920; } }
-		public static int sleepTimeout { get; set; }
 		public static bool fullScreen { get; set; }
 	}
 
-	public static class SleepTimeout { public const int NeverSleep = -1; }
 
 	public enum KeyCode { None, Escape, Home, Return, Space, Menu, A, B, C, D, Q, R, S, W, F1, F2 }
 
@@ -147,21 +125,11 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static bool GetKeyDown(KeyCode key) { return false; }
-		public static bool GetKey(KeyCode key) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
-		public static int touchCount { get { return 0; } }
-		public static bool multiTouchEnabled { get; set; }
 	}
 
 	public static class SystemInfo
 	{
 		public static string deviceUniqueIdentifier { get { return "desktop-" + Environment.MachineName; } }
-		public static string deviceModel { get { return "Desktop"; } }
-		public static string deviceName { get { return Environment.MachineName; } }
-		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
 		public static int systemMemorySize { get { return 4096; } }
 	}
 
@@ -183,17 +151,11 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public string name { get; internal set; }
-	}
-
 	public static class SceneManager
 	{
 		/// <summary>The scene opens at the end of this frame, as in Unity.</summary>
 		public static void LoadScene(string sceneName) { Engine.RequestScene(sceneName); }
 		public static void LoadScene(int index) { throw new NotSupportedException("scenes are loaded by name"); }
-		public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene }; }
 	}
 }
 

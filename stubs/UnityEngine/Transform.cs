@@ -27,7 +27,6 @@ namespace UnityEngine
 			get { return parentField == null ? localPosition : parentField.position + localPosition; }
 			set { localPosition = parentField == null ? value : value - parentField.position; }
 		}
-		public Vector3 lossyScale { get { return localScale; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
@@ -55,17 +54,12 @@ namespace UnityEngine
 			else if (was && !now) Engine.Deactivate(gameObject);
 		}
 
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentField) if (t == p) return true; return false; }
-		public int GetSiblingIndex() { return parentField == null ? 0 : parentField.children.IndexOf(this); }
 		public void SetSiblingIndex(int index)
 		{
 			if (parentField == null) return;
 			parentField.children.Remove(this);
 			parentField.children.Insert(Mathf.Clamp(index, 0, parentField.children.Count), this);
 		}
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public void DetachChildren() { foreach (Transform c in children.ToList()) c.SetParent(null); }
 
 		/// <summary>Finds a child by name or by a path of names; a placeholder makes the child it lacks.</summary>
 		public Transform Find(string n)
@@ -81,13 +75,11 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string n) { return Find(n); }
 
 		public void Translate(Vector3 v) { localPosition += v; }
 		public void Translate(float x, float y, float z) { localPosition += new Vector3(x, y, z); }
 		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void LookAt(Transform target) { }
 		public Vector3 TransformPoint(Vector3 p) { return position + p; }
 		public Vector3 InverseTransformPoint(Vector3 p) { return p - position; }
 	}
@@ -95,22 +87,7 @@ namespace UnityEngine
 	public class RectTransform : Transform
 	{
 		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-		public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
 		public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-		public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-		public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
 		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-		public Vector2 offsetMin { get; set; }
-		public Vector2 offsetMax { get; set; }
-		public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
-		public void SetSizeWithCurrentAnchors(Axis axis, float size) { sizeDelta = axis == Axis.Horizontal ? new Vector2(size, sizeDelta.y) : new Vector2(sizeDelta.x, size); }
-		public void GetWorldCorners(Vector3[] corners)
-		{
-			Rect r = rect; Vector3 p = position;
-			corners[0] = p + new Vector3(r.xMin, r.yMin); corners[1] = p + new Vector3(r.xMin, r.yMax);
-			corners[2] = p + new Vector3(r.xMax, r.yMax); corners[3] = p + new Vector3(r.xMax, r.yMin);
-		}
-
-		public enum Axis { Horizontal, Vertical }
-	}
+		public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }	}
 }

@@ -43,7 +43,6 @@ namespace UnityEngine.UI
 	{
 		public Color color { get; set; } = Color.white;
 		public Material material { get; set; }
-		public bool raycastTarget { get; set; } = true;
 	}
 
 	public class MaskableGraphic : Graphic { }
@@ -51,7 +50,6 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		public string text { get; set; } = string.Empty;
-		public int fontSize { get; set; } = 14;
 	}
 
 	public class Image : MaskableGraphic
@@ -66,7 +64,6 @@ namespace UnityEngine.UI
 	public class Selectable : Behaviour
 	{
 		public bool interactable { get; set; } = true;
-		public Graphic targetGraphic { get; set; }
 		public Image image { get { return GetComponent<Image>(); } }
 	}
 
@@ -92,7 +89,6 @@ namespace UnityEngine.UI
 		public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
 		public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
 		public int characterLimit { get; set; }
-		public Text textComponent { get; set; }
 		public string text
 		{
 			get { return mText; }
@@ -146,7 +142,5 @@ namespace UnityEngine.UI
 	public class GridLayoutGroup : LayoutGroup
 	{
 		public Vector2 cellSize { get; set; } = new Vector2(100, 100);
-		public Vector2 spacing { get; set; }
-		public int constraintCount { get; set; }
 	}
 }
