@@ -89,5 +89,6 @@ namespace UnityEngine
 		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
 		public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
 		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-		public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }	}
+		public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
+	}
 }
