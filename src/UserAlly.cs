@@ -1,13 +1,20 @@
-using System;
+using System.Collections.Generic;
 using PelviRio;
 
 /// <summary>
-/// Per-user save block for ally data, created and saved with the level data by UserDataManager.
-/// No caller reads or writes an ally value yet, so what it stores is still to be decided.
+/// Per-user save block for ally data, created and saved with the level data by UserDataManager:
+/// the ids of the pets the player owns.
 /// </summary>
 public class UserAlly : UserData
 {
     public static string SaveName = "UserAlly";
+
+    /// <summary>
+    /// Ids of the owned pets, as in the CharacterAlly table; none for a new player.
+    /// </summary>
+    public List<int> Allies = new List<int>();
+
+    protected string mAlliesName = "Allies";
 
     public UserAlly(int id)
         : base(id)
@@ -16,16 +23,26 @@ public class UserAlly : UserData
 
     public override void Read(ES2Reader reader)
     {
-        throw new NotImplementedException();
+        // A missing tag keeps the empty list set by Reset, which runs before Load.
+        if (TagExists(mAlliesName))
+        {
+            Allies = reader.ReadList<int>(TagWithId(mAlliesName));
+        }
     }
 
     public override void Write(ES2Writer writer)
     {
-        throw new NotImplementedException();
+        writer.Write(Allies, TagWithId(mAlliesName));
     }
 
     protected override string GetFileName()
     {
         return SaveName;
+    }
+
+    public override void Reset()
+    {
+        base.Reset();
+        Allies.Clear();
     }
 }

@@ -176,14 +176,32 @@ public class UserStatusManager
 
     #region Status maintenance
 
+    /// <summary>
+    /// Gives the flags added since the save was written their defaults, as ForceRefresh does for
+    /// new items once the game data is loaded.
+    /// </summary>
     public void RefreshStatus()
     {
-        throw new NotImplementedException();
+        Status.RefreshStatus();
     }
 
+    /// <summary>
+    /// Counts the first start of each day: AccumulateLogin goes up by one, ConsecutiveLogin too when
+    /// the last login day (kept in LastLoginTime) was yesterday, else it starts again at 1.
+    /// </summary>
     public void CheckLogin()
     {
-        throw new NotImplementedException();
+        DateTime today = UnbiasedTime.Instance.Now().Date;
+        DateTime lastDay = new DateTime(GetStatus(UserStatus.StatusType.LastLoginTime));
+        if (lastDay == today)
+        {
+            return;
+        }
+
+        SetStatus(UserStatus.StatusType.AccumulateLogin, GetAccumulateLogin() + 1);
+        SetConsecutiveLogin(lastDay.AddDays(1) == today ? (int)GetStatus(UserStatus.StatusType.ConsecutiveLogin) + 1 : 1);
+        SetStatus(UserStatus.StatusType.LastLoginTime, today.Ticks);
+        SaveData();
     }
 
     public void UpdateEvent(DateTime now)
