@@ -133,9 +133,13 @@ public class UserSocial : UserData
         throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// A new day: the hearts received from friends count from zero again.
+    /// </summary>
     public void UpdatePerDay()
     {
-        throw new NotImplementedException();
+        ReceiveStaminaCount = 0;
+        Save();
     }
 
     #region IAP

@@ -191,9 +191,20 @@ public class UserStatusManager
         throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// Run on the first check of a new day: the counters that callers cap per day (feedback sends,
+    /// rewarded ads of each kind, free claw draws) start again from zero, and the status is saved.
+    /// </summary>
     public void UpdateStatusHistory()
     {
-        throw new NotImplementedException();
+        SetStatus(UserStatus.StatusType.FeedbackTimesDaily, 0);
+        SetStatus(UserStatus.StatusType.TotalPlusFiveAdSeen, 0);
+        SetStatus(UserStatus.StatusType.AdCoinShopTime, 0);
+        SetStatus(UserStatus.StatusType.AdFreeHammerTime, 0);
+        SetStatus(UserStatus.StatusType.AdFreeStaminaTime, 0);
+        SetStatus(UserStatus.StatusType.AdFreePackageTime, 0);
+        SetStatus(UserStatus.StatusType.FreeClawMachineUsed, 0);
+        SaveData();
     }
 
     /// <summary>
@@ -224,14 +235,20 @@ public class UserStatusManager
         SetStatus(UserStatus.StatusType.CurrentDay, UnbiasedTime.Instance.Now().Day);
     }
 
+    /// <summary>
+    /// Restarts a regeneration clock from now; it is called for the stamina clock, kept in UTC.
+    /// </summary>
     public void ResetTicks(UserStatus.StatusType type)
     {
-        throw new NotImplementedException();
+        SetStatus(type, UnbiasedTime.Instance.UtcNow().Ticks);
     }
 
+    /// <summary>
+    /// The item a regeneration clock refills, or -1 for a clock that refills none.
+    /// </summary>
     public int GetItemIDByType(UserStatus.StatusType type)
     {
-        throw new NotImplementedException();
+        return type == UserStatus.StatusType.StaminaTicksUTC ? UserItemManager.staminaId : -1;
     }
 
     #endregion
@@ -369,19 +386,41 @@ public class UserStatusManager
         SetStatus(UserStatus.StatusType.StaminaTicksUTC, ticks);
     }
 
+    /// <summary>
+    /// Adds one life (up to the limit) once the refill time, value 3 in minutes, has passed since
+    /// the clock; the clock then moves on by that time, so lives owed for a long absence come back
+    /// one a call. Items and status are saved together so a restart cannot give a life twice.
+    /// </summary>
     public void CheckUpdateStamina()
     {
-        throw new NotImplementedException();
+        long ticks = GetStatus(UserStatus.StatusType.StaminaTicksUTC);
+        long refill = GameValueManager.Instance.GetValue(3).Value * TimeSpan.TicksPerMinute;
+        if (UnbiasedTime.Instance.UtcNow().Ticks - ticks >= refill)
+        {
+            SetStaminaTicks(ticks + refill);
+            UserItemManager.Instance.TryToAddStamina(1);
+            SaveData();
+        }
     }
 
     public string GetNextStaminaTime()
     {
-        throw new NotImplementedException();
+        return GetNextStaminaTime(GameValueManager.Instance.GetValue((int)WaitMinEnum.StaminaMaxCount).Value, GameValueManager.Instance.GetValue(3).Value);
     }
 
+    /// <summary>
+    /// The time left until the next life as mm:ss, 00:00 while a due life waits for the next
+    /// check. Callers show it only below maxStamina, which the countdown itself does not need.
+    /// </summary>
     public string GetNextStaminaTime(int maxStamina, int staminaRecover)
     {
-        throw new NotImplementedException();
+        DateTime next = new DateTime(GetStatus(UserStatus.StatusType.StaminaTicksUTC)).AddMinutes(staminaRecover);
+        TimeSpan left = next - UnbiasedTime.Instance.UtcNow();
+        if (left < TimeSpan.Zero)
+        {
+            left = TimeSpan.Zero;
+        }
+        return string.Format("{0:00}:{1:00}", (int)left.TotalMinutes, left.Seconds);
     }
 
     /// <summary>
@@ -1093,9 +1132,17 @@ public class UserStatusManager
         SetStatus(UserStatus.StatusType.ChickStatus, status);
     }
 
+    /// <summary>
+    /// Once the tickets have run out, eight hours after ChickTick (ticks from DateTime.MinValue,
+    /// as the restore view counts them) they are full again, as after a purchase.
+    /// </summary>
     public void CheckChickTicketRefresh()
     {
-        throw new NotImplementedException();
+        if (GetChickTicket() <= 0 && new DateTime(GetChickTick()).AddHours(8) <= UnbiasedTime.Instance.Now())
+        {
+            SetChickTicket(GameConstant.TicketLimit);
+            SetChickTick(0);
+        }
     }
 
     #endregion

@@ -22,14 +22,14 @@ public abstract class GameTest : IDisposable
 		ClearSingletons();
 	}
 
-	/// <summary>Sets every static field of the game that holds an engine object to null, Singleton&lt;T&gt; hosts included.</summary>
+	/// <summary>Sets every static field of the game that holds an engine object or its own class (a plain singleton) to null, Singleton&lt;T&gt; hosts included.</summary>
 	static void ClearSingletons()
 	{
 		Assembly game = typeof(PelviRio.GameInstance).Assembly;
 		foreach (Type type in game.GetTypes().Where(t => !t.IsGenericTypeDefinition))
 		{
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!f.IsInitOnly && !f.IsLiteral && typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType))
+				if (!f.IsInitOnly && !f.IsLiteral && (typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) || f.FieldType == type))
 					f.SetValue(null, null);
 			if (typeof(MonoBehaviour).IsAssignableFrom(type))
 				typeof(PelviRio.Singleton<>).MakeGenericType(type)
