@@ -151,10 +151,16 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
+	public struct Scene
+	{
+		public string name { get; internal set; }
+	}
+
 	public static class SceneManager
 	{
 		/// <summary>The scene opens at the end of this frame, as in Unity.</summary>
 		public static void LoadScene(string sceneName) { Engine.RequestScene(sceneName); }
+		public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene }; }
 		public static void LoadScene(int index) { throw new NotSupportedException("scenes are loaded by name"); }
 	}
 }
