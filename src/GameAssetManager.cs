@@ -35,11 +35,13 @@ public class GameAssetManager : MonoBehaviour
     }
 
     /// <summary>
-    /// A new copy of the UI prefab at path.
+    /// A new copy of the prefab at path under "UI/", active or not as bActive says.
     /// </summary>
-    public static GameObject LoadUIGameObject(string path, bool bFlag)
+    public static GameObject LoadUIGameObject(string path, bool bActive)
     {
-        throw new NotImplementedException();
+        GameObject obj = LoadGameObject("UI/" + path);
+        obj.SetActive(bActive);
+        return obj;
     }
 
     public void StartDownloading()

@@ -11,7 +11,28 @@ public class UIInputView : UIMoveAnimationView
     public InputField input;
     public Text placeholderText;
 
+    [SerializeField]
+    Button okButton;
+
     Callback<string> mCallback;
+
+    /// <summary>
+    /// An empty entry is not handed on: the view stays open and the placeholder's request is shown
+    /// as a message.
+    /// </summary>
+    void Start()
+    {
+        okButton.onClick.AddListener(delegate
+        {
+            if (input.text.Length == 0)
+            {
+                CitrusEventManager.instance.Raise(new ShowMessageEvent(placeholderText.text));
+                return;
+            }
+            Close();
+            mCallback(input.text);
+        });
+    }
 
     /// <summary>
     /// callback receives the text entered; placeholder is shown while the field is empty and
@@ -22,5 +43,6 @@ public class UIInputView : UIMoveAnimationView
         mCallback = callback;
         placeholderText.text = placeholder;
         input.characterLimit = charLimit;
+        input.text = string.Empty;
     }
 }

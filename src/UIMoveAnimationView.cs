@@ -3,13 +3,14 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using PelviRio;
+using DG.Tweening;
 
 /// <summary>
 /// Base of the popups that move in when shown and out when closed. Show (or CommonPopupShow, the
 /// popup with a fade behind it) opens the view and PostShow runs once the move-in has ended;
-/// Close (or CommonPopupClose) starts the move-out and PostClose runs once it has ended. The moves
-/// follow FenberioGlobals' defaultUIEnter and defaultUIClose curves, the fade its defaultUIFadeIn
-/// and defaultUIFadeOut curves.
+/// Close (or CommonPopupClose) starts the move-out and PostClose runs once it has ended. Each
+/// popup counts as one popup layer (UpdatePopupLayerCount) from Show to PostClose. The common
+/// popups come from PoolManager and go back to it when CommonPopupClose has ended.
 /// </summary>
 public class UIMoveAnimationView : MonoBehaviour
 {
@@ -33,24 +34,36 @@ public class UIMoveAnimationView : MonoBehaviour
     /// </summary>
     public GameObject Mask;
 
+    /// <summary>
+    /// Seconds the move in or out takes; the part starts or ends one screen height below.
+    /// </summary>
+    const float MoveTime = 0.3f;
+
+    Callback mOnClosed;
+
     public virtual void Show()
     {
-        throw new NotImplementedException();
+        gameObject.SetActive(true);
+        ToggleButtonActive(false);
+        CitrusEventManager.instance.Raise(new UpdatePopupLayerCount(1));
+        enterAnimation.transform.localPosition = new Vector3(0f, -Screen.height, 0f);
+        enterAnimation.transform.DOLocalMove(Vector3.zero, MoveTime).OnComplete(PostShow);
     }
 
     public virtual void PostShow()
     {
-        throw new NotImplementedException();
+        ToggleButtonActive(true);
     }
 
     public virtual void Close()
     {
-        throw new NotImplementedException();
+        enterAnimation.transform.DOLocalMove(new Vector3(0f, -Screen.height, 0f), MoveTime).OnComplete(PostClose);
     }
 
     public virtual void PostClose()
     {
-        throw new NotImplementedException();
+        gameObject.SetActive(false);
+        CitrusEventManager.instance.Raise(new UpdatePopupLayerCount(-1));
     }
 
     /// <summary>
@@ -58,12 +71,26 @@ public class UIMoveAnimationView : MonoBehaviour
     /// </summary>
     public virtual void CommonPopupShow(bool bNoFade = false, Callback onClosed = null)
     {
-        throw new NotImplementedException();
+        mOnClosed = onClosed;
+        Mask.SetActive(!bNoFade);
+        Show();
     }
 
+    /// <summary>
+    /// Closes without Close, which views override to call this; the view then goes back to its pool.
+    /// </summary>
     public virtual void CommonPopupClose()
     {
-        throw new NotImplementedException();
+        enterAnimation.transform.DOLocalMove(new Vector3(0f, -Screen.height, 0f), MoveTime).OnComplete(delegate
+        {
+            Mask.SetActive(false);
+            PostClose();
+            PoolManager.Despawn(transform);
+            if (mOnClosed != null)
+            {
+                mOnClosed();
+            }
+        });
     }
 
     /// <summary>

@@ -6,4 +6,11 @@ using UnityEngine.UI;
 /// </summary>
 public class UISettingView : UIMoveAnimationView
 {
+    [SerializeField]
+    Button closeButton;
+
+    void Start()
+    {
+        closeButton.onClick.AddListener(Close);
+    }
 }

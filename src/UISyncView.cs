@@ -7,11 +7,22 @@ using UnityEngine.UI;
 /// </summary>
 public class UISyncView : UIMoveAnimationView
 {
+    public Text localLevelText;
+
+    [SerializeField]
+    Button closeButton;
+
+    void Start()
+    {
+        closeButton.onClick.AddListener(Close);
+    }
+
     /// <summary>
-    /// Shows the local and the remote progress.
+    /// Shows the levels cleared on this device. NetworkHost keeps no copy of the server's progress
+    /// to show beside it.
     /// </summary>
     public void UpdateInformation()
     {
-        throw new NotImplementedException();
+        localLevelText.text = "Level " + UserStatusManager.Instance.GetClearedLevel();
     }
 }

@@ -9,8 +9,16 @@ public class UIUnlimitedView : UIMoveAnimationView
 {
     public Text hoursText;
 
+    [SerializeField]
+    Button closeButton;
+
+    void Start()
+    {
+        closeButton.onClick.AddListener(Close);
+    }
+
     public void Setup(int hours)
     {
-        throw new NotImplementedException();
+        hoursText.text = hours + "h";
     }
 }

@@ -35,6 +35,8 @@ public abstract class GameTest : IDisposable
 				typeof(PelviRio.Singleton<>).MakeGenericType(type)
 					.GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		}
+		// The event manager is a plain object: listeners of an earlier test's scene would stay registered.
+		typeof(PelviRio.CitrusEventManager).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 	}
 
 	public void Dispose()
