@@ -4,9 +4,11 @@ public class GameDataItem : GameDataManager.IDataWrapper
     /// <summary>
     /// Values of Type. Only types 6 and 7 are skin items (UserItemManager.TryToExchangeOrAdd gives
     /// typeId = Type - 5 for them, and 2 for a coupon), hence ThemeFragment 6 and AllyCoupon 7.
+    /// Food (what the kitchen cooks and quests ask for) is the data file's choice.
     /// </summary>
     public enum ItemType
     {
+        Food = 3,
         ThemeFragment = 6,
         AllyCoupon = 7,
     }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 /// <summary>The items, from the "Item" table.</summary>
@@ -41,9 +40,10 @@ public class GameItemManager : GameDataManager
         return Find<GameDataItem>(ItemDic, id);
     }
 
+    /// <summary>Whether the item is a food (throws for an id the item table lacks).</summary>
     public bool IsFood(int itemId)
     {
-        throw new NotImplementedException();
+        return GetItem(itemId).Type == (int)GameDataItem.ItemType.Food;
     }
 
     /// <summary>The id of the recipe that makes the item, or -1 when none does.</summary>

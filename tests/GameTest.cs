@@ -22,14 +22,15 @@ public abstract class GameTest : IDisposable
 		ClearSingletons();
 	}
 
-	/// <summary>Sets every static field of the game that holds an engine object to null, Singleton&lt;T&gt; hosts included.</summary>
+	/// <summary>Sets every static field of the game that holds an engine object to null, Singleton&lt;T&gt; hosts included; unloads the game data and its managers.</summary>
 	static void ClearSingletons()
 	{
 		Assembly game = typeof(PelviRio.GameInstance).Assembly;
 		foreach (Type type in game.GetTypes().Where(t => !t.IsGenericTypeDefinition))
 		{
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!f.IsInitOnly && !f.IsLiteral && typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType))
+				if (!f.IsInitOnly && !f.IsLiteral && (typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)
+					|| typeof(GameDataManager).IsAssignableFrom(f.FieldType) || type == typeof(GDEDataManagerEx)))
 					f.SetValue(null, null);
 			if (typeof(MonoBehaviour).IsAssignableFrom(type))
 				typeof(PelviRio.Singleton<>).MakeGenericType(type)
