@@ -29,7 +29,7 @@ public abstract class GameTest : IDisposable
 		ClearSingletons();
 	}
 
-	/// <summary>Sets every static field of the game that holds an engine object or a plain singleton (a field of its own class) to null, Singleton&lt;T&gt; hosts included.</summary>
+	/// <summary>Sets every static field of the game that holds an engine object, a plain singleton (a field of its own class) or loaded game data to null, Singleton&lt;T&gt; hosts included.</summary>
 	static void ClearSingletons()
 	{
 		UserStatusManager.bFirstTimeInLoading = true;
@@ -37,14 +37,13 @@ public abstract class GameTest : IDisposable
 		foreach (Type type in game.GetTypes().Where(t => !t.IsGenericTypeDefinition))
 		{
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!f.IsInitOnly && !f.IsLiteral && (typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) || f.FieldType == type))
+				if (!f.IsInitOnly && !f.IsLiteral && (typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) || f.FieldType == type
+					|| typeof(GameDataManager).IsAssignableFrom(f.FieldType) || type == typeof(GDEDataManagerEx)))
 					f.SetValue(null, null);
 			if (typeof(MonoBehaviour).IsAssignableFrom(type))
 				typeof(PelviRio.Singleton<>).MakeGenericType(type)
 					.GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		}
-		// The event manager is a plain object: listeners of an earlier test's scene would stay registered.
-		typeof(PelviRio.CitrusEventManager).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 	}
 
 	public void Dispose()
