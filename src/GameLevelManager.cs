@@ -1,13 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.Text.Json;
+using UnityEngine;
 
 /// <summary>
-/// The levels, from the "Level" table (Ids from 1), and the state of the level about to be
-/// played: the boosters taken into it, the special (event) level, event and banner flags.
+/// The levels, one file each in Resources/Levels (1.json, 2.json, ...), and the state of the level
+/// about to be played: the boosters taken into it, the special (event) level, event and banner flags.
 /// </summary>
 public class GameLevelManager : GameDataManager
 {
-    public const string Schema = "Level";
+    private const string LevelFolder = "Levels/";
 
     private static GameLevelManager sSelf = null;
 
@@ -44,8 +46,22 @@ public class GameLevelManager : GameDataManager
 
     protected GameLevelManager()
     {
-        mLevelDic = LoadDic<LevelData>(Schema);
+        mLevelDic = LoadLevels();
         FreeGoLevelItem = -1;
+    }
+
+    /// <summary>Reads the level files, numbered from 1 up to the first number with no file.</summary>
+    private static Dictionary<int, IDataWrapper> LoadLevels()
+    {
+        Dictionary<int, IDataWrapper> dic = new Dictionary<int, IDataWrapper>();
+        TextAsset asset;
+        while ((asset = Resources.Load<TextAsset>(LevelFolder + (dic.Count + 1))) != null)
+        {
+            LevelData level = JsonSerializer.Deserialize<LevelData>(asset.text);
+            level.Id = dic.Count + 1;
+            dic.Add(level.Id, level);
+        }
+        return dic;
     }
 
     /// <summary>The boosters (item ids) taken into the next level.</summary>
