@@ -1,15 +1,41 @@
 using System;
+using System.Collections.Generic;
 
 /// <summary>
 /// The level being played in the puzzle scene (GameMain.Level): its score, the rounds the player
-/// has played, the limit counters (moves left) and the stars earned.
+/// has played, the limit counters (moves left), what is left of its targets and the stars earned.
 /// </summary>
 public class GameLevel
 {
+    private readonly LevelData mData;
+
+    private readonly Dictionary<GameMain.LimitType, int> mLimits = new Dictionary<GameMain.LimitType, int>();
+
+    /// <summary>
+    /// What is left of each target, in the order of the level's targets.
+    /// </summary>
+    private readonly List<int> mTargetsLeft = new List<int>();
+
+    public GameLevel(LevelData data)
+    {
+        mData = data;
+        Id = data.Id;
+        mLimits[GameMain.LimitType.Move] = data.Moves;
+        foreach (LevelData.TargetData target in data.Targets)
+        {
+            mTargetsLeft.Add(target.Count);
+        }
+    }
+
     /// <summary>
     /// Level number, as counted by UserStatusManager's cleared and last-visited levels.
     /// </summary>
     public int Id { get; set; }
+
+    public LevelData Data
+    {
+        get { return mData; }
+    }
 
     public int GameScore { get; set; }
 
@@ -23,7 +49,7 @@ public class GameLevel
     /// </summary>
     public int GetLimitCounter(GameMain.LimitType type)
     {
-        throw new NotImplementedException();
+        return mLimits[type];
     }
 
     /// <summary>
@@ -31,17 +57,55 @@ public class GameLevel
     /// </summary>
     public void AddLimitCounter(GameMain.LimitType type, int count)
     {
-        throw new NotImplementedException();
+        mLimits[type] -= count;
     }
 
     public void AddScore(int score)
     {
-        throw new NotImplementedException();
+        GameScore += score;
     }
 
+    /// <summary>
+    /// The stars the score has reached, one for each of the level's star scores.
+    /// </summary>
     public int GetStarsNum()
     {
-        throw new NotImplementedException();
+        int stars = 0;
+        foreach (int starScore in mData.StarScores)
+        {
+            if (GameScore >= starScore)
+            {
+                stars++;
+            }
+        }
+        return stars;
+    }
+
+    /// <summary>
+    /// What is left of the level's index-th target.
+    /// </summary>
+    public int GetTargetLeft(int index)
+    {
+        return mTargetsLeft[index];
+    }
+
+    /// <summary>
+    /// Counts popped things of the type toward the targets of that type; a target stops at 0.
+    /// </summary>
+    public void AddTargetCount(GameMain.TargetType type, int count)
+    {
+        for (int i = 0; i < mTargetsLeft.Count; i++)
+        {
+            if (mData.Targets[i].Type == type)
+            {
+                mTargetsLeft[i] = Math.Max(0, mTargetsLeft[i] - count);
+            }
+        }
+    }
+
+    public bool IsTargetMet()
+    {
+        return mTargetsLeft.TrueForAll(left => left == 0);
     }
 
     /// <summary>
@@ -49,6 +113,14 @@ public class GameLevel
     /// </summary>
     public void EndGame(bool win)
     {
-        throw new NotImplementedException();
+        GameMain.Instance.State = GameMain.GameState.GameOver;
+        if (win)
+        {
+            GameMain.Instance.ShowGameWin();
+        }
+        else
+        {
+            GameMain.Instance.ShowGameFail();
+        }
     }
 }

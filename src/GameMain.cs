@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using PelviRio;
 
@@ -101,6 +102,31 @@ public class GameMain : UnitySceneWithCommonPopups
 
     public UIPuzzleHub puzzleHub;
 
+    /// <summary>
+    /// What shows the board; its nodes are the objects the player taps.
+    /// </summary>
+    [SerializeField]
+    PuzzleScene Board;
+
+    /// <summary>
+    /// The hub's moves left, score and stars earned.
+    /// </summary>
+    [SerializeField]
+    ImageFontSetter MoveNumber;
+
+    [SerializeField]
+    ImageFontSetter ScoreNumber;
+
+    [SerializeField]
+    ImageFontSetter StarNumber;
+
+    PuzzleSceneInstance[] mScenes;
+
+    /// <summary>
+    /// Where a tapped node goes while an item or a skill act is picking, else null.
+    /// </summary>
+    Func<PuzzleNodeInstance, bool> mOnPickNode;
+
     public string SFXCharaSkillClickedName;
 
     /// <summary>
@@ -167,9 +193,86 @@ public class GameMain : UnitySceneWithCommonPopups
         }
     }
 
+    /// <summary>
+    /// Plays the level last visited (UserStatusManager), from the level data, on a new board.
+    /// </summary>
+    void Start()
+    {
+        LevelData data = GameLevelManager.Instance.LoadLevel(UserStatusManager.Instance.GetLastVisitedLevel());
+        Level = new GameLevel(data);
+        mScenes = new PuzzleSceneInstance[] { new PuzzleSceneInstance(data, Board) };
+        puzzleHub.LevelNumber.SetNumber(Level.Id);
+        for (int i = 0; i < data.Targets.Count; i++)
+        {
+            UIUtility.SetImage(puzzleHub.puzzleCounter.transform.Find("Target" + i), Resources.Load<Sprite>(UIUtilityManager.GetPicPath(data.Targets[i].Type, 0)));
+        }
+        State = GameState.Running;
+    }
+
+    /// <summary>
+    /// The boards fill, the hub follows the level, and a running level ends once its targets are
+    /// met (won) or its moves are used up (the extra-moves offer).
+    /// </summary>
+    void Update()
+    {
+        foreach (PuzzleSceneInstance scene in mScenes)
+        {
+            scene.Settle();
+        }
+        MoveNumber.SetNumber(Level.GetLimitCounter(LimitType.Move));
+        ScoreNumber.SetNumber(Level.GameScore);
+        StarNumber.SetNumber(Level.GetStarsNum());
+        for (int i = 0; i < Level.Data.Targets.Count; i++)
+        {
+            UIUtility.SetText(puzzleHub.puzzleCounter.transform.Find("Target" + i), Level.GetTargetLeft(i).ToString());
+        }
+        if (State == GameState.Running)
+        {
+            if (Level.IsTargetMet())
+            {
+                Level.EndGame(true);
+            }
+            else if (Level.GetLimitCounter(LimitType.Move) <= 0)
+            {
+                State = GameState.Locking;
+                PlusStepView.Show();
+            }
+        }
+    }
+
+    /// <summary>
+    /// A node tapped by the player: it goes to the item or skill act that is picking; else its
+    /// group of one colour pops, for one move, when it has at least MinPopCount nodes.
+    /// </summary>
+    public void TapNode(PuzzleNodeInstance node)
+    {
+        if (!CanPlayerClick())
+        {
+            return;
+        }
+        if (IsPicking())
+        {
+            mOnPickNode(node);
+            return;
+        }
+        PuzzleSceneInstance scene = node.StayingBlock.PuzzleCoreScene;
+        List<PuzzleBlockInstance> group = scene.GetSameColorGroup(node.StayingBlock);
+        if (group.Count < PuzzleSceneInstance.MinPopCount)
+        {
+            return;
+        }
+        scene.GamePuzzleInfo.PopCount = group.Count;
+        Level.PlayerRoundCounter++;
+        AddMoveStep(1);
+        foreach (PuzzleBlockInstance block in group)
+        {
+            block.StayingNode.PopSelf(false, PuzzlePoppingMethod.ElimitateType.SelfPop);
+        }
+    }
+
     public PuzzleScene GetScene(int index)
     {
-        throw new NotImplementedException();
+        return mScenes[index].GameScene;
     }
 
     /// <summary>
@@ -190,7 +293,7 @@ public class GameMain : UnitySceneWithCommonPopups
 
     public bool CanPlayerClick()
     {
-        throw new NotImplementedException();
+        return State == GameState.Running;
     }
 
     public bool CanPlayerPause()
@@ -200,12 +303,25 @@ public class GameMain : UnitySceneWithCommonPopups
 
     public bool IsPicking()
     {
-        throw new NotImplementedException();
+        return mOnPickNode != null;
+    }
+
+    /// <summary>
+    /// Until EndPicking, a tapped node goes to onPickNode (an item's or a skill act's OnPickNode).
+    /// </summary>
+    public void StartPicking(Func<PuzzleNodeInstance, bool> onPickNode)
+    {
+        mOnPickNode = onPickNode;
+    }
+
+    public void EndPicking()
+    {
+        mOnPickNode = null;
     }
 
     public void EndPicking(PuzzleSkillAct act)
     {
-        throw new NotImplementedException();
+        EndPicking();
     }
 
     public bool HasFlyingNode()
@@ -213,14 +329,17 @@ public class GameMain : UnitySceneWithCommonPopups
         throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// Stops the player's taps until UnLockGame. What b chooses is not told by the callers.
+    /// </summary>
     public void LockGame(bool b)
     {
-        throw new NotImplementedException();
+        State = GameState.Locking;
     }
 
     public void UnLockGame(GameState state, bool b)
     {
-        throw new NotImplementedException();
+        State = state;
     }
 
     /// <summary>
@@ -241,7 +360,8 @@ public class GameMain : UnitySceneWithCommonPopups
     /// </summary>
     public void AddMoveStep(int step)
     {
-        throw new NotImplementedException();
+        Level.AddLimitCounter(LimitType.Move, step);
+        CitrusEventManager.instance.Raise(new MoveUpdateEvent());
     }
 
     public void UsePlusFive()
@@ -333,6 +453,14 @@ public class GameMain : UnitySceneWithCommonPopups
     }
 
     public void ShowGameFail()
+    {
+        throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// The level is won: saves the cleared level and its stars and shows the level-end view.
+    /// </summary>
+    public void ShowGameWin()
     {
         throw new NotImplementedException();
     }

@@ -1,13 +1,13 @@
-using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
-/// Shows a number with digit images, e.g. the level number.
+/// Shows a number with digit images, e.g. the level number: its Text drawn in an image font.
 /// </summary>
 public class ImageFontSetter : MonoBehaviour
 {
     public void SetNumber(int number)
     {
-        throw new NotImplementedException();
+        GetComponent<Text>().text = number.ToString();
     }
 }

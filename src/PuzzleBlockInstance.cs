@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// A cell of the puzzle board, at Coord, holding the node that stays on it.
@@ -47,11 +48,35 @@ public class PuzzleBlockInstance
 	}
 
 	/// <summary>
-	/// Makes the node the key describes on this block.
+	/// Makes the node the key describes on this block, shown by an object under the board's scene
+	/// that the player taps. A block holding a node keeps it unless the key forces its place.
 	/// </summary>
 	public void ExecuteKey(PuzzleNodeInstance.NodeKey key)
 	{
-		throw new NotImplementedException();
+		if (StayingNode != null)
+		{
+			if (!key.Force)
+			{
+				return;
+			}
+			UnityEngine.Object.Destroy(StayingNode.SceneNode.gameObject);
+			StayingNode.StayingBlock = null;
+			StayingNode = null;
+		}
+		PuzzleNodeInstance node = new PuzzleNodeInstance(key.Prop);
+		GameObject sceneNode = new GameObject("Node", typeof(Image), typeof(Button), typeof(PuzzleNode));
+		sceneNode.transform.SetParent(PuzzleCoreScene.GameScene.transform, false);
+		node.SceneNode = sceneNode.GetComponent<PuzzleNode>();
+		node.SceneNode.Node = node;
+		if (node.IsNormalNode())
+		{
+			sceneNode.GetComponent<Image>().sprite = Resources.Load<Sprite>(UIUtilityManager.GetPicPath(node.GetTargetType(), 0));
+		}
+		node.MoveTo(this);
+		if (key.GeneratingEff != null)
+		{
+			GameUtility.PlayPooledAuto(key.GeneratingEff, GameMain.Instance.GetPopEffLayer("default"), sceneNode.transform.position, Vector3.one, Quaternion.identity);
+		}
 	}
 
 	/// <summary>

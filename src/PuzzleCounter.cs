@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -19,10 +18,10 @@ public class PuzzleCounter : MonoBehaviour
     }
 
     /// <summary>
-    /// Index of the goal's picture among the goal sprites.
+    /// Index of the goal's picture among the goal sprites, which follow TargetType's order.
     /// </summary>
     public static int ChangeTypeToIndex(GameMain.TargetType type)
     {
-        throw new NotImplementedException();
+        return (int)type;
     }
 }

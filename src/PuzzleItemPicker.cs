@@ -1,5 +1,7 @@
 using System;
 using UnityEngine;
+using UnityEngine.UI;
+using PelviRio;
 
 /// <summary>
 /// Base of the in-level item buttons: pressing one starts picking a node on the board, and the
@@ -17,28 +19,52 @@ public abstract class PuzzleItemPicker : MonoBehaviour
     /// </summary>
     protected string ItemInfoText;
 
+    /// <summary>
+    /// The item's button press goes to DoPick.
+    /// </summary>
     protected virtual void Awake()
     {
-        throw new NotImplementedException();
+        GetComponent<Button>().onClick.AddListener(DoPick);
     }
 
     /// <summary>
     /// The button press: starts picking when the item can be used and is in stock, shows the
-    /// out-of-stock offer when it is not.
+    /// out-of-stock offer when it is not; pressed again while picking, it cancels.
     /// </summary>
     public virtual void DoPick()
     {
-        throw new NotImplementedException();
+        if (GameMain.Instance.CanPlayerClick())
+        {
+            if (GameMain.Instance.IsPicking() && smCurrentItem == this)
+            {
+                CancelPick();
+            }
+            else if (smCurrentItem == null)
+            {
+                if (!ItemCanUse())
+                {
+                    return;
+                }
+                if (!ItemAmountEnough())
+                {
+                    ShowOutOfStock();
+                    return;
+                }
+                StartPick();
+                smCurrentItem = this;
+            }
+        }
     }
 
     protected void StartPick()
     {
-        throw new NotImplementedException();
+        GameMain.Instance.StartPicking(OnPickNode);
+        CitrusEventManager.instance.Raise(new UIGameTopInfo.UITopInfoEvent(true, UIGameTopInfo.UITopInfoEvent.Type.None, ItemInfoText));
     }
 
     public virtual void CancelPick()
     {
-        throw new NotImplementedException();
+        EndPick();
     }
 
     /// <summary>
@@ -46,7 +72,15 @@ public abstract class PuzzleItemPicker : MonoBehaviour
     /// </summary>
     public virtual bool OnPickNode(PuzzleNodeInstance node)
     {
-        throw new NotImplementedException();
+        EndPick();
+        return true;
+    }
+
+    private void EndPick()
+    {
+        smCurrentItem = null;
+        GameMain.Instance.EndPicking();
+        CitrusEventManager.instance.Raise(new UIGameTopInfo.UITopInfoEvent(false));
     }
 
     public abstract bool ItemAmountEnough();

@@ -1,8 +1,10 @@
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
-/// What shows a PuzzleNodeInstance on the board; FSM runs its animation states.
+/// What shows a PuzzleNodeInstance on the board; FSM runs its animation states. Tapping it (its
+/// Button) hands the node to GameMain.
 /// </summary>
 public class PuzzleNode : MonoBehaviour
 {
@@ -15,4 +17,11 @@ public class PuzzleNode : MonoBehaviour
 	}
 
 	public NodeFSM FSM { get; set; }
+
+	public PuzzleNodeInstance Node { get; set; }
+
+	void Awake()
+	{
+		GetComponent<Button>().onClick.AddListener(() => GameMain.Instance.TapNode(Node));
+	}
 }

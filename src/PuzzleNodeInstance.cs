@@ -83,11 +83,49 @@ public class PuzzleNodeInstance
 		}
 	}
 
+	/// <summary>
+	/// Score a popped node adds to the level.
+	/// </summary>
+	public const int PopScore = 10;
+
+	private NodeInitProp mProp;
+
+	public PuzzleNodeInstance(NodeInitProp prop)
+	{
+		mProp = prop;
+		Value = prop.Value;
+	}
+
 	public PuzzleNode SceneNode { get; set; }
 
 	public PuzzleBlockInstance StayingBlock { get; set; }
 
 	public NodeValue Value { get; set; }
+
+	public bool IsLocked { get; private set; }
+
+	/// <summary>
+	/// The level goal a node of this colour counts toward: Blue, or AutoBlue for a combo node.
+	/// </summary>
+	public GameMain.TargetType GetTargetType()
+	{
+		return (GameMain.TargetType)Enum.Parse(typeof(GameMain.TargetType), (mProp.Combo ? "Auto" : "") + Value);
+	}
+
+	/// <summary>
+	/// Puts the node on the block, leaving the block it stood on empty; its object is named after
+	/// the block, e.g. Node_3_4.
+	/// </summary>
+	public void MoveTo(PuzzleBlockInstance block)
+	{
+		if (StayingBlock != null)
+		{
+			StayingBlock.StayingNode = null;
+		}
+		StayingBlock = block;
+		block.StayingNode = this;
+		SceneNode.name = "Node_" + block.Coord.x + "_" + block.Coord.y;
+	}
 
 	public PuzzlePoppingMethod CreatePoppingMethod(PuzzlePoppingMethod.ElimitateType type)
 	{
@@ -111,12 +149,12 @@ public class PuzzleNodeInstance
 
 	public bool IsNormalNode()
 	{
-		throw new NotImplementedException();
+		return mProp.Type == NodeType.Normal;
 	}
 
 	public bool IsComboNode()
 	{
-		throw new NotImplementedException();
+		return mProp.Combo;
 	}
 
 	/// <summary>
@@ -135,9 +173,22 @@ public class PuzzleNodeInstance
 		throw new NotImplementedException();
 	}
 
+	/// <summary>
+	/// Pops the node: it scores, counts toward the level's goals and leaves its block empty for the
+	/// board to fill. What b chooses is not told by the callers (the hammer passes true, a colour
+	/// clear false).
+	/// </summary>
 	public void PopSelf(bool b, PuzzlePoppingMethod.ElimitateType type)
 	{
-		throw new NotImplementedException();
+		GameLevel level = GameMain.Instance.Level;
+		level.AddScore(PopScore);
+		if (IsNormalNode())
+		{
+			level.AddTargetCount(GetTargetType(), 1);
+		}
+		StayingBlock.StayingNode = null;
+		StayingBlock = null;
+		UnityEngine.Object.Destroy(SceneNode.gameObject);
 	}
 
 	/// <summary>
@@ -145,12 +196,12 @@ public class PuzzleNodeInstance
 	/// </summary>
 	public void Lock()
 	{
-		throw new NotImplementedException();
+		IsLocked = true;
 	}
 
 	public void UnLock()
 	{
-		throw new NotImplementedException();
+		IsLocked = false;
 	}
 
 	public void DoIdle()
