@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text.Json.Serialization;
 
 /// <summary>A kitchen recipe from the "FoodRecipe" table: makes the item TargetId.</summary>
@@ -9,6 +10,9 @@ public class GameDataFoodRecipe : GameDataManager.IDataWrapper
     public int Unlock_Level { get; set; }
     /// <summary>Cooking time.</summary>
     public float CostTime { get; set; }
+    /// <summary>The foods (item ids) it is cooked from, with the counts at the same index in FoodCounts.</summary>
+    public List<int> FoodIds { get; set; } = new List<int>();
+    public List<int> FoodCounts { get; set; } = new List<int>();
 
     /// <summary>The item the recipe makes (null when the item table lacks it).</summary>
     [JsonIgnore]

@@ -10,14 +10,15 @@ public class UIItem : MonoBehaviour
 {
     public Image itemImage;
     public Text countText;
+    public Button helpButton;
 
     /// <summary>
-    /// Shows item itemId without a count. The callers' flag (false here, true with a count) is not
-    /// explained by them.
+    /// Shows item itemId without a count. The callers' flag (false here, true with a count) is
+    /// taken as whether the count shows.
     /// </summary>
     public void SetItem(int itemId, bool bFlag)
     {
-        throw new NotImplementedException();
+        SetItem(itemId, 0, bFlag);
     }
 
     /// <summary>
@@ -25,7 +26,9 @@ public class UIItem : MonoBehaviour
     /// </summary>
     public void SetItem(int itemId, int count, bool bFlag)
     {
-        throw new NotImplementedException();
+        itemImage.sprite = UIUtilityManager.GetItemImage(itemId);
+        countText.text = "x" + count;
+        countText.gameObject.SetActive(bFlag);
     }
 
     /// <summary>
@@ -33,7 +36,7 @@ public class UIItem : MonoBehaviour
     /// </summary>
     public void SetSelfButton(Callback cb)
     {
-        throw new NotImplementedException();
+        GetComponent<Button>().onClick.AddListener(() => cb());
     }
 
     /// <summary>
@@ -41,6 +44,6 @@ public class UIItem : MonoBehaviour
     /// </summary>
     public void SetHelpBtn(Callback<Transform> cb)
     {
-        throw new NotImplementedException();
+        helpButton.onClick.AddListener(() => cb(helpButton.transform));
     }
 }

@@ -36,8 +36,7 @@ public class UserRecipe : UserData
         }
         else
         {
-            // On this path recipeDic has not been read from the game data, so only the dictionary
-            // already held is used.
+            recipeDic = GameFoodManager.Instance.RecipeDic;
             ResetLevels();
         }
     }
