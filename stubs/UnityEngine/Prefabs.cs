@@ -19,6 +19,7 @@ namespace UnityEngine
 			if (!File.Exists(file)) return;
 			using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file));
 			List<(Component, JsonProperty)> values = new List<(Component, JsonProperty)>();
+			List<Component> added = new List<Component>();
 			foreach (JsonProperty obj in doc.RootElement.EnumerateObject())
 			{
 				GameObject go = At(root, obj.Name);
@@ -26,7 +27,15 @@ namespace UnityEngine
 				{
 					if (comp.Name == "active") { go.activeSelfFlag = comp.Value.GetBoolean(); continue; }
 					Type type = TypeOf(comp.Name);
-					Component c = go.Find(type) ?? go.AddComponent(type);
+					Component c = go.Find(type);
+					if (c == null)
+					{
+						// Placeholders fill only the fields the file leaves empty, once its values are set.
+						bool placeholder = go.placeholder;
+						go.placeholder = false;
+						added.Add(c = go.AddComponent(type));
+						go.placeholder = placeholder;
+					}
 					foreach (JsonProperty field in comp.Value.EnumerateObject()) values.Add((c, field));
 				}
 			}
@@ -42,6 +51,8 @@ namespace UnityEngine
 					p.SetValue(c, Convert(field.Value, p.PropertyType, root));
 				}
 			}
+			foreach (Component c in added)
+				if (c.gameObject.placeholder) Engine.Fill(c, new HashSet<Type> { c.GetType() });
 		}
 
 		static GameObject At(GameObject root, string path)
