@@ -1,8 +1,12 @@
 // Stand-in for the in-game log viewer Reporter (Unity Logs Viewer): a component that collects every
 // log line from UnityEngine.Application.logMessageReceived, shows and hides, and tells the other
 // components on its object through messages: OnPreStart, OnShowReporter, OnHideReporter, OnLog.
+// It keeps itself across scene loads; while shown, its child "Logs" shows the lines. The player's
+// gesture that opens it and its close button are Open and Close.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 
 public class Reporter : MonoBehaviour
 {
@@ -21,6 +25,7 @@ public class Reporter : MonoBehaviour
 	readonly List<Log> mLogs = new List<Log>();
 	bool mShow;
 	bool mSending;
+	Text mScreen;
 
 	public bool show
 	{
@@ -32,7 +37,28 @@ public class Reporter : MonoBehaviour
 				return;
 			}
 			mShow = value;
+			mScreen.gameObject.SetActive(value);
+			Refresh();
 			SendMessage(value ? "OnShowReporter" : "OnHideReporter", null, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	public void Open() { show = true; }
+	public void Close() { show = false; }
+
+	void Awake()
+	{
+		DontDestroyOnLoad(gameObject);
+		mScreen = new GameObject("Logs", typeof(Text)).GetComponent<Text>();
+		mScreen.gameObject.SetActive(false);
+		mScreen.transform.SetParent(transform, false);
+	}
+
+	void Refresh()
+	{
+		if (mShow)
+		{
+			mScreen.text = string.Join("\n", mLogs.Select(l => l.condition));
 		}
 	}
 
@@ -55,6 +81,7 @@ public class Reporter : MonoBehaviour
 	{
 		Log log = new Log { logType = type, condition = condition, stacktrace = stackTrace };
 		mLogs.Add(log);
+		Refresh();
 		// A line logged by a receiver of OnLog is kept but not sent again, so it cannot loop.
 		if (mSending)
 		{
