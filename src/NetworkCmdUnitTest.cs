@@ -1,5 +1,5 @@
-using System;
 using UnityEngine;
+using PelviRio;
 
 /// <summary>
 /// Cheat panel tool that sends one server command by hand, as the user whose UDID is set.
@@ -16,8 +16,17 @@ public class NetworkCmdUnitTest : MonoBehaviour
         mUDID = udid;
     }
 
+    /// <summary>
+    /// Logs the command with the user it is meant for, then has NetworkHost send it at once.
+    /// </summary>
     public void SendRequest(CheatPanelMain.RequestStruct request)
     {
-        throw new NotImplementedException();
+        GameDebug.Log("NetworkCmdUnitTest", mUDID, "Send " + request.cmdType);
+        switch (request.cmdType)
+        {
+            case CmdType.UploadData:
+                Singleton<NetworkHost>.Instance.UploadData();
+                break;
+        }
     }
 }

@@ -33,6 +33,7 @@ public abstract class GameTest : IDisposable
 	static void ClearSingletons()
 	{
 		UserStatusManager.bFirstTimeInLoading = true;
+		I2.Loc.LocalizationManager.CurrentLanguage = null;
 		Assembly game = typeof(PelviRio.GameInstance).Assembly;
 		foreach (Type type in game.GetTypes().Where(t => !t.IsGenericTypeDefinition))
 		{

@@ -1,0 +1,99 @@
+using System;
+using PelviRio;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J27: the cheat panel; J28: the log reporter.</summary>
+public class CheatPanelTests : GameTest
+{
+	/// <summary>The loading scene with its data, and the panel as CheatPanelMain.ShowPanel creates it (nothing in the game calls it).</summary>
+	static void Open()
+	{
+		Player.LoadScene("GameInitLoading");
+		GDEDataManagerEx.InitData("assets/abbundlesource/gde_data");
+		CheatPanelMain.ShowPanel(Resources.Load<GameObject>("CheatPanelMain"));
+		Player.Wait(0.1f);
+		Player.Click("CheatPanelMain.Show");
+	}
+
+	[Fact]
+	public void ThePanelSetsTheLevelAddsCoinsAndChangesTheLanguage()
+	{
+		Open();
+		// Outside a level its in-level buttons cannot be clicked.
+		Assert.Contains("CheatPanelMain(Clone)/Panel/playingGroup/AddSteps: Button (not interactable)", Player.Show());
+
+		Player.Type("LevelInput", "10");
+		Player.Click("CheatPanelMain.OnChangeLevel");
+		Assert.Equal(9, UserStatusManager.Instance.GetClearedLevel());
+
+		// The second item of the list is the coins; 5000 until a count is typed.
+		Player.Click("CheatPanelMain.DropDownChangeItemID", "1");
+		Player.Click("CheatPanelMain.OnAddItem");
+		Assert.Equal(25 + 5000, new UserItem(0).GetUserItemNumber(UserItemManager.diamondId));
+
+		Player.Click("CheatPanelMain.SetFrench");
+		CitrusEventManager.instance.Raise(new ShowMessageEvent("No_Ads_Available"));
+		Player.Wait(1f);
+		Assert.Contains("messageText: Text \"Aucune vidéo n'est prête, réessayez plus tard\"", Player.Show());
+
+		Player.Click("CheatPanelMain.Hidden");
+		Assert.DoesNotContain("LevelInput", Player.Show());
+	}
+
+	[Fact]
+	public void AnEmptyOrNonNumberFieldDoesAsTheCodeParsesIt()
+	{
+		Open();
+		UserStatusManager.Instance.SetIAPMax(7);
+
+		// TryParse of nothing gives 0: the level cleared becomes -1; no stars for "abc".
+		Player.Click("CheatPanelMain.OnChangeLevel");
+		Assert.Equal(-1, UserStatusManager.Instance.GetClearedLevel());
+		Player.Type("StarInput", "abc");
+		Player.Click("CheatPanelMain.OnChangeStar");
+		Assert.Equal(0, UserDataManager.Instance.LevelDataSave.GetLevelStarNum(0));
+		// A count that is not a number keeps the one before.
+		Player.Click("CheatPanelMain.InputItemCount", "x");
+		Player.Click("CheatPanelMain.OnAddItem");
+		Assert.Equal(5000 + 5000, UserItemManager.Instance.GetCount(UserItemManager.goldId));
+
+		// int.Parse throws, and the IAP maximum stays.
+		Player.Click("CheatPanelMain.SetIAPMax");
+		Assert.IsType<FormatException>(Assert.Single(Engine.Errors, e => e.TargetSite.DeclaringType.Name != "GameInitLoading" && e.TargetSite.Name != "GetBundleLoadingState"));
+		Assert.Equal(7, UserStatusManager.Instance.GetIAPMax());
+	}
+
+	[Fact]
+	public void DeleteDataStartsTheNextLaunchAsANewPlayer()
+	{
+		Open();
+		Player.Type("LevelInput", "10");
+		Player.Click("CheatPanelMain.OnChangeLevel");
+		Player.Click("CheatPanelMain.GetSkinCoins");
+		UserStatusManager.Instance.SaveData();
+		Assert.True(ES2.Exists(UserStatus.SaveName));
+
+		Player.Click("CheatPanelMain.DeleteData");
+		Assert.False(ES2.Exists(UserStatus.SaveName) || ES2.Exists(UserItem.SaveName));
+		Restart();
+		Assert.Equal(0, UserStatusManager.Instance.GetClearedLevel());
+		Assert.Equal(0, UserItemManager.Instance.GetCount(5));
+	}
+
+	[Fact]
+	public void TheReporterCollectsTheLogHiddenUntilOpened()
+	{
+		ReporterPanelMain.Init(Resources.Load<GameObject>("ReporterPanelMain"));
+		Player.LoadScene("GameInitLoading");
+		Player.Wait(1f);
+		Assert.DoesNotContain("Logs", Player.Show());
+
+		Assert.Equal("called Reporter.Open", Player.Click("Reporter.Open"));
+		Assert.Contains("ReporterPanelMain(Clone)/Logs: Text \"UPTrace key:EnterApp {}\\n", Player.Show());
+		Player.Click("Reporter.Close");
+		Assert.DoesNotContain("Logs", Player.Show());
+		// Sized for the 1080 pixel wide screen.
+		Assert.Equal(new Vector2(16, 16), ReporterPanelMain.Instance.GetComponent<Reporter>().size);
+	}
+}
