@@ -42,6 +42,25 @@ public class CheatPanelTests : GameTest
 	}
 
 	[Fact]
+	public void InALevelItsLevelButtonsGiveMovesAndScore()
+	{
+		GDEDataManagerEx.InitData("assets/abbundlesource/gde_data");
+		UserStatusManager.Instance.SetLastVisitedLevel(1);
+		Player.LoadScene("GameMain");
+		CheatPanelMain.ShowPanel(Resources.Load<GameObject>("CheatPanelMain"));
+		Player.Wait(0.1f);
+		Player.Click("CheatPanelMain.Show");
+		Assert.Contains("CheatPanelMain(Clone)/Panel/playingGroup/AddSteps: Button" + Environment.NewLine, Player.Show());
+
+		Player.Click("CheatPanelMain.OnAddSteps");
+		Player.Click("CheatPanelMain.OnAddScores");
+		string hub = Player.Show();
+		Assert.Contains("GameMain/MoveNumber: Text \"15\"", hub);
+		Assert.Contains("GameMain/ScoreNumber: Text \"5000\"", hub);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void AnEmptyOrNonNumberFieldDoesAsTheCodeParsesIt()
 	{
 		Open();
