@@ -24,7 +24,7 @@ public class CharacterAnimControll : MonoBehaviour
 
     public void DoSelected()
     {
-        throw new NotImplementedException();
+        GetComponent<Animator>().SetTrigger("Selected");
     }
 
     public void StartMove()

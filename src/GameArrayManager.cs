@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// (EArrayDataType.PlusFiveCosts), 2 the levels after which the rating view shows, 3 the level
 /// from which no-ads is offered, 4 the level from which pack sales show, 5 the level from which
 /// Facebook connect is offered, 6 to 8 the welcome-back rewards (coins, hammers, lives, hours of
-/// unlimited lives).
+/// unlimited lives), 9 the last level of each planet of the map (GameLevelManager).
 /// </summary>
 public class GameArrayManager : GameDataManager
 {

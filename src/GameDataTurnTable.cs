@@ -2,7 +2,7 @@
 public class GameDataTurnTable : GameDataManager.IDataWrapper
 {
     public int Id { get; set; }
-    /// <summary>Item id; 1001 is unlimited lives, in minutes.</summary>
+    /// <summary>Item id; 1001 is unlimited lives, in hours.</summary>
     public int Reward { get; set; }
     public int Number { get; set; }
 }

@@ -10,6 +10,8 @@ using UnityEngine;
 public class GameLevelManager : GameDataManager
 {
     private const string LevelFolder = "Levels/";
+    private const int PlanetLastLevelsId = 9;
+    private const int TutorLevelCountId = 12;
 
     private static GameLevelManager sSelf = null;
 
@@ -91,23 +93,38 @@ public class GameLevelManager : GameDataManager
         return mLevelDic.Count;
     }
 
+    /// <summary>The planets of the map: the last level on each, from "Array" record 9.</summary>
+    private static List<int> PlanetLastLevels()
+    {
+        return (GameArrayManager.Instance.ArrayDic[PlanetLastLevelsId] as GameDataArray).Value;
+    }
+
     public int GetPlanetCount()
     {
-        throw new NotImplementedException();
+        return PlanetLastLevels().Count;
     }
 
+    /// <summary>The last level on the planet; 0 before the first planet.</summary>
     public int MaxWorldOnPlanet(int planetIndex)
     {
-        throw new NotImplementedException();
+        return planetIndex < 0 ? 0 : PlanetLastLevels()[planetIndex];
     }
 
+    /// <summary>The levels of the tutorial, "Value" record 12.</summary>
     public int GetTutorLevelCount()
     {
-        throw new NotImplementedException();
+        return GameValueManager.Instance.GetValue(TutorLevelCountId).Value;
     }
 
+    /// <summary>The planet where a player who has cleared level levels plays on: the one holding
+    /// the next level, or the last planet.</summary>
     public int ChangeLevelToPlanet(int level)
     {
-        throw new NotImplementedException();
+        int planet = 0;
+        while (planet < GetPlanetCount() - 1 && level >= MaxWorldOnPlanet(planet))
+        {
+            planet++;
+        }
+        return planet;
     }
 }

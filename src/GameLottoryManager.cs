@@ -34,21 +34,36 @@ public class GameLottoryManager : GameDataManager
         LottoryDic = LoadDic<GameDataLottory>(Schema);
     }
 
-    /// <summary>Draws a result of that type.</summary>
+    /// <summary>Draws a result of that type, each as likely; bRecord logs the draw.</summary>
     public GameDataLottory StartLottory(LottoryType type, bool bRecord)
     {
-        throw new NotImplementedException();
+        List<GameDataLottory> results = new List<GameDataLottory>();
+        foreach (IDataWrapper record in LottoryDic.Values)
+        {
+            GameDataLottory data = record as GameDataLottory;
+            if (data.LottoryType == type.ToString())
+            {
+                results.Add(data);
+            }
+        }
+        GameDataLottory result = results[UnityEngine.Random.Range(0, results.Count)];
+        if (bRecord)
+        {
+            GameDebug.Log("claw machine " + type + " draw: result " + result.Id);
+        }
+        return result;
     }
 
     /// <summary>Free (ad) draws left today.</summary>
     public static int ClawMachineLeft()
     {
-        throw new NotImplementedException();
+        return GameValueManager.Instance.GetValue((int)GameValueManager.GameValue.clawMachineFreeTimes).Value - UserStatusManager.Instance.GetFreeClawCount();
     }
 
-    /// <summary>When the next free draw is available.</summary>
+    /// <summary>When the next free draw is available: the set minutes after the last one.</summary>
     public static DateTime NextClawMachineSeconds()
     {
-        throw new NotImplementedException();
+        int minutes = GameValueManager.Instance.GetValue((int)GameValueManager.GameValue.clawMachineFreeMinutes).Value;
+        return new DateTime(UserStatusManager.Instance.GetClawMachineTicks()).AddMinutes(minutes);
     }
 }

@@ -70,10 +70,10 @@ public class GameSkillManager : GameDataManager
         return ally.PrefabName;
     }
 
-    /// <summary>Whether the player has the pet.</summary>
+    /// <summary>Whether the player has the pet (UserAlly's owned pets).</summary>
     public bool AllyAvailable(int id)
     {
-        throw new NotImplementedException();
+        return UserDataManager.Instance.AllySave.Allies.Contains(id);
     }
 
     /// <summary>The blocks that an act of a skill triggered at a block reaches.</summary>

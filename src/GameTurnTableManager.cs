@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 /// <summary>The slots of the spin wheel, from the "TurnTable" table.</summary>
@@ -32,9 +31,10 @@ public class GameTurnTableManager : GameDataManager
         mTurnTableDic = LoadDic<GameDataTurnTable>(Schema);
     }
 
-    /// <summary>Draws the slot a spin of that mode stops on.</summary>
+    /// <summary>Draws the slot a spin of that mode stops on; the only mode, Ads, has every slot
+    /// as likely.</summary>
     public GameDataTurnTable findReward(SpinMode mode)
     {
-        throw new NotImplementedException();
+        return mTurnTableDic[UnityEngine.Random.Range(0, mTurnTableDic.Count)] as GameDataTurnTable;
     }
 }

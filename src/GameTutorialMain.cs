@@ -21,7 +21,13 @@ public class GameTutorialMain : Singleton<GameTutorialMain>
     /// </summary>
     public void CheckIsTutorialBtn(int btnId)
     {
-        throw new NotImplementedException();
+        // The claw machine's tutorial waits for its button; the press ends it, saved as done.
+        if (GameTutorialManager.Instance.RunTutorial && btnId == (int)GameTutorialBtnEnum.ClawMachine)
+        {
+            UserStatusManager.Instance.GetTutorials()[(int)GameTutorialManager.TutorialType.Claw_Machine] = 1;
+            UserStatusManager.Instance.SaveData();
+            GameTutorialManager.Instance.RunTutorial = false;
+        }
     }
 
     public void CheckIsTutorialBtn(eBtnType type)
@@ -37,9 +43,15 @@ public class GameTutorialMain : Singleton<GameTutorialMain>
         throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// The claw machine's tutorial runs while it is not done: the machine's first draw is then free.
+    /// </summary>
     public void CheckTutorialLottory(int clearedLevel)
     {
-        throw new NotImplementedException();
+        if (UserStatusManager.Instance.GetTutorials()[(int)GameTutorialManager.TutorialType.Claw_Machine] < 1)
+        {
+            GameTutorialManager.Instance.RunTutorial = true;
+        }
     }
 
     public void CheckTutorialToggleFinishLevel(int level)

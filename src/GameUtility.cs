@@ -99,7 +99,15 @@ public static class GameUtility
     /// </summary>
     public static string TransformToShorterForm(int number)
     {
-        throw new NotImplementedException();
+        if (number >= 1000000)
+        {
+            return (number / 1000000f).ToString("0.#", System.Globalization.CultureInfo.InvariantCulture) + "M";
+        }
+        if (number >= 1000)
+        {
+            return (number / 1000f).ToString("0.#", System.Globalization.CultureInfo.InvariantCulture) + "K";
+        }
+        return number.ToString();
     }
 
     /// <summary>

@@ -43,6 +43,36 @@ public class UIGiftPackageView : UIMoveAnimationView
 
     public void ShowMapReward(GameDataMapReward mapReward, GameLevel level)
     {
+        reward = mapReward;
+        giftAnimation = animationGroup.GetComponent<UIGiftAnimation>();
+
+        // The gift counts as collected once opened, so it is never given twice.
+        UserStatusManager.Instance.GetMapRewardCollection().Add(reward.Id);
+        UserStatusManager.Instance.SaveData();
+
+        // The image slots as Close uses them: with two contents the first slot stays empty.
+        int diffImage = reward.mapReward.Content.Count == 2 ? 1 : 0;
+        for (int i = 0; i < giftImages.Count; i++)
+        {
+            giftImages[i].gameObject.SetActive(i >= diffImage && i - diffImage < reward.mapReward.Content.Count);
+        }
+        for (int i = 0; i < reward.mapReward.Content.Count; i++)
+        {
+            int type = reward.mapReward.Content[i];
+            giftImages[i + diffImage].sprite = giftSprites[type];
+            giftTexts[i + diffImage].text = "x" + reward.mapReward.Count[i];
+            // Coins (type 1) are added where they land on the top menu; lives (type 0) here.
+            if (type == 0)
+            {
+                haveLife = true;
+                UserItemManager.Instance.AddItem(UserItemManager.staminaId, reward.mapReward.Count[i], AnalysisConstant.ETrigger.MapGiftGain.ToString());
+            }
+        }
+
+        fading.SetActive(true);
+        fading.GetComponent<Button>().enabled = false;
+        Show();
+        StartCoroutine(CheckAnimationFinished());
     }
 
     IEnumerator CheckAnimationFinished()

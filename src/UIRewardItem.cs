@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -16,6 +15,16 @@ public class UIRewardItem : MonoBehaviour
     /// </summary>
     public void UpdateInformation(int itemId, int count, int index, GameDataLottory data)
     {
-        throw new NotImplementedException();
+        if (itemId == -1)
+        {
+            // The pet whose piece or coupon the result gives.
+            GameDataItem piece = GameItemManager.Instance.GetItem(data.RewardContent[0]);
+            itemImage.sprite = Resources.Load<Sprite>(GameSkillManager.Instance.LoadAlly(piece.Value).Icon);
+        }
+        else
+        {
+            itemImage.sprite = Resources.Load<Sprite>(GameItemManager.Instance.GetItem(itemId).Icon);
+        }
+        countText.text = "x" + count;
     }
 }

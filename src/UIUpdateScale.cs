@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -7,10 +6,10 @@ using UnityEngine;
 public class UIUpdateScale : MonoBehaviour
 {
     /// <summary>
-    /// True when the planet is the one centred on screen.
+    /// True when the planet (the grid's child this image sits on) is the one centred on screen.
     /// </summary>
     public bool IsInTheCenter()
     {
-        throw new NotImplementedException();
+        return GetComponentInParent<CenterOnChild>().CenteredChild == transform.parent;
     }
 }

@@ -8,6 +8,9 @@ using UnityEngine;
 /// </summary>
 public class UnitySceneWithCommonPopups : UnityScene
 {
+    UILottory mLottory;
+    UILottoryPreview mLottoryPreview;
+
     /// <summary>
     /// True while a message or reward popup is open.
     /// </summary>
@@ -37,7 +40,13 @@ public class UnitySceneWithCommonPopups : UnityScene
     /// </summary>
     public void ShowLottoryView(bool bShow)
     {
-        throw new NotImplementedException();
+        if (mLottory == null)
+        {
+            GameObject view = GameAssetManager.LoadUIGameObject("Menu/LottoryView", false);
+            view.transform.SetParent(transform, false);
+            mLottory = view.GetComponent<UILottory>();
+        }
+        mLottory.gameObject.SetActive(bShow);
     }
 
     /// <summary>
@@ -45,7 +54,13 @@ public class UnitySceneWithCommonPopups : UnityScene
     /// </summary>
     public void ShowLottoryPreviewView()
     {
-        throw new NotImplementedException();
+        if (mLottoryPreview == null)
+        {
+            GameObject view = GameAssetManager.LoadUIGameObject("Menu/LottoryPreviewView", false);
+            view.transform.SetParent(transform, false);
+            mLottoryPreview = view.GetComponent<UILottoryPreview>();
+        }
+        mLottoryPreview.Show();
     }
 
     /// <summary>

@@ -178,11 +178,15 @@ public class UserStatusManager
 
     /// <summary>
     /// Gives the flags added since the save was written their defaults, as ForceRefresh does for
-    /// new items once the game data is loaded.
+    /// new items once the game data is loaded, and each tutorial a progress of 0 (not done).
     /// </summary>
     public void RefreshStatus()
     {
         Status.RefreshStatus();
+        while (Status.Tutors.Count < Enum.GetValues(typeof(GameTutorialManager.TutorialType)).Length)
+        {
+            Status.Tutors.Add(0);
+        }
     }
 
     /// <summary>
@@ -286,6 +290,14 @@ public class UserStatusManager
     public int GetUnlockWorld()
     {
         return (int)GetStatus(UserStatus.StatusType.UnlockWorld);
+    }
+
+    /// <summary>
+    /// Ids of the map's gifts already collected (the live list: save after adding).
+    /// </summary>
+    public List<int> GetMapRewardCollection()
+    {
+        return Status.MapRewardCollection;
     }
 
     public int GetLastVisitedLevel()
@@ -785,6 +797,11 @@ public class UserStatusManager
     public void SetFreeClawCount(int count)
     {
         SetStatus(UserStatus.StatusType.FreeClawMachineUsed, count);
+    }
+
+    public long GetClawMachineTicks()
+    {
+        return GetStatus(UserStatus.StatusType.ClawMachineTicks);
     }
 
     public void SetClawMachineTicks(long ticks)

@@ -1,0 +1,149 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J20 the world map and its gifts, J21 the claw machine, J22 the spin wheel.</summary>
+public class MapTests : GameTest
+{
+	/// <summary>What the start makes (data, status, the sound and ad managers), then the map.</summary>
+	static void OpenMap()
+	{
+		GDEDataManagerEx.InitData("assets/abbundlesource/gde_data");
+		UserStatusManager.Instance.RefreshStatus();
+		new GameObject("GameSoundManager").AddComponent<GameSoundManager>();
+		Object.DontDestroyOnLoad(new GameObject("AdsUtility").AddComponent<AdsUtility>());
+		Player.LoadScene("GameMenuMain");
+		Player.Wait(0.5f);
+	}
+
+	static UIPlanet Planet(string sprite)
+	{
+		return Object.FindObjectsOfType<UIPlanet>().First(p => p.planetImage.sprite?.name == sprite);
+	}
+
+	/// <summary>A tap on the first planet, centred for a new player, opens its world.</summary>
+	static void OpenFirstWorld()
+	{
+		Planet("planet_1").ClickPlanet();
+		Player.Wait(1f);
+	}
+
+	static int Count(int item) { return UserItemManager.Instance.GetCount(item); }
+
+	[Fact]
+	public void TheMapOpensAWorldAndItsGiftIsCollected()
+	{
+		OpenMap();
+		string shown = Player.Show();
+		Assert.Contains("planetImage: Image planet_2", shown);
+		Assert.Contains("GameMenuMain/mapHud/topMenu/diamond: Text \"25\"", shown);
+		Assert.NotNull(Planet("planet_2").planetImage.material);
+		Assert.Null(Planet("planet_1").planetImage.material);
+
+		OpenFirstWorld();
+		shown = Player.Show();
+		Assert.Contains("WorldView(Clone)/Gift1: Button", shown);
+		Assert.DoesNotContain("Gift3", shown);
+		Assert.StartsWith("clicked", Player.Click("Gift1"));
+		Player.Wait(0.5f);
+		Assert.Contains("GiftPackageView(Clone)/gift0/count: Text \"x100\"", Player.Show());
+		Player.Click("UIGiftPackageView.Close");
+		Player.Wait(2f);
+		Assert.Equal(125, Count(1));
+		shown = Player.Show();
+		Assert.Contains("topMenu/diamond: Text \"125\"", shown);
+		Assert.DoesNotContain("GiftPackageView", shown);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AGiftIsCollectedOnlyOnceEvenAfterARestart()
+	{
+		OpenMap();
+		OpenFirstWorld();
+		Player.Click("Gift2");
+		Player.Wait(0.5f);
+		Player.Click("UIGiftPackageView.Close");
+		Player.Wait(2f);
+		Assert.Equal((75, 6), (Count(1), Count(4)));
+
+		Restart();
+		OpenMap();
+		OpenFirstWorld();
+		Player.Click("Gift2");
+		Player.Wait(0.5f);
+		string shown = Player.Show();
+		Assert.Contains("CommonPopUpView/messageText: Text \"Map_Gift_Collected\"", shown);
+		Assert.DoesNotContain("GiftPackageView", shown);
+		Assert.Equal((75, 6), (Count(1), Count(4)));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheClawMachinesTutorialDrawIsFreeThenADrawCostsItsPrice()
+	{
+		OpenMap();
+		Player.Click("GameMenuMain.ShowLottoryView", "true");
+		Player.Wait(1.5f);
+		Assert.Contains("LottoryView(Clone)/PriceLabel: Text \"100\"", Player.Show());
+		Player.Click("UILottory.StartLottoryPaid", "true");
+		Assert.Equal(25 + 50, Count(1));
+		Assert.Equal(1, new UserStatus(0).Tutors[0]);
+
+		Player.Click("UILottory.ShowOverview");
+		Player.Wait(1f);
+		string shown = Player.Show();
+		Assert.Equal(4, shown.Split('\n').Count(l => l.Contains("LottoryPreviewView(Clone)/gridRect/cell(Clone)/countText")));
+		Assert.Contains("cell(Clone)/itemImage: Image pet_1", shown);
+		Player.Click("UILottoryPreview.Close");
+
+		UserItemManager.Instance.AddItem(1, 100);
+		Random.InitState(0);
+		Player.Click("UILottory.StartLottoryPaid", "true");
+		Assert.Equal((75, 1), (Count(1), Count(703)));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ADrawWithoutEnoughCoinsOpensTheShopAndADuplicateIsExchanged()
+	{
+		OpenMap();
+		UserStatusManager.Instance.GetTutorials()[0] = 1;
+		UserDataManager.Instance.AllySave.Allies.Add(3);
+		Player.Click("GameMenuMain.ShowLottoryView", "true");
+		Player.Wait(1.5f);
+		Player.Click("UILottory.StartLottoryPaid", "false");
+		Assert.Null(GameObject.Find("DiamondView"));
+		Player.Click("UILottory.StartLottoryPaid", "true");
+		Assert.Equal(25, Count(1));
+		Assert.NotNull(GameObject.Find("DiamondView"));
+		Assert.Equal(UserStatusManager.DiamondStatus.lottory_buy, UserStatusManager.currentDiamondStatus);
+
+		// The puppy is owned: its piece is sold for item 5 instead.
+		UserItemManager.Instance.AddItem(1, 100);
+		Random.InitState(0);
+		Player.Click("UILottory.StartLottoryPaid", "true");
+		Assert.Equal((25, 0, 20), (Count(1), Count(703), Count(5)));
+	}
+
+	[Fact]
+	public void TheWheelStopsOnItsSlotAndTheAdSpinAddsItsReward()
+	{
+		OpenMap();
+		UISpinGame spin = Object.Instantiate(Resources.Load<GameObject>("UI/Puzzle/SpinBoard")).GetComponent<UISpinGame>();
+		spin.SetupRewardIndex(2, null);
+		Player.Click("UISpinGame.StartSpin");
+		Player.Wait(4f);
+		Assert.Equal(225f, spin.manualSpinPart.transform.localEulerAngles.z);
+		Player.Click("UISpinGame.OnFinishSpin");
+		Assert.Contains("SpinBoard(Clone)/freeButton: Button", Player.Show());
+
+		Random.InitState(0);
+		Player.Click("UISpinGame.FreeSpin");
+		Player.Wait(4f);
+		Assert.Equal(1, Count(502));
+		Assert.Equal(45f, spin.manualSpinPart.transform.localEulerAngles.z);
+		Assert.Contains("SpinBoard(Clone)/rewardImage: Image spin_bomb", Player.Show());
+		Assert.Empty(Engine.Errors);
+	}
+}
