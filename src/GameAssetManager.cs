@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -8,8 +9,12 @@ public class GameAssetManager : MonoBehaviour
 {
     public enum BundleLoadingState
     {
+        None,           // not started
+        Downloading,
         Done,
     }
+
+    BundleLoadingState mState = BundleLoadingState.None;
 
     static GameAssetManager sSelf;
     public static GameAssetManager Instance
@@ -46,17 +51,28 @@ public class GameAssetManager : MonoBehaviour
 
     public void StartDownloading()
     {
-        throw new NotImplementedException();
+        StartCoroutine(crDownload());
+    }
+
+    /// <summary>
+    /// The game's data ships in Resources: there is no bundle to fetch, so the download ends on
+    /// the frame after it starts.
+    /// </summary>
+    IEnumerator crDownload()
+    {
+        mState = BundleLoadingState.Downloading;
+        yield return null;
+        mState = BundleLoadingState.Done;
     }
 
     public BundleLoadingState GetBundleLoadingState()
     {
-        throw new NotImplementedException();
+        return mState;
     }
 
     public bool IsDownloadEnd()
     {
-        throw new NotImplementedException();
+        return mState == BundleLoadingState.Done;
     }
 
     /// <summary>

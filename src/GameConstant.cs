@@ -12,4 +12,8 @@ public static class GameConstant
 
     /// <summary>Event tickets a player holds when full, as a new player starts with.</summary>
     public const int TicketLimit = 3;
+
+    /// <summary>The seasonal event runs every week for EventDays days from EventStartDay.</summary>
+    public const System.DayOfWeek EventStartDay = System.DayOfWeek.Friday;
+    public const int EventDays = 3;
 }

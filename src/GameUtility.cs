@@ -19,7 +19,8 @@ public static class GameUtility
     /// </summary>
     public static long CalculateTheDayAfterTick(long tick, DateTime now)
     {
-        throw new NotImplementedException();
+        // The day of the purchase is day 1.
+        return (now.Date - new DateTime(tick).Date).Days + 1;
     }
 
     /// <summary>
@@ -27,7 +28,7 @@ public static class GameUtility
     /// </summary>
     public static bool IsInEventTime(DateTime time)
     {
-        throw new NotImplementedException();
+        return EventDay(time) < GameConstant.EventDays;
     }
 
     /// <summary>
@@ -35,7 +36,15 @@ public static class GameUtility
     /// </summary>
     public static int GetEventLeftDays()
     {
-        throw new NotImplementedException();
+        return GameConstant.EventDays - EventDay(UnbiasedTime.Instance.Now());
+    }
+
+    /// <summary>
+    /// Days since the start of the week's event (0 on its first day).
+    /// </summary>
+    static int EventDay(DateTime time)
+    {
+        return ((int)time.DayOfWeek - (int)GameConstant.EventStartDay + 7) % 7;
     }
 
     /// <summary>
@@ -99,7 +108,15 @@ public static class GameUtility
     /// </summary>
     public static string TransformToShorterForm(int number)
     {
-        throw new NotImplementedException();
+        if (number >= 1000000)
+        {
+            return (number / 1000000) + "M";
+        }
+        if (number >= 10000)
+        {
+            return (number / 1000) + "K";
+        }
+        return number.ToString();
     }
 
     /// <summary>

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using PelviRio;
+using Facebook.Unity;
 
 /// <summary>
 /// The game's client of its own server and of Facebook: login, player data upload and download,
@@ -49,9 +50,18 @@ public class NetworkHost : Singleton<NetworkHost>
     private bool mHaveFetchedData = false;
     private bool mHaveRemoteData = false;
 
+    /// <summary>
+    /// Starts the store with the game's products and the Facebook SDK.
+    /// </summary>
     public void Init()
     {
-        throw new NotImplementedException();
+        iapController = new UnityIAPController();
+        FB.Init(OnFBInitComplete);
+    }
+
+    void OnFBInitComplete()
+    {
+        FB.ActivateApp();
     }
 
     #region Commands

@@ -204,9 +204,23 @@ public class UserStatusManager
         SaveData();
     }
 
+    /// <summary>
+    /// The first check inside an event that began after the last one ended (LastEventTick holds
+    /// the end of the event last seen) starts the player afresh in it: the sunflower and chick
+    /// progress go back to zero.
+    /// </summary>
     public void UpdateEvent(DateTime now)
     {
-        throw new NotImplementedException();
+        if (!GameUtility.IsInEventTime(now) || GetStatus(UserStatus.StatusType.LastEventTick) > now.Ticks)
+        {
+            return;
+        }
+        SetStatus(UserStatus.StatusType.LastEventTick, now.Date.AddDays(GameUtility.GetEventLeftDays()).Ticks);
+        SetStatus(UserStatus.StatusType.SunflowerProgress, 0);
+        SetStatus(UserStatus.StatusType.SunflowerTotal, 0);
+        SetChickProgress(0);
+        SetChickStatus(0);
+        SaveData();
     }
 
     /// <summary>

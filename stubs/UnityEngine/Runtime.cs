@@ -61,6 +61,8 @@ namespace UnityEngine
 		public static string version { get { return "1.0.0"; } }
 		public static string identifier { get { return "com.game.puzzle"; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
+		/// <summary>The deep link that opened the game: a desktop player is never opened by one.</summary>
+		public static string absoluteURL { get { return string.Empty; } }
 
 		/// <summary>The folder named by GAME_DATA, else save/ under the current folder.</summary>
 		public static string persistentDataPath

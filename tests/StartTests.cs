@@ -1,0 +1,148 @@
+using System;
+using System.Linq;
+using PelviRio;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J4: the start, the menu and its start-up popups; J6: lives when they have run out.</summary>
+public class StartTests : GameTest
+{
+	const string Root = "GameInitLoading/root/";
+
+	/// <summary>A save with these status values, then the game starts and the start-up popups have come up.</summary>
+	static string StartWith(params (UserStatus.StatusType type, long value)[] values)
+	{
+		UserStatus status = new UserStatus(0);
+		foreach ((UserStatus.StatusType type, long value) in values)
+			status.Status[(int)type] = value;
+		status.Save();
+		Player.LoadScene("GameInitLoading");
+		Player.Wait(8f);
+		return Player.Show();
+	}
+
+	static int Count(int item) { return UserItemManager.Instance.GetCount(item); }
+
+	[Fact]
+	public void AFirstStartLoadsThenOffersPlayAndClearedLevelsShowTheNextLevel()
+	{
+		Player.LoadScene("GameInitLoading");
+		Player.Wait(2.1f);
+		string shown = Player.Show();
+		Assert.Contains("GameInitLoading/LoadingTxt: Text \"Loading .\"", shown);
+		Assert.DoesNotContain("JumpToNextScene", shown);
+		Player.Wait(6f);
+		shown = Player.Show();
+		Assert.Contains("GameInitLoading/JumpToNextScene1: Button", shown);
+		Assert.DoesNotContain("JumpToNextScene2", shown);
+		Assert.Contains("GameInitLoading/Content/TopMenu/diamond: Text \"25\"", shown);
+		Assert.Contains("GameInitLoading/Content/Heart/staminaInfo: Text \"Full\"", shown);
+		Assert.Contains("GameInitLoading/SpecialEventText: Text \"5\"", shown);
+		Assert.Empty(Engine.Errors);
+
+		// Fifteen levels cleared: the play button names the next, and the finger points at the event.
+		Restart();
+		shown = StartWith((UserStatus.StatusType.MainLevel, 15));
+		Assert.Contains("GameInitLoading/JumpToNextScene2: Text \"Level 16\"", shown);
+		Assert.DoesNotContain("JumpToNextScene1", shown);
+		Assert.True(Engine.AllObjects().Single(g => g.name == "SpecialFinger").activeSelf);
+	}
+
+	[Fact]
+	public void EightDaysAwayBringTheBiggestWelcomeBackGift()
+	{
+		string shown = StartWith((UserStatus.StatusType.MainLevel, 2), (UserStatus.StatusType.LastPlayTick, DateTime.Now.AddDays(-8).Ticks));
+		Assert.Contains(Root + "WelcomebackView(Clone)/coins/number: Text \"x400\"", shown);
+		Assert.Contains(Root + "WelcomebackView(Clone)/unlimited/number: Text \"x2h\"", shown);
+		Assert.Equal(25 + 400, Count(1));
+		Assert.Equal(3, Count(401));
+		Assert.Equal(5 + 5, Count(4));
+		Assert.True(UserStatusManager.Instance.HaveUnlimitedStamina());
+		Assert.Contains("GameInitLoading/Content/TopMenu/diamond: Text \"425\"", shown);
+		Assert.Contains("GameInitLoading/Content/Heart/staminaInfo: Text \"2h\"", shown);
+
+		// The unlimited lives come next, then the play button can be pressed.
+		Player.Click("UIWelcomebackView.Close");
+		Player.Wait(1f);
+		Assert.StartsWith("clicked", Player.Click("UnlimitedView(Clone)/closeButton"));
+		Player.Wait(1f);
+		Assert.Contains("GameInitLoading/JumpToNextScene2: Button, Text \"Level 3\"", Player.Show());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheSeventhLoginDayGivesItsRewardsOnce()
+	{
+		string shown = StartWith((UserStatus.StatusType.MainLevel, 10), (UserStatus.StatusType.AccumulateLogin, 6),
+			(UserStatus.StatusType.LastLoginTime, DateTime.Now.Date.AddDays(-1).Ticks));
+		Assert.Contains(Root + "LoginBonusView(Clone)/EntryText: Text \"You got a gift for logged in <color=#fe69d6><size=60>7</size></color> days\"", shown);
+		Assert.Contains(Root + "LoginBonusView(Clone)/GiftImages/coins/number: Text \"x100\"", shown);
+		Assert.Contains(Root + "LoginBonusView(Clone)/GiftImages/unlimited/number: Text \"x30min\"", shown);
+		Assert.Equal(25 + 100, Count(1));
+		Assert.Equal(2, Count(401));
+		Assert.True(UserStatusManager.Instance.HaveUnlimitedStamina());
+		Player.Click("Claim");
+		Player.Wait(1f);
+		Assert.DoesNotContain("LoginBonusView", Player.Show());
+
+		// Back on the menu the same day, no second gift.
+		Player.LoadScene("GameInitLoading");
+		Player.Wait(8f);
+		Assert.DoesNotContain("LoginBonusView", Player.Show());
+		Assert.Equal(25 + 100, Count(1));
+	}
+
+	/// <summary>A player with coins and no lives presses play.</summary>
+	static void PlayWithNoLives(int coins)
+	{
+		StartWith((UserStatus.StatusType.MainLevel, 1), (UserStatus.StatusType.StaminaTicksUTC, DateTime.UtcNow.Ticks));
+		UserItemManager.Instance.TryRemoveItem(4, 5);
+		if (coins > 25)
+			UserItemManager.Instance.AddItem(1, coins - 25);
+		else
+			UserItemManager.Instance.TryRemoveItem(1, 25 - coins);
+		Player.Wait(1f);
+		Assert.Contains("GameInitLoading/Content/Heart/staminaText: Text \"0\"", Player.Show());
+		Player.Click("JumpToNextScene2");
+		Player.Wait(1f);
+	}
+
+	[Fact]
+	public void WithNoLivesPlayOpensTheRefillAndCoinsFillTheLives()
+	{
+		PlayWithNoLives(100);
+		string shown = Player.Show();
+		Assert.Contains(Root + "RestoreLifeView/price: Text \"60\"", shown);
+		Assert.Matches("RestoreLifeView/nextTimeLabel: Text \"(29|30):", shown);
+		Assert.Contains("GameInitLoading/Content/Heart/staminaInfo: Text \"29:", shown);
+
+		Player.Click("UIRestoreLifeView.PurchaseLife");
+		Player.Wait(1f);
+		shown = Player.Show();
+		Assert.DoesNotContain("RestoreLifeView", shown);
+		Assert.Contains("GameInitLoading/Content/TopMenu/diamond: Text \"40\"", shown);
+		Assert.Contains("GameInitLoading/Content/Heart/staminaText: Text \"5\"", shown);
+		Assert.Equal(5, new UserItem(0).GetUserItemNumber(4));
+		Assert.Equal(40, new UserItem(0).GetUserItemNumber(1));
+		// Only the upload after the purchase, which is the server's part (J19), is missing.
+		Assert.All(Engine.Errors, e => Assert.Equal("UploadAllUserData", e.TargetSite.Name));
+	}
+
+	[Fact]
+	public void TooFewCoinsOpenTheShopAndAnAdGivesALife()
+	{
+		bool shop = false;
+		PlayWithNoLives(10);
+		CitrusEventManager.instance.AddListener<ShowDiamondEvent>(e => shop = true);
+		Player.Click("UIRestoreLifeView.PurchaseLife");
+		Assert.True(shop);
+		Assert.Equal(0, Count(4));
+		Assert.Equal(10, Count(1));
+
+		Assert.Equal("called UIRestoreLifeView.WatchAd", Player.Click("UIRestoreLifeView.WatchAd"));
+		Player.Wait(2f);
+		Assert.Equal(1, Count(4));
+		Assert.DoesNotContain("RestoreLifeView", Player.Show());
+		Assert.Contains("GameInitLoading/Content/Heart/staminaText: Text \"1\"", Player.Show());
+	}
+}
