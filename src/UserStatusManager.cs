@@ -1131,9 +1131,12 @@ public class UserStatusManager
         SetStatus(UserStatus.StatusType.SunflowerTicket, ticket);
     }
 
+    /// <summary>
+    /// Adds count tickets, up to the full GameConstant.TicketLimit.
+    /// </summary>
     public void TryAddSunflowerTicket(int count)
     {
-        throw new NotImplementedException();
+        SetSunflowerTicket(Math.Min(GetSunflowerTicket() + count, GameConstant.TicketLimit));
     }
 
     public int GetSunflowerProgress()
