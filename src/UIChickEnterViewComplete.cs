@@ -7,8 +7,13 @@ using UnityEngine.UI;
 /// </summary>
 public class UIChickEnterViewComplete : UIMoveAnimationView
 {
+    public Text progressText;
+
+    /// <summary>
+    /// Shows the stages done, as the entry popup does.
+    /// </summary>
     public void Setup()
     {
-        throw new NotImplementedException();
+        progressText.text = UIUtility.GetFractionText(UserStatusManager.Instance.GetChickProgress(), 6);
     }
 }
