@@ -1,4 +1,4 @@
-using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -7,6 +7,8 @@ using UnityEngine;
 public class GameMailMain : UnityScene
 {
     static GameMailMain mSelf;
+
+    List<string> mSelectedFriends = new List<string>();
 
     public static GameMailMain Instance
     {
@@ -25,6 +27,13 @@ public class GameMailMain : UnityScene
     /// </summary>
     public void ChangeSelectFriend(string udid, bool bSelected)
     {
-        throw new NotImplementedException();
+        if (bSelected)
+        {
+            mSelectedFriends.Add(udid);
+        }
+        else
+        {
+            mSelectedFriends.Remove(udid);
+        }
     }
 }

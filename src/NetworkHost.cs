@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using PelviRio;
+using Facebook.Unity;
 
 /// <summary>
 /// The game's client of its own server and of Facebook: login, player data upload and download,
@@ -66,14 +67,30 @@ public class NetworkHost : Singleton<NetworkHost>
         mNeedCallCmds.Remove(cmd);
     }
 
+    /// <summary>
+    /// Sends the player's record, when the player has an account (a Facebook id) on the server.
+    /// </summary>
     public void UploadData()
     {
-        throw new NotImplementedException();
+        if (UserStatusManager.Instance.FBIdExsits())
+        {
+            Send("upload", PlayerData());
+        }
     }
 
+    /// <summary>
+    /// Marks the upload as due for the server loop, or sends it at once.
+    /// </summary>
     public void UploadAllUserData(bool bImmediately = true)
     {
-        throw new NotImplementedException();
+        if (bImmediately)
+        {
+            GameUpdateMain.Instance.UploadDatasImmediately();
+        }
+        else
+        {
+            StartNeedCallCmd(CmdType.UploadData);
+        }
     }
 
     /// <summary>
@@ -92,9 +109,21 @@ public class NetworkHost : Singleton<NetworkHost>
         return mHaveRemoteData;
     }
 
+    /// <summary>
+    /// Keeps the server's progress and stars when they are further than this device's, then
+    /// uploads what is kept.
+    /// </summary>
     public void AutoChooseData()
     {
-        throw new NotImplementedException();
+        if (Convert.ToInt32(mRemoteData["progress"]) > UserStatusManager.Instance.GetClearedLevel())
+        {
+            UserStatusManager.Instance.SetClearedLevel(Convert.ToInt32(mRemoteData["progress"]));
+            UserDataManager.Instance.LevelDataSave.SetLevelStarNums(mRemoteData["stars"] as List<object>);
+            UserStatusManager.Instance.SaveData();
+            UserDataManager.Instance.SaveData();
+        }
+        mHaveRemoteData = false;
+        UploadAllUserData(false);
     }
 
     public void PurchaseItem(string itemId, string receipt, Dictionary<string, string> tokens)
@@ -104,21 +133,67 @@ public class NetworkHost : Singleton<NetworkHost>
 
     public IEnumerator crFeedback(string message)
     {
-        throw new NotImplementedException();
+        Dictionary<string, object> body = new Dictionary<string, object>();
+        body["message"] = message;
+        yield return StartCoroutine(crSend("feedback", body));
     }
 
+    /// <summary>
+    /// After a level the player's record goes to the server at once, and the team panel is
+    /// refreshed from it; without an account there is no team.
+    /// </summary>
     public IEnumerator crUpdateTeamInfo()
     {
-        throw new NotImplementedException();
+        if (UserStatusManager.Instance.FBIdExsits())
+        {
+            yield return StartCoroutine(crSend("upload", PlayerData()));
+            CitrusEventManager.instance.Raise(new UpdateTeamPanelEvent());
+        }
     }
 
     #endregion
 
     #region Facebook
 
+    /// <summary>
+    /// A completed login makes the Facebook id the player's account, raises FacebookLogInEvent,
+    /// and finishes once the player's record is fetched; the first one raises the connect reward,
+    /// and place goes on with what the login was for. A cancelled or failed login changes nothing
+    /// and says so.
+    /// </summary>
     public void LoginWithFB(FacebookLogInPlace place, int param = -1)
     {
-        throw new NotImplementedException();
+        List<string> permissions = new List<string>();
+        permissions.Add("public_profile");
+        permissions.Add("user_friends");
+        FB.LogInWithReadPermissions(permissions, delegate (ILoginResult result)
+        {
+            if (!FacebookUtility.ResultValid(result))
+            {
+                GameDebug.Log("Facebook login " + (result.Cancelled ? "cancelled" : "failed: " + result.Error));
+                CitrusEventManager.instance.Raise(new ShowMessageEvent("Facebook_Login_Failed"));
+                return;
+            }
+            UserStatusManager.Instance.SetCurrentUserFBId(result.AccessToken.UserId);
+            UserStatusManager.Instance.SaveData();
+            mFinishLogIn = false;
+            mHaveFetchedData = false;
+            Send("download", new Dictionary<string, object>(), delegate (object answer)
+            {
+                OnUserData(answer);
+                mFinishLogIn = true;
+            });
+            CitrusEventManager.instance.Raise(new FacebookLogInEvent());
+            if (UserStatusManager.Instance.GetFacebookReward() == 0)
+            {
+                UserStatusManager.Instance.SetFacebookReward(1);
+                CitrusEventManager.instance.Raise(new FacebookRewardAnimationEvent());
+            }
+            if (place == FacebookLogInPlace.AskForStamina)
+            {
+                CitrusEventManager.instance.Raise(new ShowAskForStaminaEvent());
+            }
+        });
     }
 
     public bool HaveFinishLogIn()
@@ -144,32 +219,58 @@ public class NetworkHost : Singleton<NetworkHost>
     /// </summary>
     public IEnumerator UpdateImage(string url, Image image, bool bCache = true)
     {
-        throw new NotImplementedException();
+        Texture2D texture;
+        if (!mImages.TryGetValue(url, out texture))
+        {
+            WWW www = new WWW(url);
+            yield return www;
+            if (!string.IsNullOrEmpty(www.error))
+            {
+                yield break;
+            }
+            texture = www.texture;
+            if (bCache)
+            {
+                mImages[url] = texture;
+            }
+        }
+        image.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+        image.gameObject.SetActive(true);
     }
 
     public void FacebookRequestStamina(List<string> facebookIds)
     {
-        throw new NotImplementedException();
+        SendRequest(facebookIds, "askfor", StaminaObjectId, string.Empty);
     }
 
     public void FacebookRequestUnlock(List<string> facebookIds, int world)
     {
-        throw new NotImplementedException();
+        SendRequest(facebookIds, "askfor", UnlockObjectId, world.ToString());
     }
 
+    /// <summary>
+    /// Sends a heart to each friend; a friend is sent one a day (UserSocial.CouldReturnStamina).
+    /// </summary>
     public void FacebookGrantStamina(List<string> facebookIds)
     {
-        throw new NotImplementedException();
+        SendRequest(facebookIds, "send", StaminaObjectId, string.Empty);
+        UserSocialManager.Instance.SocialSave.SentStaminaIds.AddRange(facebookIds);
+        UserSocialManager.Instance.SocialSave.Save();
     }
 
     public void FacebookGrantUnlock(List<string> facebookIds, string worldId)
     {
-        throw new NotImplementedException();
+        SendRequest(facebookIds, "send", UnlockObjectId, worldId);
     }
 
+    /// <summary>
+    /// Sends a heart back to the friend udid.
+    /// </summary>
     public void ConfirmRequestStamina(string udid)
     {
-        throw new NotImplementedException();
+        List<string> ids = new List<string>();
+        ids.Add(udid);
+        FacebookGrantStamina(ids);
     }
 
     public void InviteFriends(List<string> facebookIds)
@@ -182,17 +283,44 @@ public class NetworkHost : Singleton<NetworkHost>
     /// </summary>
     public void DeleteMessage(string requestId, bool bReceiveStamina = false)
     {
-        throw new NotImplementedException();
+        if (bReceiveStamina)
+        {
+            ++pendingReceiveStaminaCount;
+        }
+        Dictionary<string, object> body = new Dictionary<string, object>();
+        body["request"] = requestId;
+        Send("delete", body, delegate (object answer)
+        {
+            if (bReceiveStamina)
+            {
+                --pendingReceiveStaminaCount;
+                UserItemManager.Instance.AddItem((int)GameItemManager.ItemType.Heart, 1);
+                CitrusEventManager.instance.Raise(new ResourceUpdateEvent());
+            }
+        });
     }
 
+    /// <summary>
+    /// Posts the feed when logged in to Facebook, else logs in first.
+    /// </summary>
     public void TryToPostFeed()
     {
-        throw new NotImplementedException();
+        if (FB.IsLoggedIn)
+        {
+            PostFeed();
+        }
+        else
+        {
+            LoginWithFB(FacebookLogInPlace.None);
+        }
     }
 
     public void PostFeed()
     {
-        throw new NotImplementedException();
+        FB.ShareLink(new Uri("https://www.facebook.com/examplegamepage"), "Come and play", string.Empty, null, delegate (IShareResult result)
+        {
+            GameDebug.Log(FacebookUtility.ResultValid(result) ? "Feed posted" : "Feed not posted: " + result.Error);
+        });
     }
 
     #endregion
@@ -201,22 +329,271 @@ public class NetworkHost : Singleton<NetworkHost>
 
     public void FetchFriends(List<string> ids)
     {
-        throw new NotImplementedException();
+        Dictionary<string, object> body = new Dictionary<string, object>();
+        body["ids"] = ids;
+        Send("players", body, delegate (object answer)
+        {
+            List<FriendInfo> friends = new List<FriendInfo>();
+            foreach (Dictionary<string, object> player in (List<object>)answer)
+            {
+                FriendInfo info = ToFriendInfo(player);
+                UserSocialManager.Instance.SocialSave.SetFriendInfo(info);
+                friends.Add(info);
+            }
+            UserSocialManager.Instance.SetWaitingFriendInfoIds(friends);
+        });
     }
 
     public void FetchFriendsScore(int levelId, List<string> friendIds)
     {
-        throw new NotImplementedException();
+        Dictionary<string, object> body = new Dictionary<string, object>();
+        body["level"] = levelId;
+        body["ids"] = friendIds;
+        Send("scores", body, delegate (object answer)
+        {
+            UserSocialManager.Instance.SocialSave.SetFriendScores(levelId.ToString(), ToScores(answer));
+        });
     }
 
+    /// <summary>
+    /// The world ranking of the level: the best 30 scores.
+    /// </summary>
     public void FetchRank(int levelId)
     {
-        throw new NotImplementedException();
+        Dictionary<string, object> body = new Dictionary<string, object>();
+        body["level"] = levelId;
+        Send("scores", body, delegate (object answer)
+        {
+            UserSocialManager.Instance.SocialSave.SetWorldScores(levelId.ToString(), ToScores(answer));
+        });
     }
 
+    /// <summary>
+    /// The sunflower ranking: the best 10 and the player's own place; the event view redraws
+    /// from it.
+    /// </summary>
     public IEnumerator crTryToGetSunFlowerScore()
     {
-        throw new NotImplementedException();
+        Dictionary<string, object> ranking = null;
+        yield return StartCoroutine(crSend("sunflower", new Dictionary<string, object>(), delegate (object answer)
+        {
+            ranking = answer as Dictionary<string, object>;
+        }));
+        rankUsers.Clear();
+        foreach (Dictionary<string, object> user in (List<object>)ranking["users"])
+        {
+            RankUser rankUser = new RankUser();
+            rankUser.facebookId = user["id"] as string;
+            rankUser.facebookName = user["name"] as string;
+            rankUser.facebookIcon = user["picture"] as string;
+            rankUser.sunflowerScore = Convert.ToInt32(user["sunflower"]);
+            rankUsers.Add(rankUser);
+        }
+        MyRank = Convert.ToInt32(ranking["rank"]);
+        lastRankTimer = UnbiasedTime.Instance.Now();
+        CitrusEventManager.instance.Raise(new RefreshRankGridEvent(false));
+    }
+
+    #endregion
+
+    #region Server
+
+    /// <summary>
+    /// The player's record on the server, as last fetched.
+    /// </summary>
+    private Dictionary<string, object> mRemoteData = null;
+
+    /// <summary>
+    /// Downloaded pictures by URL.
+    /// </summary>
+    private Dictionary<string, Texture2D> mImages = new Dictionary<string, Texture2D>();
+
+    /// <summary>
+    /// Object ids of the requests for a heart and for unlocking a world, as UIMailItem reads them.
+    /// </summary>
+    private const string StaminaObjectId = "176965022769387";
+    private const string UnlockObjectId = "1743495825970868";
+
+    /// <summary>
+    /// Seconds between two passes of the server loop.
+    /// </summary>
+    private const float ServerLoopTime = 10f;
+
+    void Start()
+    {
+        StartCoroutine(crServerLoop());
+    }
+
+    /// <summary>
+    /// Each pass sends the upload if it is due, fetches the player's record once there is an
+    /// account, the friends and the mailbox, and the infos of players the views have asked for.
+    /// </summary>
+    IEnumerator crServerLoop()
+    {
+        while (true)
+        {
+            if (mNeedCallCmds.Contains(CmdType.UploadData))
+            {
+                UploadData();
+                EndNeedCallCmd(CmdType.UploadData);
+            }
+            if (!mHaveFetchedData && UserStatusManager.Instance.FBIdExsits())
+            {
+                Send("download", new Dictionary<string, object>(), OnUserData);
+            }
+            Send("friends", new Dictionary<string, object>(), OnFriends);
+            Send("mail", new Dictionary<string, object>(), OnMail);
+            UserSocialManager.Instance.FetchWaitingFriendInfos();
+            yield return new WaitForSeconds(ServerLoopTime);
+        }
+    }
+
+    /// <summary>
+    /// Sends a command to the game server as the player, whose account is the Facebook id, and
+    /// hands the decoded answer to onAnswer.
+    /// </summary>
+    void Send(string command, Dictionary<string, object> body, Callback<object> onAnswer = null)
+    {
+        body["id"] = UserStatusManager.Instance.GetCurrentUserFBId();
+        GameServer.Request(command, MiniJSON.Json.Serialize(body), delegate (string answer)
+        {
+            if (onAnswer != null)
+            {
+                onAnswer(MiniJSON.Json.Deserialize(answer));
+            }
+        });
+    }
+
+    IEnumerator crSend(string command, Dictionary<string, object> body, Callback<object> onAnswer = null)
+    {
+        bool bAnswered = false;
+        Send(command, body, delegate (object answer)
+        {
+            if (onAnswer != null)
+            {
+                onAnswer(answer);
+            }
+            bAnswered = true;
+        });
+        while (!bAnswered)
+        {
+            yield return null;
+        }
+    }
+
+    /// <summary>
+    /// The record the server keeps of the player, which friends and rankings are made of.
+    /// </summary>
+    Dictionary<string, object> PlayerData()
+    {
+        Dictionary<string, object> data = new Dictionary<string, object>();
+        data["name"] = UserStatusManager.Instance.GetName();
+        data["picture"] = UserStatusManager.Instance.GetIconUrl();
+        data["progress"] = UserStatusManager.Instance.GetClearedLevel();
+        data["stars"] = UserDataManager.Instance.LevelDataSave.GetLevelStarNums();
+        data["scores"] = UserDataManager.Instance.LevelDataSave.GetLevelScoreList();
+        data["sunflower"] = UserStatusManager.Instance.GetTotalSunflower();
+        return data;
+    }
+
+    static FriendInfo ToFriendInfo(Dictionary<string, object> player)
+    {
+        FriendInfo info = new FriendInfo();
+        info.UDID = player["id"] as string;
+        info.Name = player["name"] as string;
+        info.Progress = Convert.ToInt32(player["progress"]);
+        foreach (object stars in (List<object>)player["stars"])
+        {
+            info.TotalStar += Convert.ToInt32(stars);
+        }
+        return info;
+    }
+
+    static List<FriendScore> ToScores(object answer)
+    {
+        List<FriendScore> scores = new List<FriendScore>();
+        foreach (Dictionary<string, object> entry in (List<object>)answer)
+        {
+            FriendScore score = new FriendScore();
+            score.UDID = entry["id"] as string;
+            score.Name = entry["name"] as string;
+            score.Score = entry["score"].ToString();
+            score.Image = entry["picture"] as string;
+            scores.Add(score);
+        }
+        return scores;
+    }
+
+    void OnUserData(object answer)
+    {
+        mRemoteData = answer as Dictionary<string, object>;
+        mHaveRemoteData = mRemoteData != null && Convert.ToInt32(mRemoteData["progress"]) != UserStatusManager.Instance.GetClearedLevel();
+        mHaveFetchedData = true;
+    }
+
+    /// <summary>
+    /// The server's friends become the friend ids, their infos and the friend list the help view
+    /// reads, in the shape of Facebook's friend list.
+    /// </summary>
+    void OnFriends(object answer)
+    {
+        UserSocial social = UserSocialManager.Instance.SocialSave;
+        social.FriendIDs.Clear();
+        social.CurrentFriendList.Clear();
+        foreach (Dictionary<string, object> player in (List<object>)answer)
+        {
+            FriendInfo info = ToFriendInfo(player);
+            social.SetFriendInfo(info);
+            social.FriendIDs.Add(info.UDID);
+
+            Dictionary<string, object> data = new Dictionary<string, object>();
+            data["url"] = player["picture"];
+            Dictionary<string, object> picture = new Dictionary<string, object>();
+            picture["data"] = data;
+            Dictionary<string, object> friend = new Dictionary<string, object>();
+            friend["id"] = info.UDID;
+            friend["name"] = info.Name;
+            friend["picture"] = picture;
+            social.CurrentFriendList.Add(friend);
+        }
+    }
+
+    /// <summary>
+    /// Requests not in the mailbox yet are added to it; those handled here were deleted on the
+    /// server already.
+    /// </summary>
+    void OnMail(object answer)
+    {
+        List<object> requests = UserSocialManager.Instance.SocialSave.RequestsList;
+        bool bNewMail = false;
+        foreach (Dictionary<string, object> mail in (List<object>)answer)
+        {
+            if (!requests.Exists((object r) => mail["id"].Equals((r as Dictionary<string, object>)["id"])))
+            {
+                requests.Add(mail);
+                bNewMail = true;
+            }
+        }
+        if (bNewMail)
+        {
+            CitrusEventManager.instance.Raise(new UpdateMailEvent());
+        }
+    }
+
+    /// <summary>
+    /// A request to friends, as Facebook's app requests carry it: askfor or send, the object (a
+    /// heart or a world's unlock) and its data.
+    /// </summary>
+    void SendRequest(List<string> facebookIds, string actionType, string objectId, string data)
+    {
+        Dictionary<string, object> target = new Dictionary<string, object>();
+        target["id"] = objectId;
+        Dictionary<string, object> request = new Dictionary<string, object>();
+        request["to"] = facebookIds;
+        request["action_type"] = actionType;
+        request["object"] = target;
+        request["data"] = data;
+        Send("request", request);
     }
 
     #endregion

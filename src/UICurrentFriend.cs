@@ -1,4 +1,4 @@
-using System;
+using PelviRio;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -22,7 +22,11 @@ public class UICurrentFriend : MonoBehaviour
     /// </summary>
     public void UpdateInformation(string name, string url, string id)
     {
-        throw new NotImplementedException();
+        nameText.text = name;
+        friendFacebookId = id;
+        // Rows start picked, as the view's check-all mark does.
+        checkMark.gameObject.SetActive(true);
+        Singleton<NetworkHost>.Instance.StartCoroutine(Singleton<NetworkHost>.Instance.UpdateImage(url, picture));
     }
 
     public string GetFriendFacebookID()

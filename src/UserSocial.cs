@@ -5,7 +5,7 @@ using PelviRio;
 /// <summary>
 /// Social data of the player: friends and their scores as fetched from the server, Facebook
 /// requests, and the in-app purchases still waiting for verification.
-/// The IAP dictionary, the asked Facebook ids and the received stamina count are saved; the
+/// The IAP dictionary, the asked Facebook ids and the hearts received and sent today are saved; the
 /// friends, scores and requests are fetched again each session.
 /// </summary>
 public class UserSocial : UserData
@@ -30,6 +30,11 @@ public class UserSocial : UserData
     public int ReceiveStaminaCount = 0;
 
     /// <summary>
+    /// Friends sent a heart today; each can be sent one a day.
+    /// </summary>
+    public List<string> SentStaminaIds = new List<string>();
+
+    /// <summary>
     /// Server ids of the player's friends.
     /// </summary>
     public List<string> FriendIDs = new List<string>();
@@ -52,6 +57,7 @@ public class UserSocial : UserData
     protected string mRequestStaminaName = "RequestStaminaFacebookIds";
     protected string mRequestUnlockName = "RequestUnlockFacebookIds";
     protected string mReceiveStaminaName = "ReceiveStaminaCount";
+    protected string mSentStaminaName = "SentStaminaIds";
 
     public UserSocial(int id)
         : base(id)
@@ -80,6 +86,11 @@ public class UserSocial : UserData
         {
             ReceiveStaminaCount = reader.Read<int>(TagWithId(mReceiveStaminaName));
         }
+
+        if (TagExists(mSentStaminaName))
+        {
+            SentStaminaIds = reader.ReadList<string>(TagWithId(mSentStaminaName));
+        }
     }
 
     public override void Write(ES2Writer writer)
@@ -88,6 +99,7 @@ public class UserSocial : UserData
         writer.Write<string>(RequestStaminaFacebookIds, TagWithId(mRequestStaminaName));
         writer.Write<string>(RequestUnlockFacebookIds, TagWithId(mRequestUnlockName));
         writer.Write(ReceiveStaminaCount, TagWithId(mReceiveStaminaName));
+        writer.Write<string>(SentStaminaIds, TagWithId(mSentStaminaName));
     }
 
     protected override string GetFileName()
@@ -103,6 +115,7 @@ public class UserSocial : UserData
         RequestStaminaFacebookIds.Clear();
         RequestUnlockFacebookIds.Clear();
         ReceiveStaminaCount = 0;
+        SentStaminaIds.Clear();
 
         FriendIDs.Clear();
         RequestsList.Clear();
@@ -128,17 +141,34 @@ public class UserSocial : UserData
         return mWorldScores.TryGetValue(levelId, out scores);
     }
 
+    public void SetFriendInfo(FriendInfo info)
+    {
+        mFriendInfos[info.UDID] = info;
+    }
+
+    public void SetFriendScores(string levelId, List<FriendScore> scores)
+    {
+        mFriendScores[levelId] = scores;
+    }
+
+    public void SetWorldScores(string levelId, List<FriendScore> scores)
+    {
+        mWorldScores[levelId] = scores;
+    }
+
     public bool CouldReturnStamina(string udid)
     {
-        throw new NotImplementedException();
+        return !SentStaminaIds.Contains(udid);
     }
 
     /// <summary>
-    /// A new day: the hearts received from friends count from zero again.
+    /// A new day: the hearts received from friends count from zero again, and every friend can be
+    /// sent a heart again.
     /// </summary>
     public void UpdatePerDay()
     {
         ReceiveStaminaCount = 0;
+        SentStaminaIds.Clear();
         Save();
     }
 

@@ -21,6 +21,7 @@ namespace Facebook.Unity
 		/// <summary>The logged-in user's token; null, since the stand-in never logs in.</summary>
 		public static AccessToken CurrentAccessToken { get; internal set; }
 		public string TokenString { get; }
+		public string UserId { get; }
 	}
 
 	public interface IResult

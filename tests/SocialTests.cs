@@ -1,0 +1,153 @@
+using System.Collections.Generic;
+using System.Linq;
+using PelviRio;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J18 Facebook (the sign-in stand-in refuses) and J19 friends, help and mail over the server stand-in.</summary>
+public class SocialTests : GameTest
+{
+	const string Refused = "CommonPopUpView/messageText: Text \"Could not connect to Facebook, try again later\"";
+	const string Ann = """{"id":"11","name":"Ann","picture":"","progress":4,"stars":[3,3],"scores":[0,900],"sunflower":30}""";
+	const string Bob = """{"id":"12","name":"Bob","picture":"","progress":6,"stars":[2],"scores":[0,1500],"sunflower":0}""";
+
+	/// <summary>A view's prefab, as the game loads its popups: hidden until shown.</summary>
+	static T Load<T>(string prefab) where T : Component
+	{
+		return GameAssetManager.LoadUIGameObject("Menu/" + prefab, false).GetComponent<T>();
+	}
+
+	static int Coins { get { return UserItemManager.Instance.GetCount(1); } }
+
+	/// <summary>The loading scene and what its loading does before the menu (J4): game data, the player's items, the server client.</summary>
+	static void StartGame()
+	{
+		Player.LoadScene("GameInitLoading");
+		GDEDataManagerEx.InitData("assets/abbundlesource/gde_data");
+		UserItemManager.Instance.ForceRefresh();
+		UserStatusManager.Instance.RefreshStatus();
+		Assert.NotNull(NetworkHost.Instance);
+		new GameObject("GameSoundManager").AddComponent<GameSoundManager>();
+		Player.Wait(1f);
+	}
+
+	[Fact]
+	public void ConnectingToFacebookIsRefusedWithoutReward()
+	{
+		StartGame();
+		int coins = Coins;
+		UIFBConnectView view = Load<UIFBConnectView>("FBConnectView");
+		view.Show();
+		Player.Wait(1f);
+		Assert.Equal("called UIFBConnectView.SignIn", Player.Click("UIFBConnectView.SignIn"));
+		Player.Wait(1f);
+		Assert.Contains(Refused, Player.Show());
+		Assert.True(view.gameObject.activeSelf);
+		Assert.False(NetworkHost.Instance.HaveFinishLogIn());
+		Assert.Equal(coins, Coins);
+		Assert.Equal(0, UserStatusManager.Instance.GetFacebookReward());
+	}
+
+	[Fact]
+	public void TriggerRefusesLikeIsKeptForTheNextStartAndTheRewardButtonPaysOnce()
+	{
+		StartGame();
+		int coins = Coins;
+		UIFacebookTriggerView trigger = Load<UIFacebookTriggerView>("FacebookTriggerView");
+		trigger.Show();
+		Player.Wait(1f);
+		Assert.Contains("FacebookTriggerView(Clone)/earning: Text \"+200\"", Player.Show());
+		Player.Click("UIFacebookTriggerView.LogIn");
+		Player.Wait(1f);
+		Assert.Contains(Refused, Player.Show());
+		Assert.True(trigger.gameObject.activeSelf);
+		Assert.Equal(coins, Coins);
+
+		List<string> log = new List<string>();
+		Application.logMessageReceived += (message, trace, type) => log.Add(message);
+		Load<UIFBLikeView>("FBLikeView").Show();
+		Player.Wait(1f);
+		Player.Click("UIFBLikeView.ShowFBPage");
+		Assert.Contains("OpenURL https://www.facebook.com/examplegamepage", log);
+		Assert.Equal(100, UserStatusManager.Instance.GetFBLikeReward());
+		Assert.Equal(coins, Coins);
+
+		// What a completed login raises once (reward state 0 to 1): the button pays and marks it paid.
+		GameObject button = new GameObject("FacebookButton");
+		button.AddComponent<UIFacebookTriggerButton>();
+		CitrusEventManager.instance.Raise(new FacebookRewardAnimationEvent());
+		Assert.Equal(coins + 200, Coins);
+		Assert.Equal(2, UserStatusManager.Instance.GetFacebookReward());
+	}
+
+	[Fact]
+	public void FriendsViewOpensEmptyThenListsTheServersFriendsWhoCanBeAskedForLives()
+	{
+		StartGame();
+		UIFriendsView view = Load<UIFriendsView>("FriendsView");
+		view.Show(2);
+		Player.Wait(4f);
+		Assert.DoesNotContain("friendPrefab", Player.Show());
+		view.Close();
+
+		GameServer.AddFriend(Ann);
+		GameServer.AddFriend(Bob);
+		Player.Wait(10f);
+		view.Show(1);
+		Player.Wait(4f);
+		string[] rows = Player.Show().Split('\n').Where(l => l.Contains("friendRankGrid/")).Select(l => l.Substring(l.LastIndexOf("(Clone)/") + 8).Trim()).ToArray();
+		Assert.Equal(new[] { "img: Image", "nameText: Text \"Bob\"", "gameScore: Text \"1500\"", "bRank: Text \"1\"",
+			"img: Image", "nameText: Text \"Ann\"", "gameScore: Text \"900\"", "bRank: Text \"2\"" }, rows);
+
+		UIFriendHelpView help = Load<UIFriendHelpView>("FriendHelpView");
+		help.UpdateWithMode(UIFriendHelpView.FriendHelpMode.AskForStamina);
+		help.CommonPopupShow();
+		Player.Wait(1f);
+		Assert.Contains("grid/currentFriendPrefab(Clone)/nameText: Text \"Bob\"", Player.Show());
+		Player.Click("UIFriendHelpView.SendRequest");
+		Player.Wait(1f);
+		Assert.Equal("request {\"to\":[\"11\",\"12\"],\"action_type\":\"askfor\",\"object\":{\"id\":\"176965022769387\"},\"data\":\"\",\"id\":\"\"}", Assert.Single(GameServer.Sent));
+		Assert.Equal(new[] { "11", "12" }, UserSocialManager.Instance.SocialSave.RequestStaminaFacebookIds);
+
+		// The event's sunflower ranking has the players with sunflowers; the player has no account, so no place.
+		NetworkHost.Instance.StartCoroutine(NetworkHost.Instance.crTryToGetSunFlowerScore());
+		Player.Wait(1f);
+		Assert.Equal("Ann", Assert.Single(NetworkHost.Instance.rankUsers).facebookName);
+		Assert.Equal(-1, NetworkHost.Instance.MyRank);
+		Assert.DoesNotContain(Engine.Errors, e => e.TargetSite.DeclaringType != typeof(GameInitLoading) && e.TargetSite.DeclaringType != typeof(GameAssetManager));
+	}
+
+	[Fact]
+	public void AcceptedMailGivesItsLifeAndAnAskIsAnsweredOnceADay()
+	{
+		GameServer.AddMail("""{"id":"m1","from":{"id":"11","name":"Ann"},"object":{"id":"176965022769387"},"action_type":"send"}""");
+		GameServer.AddMail("""{"id":"m2","from":{"id":"12","name":"Bob"},"object":{"id":"176965022769387"},"action_type":"askfor"}""");
+		StartGame();
+		UserItemManager.Instance.TryRemoveItem(4, 1);
+		int lives = UserItemManager.Instance.GetCount(4);
+		UIFriendMailView mail = Load<UIFriendMailView>("FriendMailView");
+		mail.gameObject.SetActive(true);
+		Player.Wait(1f);
+		string shown = Player.Show();
+		Assert.Contains("grid/mailItem(Clone)/nameText: Text \"Ann sent you a life\"", shown);
+		Assert.Contains("grid/mailItem(Clone)/nameText: Text \"Bob asks you for a life\"", shown);
+
+		mail.grid.GetChild(0).GetComponent<UIMailItem>().OnConfirmBtn();
+		Assert.Equal(1, NetworkHost.Instance.pendingReceiveStaminaCount);
+		Player.Wait(1f);
+		Assert.Equal(lives + 1, UserItemManager.Instance.GetCount(4));
+		Assert.Equal(0, NetworkHost.Instance.pendingReceiveStaminaCount);
+		Assert.Equal(1, UserSocialManager.Instance.SocialSave.ReceiveStaminaCount);
+		Assert.DoesNotContain("Ann", Player.Show());
+
+		mail.grid.GetChild(0).GetComponent<UIMailItem>().OnConfirmBtn();
+		Player.Wait(1f);
+		Assert.StartsWith("request {\"to\":[\"12\"],\"action_type\":\"send\"", Assert.Single(GameServer.Sent));
+		Assert.False(mail.nonEmptyGroup.activeSelf);
+		Assert.True(mail.emptyGroup.activeSelf);
+		Assert.False(UserSocialManager.Instance.SocialSave.CouldReturnStamina("12"));
+		UserSocialManager.Instance.UpdatePerDay();
+		Assert.True(UserSocialManager.Instance.SocialSave.CouldReturnStamina("12"));
+		Assert.Equal(0, UserSocialManager.Instance.SocialSave.ReceiveStaminaCount);
+	}
+}
