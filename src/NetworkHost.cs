@@ -50,9 +50,18 @@ public class NetworkHost : Singleton<NetworkHost>
     private bool mHaveFetchedData = false;
     private bool mHaveRemoteData = false;
 
+    /// <summary>
+    /// Starts the store with the game's products and the Facebook SDK.
+    /// </summary>
     public void Init()
     {
-        throw new NotImplementedException();
+        iapController = new UnityIAPController();
+        FB.Init(OnFBInitComplete);
+    }
+
+    void OnFBInitComplete()
+    {
+        FB.ActivateApp();
     }
 
     #region Commands
