@@ -19,33 +19,34 @@ public class SocialTests : GameTest
 
 	static int Coins { get { return UserItemManager.Instance.GetCount(1); } }
 
-	/// <summary>The loading scene and what its loading does before the menu (J4): game data, the player's items, the server client.</summary>
-	static void StartGame()
+	/// <summary>The game starts (with this many levels cleared) and its start-up popups have come up.</summary>
+	static void StartGame(int clearedLevels = 0)
 	{
+		UserStatus status = new UserStatus(0);
+		status.Status[(int)UserStatus.StatusType.MainLevel] = clearedLevels;
+		status.Save();
 		Player.LoadScene("GameInitLoading");
-		GDEDataManagerEx.InitData("assets/abbundlesource/gde_data");
-		UserItemManager.Instance.ForceRefresh();
-		UserStatusManager.Instance.RefreshStatus();
-		Assert.NotNull(NetworkHost.Instance);
-		new GameObject("GameSoundManager").AddComponent<GameSoundManager>();
-		Player.Wait(1f);
+		Player.Wait(8f);
 	}
 
 	[Fact]
 	public void ConnectingToFacebookIsRefusedWithoutReward()
 	{
-		StartGame();
+		// From five levels cleared on, the start offers to connect, once.
+		StartGame(5);
 		int coins = Coins;
-		UIFBConnectView view = Load<UIFBConnectView>("FBConnectView");
-		view.Show();
-		Player.Wait(1f);
 		Assert.Equal("called UIFBConnectView.SignIn", Player.Click("UIFBConnectView.SignIn"));
 		Player.Wait(1f);
 		Assert.Contains(Refused, Player.Show());
-		Assert.True(view.gameObject.activeSelf);
+		Player.Click("CommonPopUpView/closeButton");
+		Assert.Equal("called UIFBConnectView.Close", Player.Click("UIFBConnectView.Close"));
+		Player.Wait(1f);
+		Assert.Equal("no active UIFBConnectView", Player.Click("UIFBConnectView.SignIn"));
 		Assert.False(NetworkHost.Instance.HaveFinishLogIn());
 		Assert.Equal(coins, Coins);
 		Assert.Equal(0, UserStatusManager.Instance.GetFacebookReward());
+		Assert.Equal(1, UserStatusManager.Instance.GetFacebookConnectTime());
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -64,13 +65,27 @@ public class SocialTests : GameTest
 		Assert.Equal(coins, Coins);
 
 		List<string> log = new List<string>();
-		Application.logMessageReceived += (message, trace, type) => log.Add(message);
+		Application.LogCallback logged = (message, trace, type) => log.Add(message);
+		Application.logMessageReceived += logged;
 		Load<UIFBLikeView>("FBLikeView").Show();
 		Player.Wait(1f);
 		Player.Click("UIFBLikeView.ShowFBPage");
+		Application.logMessageReceived -= logged;
 		Assert.Contains("OpenURL https://www.facebook.com/examplegamepage", log);
 		Assert.Equal(100, UserStatusManager.Instance.GetFBLikeReward());
 		Assert.Equal(coins, Coins);
+
+		// Once the status is saved (the like view leaves that to the game's next save), the like is paid at the next start, once.
+		UserStatusManager.Instance.SaveData();
+		Restart();
+		Player.LoadScene("GameInitLoading");
+		Player.Wait(8f);
+		Assert.Equal(coins + 100, Coins);
+		Restart();
+		Player.LoadScene("GameInitLoading");
+		Player.Wait(8f);
+		Assert.Equal(coins + 100, Coins);
+		coins = Coins;
 
 		// What a completed login raises once (reward state 0 to 1): the button pays and marks it paid.
 		GameObject button = new GameObject("FacebookButton");
@@ -114,7 +129,7 @@ public class SocialTests : GameTest
 		Player.Wait(1f);
 		Assert.Equal("Ann", Assert.Single(NetworkHost.Instance.rankUsers).facebookName);
 		Assert.Equal(-1, NetworkHost.Instance.MyRank);
-		Assert.DoesNotContain(Engine.Errors, e => e.TargetSite.DeclaringType != typeof(GameInitLoading) && e.TargetSite.DeclaringType != typeof(GameAssetManager));
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -123,6 +138,8 @@ public class SocialTests : GameTest
 		GameServer.AddMail("""{"id":"m1","from":{"id":"11","name":"Ann"},"object":{"id":"176965022769387"},"action_type":"send"}""");
 		GameServer.AddMail("""{"id":"m2","from":{"id":"12","name":"Bob"},"object":{"id":"176965022769387"},"action_type":"askfor"}""");
 		StartGame();
+		// A life is spent (the refill timer starts from now, as when a level costs one).
+		UserStatusManager.Instance.ResetTicks(UserStatus.StatusType.StaminaTicksUTC);
 		UserItemManager.Instance.TryRemoveItem(4, 1);
 		int lives = UserItemManager.Instance.GetCount(4);
 		UIFriendMailView mail = Load<UIFriendMailView>("FriendMailView");
@@ -144,6 +161,9 @@ public class SocialTests : GameTest
 		Player.Wait(1f);
 		Assert.StartsWith("request {\"to\":[\"12\"],\"action_type\":\"send\"", Assert.Single(GameServer.Sent));
 		Assert.False(mail.nonEmptyGroup.activeSelf);
+		Assert.True(mail.emptyGroup.activeSelf);
+		// Handled mail is gone from the server too: the next fetch brings nothing back.
+		Player.Wait(10f);
 		Assert.True(mail.emptyGroup.activeSelf);
 		Assert.False(UserSocialManager.Instance.SocialSave.CouldReturnStamina("12"));
 		UserSocialManager.Instance.UpdatePerDay();
