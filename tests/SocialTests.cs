@@ -96,7 +96,7 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void FriendsViewOpensEmptyThenListsTheServersFriendsWhoCanBeAskedForLives()
+	public void FriendsViewOpensEmptyThenListsTheServersFriendsWhoCanBeAskedToUnlockAWorld()
 	{
 		StartGame();
 		UIFriendsView view = Load<UIFriendsView>("FriendsView");
@@ -114,15 +114,16 @@ public class SocialTests : GameTest
 		Assert.Equal(new[] { "img: Image", "nameText: Text \"Bob\"", "gameScore: Text \"1500\"", "bRank: Text \"1\"",
 			"img: Image", "nameText: Text \"Ann\"", "gameScore: Text \"900\"", "bRank: Text \"2\"" }, rows);
 
-		UIFriendHelpView help = Load<UIFriendHelpView>("FriendHelpView");
-		help.UpdateWithMode(UIFriendHelpView.FriendHelpMode.AskForStamina);
-		help.CommonPopupShow();
+		// On the map, a world's unlock asks the friends, all picked.
+		Player.LoadScene("GameMenuMain");
+		Player.Wait(1f);
+		Player.Click("GameMenuMain.ShowUnlockWorldView", "0");
 		Player.Wait(1f);
 		Assert.Contains("grid/currentFriendPrefab(Clone)/nameText: Text \"Bob\"", Player.Show());
 		Player.Click("UIFriendHelpView.SendRequest");
 		Player.Wait(1f);
-		Assert.Equal("request {\"to\":[\"11\",\"12\"],\"action_type\":\"askfor\",\"object\":{\"id\":\"176965022769387\"},\"data\":\"\",\"id\":\"\"}", Assert.Single(GameServer.Sent));
-		Assert.Equal(new[] { "11", "12" }, UserSocialManager.Instance.SocialSave.RequestStaminaFacebookIds);
+		Assert.Equal("request {\"to\":[\"11\",\"12\"],\"action_type\":\"askfor\",\"object\":{\"id\":\"1743495825970868\"},\"data\":\"2\",\"id\":\"\"}", Assert.Single(GameServer.Sent));
+		Assert.Equal(new[] { "11", "12" }, UserSocialManager.Instance.SocialSave.RequestUnlockFacebookIds);
 
 		// The event's sunflower ranking has the players with sunflowers; the player has no account, so no place.
 		NetworkHost.Instance.StartCoroutine(NetworkHost.Instance.crTryToGetSunFlowerScore());
