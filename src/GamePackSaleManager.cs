@@ -27,15 +27,44 @@ public class GamePackSaleManager : GameDataManager
         PackSaleDic = LoadDic<GameDataPackSale>(Schema);
     }
 
-    /// <summary>Whether the player may be offered a pack sale now.</summary>
+    /// <summary>Whether the player may be offered a pack sale now: from the level (array 4) on
+    /// which the menu shows the pack sale button.</summary>
     public static bool CanHavePack()
     {
-        throw new NotImplementedException();
+        int minLevel = (GameArrayManager.Instance.ArrayDic[4] as GameDataArray).Value[0];
+        return UserStatusManager.Instance.GetClearedLevel() >= minLevel;
     }
 
-    /// <summary>The offer running now, or null.</summary>
+    /// <summary>The offer running now, or null. When no offer has been shown yet (id -1), the
+    /// first one starts now; an offer ends Duration hours after its start, or when bought (its tick
+    /// turned negative).</summary>
     public GameDataPackSale GetCurrentPackSale()
     {
-        throw new NotImplementedException();
+        DateTime now = UnbiasedTime.Instance.Now();
+        int id = UserStatusManager.Instance.GetLastPackSaleId();
+        if (id == -1)
+        {
+            GameDataPackSale first = null;
+            foreach (GameDataPackSale record in PackSaleDic.Values)
+            {
+                if (first == null || record.Id < first.Id)
+                {
+                    first = record;
+                }
+            }
+            if (first != null)
+            {
+                UserStatusManager.Instance.SetLastPackSaleId(first.Id);
+                UserStatusManager.Instance.SetLastPackSaleTick(now.Ticks);
+            }
+            return first;
+        }
+        GameDataPackSale sale = Find<GameDataPackSale>(PackSaleDic, id);
+        long tick = UserStatusManager.Instance.GetLastPackSaleTick();
+        if (sale == null || tick <= 0 || new DateTime(tick).AddHours(sale.Duration) <= now)
+        {
+            return null;
+        }
+        return sale;
     }
 }

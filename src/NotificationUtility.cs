@@ -27,6 +27,8 @@ public class NotificationUtility
     /// </summary>
     public void ResetAllNotification()
     {
-        throw new NotImplementedException();
+        // A desktop player has no local notification service, so nothing is cancelled or
+        // scheduled; the reset is logged with the player's notification setting.
+        GameDebug.Log("Notifications reset (" + (UserStatusManager.Instance.GetNotificationToggle() ? "on" : "off") + "): no local notifications on this player");
     }
 }

@@ -562,7 +562,7 @@ public class UserSocialManager
         }
         if(rewards[2] > 0)
         {
-            PelviRio.CitrusEventManager.instance.Raise(new ShowUnlimitedViewEvent(rewards[2]));
+            PelviRio.CitrusEventManager.instance.Raise(new ShowUnlimitedViewEvent(rewards[2] / 60));
         }
         else
         {

@@ -966,6 +966,11 @@ public class UserStatusManager
         throw new NotImplementedException();
     }
 
+    public int GetLastPackSaleId()
+    {
+        return (int)GetStatus(UserStatus.StatusType.LastPackSaleId);
+    }
+
     public void SetLastPackSaleId(int id)
     {
         SetStatus(UserStatus.StatusType.LastPackSaleId, id);
