@@ -30,6 +30,17 @@ public class ShopTests : GameTest
 		NetworkHost.Instance.iapController = new UnityIAPController();
 	}
 
+	/// <summary>What the game logged while the action ran.</summary>
+	static string Logged(Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { action(); }
+		finally { Console.SetOut(console); }
+		return log.ToString();
+	}
+
 	static int Coins { get { return UserItemManager.Instance.GetCount(UserItemManager.diamondId); } }
 
 	/// <summary>Only the gaps of other jobs' paths may have thrown.</summary>
@@ -145,5 +156,53 @@ public class ShopTests : GameTest
 		UserStatusManager.Instance.SetLastPackSaleId(2);
 		UserStatusManager.Instance.SetLastPackSaleTick(-DateTime.Now.Ticks);
 		Assert.Null(sales.GetCurrentPackSale());
+	}
+
+	[Fact]
+	public void AnAdForFreeCoinsAddsTwentyCoins()
+	{
+		OpenMenu();
+		// The view the menu offers after the day's login bonus.
+		UIFreeCoinView view = GameAssetManager.LoadGameObject("UI/Menu/FreeCoinView").GetComponent<UIFreeCoinView>();
+		view.Show();
+		Player.Wait(1f);
+		Assert.Equal("called UIFreeCoinView.WatchAd", Player.Click("UIFreeCoinView.WatchAd"));
+		Player.Wait(1f);
+		Assert.Equal(45, Coins);
+		Assert.Equal(45, new UserItem(0).GetUserItemNumber(UserItemManager.diamondId));
+		Assert.False(view.gameObject.activeSelf);
+		AssertNoErrorsButOthers();
+	}
+
+	[Fact]
+	public void InterstitialsKeepTheirPaceAndTheOtherAdsReachTheirPlaces()
+	{
+		OpenMenu();
+		string Quit() => Logged(() => { Player.Click("GameInitLoading.PressShopDiamond"); Player.Wait(1f); Player.Click("UIDiamondView.Close"); Player.Wait(1f); });
+		// Without the remote config the shop offers no coins for an ad.
+		Player.Click("GameInitLoading.PressShopDiamond");
+		Player.Wait(1f);
+		Assert.False(UnityEngine.Object.FindObjectOfType<UIDiamondView>().adGroup.activeSelf);
+		Player.Click("UIDiamondView.Close");
+		Player.Wait(1f);
+		// None before level 10; then one, and no other within the two minutes after it closed.
+		Assert.DoesNotContain("interstitial quitShop_inter shown", Quit());
+		UserStatusManager.Instance.SetClearedLevel(10);
+		Assert.Contains("interstitial quitShop_inter shown", Quit());
+		Assert.DoesNotContain("interstitial quitShop_inter shown", Quit());
+
+		// A rewarded video for +5 moves raises the game's event; the panel of the ad SDK's test scene shows one too.
+		int plusFive = 0;
+		CitrusEventManager.instance.AddListener<PlusFiveVideoEvent>(e => plusFive++);
+		AdsUtility.Instance.TryToShowRewarded("plusFive_video", AdsUtility.AdLocation.PlusFive);
+		Player.Wait(1f);
+		Assert.Equal(1, plusFive);
+		GameObject panel = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UpltvTest"));
+		panel.AddComponent<UpltvTest>()._isDebug = true;
+		Player.Wait(0.1f);
+		string log = Logged(() => { Player.Click("_btn"); Player.Click("_btnGetArgs"); Player.Wait(1f); });
+		Assert.Contains("onUPRewardDidGivenCallbackadNamereward given", log);
+		Assert.Contains("==> onBtnGetABConfig_Click:{}", log);
+		AssertNoErrorsButOthers();
 	}
 }
