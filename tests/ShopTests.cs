@@ -205,4 +205,23 @@ public class ShopTests : GameTest
 		Assert.Contains("==> onBtnGetABConfig_Click:{}", log);
 		AssertNoErrorsButOthers();
 	}
+
+	[Fact]
+	public void AShortVisitToTheShopIsReportedToTheTrackers()
+	{
+		OpenMenu();
+		string log = Logged(() =>
+		{
+			Player.Click("GameInitLoading.PressShopDiamond");
+			Player.Wait(1f);
+			Player.Click("UIDiamondView.Close");
+			Player.Wait(1f);
+		});
+		foreach (string line in new[] { "UPTrace key:ClickInteractionItem {ItemID=4}", "AppsFlyer stand-in: event ClickInteractionItem {ItemID=4}",
+			"UPTrace key:EnterShop {G=0, S=store, M=, F=0}", "AppsFlyer stand-in: event EnterShop {G=0, S=store, M=, F=0}", "BI event:link_iap",
+			"BI event:shop_stay press_purchase=False finish_purchase=False seconds=", "UPTrace key:ExceptionEnterShop {G=0, S=store, M=, F=0, T=",
+			"AppsFlyer stand-in: event ExceptionEnterShop {G=0, S=store, T=" })
+			Assert.Contains(line, log);
+		AssertNoErrorsButOthers();
+	}
 }
