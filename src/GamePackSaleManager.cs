@@ -27,12 +27,11 @@ public class GamePackSaleManager : GameDataManager
         PackSaleDic = LoadDic<GameDataPackSale>(Schema);
     }
 
-    /// <summary>Whether the player may be offered a pack sale now: from the level (array 4) on
-    /// which the menu shows the pack sale button.</summary>
+    /// <summary>Whether the player may be offered a pack sale now: from the level in array 4 on,
+    /// as the loading scene starts the pack sale button.</summary>
     public static bool CanHavePack()
     {
-        int minLevel = (GameArrayManager.Instance.ArrayDic[4] as GameDataArray).Value[0];
-        return UserStatusManager.Instance.GetClearedLevel() >= minLevel;
+        return UserStatusManager.Instance.GetClearedLevel() >= (GameArrayManager.Instance.ArrayDic[4] as GameDataArray).Value[0];
     }
 
     /// <summary>The offer running now, or null. When no offer has been shown yet (id -1), the

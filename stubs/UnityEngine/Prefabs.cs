@@ -1,7 +1,7 @@
 // Values a scene or prefab would set and no code sets: Resources/Prefabs/<scene or prefab path>.json
 // holds objects by their path under the root ("" is the root), each with its components and their
 // field values. A value "@a/b" refers to the object at that path (or its component of the field's type);
-// another text given to a GameObject or component field is the path of a prefab loaded with Resources.Load.
+// any other string given to an object field is a prefab, loaded from that Resources path.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -75,8 +75,7 @@ namespace UnityEngine
 				GameObject go = At(root, value.GetString().Substring(1));
 				return type == typeof(GameObject) ? go : go.GetComponent(type);
 			}
-			if (value.ValueKind == JsonValueKind.String && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
-				return Resources.Load(value.GetString(), type);
+			if (value.ValueKind == JsonValueKind.String && typeof(Object).IsAssignableFrom(type)) return Resources.Load(value.GetString(), type);
 			if (type.IsEnum) return value.ValueKind == JsonValueKind.String ? Enum.Parse(type, value.GetString()) : Enum.ToObject(type, value.GetInt32());
 			if (type.IsArray)
 			{
