@@ -11,23 +11,15 @@ public class ShopTests : GameTest
 {
 	const string Shop = "GameInitLoading/root/DiamondView/";
 
-	/// <summary>The menu with the data loaded and the store made, as the start gives them (J4, and
-	/// NetworkHost.Init for the store); the store answers a frame later.</summary>
-	static void OpenMenu(bool makeStore = true)
+	/// <summary>A save with these status values, then the start up to the menu and its popups.</summary>
+	static void StartWith(params (UserStatus.StatusType type, long value)[] values)
 	{
-		GDEDataManagerEx.InitData("assets/abbundlesource/gde_data");
+		UserStatus status = new UserStatus(0);
+		foreach ((UserStatus.StatusType type, long value) in values)
+			status.Status[(int)type] = value;
+		status.Save();
 		Player.LoadScene("GameInitLoading");
-		Player.Wait(0.5f);
-		UserItemManager.Instance.ForceRefresh();
-		UserStatusManager.Instance.RefreshStatus();
-		if (makeStore)
-			MakeStore();
-		Player.Wait(0.5f);
-	}
-
-	static void MakeStore()
-	{
-		NetworkHost.Instance.iapController = new UnityIAPController();
+		Player.Wait(8f);
 	}
 
 	/// <summary>What the game logged while the action ran.</summary>
@@ -47,13 +39,13 @@ public class ShopTests : GameTest
 	static void AssertNoErrorsButOthers()
 	{
 		Assert.All(Engine.Errors, e => Assert.Contains(e.TargetSite.DeclaringType.Name + "." + e.TargetSite.Name,
-			new[] { "RewardUtility.GetReward", "GameAssetManager.GetBundleLoadingState", "NetworkHost.UploadAllUserData" }));
+			new[] { "NetworkHost.UploadAllUserData" }));
 	}
 
 	[Fact]
 	public void TheShopListsItsProductsAndAnUnpaidPurchaseEndsInTheFailure()
 	{
-		OpenMenu();
+		StartWith();
 		Player.Click("GameInitLoading.PressShopDiamond");
 		Player.Wait(1f);
 		string shown = Player.Show();
@@ -77,10 +69,10 @@ public class ShopTests : GameTest
 	public void APurchaseBeforeTheStoreIsReadyFailsAndAPaidOneIsGrantedWhenTheReceiptServerIsUnreachable()
 	{
 		// The store answers a frame after it is made: a purchase before that fails as the code says.
-		OpenMenu(false);
+		StartWith();
 		Player.Click("GameInitLoading.PressShopDiamond");
 		Player.Wait(1f);
-		MakeStore();
+		NetworkHost.Instance.iapController = new UnityIAPController();
 		Assert.StartsWith("clicked", Player.Click("cellPrefab(Clone)"));
 		Assert.Equal(1, UserStatusManager.Instance.GetFailPurchaseCount());
 		Assert.Empty(UserSocialManager.Instance.SocialSave.VerityIAPDic);
@@ -110,11 +102,19 @@ public class ShopTests : GameTest
 	[Fact]
 	public void ThePackSaleAndTheWeeklyCardShowTheirOffersAndEndUnpaid()
 	{
-		OpenMenu();
-		UserStatusManager.Instance.SetClearedLevel(12);
-		Player.Click("UIPackSale.StartToUpdate");
-		Assert.Matches("GameInitLoading/PackSaleButton/timer: Text \"[0-2][0-9]:[0-5][0-9]:[0-5][0-9]\"", Player.Show());
-		Player.Click("UIPackSale.OnClick");
+		// Level 12 on, with no lives and too few coins for one, the menu's refill offers the pack
+		// sale (the Facebook offer of the start-up was seen before).
+		StartWith((UserStatus.StatusType.MainLevel, 12), (UserStatus.StatusType.StaminaTicksUTC, DateTime.UtcNow.Ticks),
+			(UserStatus.StatusType.FacebookConnectTime, 1));
+		Player.Click("Claim");
+		Player.Wait(1f);
+		Player.Click("UIFreeCoinView.Close");
+		Player.Wait(1f);
+		UserItemManager.Instance.TryRemoveItem(4, 5);
+		UserItemManager.Instance.TryRemoveItem(1, 35);
+		Player.Click("GameInitLoading.ShowRestoreLifeView", "True");
+		Player.Wait(1f);
+		Player.Click("UIRestoreLifeView.PurchaseLife");
 		Player.Wait(1f);
 		string shown = Player.Show();
 		foreach (string text in new[] { "originalPrice: Text \"$4.99\"", "discountPrice: Text \"60%\"", "coinCount: Text \"300\"",
@@ -134,14 +134,14 @@ public class ShopTests : GameTest
 		Player.Click("UIWeeklyCardSaleView.OnPurchase");
 		Player.Wait(1f);
 		Assert.Equal(2, UserStatusManager.Instance.GetFailPurchaseCount());
-		Assert.Equal(25, Coins);
+		Assert.Equal(10, Coins);
 		AssertNoErrorsButOthers();
 	}
 
 	[Fact]
 	public void APackSaleRunsFromItsLevelUntilItEndsOrIsBought()
 	{
-		OpenMenu();
+		StartWith();
 		GamePackSaleManager sales = GamePackSaleManager.Instance;
 		UserStatusManager.Instance.SetClearedLevel(11);
 		Assert.False(GamePackSaleManager.CanHavePack());
@@ -161,23 +161,29 @@ public class ShopTests : GameTest
 	[Fact]
 	public void AnAdForFreeCoinsAddsTwentyCoins()
 	{
-		OpenMenu();
-		// The view the menu offers after the day's login bonus.
-		UIFreeCoinView view = GameAssetManager.LoadGameObject("UI/Menu/FreeCoinView").GetComponent<UIFreeCoinView>();
-		view.Show();
-		Player.Wait(1f);
-		Assert.Equal("called UIFreeCoinView.WatchAd", Player.Click("UIFreeCoinView.WatchAd"));
+		// The menu offers the ad after the day's login bonus (level 10 on): 20 coins over its 20.
+		StartWith((UserStatus.StatusType.MainLevel, 10));
+		Player.Click("Claim");
 		Player.Wait(1f);
 		Assert.Equal(45, Coins);
-		Assert.Equal(45, new UserItem(0).GetUserItemNumber(UserItemManager.diamondId));
-		Assert.False(view.gameObject.activeSelf);
+		Assert.Equal("called UIFreeCoinView.WatchAd", Player.Click("UIFreeCoinView.WatchAd"));
+		Player.Wait(1f);
+		Assert.Equal(65, Coins);
+		Assert.Equal(65, new UserItem(0).GetUserItemNumber(UserItemManager.diamondId));
+		Assert.DoesNotContain("FreeCoinView", Player.Show());
+
+		// Back on the menu the same day: no second offer.
+		Player.LoadScene("GameInitLoading");
+		Player.Wait(8f);
+		Assert.Equal("no active UIFreeCoinView", Player.Click("UIFreeCoinView.WatchAd"));
+		Assert.Equal(65, Coins);
 		AssertNoErrorsButOthers();
 	}
 
 	[Fact]
 	public void InterstitialsKeepTheirPaceAndTheOtherAdsReachTheirPlaces()
 	{
-		OpenMenu();
+		StartWith();
 		string Quit() => Logged(() => { Player.Click("GameInitLoading.PressShopDiamond"); Player.Wait(1f); Player.Click("UIDiamondView.Close"); Player.Wait(1f); });
 		// Without the remote config the shop offers no coins for an ad.
 		Player.Click("GameInitLoading.PressShopDiamond");
@@ -209,7 +215,7 @@ public class ShopTests : GameTest
 	[Fact]
 	public void AShortVisitToTheShopIsReportedToTheTrackers()
 	{
-		OpenMenu();
+		StartWith();
 		string log = Logged(() =>
 		{
 			Player.Click("GameInitLoading.PressShopDiamond");
