@@ -23,7 +23,7 @@ public class CommonPopupsTests : GameTest
 	/// <summary>Only the start path's own gaps (J4) may have thrown.</summary>
 	static void AssertNoErrorsButTheStartPath()
 	{
-		Assert.All(Engine.Errors, e => Assert.Contains(e.TargetSite.DeclaringType.Name + "." + e.TargetSite.Name, new[] { "GameInitLoading.Start", "RewardUtility.GetReward", "GameAssetManager.GetBundleLoadingState" }));
+		Assert.All(Engine.Errors, e => Assert.Contains(e.TargetSite.DeclaringType.Name + "." + e.TargetSite.Name, new[] { "GameInitLoading.Start", "GameAssetManager.GetBundleLoadingState" }));
 	}
 
 	[Fact]
