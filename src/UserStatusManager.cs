@@ -90,9 +90,13 @@ public class UserStatusManager
         return Status.Status[(int)type];
     }
 
+    /// <summary>
+    /// Saves soon after the value changes, as UserItemManager does, so a restart keeps it.
+    /// </summary>
     private void SetStatus(UserStatus.StatusType type, long value)
     {
         Status.Status[(int)type] = value;
+        Status.Save();
     }
 
     #region Current user

@@ -85,7 +85,8 @@ public class StartTests : GameTest
 		Player.Wait(1f);
 		Assert.DoesNotContain("LoginBonusView", Player.Show());
 
-		// Back on the menu the same day, no second gift.
+		// The game quit and started again the same day: no second gift.
+		Restart();
 		Player.LoadScene("GameInitLoading");
 		Player.Wait(8f);
 		Assert.DoesNotContain("LoginBonusView", Player.Show());
