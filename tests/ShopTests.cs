@@ -1,0 +1,233 @@
+using System;
+using System.IO;
+using System.Linq;
+using PelviRio;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using Xunit;
+
+/// <summary>J14 to J17: the coin shop, pack sales and the weekly card, rewarded ads, tracking.</summary>
+public class ShopTests : GameTest
+{
+	const string Shop = "GameInitLoading/root/DiamondView/";
+
+	/// <summary>A save with these status values, then the start up to the menu and its popups.</summary>
+	static void StartWith(params (UserStatus.StatusType type, long value)[] values)
+	{
+		UserStatus status = new UserStatus(0);
+		foreach ((UserStatus.StatusType type, long value) in values)
+			status.Status[(int)type] = value;
+		status.Save();
+		Player.LoadScene("GameInitLoading");
+		Player.Wait(8f);
+	}
+
+	/// <summary>What the game logged while the action ran.</summary>
+	static string Logged(Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { action(); }
+		finally { Console.SetOut(console); }
+		return log.ToString();
+	}
+
+	static int Coins { get { return UserItemManager.Instance.GetCount(UserItemManager.diamondId); } }
+
+	/// <summary>Only the gaps of other jobs' paths may have thrown.</summary>
+	static void AssertNoErrorsButOthers()
+	{
+		Assert.All(Engine.Errors, e => Assert.Contains(e.TargetSite.DeclaringType.Name + "." + e.TargetSite.Name,
+			new[] { "NetworkHost.UploadAllUserData" }));
+	}
+
+	[Fact]
+	public void TheShopListsItsProductsAndAnUnpaidPurchaseEndsInTheFailure()
+	{
+		StartWith();
+		Player.Click("GameInitLoading.PressShopDiamond");
+		Player.Wait(1f);
+		string shown = Player.Show();
+		Assert.Contains(Shop + "grid/cellPrefab(Clone)/countText: Text \"660\"", shown);
+		Assert.Contains(Shop + "grid/cellPrefab(Clone)/priceText: Text \"$5.99\"", shown);
+		Assert.Contains(Shop + "packGrid/PackCell(Clone)/priceLabel: Text \"$12.99\"", shown);
+		Assert.Contains(Shop + "packGrid/PackCell(Clone)/unlimited: Text \"2h\"", shown);
+
+		int coins = Coins;
+		Assert.StartsWith("clicked", Player.Click("cellPrefab(Clone)"));
+		Player.Wait(1f);
+		Assert.Contains("CommonPopUpView/messageText: Text \"Internet_Unconnect_Des\"", Player.Show());
+		Assert.Equal(coins, Coins);
+		Assert.Equal(1, UserStatusManager.Instance.GetFailPurchaseCount());
+		Assert.False(Engine.AllObjects().Single(g => g.name == "BlockInputShield(Clone)").activeSelf);
+		Assert.Equal(IAPData.IAPState.Failed, UserSocialManager.Instance.SocialSave.VerityIAPDic.Values.Single().State);
+		AssertNoErrorsButOthers();
+	}
+
+	[Fact]
+	public void APurchaseBeforeTheStoreIsReadyFailsAndAPaidOneIsGrantedWhenTheReceiptServerIsUnreachable()
+	{
+		// The store answers a frame after it is made: a purchase before that fails as the code says.
+		StartWith();
+		Player.Click("GameInitLoading.PressShopDiamond");
+		Player.Wait(1f);
+		NetworkHost.Instance.iapController = new UnityIAPController();
+		Assert.StartsWith("clicked", Player.Click("cellPrefab(Clone)"));
+		Assert.Equal(1, UserStatusManager.Instance.GetFailPurchaseCount());
+		Assert.Empty(UserSocialManager.Instance.SocialSave.VerityIAPDic);
+		Player.Click("CommonPopUpView/closeButton");
+		Player.Wait(1f);
+
+		// Paid by the test: the receipt server cannot be reached, and the code grants the coins then.
+		int coins = Coins;
+		StandardPurchasingModule.TestPurchasesPay = true;
+		try
+		{
+			Player.Click("cellPrefab(Clone)");
+			Player.Wait(1f);
+		}
+		finally
+		{
+			StandardPurchasingModule.TestPurchasesPay = false;
+		}
+		Assert.Equal(coins + 200, Coins);
+		Assert.Equal(coins + 200, new UserItem(0).GetUserItemNumber(UserItemManager.diamondId));
+		Assert.Equal(0, UserStatusManager.Instance.GetFailPurchaseCount());
+		Assert.Equal(1, UserStatusManager.Instance.GetIAPCount());
+		Assert.Contains("CommonPopUpView/gridRect/rewardCell(Clone)/number: Text \"x200\"", Player.Show());
+		AssertNoErrorsButOthers();
+	}
+
+	[Fact]
+	public void ThePackSaleAndTheWeeklyCardShowTheirOffersAndEndUnpaid()
+	{
+		// Level 12 on, with no lives and too few coins for one, the menu's refill offers the pack
+		// sale (the Facebook offer of the start-up was seen before).
+		StartWith((UserStatus.StatusType.MainLevel, 12), (UserStatus.StatusType.StaminaTicksUTC, DateTime.UtcNow.Ticks),
+			(UserStatus.StatusType.FacebookConnectTime, 1));
+		Player.Click("Claim");
+		Player.Wait(1f);
+		Player.Click("UIFreeCoinView.Close");
+		Player.Wait(1f);
+		UserItemManager.Instance.TryRemoveItem(4, 5);
+		UserItemManager.Instance.TryRemoveItem(1, 35);
+		Player.Click("GameInitLoading.ShowRestoreLifeView", "True");
+		Player.Wait(1f);
+		Player.Click("UIRestoreLifeView.PurchaseLife");
+		Player.Wait(1f);
+		string shown = Player.Show();
+		foreach (string text in new[] { "originalPrice: Text \"$4.99\"", "discountPrice: Text \"60%\"", "coinCount: Text \"300\"",
+			"hammerCount: Text \"2\"", "unlimitCount: Text \"1\"", "price: Text \"$1.99\"" })
+			Assert.Contains("PackSaleView(Clone)/" + text, shown);
+		Player.Click("UIPackSaleView.OnPurchase");
+		Player.Wait(1f);
+		Assert.Contains("CommonPopUpView/messageText: Text \"Internet_Unconnect_Des\"", Player.Show());
+		Player.Click("CommonPopUpView/closeButton");
+
+		// The weekly card from the shop's question mark.
+		Player.Click("GameInitLoading.PressShopDiamond");
+		Player.Wait(1f);
+		Player.Click("UIDiamondView.OnPressQuestionMark");
+		Player.Wait(1f);
+		Assert.Contains("WeeklyCardSaleView(Clone)/price: Text \"$2.99\"", Player.Show());
+		Player.Click("UIWeeklyCardSaleView.OnPurchase");
+		Player.Wait(1f);
+		Assert.Equal(2, UserStatusManager.Instance.GetFailPurchaseCount());
+		Assert.Equal(10, Coins);
+		AssertNoErrorsButOthers();
+	}
+
+	[Fact]
+	public void APackSaleRunsFromItsLevelUntilItEndsOrIsBought()
+	{
+		StartWith();
+		GamePackSaleManager sales = GamePackSaleManager.Instance;
+		UserStatusManager.Instance.SetClearedLevel(11);
+		Assert.False(GamePackSaleManager.CanHavePack());
+		UserStatusManager.Instance.SetClearedLevel(12);
+		Assert.True(GamePackSaleManager.CanHavePack());
+		// The first offer starts when it is first asked for, and runs for its 24 hours.
+		Assert.Equal(1, sales.GetCurrentPackSale().Id);
+		Assert.Equal(1, sales.GetCurrentPackSale().Id);
+		UserStatusManager.Instance.SetLastPackSaleTick(DateTime.Now.AddHours(-24).Ticks);
+		Assert.Null(sales.GetCurrentPackSale());
+		// Bought: its tick is turned negative.
+		UserStatusManager.Instance.SetLastPackSaleId(2);
+		UserStatusManager.Instance.SetLastPackSaleTick(-DateTime.Now.Ticks);
+		Assert.Null(sales.GetCurrentPackSale());
+	}
+
+	[Fact]
+	public void AnAdForFreeCoinsAddsTwentyCoins()
+	{
+		// The menu offers the ad after the day's login bonus (level 10 on): 20 coins over its 20.
+		StartWith((UserStatus.StatusType.MainLevel, 10));
+		Player.Click("Claim");
+		Player.Wait(1f);
+		Assert.Equal(45, Coins);
+		Assert.Equal("called UIFreeCoinView.WatchAd", Player.Click("UIFreeCoinView.WatchAd"));
+		Player.Wait(1f);
+		Assert.Equal(65, Coins);
+		Assert.Equal(65, new UserItem(0).GetUserItemNumber(UserItemManager.diamondId));
+		Assert.DoesNotContain("FreeCoinView", Player.Show());
+
+		// Back on the menu the same day: no second offer.
+		Player.LoadScene("GameInitLoading");
+		Player.Wait(8f);
+		Assert.Equal("no active UIFreeCoinView", Player.Click("UIFreeCoinView.WatchAd"));
+		Assert.Equal(65, Coins);
+		AssertNoErrorsButOthers();
+	}
+
+	[Fact]
+	public void InterstitialsKeepTheirPaceAndTheOtherAdsReachTheirPlaces()
+	{
+		StartWith();
+		string Quit() => Logged(() => { Player.Click("GameInitLoading.PressShopDiamond"); Player.Wait(1f); Player.Click("UIDiamondView.Close"); Player.Wait(1f); });
+		// Without the remote config the shop offers no coins for an ad.
+		Player.Click("GameInitLoading.PressShopDiamond");
+		Player.Wait(1f);
+		Assert.False(UnityEngine.Object.FindObjectOfType<UIDiamondView>().adGroup.activeSelf);
+		Player.Click("UIDiamondView.Close");
+		Player.Wait(1f);
+		// None before level 10; then one, and no other within the two minutes after it closed.
+		Assert.DoesNotContain("interstitial quitShop_inter shown", Quit());
+		UserStatusManager.Instance.SetClearedLevel(10);
+		Assert.Contains("interstitial quitShop_inter shown", Quit());
+		Assert.DoesNotContain("interstitial quitShop_inter shown", Quit());
+
+		// A rewarded video for +5 moves raises the game's event; the panel of the ad SDK's test scene shows one too.
+		int plusFive = 0;
+		CitrusEventManager.instance.AddListener<PlusFiveVideoEvent>(e => plusFive++);
+		AdsUtility.Instance.TryToShowRewarded("plusFive_video", AdsUtility.AdLocation.PlusFive);
+		Player.Wait(1f);
+		Assert.Equal(1, plusFive);
+		GameObject panel = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UpltvTest"));
+		panel.AddComponent<UpltvTest>()._isDebug = true;
+		Player.Wait(0.1f);
+		string log = Logged(() => { Player.Click("_btn"); Player.Click("_btnGetArgs"); Player.Wait(1f); });
+		Assert.Contains("onUPRewardDidGivenCallbackadNamereward given", log);
+		Assert.Contains("==> onBtnGetABConfig_Click:{}", log);
+		AssertNoErrorsButOthers();
+	}
+
+	[Fact]
+	public void AShortVisitToTheShopIsReportedToTheTrackers()
+	{
+		StartWith();
+		string log = Logged(() =>
+		{
+			Player.Click("GameInitLoading.PressShopDiamond");
+			Player.Wait(1f);
+			Player.Click("UIDiamondView.Close");
+			Player.Wait(1f);
+		});
+		foreach (string line in new[] { "UPTrace key:ClickInteractionItem {ItemID=4}", "AppsFlyer stand-in: event ClickInteractionItem {ItemID=4}",
+			"UPTrace key:EnterShop {G=0, S=store, M=, F=0}", "AppsFlyer stand-in: event EnterShop {G=0, S=store, M=, F=0}", "BI event:link_iap",
+			"BI event:shop_stay press_purchase=False finish_purchase=False seconds=", "UPTrace key:ExceptionEnterShop {G=0, S=store, M=, F=0, T=",
+			"AppsFlyer stand-in: event ExceptionEnterShop {G=0, S=store, T=" })
+			Assert.Contains(line, log);
+		AssertNoErrorsButOthers();
+	}
+}
