@@ -1093,7 +1093,6 @@ public class GameInitLoading : UnitySceneWithCommonPopups
                 {
                     UserStatusManager.Instance.SetFBLikeReward(0);
                     UserItemManager.Instance.AddItem(1, likeReward, AnalysisConstant.ETrigger.FBLikeReward.ToString());
-                    UserStatusManager.Instance.SaveData();
                     CitrusEventManager.instance.Raise(new ResourceUpdateEvent());
                 }
 

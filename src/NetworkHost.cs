@@ -128,7 +128,6 @@ public class NetworkHost : Singleton<NetworkHost>
         {
             UserStatusManager.Instance.SetClearedLevel(Convert.ToInt32(mRemoteData["progress"]));
             UserDataManager.Instance.LevelDataSave.SetLevelStarNums(mRemoteData["stars"] as List<object>);
-            UserStatusManager.Instance.SaveData();
             UserDataManager.Instance.SaveData();
         }
         mHaveRemoteData = false;

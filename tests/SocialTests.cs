@@ -75,8 +75,7 @@ public class SocialTests : GameTest
 		Assert.Equal(100, UserStatusManager.Instance.GetFBLikeReward());
 		Assert.Equal(coins, Coins);
 
-		// Once the status is saved (the like view leaves that to the game's next save), the like is paid at the next start, once.
-		UserStatusManager.Instance.SaveData();
+		// The like is paid at the next start, once.
 		Restart();
 		Player.LoadScene("GameInitLoading");
 		Player.Wait(8f);
