@@ -17,6 +17,11 @@ public class CharacterAnimControll : MonoBehaviour
         public string SFX;
     }
 
+    /// <summary>
+    /// Seconds from the start of a cast to its hit.
+    /// </summary>
+    const float CastTime = 1f;
+
     public void ForceIdle()
     {
         throw new NotImplementedException();
@@ -35,5 +40,19 @@ public class CharacterAnimControll : MonoBehaviour
     public void EndMove()
     {
         throw new NotImplementedException();
+    }
+
+    /// <summary>
+    /// Plays the cast, the pet turned to the side x gives (below 0 the left), and raises
+    /// CastSkillDoneEvent with the hit effect and sound at its hit.
+    /// </summary>
+    public void CastSkill(float x, float y, string hitEffName, string sfx)
+    {
+        transform.localScale = new Vector3(x < 0 ? -1f : 1f, 1f, 1f);
+        GetComponent<Animator>().SetTrigger("Cast");
+        UnityTimer.Start(this, CastTime, () =>
+        {
+            CitrusEventManager.instance.Raise(new CastSkillDoneEvent { HitEffName = hitEffName, SFX = sfx });
+        });
     }
 }

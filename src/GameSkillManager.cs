@@ -73,12 +73,13 @@ public class GameSkillManager : GameDataManager
     /// <summary>Whether the player has the pet.</summary>
     public bool AllyAvailable(int id)
     {
-        throw new NotImplementedException();
+        return UserDataManager.Instance.AllySave.Allies.Contains(id);
     }
 
-    /// <summary>The blocks that an act of a skill triggered at a block reaches.</summary>
+    /// <summary>The blocks that an act of a skill triggered at a block reaches: the block and those
+    /// up to the act's Range around it.</summary>
     public PuzzlePatternGroup GetTargetsInRange(PuzzleBlockInstance trigger, GameDataSkill.SkillActData data)
     {
-        throw new NotImplementedException();
+        return new PuzzlePatternGroup(trigger, PuzzlePatternGroup.Pattern.Area, 0, data.Range, PuzzleNodeInstance.NodeValue.None);
     }
 }

@@ -84,6 +84,10 @@ public class PuzzleBlockInstance
 	/// </summary>
 	public void SwitchNodeToBlock(PuzzleBlockInstance other)
 	{
-		throw new NotImplementedException();
+		PuzzleNodeInstance mine = StayingNode;
+		PuzzleNodeInstance theirs = other.StayingNode;
+		theirs.StayingBlock = null;
+		mine.MoveTo(other);
+		theirs.MoveTo(this);
 	}
 }

@@ -10,9 +10,19 @@ public class PuzzleNode : MonoBehaviour
 {
 	public class NodeFSM
 	{
+		private readonly Image mImage;
+
+		public NodeFSM(Image image)
+		{
+			mImage = image;
+		}
+
+		/// <summary>
+		/// Back to the idle look: the node's image in its own colours.
+		/// </summary>
 		public void DoIdle()
 		{
-			throw new NotImplementedException();
+			mImage.color = Color.white;
 		}
 	}
 
@@ -22,6 +32,7 @@ public class PuzzleNode : MonoBehaviour
 
 	void Awake()
 	{
+		FSM = new NodeFSM(GetComponent<Image>());
 		GetComponent<Button>().onClick.AddListener(() => GameMain.Instance.TapNode(Node));
 	}
 }

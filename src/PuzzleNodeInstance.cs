@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -90,6 +91,11 @@ public class PuzzleNodeInstance
 
 	private NodeInitProp mProp;
 
+	/// <summary>
+	/// The states put on the node, one of each kind.
+	/// </summary>
+	private readonly List<StateKey> mStates = new List<StateKey>();
+
 	public PuzzleNodeInstance(NodeInitProp prop)
 	{
 		mProp = prop;
@@ -137,14 +143,20 @@ public class PuzzleNodeInstance
 		throw new NotImplementedException();
 	}
 
+	/// <summary>
+	/// A locked node cannot be popped.
+	/// </summary>
 	public bool CanBePopped()
 	{
-		throw new NotImplementedException();
+		return !IsLocked;
 	}
 
+	/// <summary>
+	/// Only unlocked normal nodes change places in a shuffle.
+	/// </summary>
 	public bool CanBeShuffled()
 	{
-		throw new NotImplementedException();
+		return IsNormalNode() && !IsLocked;
 	}
 
 	public bool IsNormalNode()
@@ -175,8 +187,9 @@ public class PuzzleNodeInstance
 
 	/// <summary>
 	/// Pops the node: it scores, counts toward the level's goals and leaves its block empty for the
-	/// board to fill. What b chooses is not told by the callers (the hammer passes true, a colour
-	/// clear false).
+	/// board to fill. A poisoned node costs its poison's strength in moves, a recovering one gives
+	/// its strength back; a node the player pops (SelfPop) gives the board's pets one MP. What b
+	/// chooses is not told by the callers (the hammer passes true, a colour clear false).
 	/// </summary>
 	public void PopSelf(bool b, PuzzlePoppingMethod.ElimitateType type)
 	{
@@ -185,6 +198,14 @@ public class PuzzleNodeInstance
 		if (IsNormalNode())
 		{
 			level.AddTargetCount(GetTargetType(), 1);
+		}
+		foreach (StateKey state in mStates)
+		{
+			GameMain.Instance.AddMoveStep(state.State == NodeState.Poison ? state.Strength : -state.Strength);
+		}
+		if (type == PuzzlePoppingMethod.ElimitateType.SelfPop)
+		{
+			StayingBlock.PuzzleCoreScene.GameScene.AddAllyMP(1);
 		}
 		StayingBlock.StayingNode = null;
 		StayingBlock = null;
@@ -206,11 +227,15 @@ public class PuzzleNodeInstance
 
 	public void DoIdle()
 	{
-		throw new NotImplementedException();
+		SceneNode.FSM.DoIdle();
 	}
 
+	/// <summary>
+	/// Puts the state on the node, in place of one of the same kind.
+	/// </summary>
 	public void AddNodeState(StateKey key)
 	{
-		throw new NotImplementedException();
+		mStates.RemoveAll(state => state.State == key.State);
+		mStates.Add(key);
 	}
 }

@@ -8,6 +8,14 @@ public class PuzzlePopGroupSkill : PuzzlePopGroup
 {
 	public PuzzlePopGroupSkill(PuzzleNodeInstance trigger, List<PuzzleBlockInstance> blocks)
 	{
-		throw new NotImplementedException();
+		mType = PuzzlePoppingMethod.ElimitateType.Skill;
+		mNodes.Add(trigger);
+		foreach (PuzzleBlockInstance block in blocks)
+		{
+			if (block.StayingNode != null && block.StayingNode != trigger)
+			{
+				mNodes.Add(block.StayingNode);
+			}
+		}
 	}
 }

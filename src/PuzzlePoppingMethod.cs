@@ -8,5 +8,6 @@ public class PuzzlePoppingMethod
 	{
 		PuzzleItem,
 		SelfPop,
+		Skill,
 	}
 }

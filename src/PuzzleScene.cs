@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -10,6 +11,42 @@ public class PuzzleScene : MonoBehaviour
 	{
 		Right,
 		Down,
+	}
+
+	readonly List<PuzzleSkill.SkillCaster> mAllies = new List<PuzzleSkill.SkillCaster>();
+
+	/// <summary>
+	/// The board's logic (set by PuzzleSceneInstance).
+	/// </summary>
+	public PuzzleSceneInstance SceneInstance { get; set; }
+
+	/// <summary>
+	/// The pet whose skill is being picked for or cast.
+	/// </summary>
+	public PuzzleSkill.SkillCaster CastingAlly { get; set; }
+
+	/// <summary>
+	/// The player's pets (UserAlly) join the board as its allies, shown at the hub's CharLocator.
+	/// </summary>
+	void Start()
+	{
+		foreach (int id in UserDataManager.Instance.AllySave.Allies)
+		{
+			Transform pet = PoolManager.Spawn(GameSkillManager.Instance.GetCharPrefabNameById(id), Vector3.zero, Quaternion.identity);
+			pet.SetParent(GameMain.Instance.puzzleHub.CharLocator, false);
+			mAllies.Add(new PuzzleSkill.SkillCaster(this, GameSkillManager.Instance.LoadAlly(id), pet.gameObject));
+		}
+	}
+
+	/// <summary>
+	/// Gives each ally mp.
+	/// </summary>
+	public void AddAllyMP(int mp)
+	{
+		foreach (PuzzleSkill.SkillCaster ally in mAllies)
+		{
+			ally.AddMP(mp);
+		}
 	}
 
 	/// <summary>
@@ -31,14 +68,15 @@ public class PuzzleScene : MonoBehaviour
 
 	public PuzzleSkill.SkillCaster GetAlly(int index)
 	{
-		throw new NotImplementedException();
+		return mAllies[index];
 	}
 
 	/// <summary>
-	/// The block's coordinate measured from the board's pivot.
+	/// The block's coordinate measured from the board's pivot, the corner below and left of
+	/// block (0, 0): that block is at (1, 1).
 	/// </summary>
 	public Vector2 GetPivotedBlockCoord(PuzzleBlockInstance block)
 	{
-		throw new NotImplementedException();
+		return new Vector2(block.Coord.x + 1, block.Coord.y + 1);
 	}
 }

@@ -40,6 +40,7 @@ public class PuzzleSceneInstance
 	{
 		GamePuzzleInfo = new PuzzleInfo();
 		GameScene = gameScene;
+		gameScene.SceneInstance = this;
 		Width = data.Width;
 		Height = data.Height;
 		mColors = data.Colors;
@@ -153,20 +154,49 @@ public class PuzzleSceneInstance
 	}
 
 	/// <summary>
-	/// Up to count blocks holding normal nodes, drawn at random for a skill act; fewer when the
-	/// board has fewer.
+	/// Up to count blocks holding unlocked normal nodes of the act's target colours, drawn at
+	/// random for a skill act; fewer when the board has fewer.
 	/// </summary>
 	public List<PuzzleBlockInstance> GetRandomNormalBlocks(int count, GameDataSkill.SkillActData data)
 	{
-		throw new NotImplementedException();
+		return GetRandomNormalBlocks(count, data, RandomPickPriority.NonAutoFirst, new List<PuzzleNodeInstance.NodeValue>());
 	}
 
 	/// <summary>
-	/// As the other overload, taking first the blocks the priority names; values lists colours
-	/// the act turns nodes into.
+	/// As the other overload, taking first the blocks the priority names (NonAutoFirst: nodes that
+	/// are not combo nodes); values lists colours the act turns nodes into, so nodes of those
+	/// colours are left.
 	/// </summary>
 	public List<PuzzleBlockInstance> GetRandomNormalBlocks(int count, GameDataSkill.SkillActData data, RandomPickPriority priority, List<PuzzleNodeInstance.NodeValue> values)
 	{
-		throw new NotImplementedException();
+		List<PuzzleBlockInstance> candidates = new List<PuzzleBlockInstance>();
+		foreach (PuzzleBlockInstance block in GetTargetBlocks(data.TargetId))
+		{
+			if (!block.StayingNode.IsLocked && !values.Contains(block.StayingNode.Value))
+			{
+				candidates.Insert(UnityEngine.Random.Range(0, candidates.Count + 1), block);
+			}
+		}
+		candidates.Sort((a, b) => a.StayingNode.IsComboNode().CompareTo(b.StayingNode.IsComboNode()));
+		return candidates.GetRange(0, Math.Min(count, candidates.Count));
+	}
+
+	/// <summary>
+	/// The blocks holding normal nodes of the target entry's colours; an entry with a negative
+	/// value (no colour) takes normal nodes of any colour.
+	/// </summary>
+	public List<PuzzleBlockInstance> GetTargetBlocks(int targetId)
+	{
+		List<int> colors = GameSkillManager.Instance.LoadTarget(targetId).Values;
+		List<PuzzleBlockInstance> blocks = new List<PuzzleBlockInstance>();
+		foreach (PuzzleBlockInstance block in mBlocks)
+		{
+			PuzzleNodeInstance node = block.StayingNode;
+			if (node != null && node.IsNormalNode() && (colors.Contains((int)node.Value) || colors.Exists(c => c < 0)))
+			{
+				blocks.Add(block);
+			}
+		}
+		return blocks;
 	}
 }

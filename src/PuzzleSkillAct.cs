@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
+using PelviRio;
 
 /// <summary>
 /// One act of a pet skill. An act either picks a node on the board (OnPickNode, then the pet's
@@ -19,14 +21,26 @@ public class PuzzleSkillAct
 		mData = data;
 	}
 
+	/// <summary>
+	/// Applies the act at GetCount() of the caster's targets, drawn at random.
+	/// </summary>
 	public virtual void Use(PuzzleSkill.SkillCaster caster)
 	{
-		throw new NotImplementedException();
+		List<PuzzleBlockInstance> targets = caster.GetTargets(GetTarget());
+		for (int count = GetCount(); count > 0 && targets.Count > 0; count--)
+		{
+			PuzzleBlockInstance block = targets[UnityEngine.Random.Range(0, targets.Count)];
+			targets.Remove(block);
+			UseFromBlock(block);
+		}
 	}
 
+	/// <summary>
+	/// Applies the act at the trigger block; the game, locked for the pet's cast, goes on.
+	/// </summary>
 	public virtual void UseFromBlock(PuzzleBlockInstance trigger)
 	{
-		throw new NotImplementedException();
+		GameMain.Instance.UnLockGame(GameMain.GameState.Running, false);
 	}
 
 	public virtual bool IsTargetNode(PuzzleNodeInstance node)
@@ -47,7 +61,8 @@ public class PuzzleSkillAct
 	/// </summary>
 	public virtual bool OnPickNode(PuzzleNodeInstance node)
 	{
-		throw new NotImplementedException();
+		CitrusEventManager.instance.Raise(new UIGameTopInfo.UITopInfoEvent(false));
+		return true;
 	}
 
 	public virtual void CastingSkill(CharacterAnimControll.CastSkillDoneEvent e)
@@ -64,10 +79,10 @@ public class PuzzleSkillAct
 	}
 
 	/// <summary>
-	/// How many targets the act takes.
+	/// How many targets the act takes: one of its Count, drawn with the chances of CountProb.
 	/// </summary>
 	protected int GetCount()
 	{
-		throw new NotImplementedException();
+		return GameUtility.RandomFromList<int>(mData.Count, mData.CountProb);
 	}
 }

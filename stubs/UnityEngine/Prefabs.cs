@@ -1,6 +1,7 @@
 // Values a scene or prefab would set and no code sets: Resources/Prefabs/<scene or prefab path>.json
 // holds objects by their path under the root ("" is the root), each with its components and their
-// field values. A value "@a/b" refers to the object at that path (or its component of the field's type).
+// field values (a list of them for several components of one class). A value "@a/b" refers to the
+// object at that path (or its component of the field's type).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -26,6 +27,15 @@ namespace UnityEngine
 				{
 					if (comp.Name == "active") { go.activeSelfFlag = comp.Value.GetBoolean(); continue; }
 					Type type = TypeOf(comp.Name);
+					if (comp.Value.ValueKind == JsonValueKind.Array)
+					{
+						foreach (JsonElement each in comp.Value.EnumerateArray())
+						{
+							Component one = go.AddComponent(type);
+							foreach (JsonProperty field in each.EnumerateObject()) values.Add((one, field));
+						}
+						continue;
+					}
 					Component c = go.Find(type) ?? go.AddComponent(type);
 					foreach (JsonProperty field in comp.Value.EnumerateObject()) values.Add((c, field));
 				}
