@@ -82,10 +82,11 @@ public static class AnalysisConstant
     }
 
     /// <summary>
-    /// Result of a level; reported by number. No code names a member yet.
+    /// Result of a level; reported by number.
     /// </summary>
     public enum EGameResult
     {
+        Fail,
     }
 
     /// <summary>

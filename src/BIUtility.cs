@@ -37,9 +37,14 @@ public class BIUtility
         Track("end_loading");
     }
 
+    /// <summary>
+    /// The player's progress and resources.
+    /// </summary>
     public void UpdateProfile()
     {
-        throw new NotImplementedException();
+        Track("update_profile", "cleared_level", UserStatusManager.Instance.GetClearedLevel(),
+            "stars", UserDataManager.Instance.LevelDataSave.GetLevelStarTotal(),
+            "coins", UserItemManager.Instance.GetCount(JellyData.Diamond), "lives", UserItemManager.Instance.GetCount(UserItemManager.staminaId));
     }
 
     public void NotifBonus()
@@ -71,9 +76,12 @@ public class BIUtility
             "rounds", rounds, "total_iap", totalIAP, "total_coin_cost", totalCoinCost);
     }
 
+    /// <summary>
+    /// The lives left as the level played last ends.
+    /// </summary>
     public void LevelLifeTime()
     {
-        throw new NotImplementedException();
+        Track("level_life_time", "level", UserStatusManager.Instance.GetLastVisitedLevel(), "lives", UserItemManager.Instance.GetCount(UserItemManager.staminaId));
     }
 
     public void PlusStep(int cost)

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using PelviRio;
 
 /// <summary>
@@ -120,6 +121,21 @@ public class GameMain : UnitySceneWithCommonPopups
     [SerializeField]
     ImageFontSetter StarNumber;
 
+    /// <summary>
+    /// Holds the layers of the pop effects, one child a layer, by name.
+    /// </summary>
+    [SerializeField]
+    Transform PopEffLayers;
+
+    UIPuzzlePallete mPallete;
+
+    UIPlusStepView mPlusStepView;
+
+    /// <summary>
+    /// When the level started, for the level-end report.
+    /// </summary>
+    float mStartTime = Time.time;
+
     PuzzleSceneInstance[] mScenes;
 
     /// <summary>
@@ -177,20 +193,45 @@ public class GameMain : UnitySceneWithCommonPopups
         }
     }
 
+    /// <summary>
+    /// The colour picker (prefab UI/Puzzle/Pallete), made again after it has ended.
+    /// </summary>
     public UIPuzzlePallete UIPallete
     {
         get
         {
-            throw new NotImplementedException();
+            if (mPallete == null)
+            {
+                mPallete = GameAssetManager.LoadUIGameObject("Puzzle/Pallete", false).GetComponent<UIPuzzlePallete>();
+                mPallete.transform.SetParent(puzzleHub.transform, false);
+            }
+            return mPallete;
         }
     }
 
+    /// <summary>
+    /// The extra-moves offer (prefab UI/Puzzle/PlusStepView).
+    /// </summary>
     public UIPlusStepView PlusStepView
     {
         get
         {
-            throw new NotImplementedException();
+            if (mPlusStepView == null)
+            {
+                mPlusStepView = LoadView<UIPlusStepView>("Puzzle/PlusStepView");
+            }
+            return mPlusStepView;
         }
+    }
+
+    /// <summary>
+    /// A new view from the UI prefab at path, inactive, under the scene.
+    /// </summary>
+    T LoadView<T>(string path) where T : Component
+    {
+        GameObject view = GameAssetManager.LoadUIGameObject(path, false);
+        view.transform.SetParent(transform, false);
+        return view.GetComponent<T>();
     }
 
     /// <summary>
@@ -235,7 +276,7 @@ public class GameMain : UnitySceneWithCommonPopups
             else if (Level.GetLimitCounter(LimitType.Move) <= 0)
             {
                 State = GameState.Locking;
-                PlusStepView.Show();
+                StartCoroutine(crPlusStep());
             }
         }
     }
@@ -280,7 +321,8 @@ public class GameMain : UnitySceneWithCommonPopups
     /// </summary>
     public Vector2 GetBlockSize(int sceneIndex)
     {
-        throw new NotImplementedException();
+        Vector2 size = GetScene(sceneIndex).GetComponent<RectTransform>().sizeDelta;
+        return new Vector2(size.x / mScenes[sceneIndex].Width, size.y / mScenes[sceneIndex].Height);
     }
 
     /// <summary>
@@ -288,7 +330,7 @@ public class GameMain : UnitySceneWithCommonPopups
     /// </summary>
     public Transform GetPopEffLayer(string effName)
     {
-        throw new NotImplementedException();
+        return PopEffLayers.Find(effName);
     }
 
     public bool CanPlayerClick()
@@ -347,12 +389,16 @@ public class GameMain : UnitySceneWithCommonPopups
     /// </summary>
     public void OnPetSkillCasting(float x, float y)
     {
-        throw new NotImplementedException();
+        LockGame(false);
+        GetScene(0).CastingAlly.Cast(x, y);
     }
 
+    /// <summary>
+    /// Shakes the board.
+    /// </summary>
     public void DitherPan()
     {
-        throw new NotImplementedException();
+        CitrusEventManager.instance.Raise(new PerformPuzzleShake("Dither"));
     }
 
     /// <summary>
@@ -364,9 +410,28 @@ public class GameMain : UnitySceneWithCommonPopups
         CitrusEventManager.instance.Raise(new MoveUpdateEvent());
     }
 
+    /// <summary>
+    /// Shows the extra-moves offer; once it has closed refused, the level is lost.
+    /// </summary>
+    IEnumerator crPlusStep()
+    {
+        PlusStepView.Show();
+        while (PlusStepView.gameObject.activeSelf)
+        {
+            yield return null;
+        }
+        if (State == GameState.GameOver)
+        {
+            ShowGameFail();
+        }
+    }
+
+    /// <summary>
+    /// Five moves bought with coins: they count in the player's total of bought moves.
+    /// </summary>
     public void UsePlusFive()
     {
-        throw new NotImplementedException();
+        UserStatusManager.Instance.AddTotalPlusSteps(5);
     }
 
     public void AddPlusFiveCount()
@@ -422,9 +487,22 @@ public class GameMain : UnitySceneWithCommonPopups
         throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// Leaves the level for the loading scene; the last level just won first shows that every
+    /// level is done, until the player closes that view.
+    /// </summary>
     public IEnumerator crQuit()
     {
-        throw new NotImplementedException();
+        if (Level.IsTargetMet() && Level.Id == GameLevelManager.Instance.GetLevelCount())
+        {
+            bool closed = false;
+            LoadView<UIFinishAllLevelView>("Puzzle/FinishAllLevelView").ShowWithCallback(() => closed = true);
+            while (!closed)
+            {
+                yield return null;
+            }
+        }
+        yield return crReturnToLoading();
     }
 
     public IEnumerator crRating()
@@ -432,14 +510,19 @@ public class GameMain : UnitySceneWithCommonPopups
         throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// Plays the level again from its start. What b chooses is not told by the callers.
+    /// </summary>
     public IEnumerator crRetryLevel(bool b)
     {
-        throw new NotImplementedException();
+        SceneManager.LoadScene("GameMain");
+        yield break;
     }
 
     public IEnumerator crReturnToLoading()
     {
-        throw new NotImplementedException();
+        SceneManager.LoadScene("GameInitLoading");
+        yield break;
     }
 
     public void ShowPauseView()
@@ -452,17 +535,47 @@ public class GameMain : UnitySceneWithCommonPopups
         throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// The level is lost: the fail view (prefab UI/Puzzle/FailView) offers a retry.
+    /// </summary>
     public void ShowGameFail()
     {
-        throw new NotImplementedException();
+        LoadView<UIFailView>("Puzzle/FailView").Show();
     }
 
     /// <summary>
-    /// The level is won: saves the cleared level and its stars and shows the level-end view.
+    /// The level is won: saves the cleared level, its stars and score, and shows the level-end
+    /// view (prefab UI/Puzzle/GameEndView). Each time the stars of all levels fill another 15, the
+    /// view spins the board for a reward, given here.
     /// </summary>
     public void ShowGameWin()
     {
-        throw new NotImplementedException();
+        UserLevelData levels = UserDataManager.Instance.LevelDataSave;
+        int starsBefore = levels.GetLevelStarTotal();
+        bool oldScore = Level.Id <= UserStatusManager.Instance.GetClearedLevel();
+        if (!oldScore)
+        {
+            UserStatusManager.Instance.SetClearedLevel(Level.Id);
+            UserStatusManager.Instance.SaveData();
+        }
+        levels.SetLevelStarNum(Level.Id, Level.GetStarsNum());
+        levels.SetLevelScores(Level.Id, Level.GameScore);
+        GameDataTurnTable reward = null;
+        if (levels.GetLevelStarTotal() / 15 > starsBefore / 15)
+        {
+            reward = GameTurnTableManager.Instance.findReward(GameTurnTableManager.SpinMode.Ads);
+            if (reward.Reward != 1001)
+            {
+                UserItemManager.Instance.AddItem(reward.Reward, reward.Number, AnalysisConstant.ETrigger.SpinReward.ToString());
+            }
+            else
+            {
+                UserStatusManager.Instance.AddUnlimited(reward.Number * 60);
+            }
+        }
+        UIPuzzleGameEnd view = LoadView<UIPuzzleGameEnd>("Puzzle/GameEndView");
+        view.SetWin(true, Level.GameScore, reward, Level.GetStarsNum(), oldScore);
+        view.Show();
     }
 
     public void ShowFreeBoosterView(int extraItemIndex)
@@ -485,8 +598,12 @@ public class GameMain : UnitySceneWithCommonPopups
         throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// Reports the lost level's end: its time, coins spent, rounds and whether items were used.
+    /// </summary>
     public void AnalysisLevelEnd()
     {
-        throw new NotImplementedException();
+        AppsFlyerTrackerManager.TrackAFLevelGameEnd(Time.time - mStartTime, 0, (int)fTotalCoinCost, AnalysisConstant.EGameResult.Fail,
+            Level.Id > UserStatusManager.Instance.GetClearedLevel(), nHammerUseCount > 0, Level.PlayerRoundCounter);
     }
 }

@@ -27,10 +27,11 @@ public class GamePackSaleManager : GameDataManager
         PackSaleDic = LoadDic<GameDataPackSale>(Schema);
     }
 
-    /// <summary>Whether the player may be offered a pack sale now.</summary>
+    /// <summary>Whether the player may be offered a pack sale now: from the cleared level the
+    /// "Array" record 4 names.</summary>
     public static bool CanHavePack()
     {
-        throw new NotImplementedException();
+        return UserStatusManager.Instance.GetClearedLevel() >= (GameArrayManager.Instance.ArrayDic[4] as GameDataArray).Value[0];
     }
 
     /// <summary>The offer running now, or null.</summary>

@@ -32,9 +32,10 @@ public class GameTurnTableManager : GameDataManager
         mTurnTableDic = LoadDic<GameDataTurnTable>(Schema);
     }
 
-    /// <summary>Draws the slot a spin of that mode stops on.</summary>
+    /// <summary>Draws the slot a spin of that mode stops on, each slot as likely.</summary>
     public GameDataTurnTable findReward(SpinMode mode)
     {
-        throw new NotImplementedException();
+        List<IDataWrapper> slots = new List<IDataWrapper>(mTurnTableDic.Values);
+        return (GameDataTurnTable)slots[UnityEngine.Random.Range(0, slots.Count)];
     }
 }

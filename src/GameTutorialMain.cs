@@ -17,11 +17,15 @@ public class GameTutorialMain : Singleton<GameTutorialMain>
     }
 
     /// <summary>
-    /// A button was pressed; the tutorial step waiting for it moves on.
+    /// A button was pressed; the tutorial step waiting for it moves on. Without a tutorial running
+    /// no step waits.
     /// </summary>
     public void CheckIsTutorialBtn(int btnId)
     {
-        throw new NotImplementedException();
+        if (GameTutorialManager.Instance.RunTutorial)
+        {
+            throw new NotImplementedException();
+        }
     }
 
     public void CheckIsTutorialBtn(eBtnType type)
@@ -30,11 +34,15 @@ public class GameTutorialMain : Singleton<GameTutorialMain>
     }
 
     /// <summary>
-    /// Removes every highlight the tutorial put over the screen.
+    /// Removes every highlight the tutorial put over the screen; without a tutorial running there
+    /// is none.
     /// </summary>
     public void RemoveAllOveride()
     {
-        throw new NotImplementedException();
+        if (GameTutorialManager.Instance.RunTutorial)
+        {
+            throw new NotImplementedException();
+        }
     }
 
     public void CheckTutorialLottory(int clearedLevel)

@@ -15,11 +15,12 @@ public static class GameUtility
     public static bool isLowMemory;
 
     /// <summary>
-    /// Day of the weekly card bought at tick that now falls on.
+    /// Day of the weekly card bought at tick that now falls on: 0 on the day it was bought, 1 the
+    /// next day, and so on.
     /// </summary>
     public static long CalculateTheDayAfterTick(long tick, DateTime now)
     {
-        throw new NotImplementedException();
+        return (now.Date - new DateTime(tick).Date).Days;
     }
 
     /// <summary>
@@ -95,11 +96,19 @@ public static class GameUtility
     }
 
     /// <summary>
-    /// A count in a shorter form for the labels, e.g. thousands.
+    /// A count in a shorter form for the labels: 1500 as 1.5K, 2000000 as 2M.
     /// </summary>
     public static string TransformToShorterForm(int number)
     {
-        throw new NotImplementedException();
+        if (number < 1000)
+        {
+            return number.ToString();
+        }
+        if (number < 1000000)
+        {
+            return (number / 1000f).ToString("0.#", System.Globalization.CultureInfo.InvariantCulture) + "K";
+        }
+        return (number / 1000000f).ToString("0.#", System.Globalization.CultureInfo.InvariantCulture) + "M";
     }
 
     /// <summary>
@@ -107,7 +116,21 @@ public static class GameUtility
     /// </summary>
     public static T RandomFromList<T>(List<T> list, List<float> prob)
     {
-        throw new NotImplementedException();
+        float total = 0f;
+        foreach (float p in prob)
+        {
+            total += p;
+        }
+        float draw = UnityEngine.Random.Range(0f, total);
+        for (int i = 0; i < list.Count - 1; i++)
+        {
+            draw -= prob[i];
+            if (draw < 0f)
+            {
+                return list[i];
+            }
+        }
+        return list[list.Count - 1];
     }
 
     /// <summary>
@@ -117,6 +140,18 @@ public static class GameUtility
     /// </summary>
     public static void PlayPooledAuto(string name, Transform layer, Vector3 position, Vector3 scale, Quaternion rotation, Callback callback = null, float durationOverride = -1f)
     {
-        throw new NotImplementedException();
+        Transform effect = PoolManager.Spawn(name, position, rotation);
+        effect.SetParent(layer, true);
+        effect.localScale = scale;
+        ParticleSystem particles = effect.GetComponent<ParticleSystem>();
+        particles.Play();
+        Singleton<UnityTimer>.Instance.StartTimer(durationOverride > 0f ? durationOverride : particles.duration, () =>
+        {
+            PoolManager.Despawn(effect);
+            if (callback != null)
+            {
+                callback();
+            }
+        });
     }
 }

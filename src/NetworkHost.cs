@@ -71,9 +71,19 @@ public class NetworkHost : Singleton<NetworkHost>
         throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// Marks the upload as due for the server loop, or sends it at once.
+    /// </summary>
     public void UploadAllUserData(bool bImmediately = true)
     {
-        throw new NotImplementedException();
+        if (bImmediately)
+        {
+            GameUpdateMain.Instance.UploadDatasImmediately();
+        }
+        else
+        {
+            StartNeedCallCmd(CmdType.UploadData);
+        }
     }
 
     /// <summary>
@@ -107,9 +117,17 @@ public class NetworkHost : Singleton<NetworkHost>
         throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// After a level the team panel is refreshed from the server; without an account there is no
+    /// team.
+    /// </summary>
     public IEnumerator crUpdateTeamInfo()
     {
-        throw new NotImplementedException();
+        if (UserStatusManager.Instance.FBIdExsits())
+        {
+            throw new NotImplementedException();
+        }
+        yield break;
     }
 
     #endregion

@@ -39,6 +39,12 @@ public class UIMoveAnimationView : MonoBehaviour
     /// </summary>
     const float MoveTime = 0.3f;
 
+    /// <summary>
+    /// The method the end of the move-out calls, as the close animation's event would: PostClose,
+    /// unless the view's prefab names another.
+    /// </summary>
+    public string closeEndEvent = "PostClose";
+
     Callback mOnClosed;
 
     public virtual void Show()
@@ -57,7 +63,7 @@ public class UIMoveAnimationView : MonoBehaviour
 
     public virtual void Close()
     {
-        enterAnimation.transform.DOLocalMove(new Vector3(0f, -Screen.height, 0f), MoveTime).OnComplete(PostClose);
+        enterAnimation.transform.DOLocalMove(new Vector3(0f, -Screen.height, 0f), MoveTime).OnComplete(() => SendMessage(closeEndEvent));
     }
 
     public virtual void PostClose()

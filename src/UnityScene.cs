@@ -33,6 +33,11 @@ public class UnityScene : MonoBehaviour
     [SerializeField]
     Transform faderLayer;
 
+    /// <summary>
+    /// The objects HiliteObject brought forward, each with the parent it came from.
+    /// </summary>
+    readonly List<KeyValuePair<Transform, Transform>> mHilites = new List<KeyValuePair<Transform, Transform>>();
+
     public static UnityScene GetCurrentScene()
     {
         return smCurrentScene;
@@ -70,6 +75,10 @@ public class UnityScene : MonoBehaviour
     /// </summary>
     public void RemoveAllHilite()
     {
-        throw new NotImplementedException();
+        foreach (KeyValuePair<Transform, Transform> hilite in mHilites)
+        {
+            hilite.Key.SetParent(hilite.Value, false);
+        }
+        mHilites.Clear();
     }
 }

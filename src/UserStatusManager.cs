@@ -531,9 +531,20 @@ public class UserStatusManager
         SetStatus(UserStatus.StatusType.TotalFailTime, times);
     }
 
+    /// <summary>
+    /// Counts a lost level in today's fails.
+    /// </summary>
     public void IncreaseFailTime()
     {
-        throw new NotImplementedException();
+        SetStatus(UserStatus.StatusType.FailTimeToday, GetStatus(UserStatus.StatusType.FailTimeToday) + 1);
+    }
+
+    /// <summary>
+    /// Adds moves bought when a level's moves ran out to the player's total.
+    /// </summary>
+    public void AddTotalPlusSteps(int steps)
+    {
+        SetStatus(UserStatus.StatusType.TotalPlusSteps, GetStatus(UserStatus.StatusType.TotalPlusSteps) + steps);
     }
 
     public long GetFailPackageTimer()

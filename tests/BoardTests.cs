@@ -5,7 +5,7 @@ using Value = PuzzleNodeInstance.NodeValue;
 /// <summary>J7 (the puzzle scene and its hub) and the board: taps pop groups, spend moves, score, count toward targets, end the level.</summary>
 public class BoardTests : GameTest
 {
-	PuzzleSceneInstance Play(int level)
+	internal static PuzzleSceneInstance Play(int level)
 	{
 		UserStatusManager.Instance.SetLastVisitedLevel(level);
 		Player.LoadScene("GameMain");
@@ -14,7 +14,7 @@ public class BoardTests : GameTest
 	}
 
 	/// <summary>Paints the board red and yellow with no two neighbours alike, then the given blocks blue.</summary>
-	static void Lay(PuzzleSceneInstance board, params (int x, int y)[] blue)
+	internal static void Lay(PuzzleSceneInstance board, params (int x, int y)[] blue)
 	{
 		for (int x = 0; x < board.Width; x++)
 			for (int y = 0; y < board.Height; y++)
@@ -24,7 +24,7 @@ public class BoardTests : GameTest
 		Player.Wait(0);
 	}
 
-	static void Paint(PuzzleSceneInstance board, int x, int y, Value value)
+	internal static void Paint(PuzzleSceneInstance board, int x, int y, Value value)
 	{
 		PuzzleNodeInstance.NodeKey key = new PuzzleNodeInstance.NodeKey { Force = true };
 		key.Prop.Value = value;
