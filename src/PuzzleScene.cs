@@ -26,7 +26,8 @@ public class PuzzleScene : MonoBehaviour
 	public PuzzleSkill.SkillCaster CastingAlly { get; set; }
 
 	/// <summary>
-	/// The player's pets (UserAlly) join the board as its allies, shown at the hub's CharLocator.
+	/// The player's pets (UserAlly) join the board as its allies with their first skill, shown at
+	/// the hub's CharLocator.
 	/// </summary>
 	void Start()
 	{
@@ -34,7 +35,8 @@ public class PuzzleScene : MonoBehaviour
 		{
 			Transform pet = PoolManager.Spawn(GameSkillManager.Instance.GetCharPrefabNameById(id), Vector3.zero, Quaternion.identity);
 			pet.SetParent(GameMain.Instance.puzzleHub.CharLocator, false);
-			mAllies.Add(new PuzzleSkill.SkillCaster(this, GameSkillManager.Instance.LoadAlly(id), pet.gameObject));
+			PuzzleSkill skill = new PuzzleSkill(GameSkillManager.Instance.LoadSkill(GameSkillManager.Instance.LoadAlly(id).SkillId[0]));
+			mAllies.Add(new PuzzleSkill.SkillCaster(this, skill, pet.gameObject));
 		}
 	}
 

@@ -154,8 +154,8 @@ public class PuzzleSceneInstance
 	}
 
 	/// <summary>
-	/// Up to count blocks holding unlocked normal nodes of the act's target colours, drawn at
-	/// random for a skill act; fewer when the board has fewer.
+	/// Up to count blocks holding unlocked normal nodes, drawn at random for a skill act; fewer
+	/// when the board has fewer.
 	/// </summary>
 	public List<PuzzleBlockInstance> GetRandomNormalBlocks(int count, GameDataSkill.SkillActData data)
 	{
@@ -170,9 +170,10 @@ public class PuzzleSceneInstance
 	public List<PuzzleBlockInstance> GetRandomNormalBlocks(int count, GameDataSkill.SkillActData data, RandomPickPriority priority, List<PuzzleNodeInstance.NodeValue> values)
 	{
 		List<PuzzleBlockInstance> candidates = new List<PuzzleBlockInstance>();
-		foreach (PuzzleBlockInstance block in GetTargetBlocks(data.TargetId))
+		foreach (PuzzleBlockInstance block in mBlocks)
 		{
-			if (!block.StayingNode.IsLocked && !values.Contains(block.StayingNode.Value))
+			PuzzleNodeInstance node = block.StayingNode;
+			if (node != null && node.IsNormalNode() && !node.IsLocked && !values.Contains(node.Value))
 			{
 				candidates.Insert(UnityEngine.Random.Range(0, candidates.Count + 1), block);
 			}

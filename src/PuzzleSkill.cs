@@ -22,12 +22,12 @@ public class PuzzleSkill
 		int mMP;
 
 		/// <summary>
-		/// The pet's first skill, cast by tapping the pet (its Button); its Text shows the MP.
+		/// The pet casts skill on scene's board when tapped (its Button); its Text shows the MP.
 		/// </summary>
-		public SkillCaster(PuzzleScene scene, GameDataCharacterAlly ally, GameObject pet)
+		public SkillCaster(PuzzleScene scene, PuzzleSkill skill, GameObject pet)
 		{
 			mScene = scene;
-			mSkill = new PuzzleSkill(GameSkillManager.Instance.LoadSkill(ally.SkillId[0]));
+			mSkill = skill;
 			mAnim = pet.GetComponent<CharacterAnimControll>();
 			mMPText = pet.GetComponent<Text>();
 			pet.GetComponent<Button>().onClick.AddListener(OnClick);
@@ -95,7 +95,8 @@ public class PuzzleSkill
 		}
 
 		/// <summary>
-		/// The act that picked plays its hit (CastingSkill); the others act at once (Use).
+		/// The act that picked plays its hit (CastingSkill) and the game goes on once it applies at
+		/// the picked node; the others act at once (Use), and a skill of only those goes on now.
 		/// </summary>
 		void OnCastSkillDone(CharacterAnimControll.CastSkillDoneEvent e)
 		{
@@ -109,6 +110,10 @@ public class PuzzleSkill
 				{
 					mSkill.Acts[i].Use(this);
 				}
+			}
+			if (!mSkill.Data.Acts.Exists(act => act.Pick))
+			{
+				GameMain.Instance.UnLockGame(GameMain.GameState.Running, false);
 			}
 		}
 	}

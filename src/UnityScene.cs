@@ -34,9 +34,14 @@ public class UnityScene : MonoBehaviour
     Transform faderLayer;
 
     /// <summary>
-    /// The objects HiliteObject brought forward, each with the parent it came from.
+    /// Sorting order of the scene's mask; a hilited object is drawn above it.
     /// </summary>
-    readonly List<KeyValuePair<Transform, Transform>> mHilites = new List<KeyValuePair<Transform, Transform>>();
+    const int MaskOrder = 100;
+
+    /// <summary>
+    /// The canvases that lift the hilited objects.
+    /// </summary>
+    readonly List<Canvas> mHilites = new List<Canvas>();
 
     public static UnityScene GetCurrentScene()
     {
@@ -62,12 +67,15 @@ public class UnityScene : MonoBehaviour
     }
 
     /// <summary>
-    /// Brings obj above the scene's mask. What the flags and the index choose is not told by the
-    /// callers.
+    /// Brings obj above the scene's mask with a canvas of its own, index places above the mask.
+    /// What the flags choose is not told by the callers.
     /// </summary>
     public void HiliteObject(GameObject obj, bool bFlag, int index, bool bFlag2 = true)
     {
-        throw new NotImplementedException();
+        Canvas canvas = obj.AddComponent<Canvas>();
+        canvas.overrideSorting = true;
+        canvas.sortingOrder = MaskOrder + 1 + index;
+        mHilites.Add(canvas);
     }
 
     /// <summary>
@@ -75,9 +83,9 @@ public class UnityScene : MonoBehaviour
     /// </summary>
     public void RemoveAllHilite()
     {
-        foreach (KeyValuePair<Transform, Transform> hilite in mHilites)
+        foreach (Canvas canvas in mHilites)
         {
-            hilite.Key.SetParent(hilite.Value, false);
+            Destroy(canvas);
         }
         mHilites.Clear();
     }

@@ -1,0 +1,129 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>J11 (a won level) and J12 (out of moves: +5 moves, the fail view).</summary>
+public class LevelEndTests : GameTest
+{
+	static PuzzleSceneInstance Play(int level)
+	{
+		return SkillTests.PlayWith(level);
+	}
+
+	/// <summary>Taps a pair of blue nodes, one move.</summary>
+	static void TapPair(PuzzleSceneInstance board)
+	{
+		BoardTests.Lay(board, (0, 0), (1, 0));
+		Player.Click("Node_0_0");
+		Player.Wait(1);
+	}
+
+	static int Moves()
+	{
+		return GameMain.Instance.Level.GetLimitCounter(GameMain.LimitType.Move);
+	}
+
+	[Fact]
+	public void AWonLevelShowsItsStarsSavesThemAndNextLeavesTheLevel()
+	{
+		PuzzleSceneInstance board = Play(1);
+		BoardTests.Lay(board, (0, 0), (1, 0), (2, 0), (3, 0), (4, 0), (5, 0));
+		Player.Click("Node_0_0");
+		BoardTests.Lay(board, (0, 0), (1, 0), (2, 0), (3, 0));
+		Player.Click("Node_0_0");
+		Player.Wait(2);
+		string view = Player.Show();
+		Assert.Contains("GameMain/GameEndView(Clone)/levelNum: Text \"1\"", view);
+		Assert.Contains("GameMain/GameEndView(Clone)/Next: Button", view);
+
+		Player.Click("UIPuzzleGameEnd.OnPressNext");
+		Player.Wait(1);
+		Assert.Equal("GameInitLoading", Engine.ActiveScene);
+		Restart();
+		Assert.Equal(1, UserStatusManager.Instance.GetClearedLevel());
+		Assert.Equal(2, UserDataManager.Instance.LevelDataSave.GetLevelStarNum(1));
+	}
+
+	[Fact]
+	public void FifteenStarsSpinTheBoardAndTheLastLevelTellsAllAreDone()
+	{
+		UserStatusManager.Instance.SetClearedLevel(4);
+		for (int level = 1; level <= 4; level++)
+			UserDataManager.Instance.LevelDataSave.SetLevelStarNum(level, 3);
+		Play(5);
+		int coins = UserItemManager.Instance.GetCount(JellyData.Diamond);
+		GameMain.Instance.Level.AddScore(600);
+		GameMain.Instance.Level.AddTargetCount(GameMain.TargetType.Blue, 20);
+		GameMain.Instance.Level.AddTargetCount(GameMain.TargetType.Purple, 20);
+		Player.Wait(1);
+		Assert.Equal(15, UserDataManager.Instance.LevelDataSave.GetLevelStarTotal());
+		Assert.DoesNotContain("GameEndView(Clone)/Next", Player.Show());
+		Assert.Equal("SpinBoard(Clone)", Object.FindObjectOfType<UISpinGame>().name);
+
+		Player.Click("UISpinGame.StartSpin");
+		Player.Click("UIPuzzleGameEnd.OnPressNext");
+		Player.Wait(1);
+		Assert.Contains("FinishAllLevelView(Clone)/infoText: Text \"Memorable moment!", Player.Show());
+		Player.Click("UIFinishAllLevelView.Close");
+		Player.Wait(1);
+		Assert.Equal("GameInitLoading", Engine.ActiveScene);
+	}
+
+	static int Coins()
+	{
+		return UserItemManager.Instance.GetCount(JellyData.Diamond);
+	}
+
+	[Fact]
+	public void OutOfMovesFiveAreBoughtThenARefusedOfferLosesToTheFailViewWhoseRetryRestarts()
+	{
+		PuzzleSceneInstance board = Play(1);
+		UserItemManager.Instance.AddItem(JellyData.Diamond, 100 - Coins());
+		GameMain.Instance.AddMoveStep(9);
+		TapPair(board);
+		string view = Player.Show();
+		Assert.Contains("GameMain/PlusStepView(Clone)/normalPrice: Text \"90\"", view);
+		Assert.Contains("GameMain/PlusStepView(Clone)/currentDiamondText: Text \"100\"", view);
+		Player.Click("UIPlusStepView.AddStep");
+		Player.Wait(1);
+		Assert.Equal(5, Moves());
+		Assert.Equal(10, Coins());
+		Assert.DoesNotContain("PlusStepView", Player.Show());
+
+		GameMain.Instance.AddMoveStep(4);
+		TapPair(board);
+		Assert.Contains("PlusStepView(Clone)/normalPrice: Text \"150\"", Player.Show());
+		Player.Click("UIPlusStepView.Close");
+		Player.Wait(1);
+		view = Player.Show();
+		Assert.DoesNotContain("PlusStepView", view);
+		Assert.Contains("GameMain/FailView(Clone)/FontSetter: Text \"1\"", view);
+		Assert.Equal(GameMain.GameState.GameOver, GameMain.Instance.State);
+
+		Player.Click("UIFailView.Retry");
+		Player.Wait(1);
+		Assert.Equal(10, Moves());
+		Assert.Equal(GameMain.GameState.Running, GameMain.Instance.State);
+	}
+
+	[Fact]
+	public void WithTooFewCoinsTheOfferRaisesTheShopAndAnAdGivesTheMoves()
+	{
+		PuzzleSceneInstance board = Play(1);
+		int coins = Coins();
+		bool shop = false;
+		PelviRio.CitrusEventManager.instance.AddListener<ShowDiamondEvent>(e => shop = true);
+		GameMain.Instance.AddMoveStep(9);
+		TapPair(board);
+		Player.Click("UIPlusStepView.AddStep");
+		Assert.True(shop);
+		Assert.Equal(0, Moves());
+		Assert.Equal(coins, Coins());
+		Assert.Contains("PlusStepView", Player.Show());
+
+		Player.Click("UIPlusStepView.WatchAd");
+		Player.Wait(1);
+		Assert.Equal(5, Moves());
+		Assert.Equal(GameMain.GameState.Running, GameMain.Instance.State);
+		Assert.DoesNotContain("PlusStepView", Player.Show());
+	}
+}
