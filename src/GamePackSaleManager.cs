@@ -27,8 +27,8 @@ public class GamePackSaleManager : GameDataManager
         PackSaleDic = LoadDic<GameDataPackSale>(Schema);
     }
 
-    /// <summary>Whether the player may be offered a pack sale now: from the cleared level the
-    /// "Array" record 4 names.</summary>
+    /// <summary>Whether the player may be offered a pack sale now: from the level in array 4 on,
+    /// as the loading scene starts the pack sale button.</summary>
     public static bool CanHavePack()
     {
         return UserStatusManager.Instance.GetClearedLevel() >= (GameArrayManager.Instance.ArrayDic[4] as GameDataArray).Value[0];

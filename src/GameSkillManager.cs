@@ -70,7 +70,7 @@ public class GameSkillManager : GameDataManager
         return ally.PrefabName;
     }
 
-    /// <summary>Whether the player has the pet.</summary>
+    /// <summary>Whether the player has the pet (UserAlly's owned pets).</summary>
     public bool AllyAvailable(int id)
     {
         return UserDataManager.Instance.AllySave.Allies.Contains(id);

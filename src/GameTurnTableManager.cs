@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 /// <summary>The slots of the spin wheel, from the "TurnTable" table.</summary>
@@ -32,10 +31,10 @@ public class GameTurnTableManager : GameDataManager
         mTurnTableDic = LoadDic<GameDataTurnTable>(Schema);
     }
 
-    /// <summary>Draws the slot a spin of that mode stops on, each slot as likely.</summary>
+    /// <summary>Draws the slot a spin of that mode stops on; the only mode, Ads, has every slot
+    /// as likely.</summary>
     public GameDataTurnTable findReward(SpinMode mode)
     {
-        List<IDataWrapper> slots = new List<IDataWrapper>(mTurnTableDic.Values);
-        return (GameDataTurnTable)slots[UnityEngine.Random.Range(0, slots.Count)];
+        return mTurnTableDic[UnityEngine.Random.Range(0, mTurnTableDic.Count)] as GameDataTurnTable;
     }
 }

@@ -17,14 +17,16 @@ public class GameTutorialMain : Singleton<GameTutorialMain>
     }
 
     /// <summary>
-    /// A button was pressed; the tutorial step waiting for it moves on. Without a tutorial running
-    /// no step waits.
+    /// A button was pressed; the tutorial step waiting for it moves on.
     /// </summary>
     public void CheckIsTutorialBtn(int btnId)
     {
-        if (GameTutorialManager.Instance.RunTutorial)
+        // The claw machine's tutorial waits for its button; the press ends it, saved as done.
+        if (GameTutorialManager.Instance.RunTutorial && btnId == (int)GameTutorialBtnEnum.ClawMachine)
         {
-            throw new NotImplementedException();
+            UserStatusManager.Instance.GetTutorials()[(int)GameTutorialManager.TutorialType.Claw_Machine] = 1;
+            UserStatusManager.Instance.SaveData();
+            GameTutorialManager.Instance.RunTutorial = false;
         }
     }
 
@@ -34,20 +36,22 @@ public class GameTutorialMain : Singleton<GameTutorialMain>
     }
 
     /// <summary>
-    /// Removes every highlight the tutorial put over the screen; without a tutorial running there
-    /// is none.
+    /// Removes every highlight the tutorial put over the screen.
     /// </summary>
     public void RemoveAllOveride()
     {
-        if (GameTutorialManager.Instance.RunTutorial)
-        {
-            throw new NotImplementedException();
-        }
+        UnityScene.GetCurrentScene().RemoveAllHilite();
     }
 
+    /// <summary>
+    /// The claw machine's tutorial runs while it is not done: the machine's first draw is then free.
+    /// </summary>
     public void CheckTutorialLottory(int clearedLevel)
     {
-        throw new NotImplementedException();
+        if (UserStatusManager.Instance.GetTutorials()[(int)GameTutorialManager.TutorialType.Claw_Machine] < 1)
+        {
+            GameTutorialManager.Instance.RunTutorial = true;
+        }
     }
 
     public void CheckTutorialToggleFinishLevel(int level)

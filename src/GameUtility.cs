@@ -15,12 +15,12 @@ public static class GameUtility
     public static bool isLowMemory;
 
     /// <summary>
-    /// Day of the weekly card bought at tick that now falls on: 0 on the day it was bought, 1 the
-    /// next day, and so on.
+    /// Day of the weekly card bought at tick that now falls on.
     /// </summary>
     public static long CalculateTheDayAfterTick(long tick, DateTime now)
     {
-        return (now.Date - new DateTime(tick).Date).Days;
+        // The day of the purchase is day 1.
+        return (now.Date - new DateTime(tick).Date).Days + 1;
     }
 
     /// <summary>
@@ -28,7 +28,7 @@ public static class GameUtility
     /// </summary>
     public static bool IsInEventTime(DateTime time)
     {
-        throw new NotImplementedException();
+        return EventDay(time) < GameConstant.EventDays;
     }
 
     /// <summary>
@@ -36,7 +36,15 @@ public static class GameUtility
     /// </summary>
     public static int GetEventLeftDays()
     {
-        throw new NotImplementedException();
+        return GameConstant.EventDays - EventDay(UnbiasedTime.Instance.Now());
+    }
+
+    /// <summary>
+    /// Days since the start of the week's event (0 on its first day).
+    /// </summary>
+    static int EventDay(DateTime time)
+    {
+        return ((int)time.DayOfWeek - (int)GameConstant.EventStartDay + 7) % 7;
     }
 
     /// <summary>
@@ -96,19 +104,19 @@ public static class GameUtility
     }
 
     /// <summary>
-    /// A count in a shorter form for the labels: 1500 as 1.5K, 2000000 as 2M.
+    /// A count in a shorter form for the labels, e.g. thousands.
     /// </summary>
     public static string TransformToShorterForm(int number)
     {
-        if (number < 1000)
+        if (number >= 1000000)
         {
-            return number.ToString();
+            return (number / 1000000) + "M";
         }
-        if (number < 1000000)
+        if (number >= 10000)
         {
-            return (number / 1000f).ToString("0.#", System.Globalization.CultureInfo.InvariantCulture) + "K";
+            return (number / 1000) + "K";
         }
-        return (number / 1000000f).ToString("0.#", System.Globalization.CultureInfo.InvariantCulture) + "M";
+        return number.ToString();
     }
 
     /// <summary>

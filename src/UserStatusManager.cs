@@ -178,11 +178,15 @@ public class UserStatusManager
 
     /// <summary>
     /// Gives the flags added since the save was written their defaults, as ForceRefresh does for
-    /// new items once the game data is loaded.
+    /// new items once the game data is loaded, and each tutorial a progress of 0 (not done).
     /// </summary>
     public void RefreshStatus()
     {
         Status.RefreshStatus();
+        while (Status.Tutors.Count < Enum.GetValues(typeof(GameTutorialManager.TutorialType)).Length)
+        {
+            Status.Tutors.Add(0);
+        }
     }
 
     /// <summary>
@@ -204,9 +208,23 @@ public class UserStatusManager
         SaveData();
     }
 
+    /// <summary>
+    /// The first check inside an event that began after the last one ended (LastEventTick holds
+    /// the end of the event last seen) starts the player afresh in it: the sunflower and chick
+    /// progress go back to zero.
+    /// </summary>
     public void UpdateEvent(DateTime now)
     {
-        throw new NotImplementedException();
+        if (!GameUtility.IsInEventTime(now) || GetStatus(UserStatus.StatusType.LastEventTick) > now.Ticks)
+        {
+            return;
+        }
+        SetStatus(UserStatus.StatusType.LastEventTick, now.Date.AddDays(GameUtility.GetEventLeftDays()).Ticks);
+        SetStatus(UserStatus.StatusType.SunflowerProgress, 0);
+        SetStatus(UserStatus.StatusType.SunflowerTotal, 0);
+        SetChickProgress(0);
+        SetChickStatus(0);
+        SaveData();
     }
 
     /// <summary>
@@ -286,6 +304,14 @@ public class UserStatusManager
     public int GetUnlockWorld()
     {
         return (int)GetStatus(UserStatus.StatusType.UnlockWorld);
+    }
+
+    /// <summary>
+    /// Ids of the map's gifts already collected (the live list: save after adding).
+    /// </summary>
+    public List<int> GetMapRewardCollection()
+    {
+        return Status.MapRewardCollection;
     }
 
     public int GetLastVisitedLevel()
@@ -796,6 +822,11 @@ public class UserStatusManager
     public void SetFreeClawCount(int count)
     {
         SetStatus(UserStatus.StatusType.FreeClawMachineUsed, count);
+    }
+
+    public long GetClawMachineTicks()
+    {
+        return GetStatus(UserStatus.StatusType.ClawMachineTicks);
     }
 
     public void SetClawMachineTicks(long ticks)
