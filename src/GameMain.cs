@@ -250,6 +250,45 @@ public class GameMain : UnitySceneWithCommonPopups
         State = GameState.Running;
     }
 
+    void OnEnable()
+    {
+        CitrusEventManager.instance.AddListener<ShowDiamondEvent>(OnShowDiamondEvent);
+        CitrusEventManager.instance.AddListener<ShowMessageEvent>(OnShowMessageEvent);
+    }
+
+    void OnDisable()
+    {
+        CitrusEventManager.instance.RemoveListener<ShowDiamondEvent>(OnShowDiamondEvent);
+        CitrusEventManager.instance.RemoveListener<ShowMessageEvent>(OnShowMessageEvent);
+    }
+
+    /// <summary>
+    /// The coin shop, e.g. when the coins are too few for extra moves.
+    /// </summary>
+    void OnShowDiamondEvent(ShowDiamondEvent e)
+    {
+        SpawnView<UIDiamondView>("DiamondView").CommonPopupShow();
+        BIUtility.Instance.LinkIAP();
+    }
+
+    /// <summary>
+    /// A message, e.g. a purchase in the shop that failed.
+    /// </summary>
+    void OnShowMessageEvent(ShowMessageEvent e)
+    {
+        SpawnView<UICommonPopup>("CommonPopUpView").ShowText(e.message, e.extra);
+    }
+
+    /// <summary>
+    /// A view from its pool, under the scene.
+    /// </summary>
+    T SpawnView<T>(string name) where T : Component
+    {
+        Transform view = PoolManager.Spawn(name, Vector3.zero, Quaternion.identity);
+        view.SetParent(transform, false);
+        return view.GetComponent<T>();
+    }
+
     /// <summary>
     /// The boards fill, the hub follows the level, and a running level ends once its targets are
     /// met (won) or its moves are used up (the extra-moves offer).

@@ -118,7 +118,10 @@ public class LevelEndTests : GameTest
 		Assert.True(shop);
 		Assert.Equal(0, Moves());
 		Assert.Equal(coins, Coins());
-		Assert.Contains("PlusStepView", Player.Show());
+		Player.Wait(1);
+		string view = Player.Show();
+		Assert.Contains("PlusStepView", view);
+		Assert.Contains("GameMain/DiamondView/grid/cellPrefab(Clone)/priceText: Text \"$1.99\"", view);
 
 		Player.Click("UIPlusStepView.WatchAd");
 		Player.Wait(1);
