@@ -40,7 +40,7 @@ public class GameTutorialMain : Singleton<GameTutorialMain>
     /// </summary>
     public void RemoveAllOveride()
     {
-        throw new NotImplementedException();
+        UnityScene.GetCurrentScene().RemoveAllHilite();
     }
 
     /// <summary>

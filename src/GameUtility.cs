@@ -124,7 +124,21 @@ public static class GameUtility
     /// </summary>
     public static T RandomFromList<T>(List<T> list, List<float> prob)
     {
-        throw new NotImplementedException();
+        float total = 0f;
+        foreach (float p in prob)
+        {
+            total += p;
+        }
+        float draw = UnityEngine.Random.Range(0f, total);
+        for (int i = 0; i < list.Count - 1; i++)
+        {
+            draw -= prob[i];
+            if (draw < 0f)
+            {
+                return list[i];
+            }
+        }
+        return list[list.Count - 1];
     }
 
     /// <summary>
@@ -134,6 +148,18 @@ public static class GameUtility
     /// </summary>
     public static void PlayPooledAuto(string name, Transform layer, Vector3 position, Vector3 scale, Quaternion rotation, Callback callback = null, float durationOverride = -1f)
     {
-        throw new NotImplementedException();
+        Transform effect = PoolManager.Spawn(name, position, rotation);
+        effect.SetParent(layer, true);
+        effect.localScale = scale;
+        ParticleSystem particles = effect.GetComponent<ParticleSystem>();
+        particles.Play();
+        Singleton<UnityTimer>.Instance.StartTimer(durationOverride > 0f ? durationOverride : particles.duration, () =>
+        {
+            PoolManager.Despawn(effect);
+            if (callback != null)
+            {
+                callback();
+            }
+        });
     }
 }
