@@ -159,6 +159,7 @@ public class UserStatusManager
     public void SetFeedbackEmail(string email)
     {
         Status.FeedbackEmail = email;
+        Status.Save();
     }
 
     public string GetCurrentThemeType()

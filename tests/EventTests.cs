@@ -1,0 +1,89 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J25: the weekly event's entry from the menu, its tickets restored for coins, its rewards per step.</summary>
+public class EventTests : GameTest
+{
+	const string Root = "GameInitLoading/root/";
+
+	/// <summary>A player with these cleared levels, chick tickets and coins at the menu.</summary>
+	static void StartWith(int cleared, int tickets, int coins)
+	{
+		UserStatus status = new UserStatus(0);
+		status.Status[(int)UserStatus.StatusType.MainLevel] = cleared;
+		status.Status[(int)UserStatus.StatusType.ChickTicket] = tickets;
+		status.Status[(int)UserStatus.StatusType.ChickTick] = System.DateTime.Now.Ticks;
+		status.Save();
+		Player.LoadScene("GameInitLoading");
+		Player.Wait(8f);
+		UserItemManager.Instance.AddItem(UserItemManager.diamondId, coins - UserItemManager.Instance.GetCount(UserItemManager.diamondId));
+	}
+
+	/// <summary>Only the level's own start (J7) may have thrown.</summary>
+	static void AssertNoErrorsButTheLevelStart()
+	{
+		Assert.All(Engine.Errors, e => Assert.Equal("LoadLevle", e.TargetSite.Name));
+	}
+
+	[Fact]
+	public void WithoutATicketTheBadgesAreRestoredForCoinsAndTheEventLevelStarts()
+	{
+		StartWith(15, 0, 125);
+		Player.Click("GameInitLoading.OnStartSpecialLevel");
+		Player.Wait(1f);
+		Assert.Contains(Root + "ChickEnterView(Clone)/ticketText: Text \"0\"", Player.Show());
+		Assert.Contains(Root + "ChickEnterView(Clone)/progressText: Text \"0/6\"", Player.Show());
+
+		Player.Click("UIChickEnterView.OnEnterLevel");
+		Player.Wait(1f);
+		Assert.Contains(Root + "RestoreBadgeView(Clone)/timerText: Text \"<color=#E19747FF>Next try in:</color> <size=30>07h59m</size>\"", Player.Show());
+		Player.Click("UIRestoreBadgeView.PurchaseTicket");
+		Player.Wait(1f);
+		Assert.Equal(3, UserStatusManager.Instance.GetChickTicket());
+		Assert.Equal(25, UserItemManager.Instance.GetCount(UserItemManager.diamondId));
+		Assert.DoesNotContain("RestoreBadgeView", Player.Show());
+		Assert.DoesNotContain("ChickEnterView", Player.Show());
+		Assert.Equal(SpecialLevelType.SpecialLevelTypeChick, GameLevelManager.Instance.SpecialLevel);
+		AssertNoErrorsButTheLevelStart();
+	}
+
+	[Fact]
+	public void TheSunflowerViewShowsEachStepAndABoughtTicketStartsTheLevel()
+	{
+		StartWith(10, 3, 150);
+		Player.Click("GameInitLoading.OnStartSpecialLevel");
+		Player.Wait(1f);
+		Assert.Contains(Root + "CommonPopUpView/messageText: Text \"Complete level 15 to unlock Event!\"", Player.Show());
+		UserStatusManager.Instance.SetClearedLevel(15);
+		UserStatusManager.Instance.SetChickProgress(6);
+		Player.Click("GameInitLoading.OnStartSpecialLevel");
+		Player.Wait(1f);
+		Assert.Contains(Root + "ChickEnterViewComplete(Clone)/progressText: Text \"6/6\"", Player.Show());
+
+		UserStatusManager.Instance.SetSunflowerTicket(0);
+		UISunFlowerEnterView view = GameAssetManager.LoadGameObject("UI/Menu/SunflowerEnterView").GetComponent<UISunFlowerEnterView>();
+		view.transform.SetParent(GameInitLoading.Instance.transform.Find("root"), false);
+		view.Setup();
+		view.Show();
+		Player.Wait(1f);
+		string shown = Player.Show();
+		string[] steps = shown.Split('\n').Where(l => l.Contains("rewardPrefab(Clone)/")).Select(l => l.Substring(l.IndexOf("rewardPrefab(Clone)/") + 20)).ToArray();
+		Assert.Equal(new[] { "unfinishGroup/count: Text \"x50\"", "progressText: Text \"0/10\"", "unfinishGroup/count: Text \"x1\"", "progressText: Text \"0/25\"" }, steps.Take(4));
+		Assert.Contains("unfinishGroup/count: Text \"2h\"", steps);
+		Assert.Contains(Root + "SunflowerEnterView(Clone)/ticketText: Text \"0\"", shown);
+		Assert.Contains(Root + "SunflowerEnterView(Clone)/cdText: Text \"<color=#E09647>Next try in:</color>", shown);
+
+		UIRestoreTicketView restore = GameAssetManager.LoadGameObject("UI/Menu/RestoreTicketView").GetComponent<UIRestoreTicketView>();
+		restore.transform.SetParent(view.transform.parent, false);
+		restore.Show();
+		Player.Wait(1f);
+		Player.Click("UIRestoreTicketView.PurchaseTicket");
+		Player.Wait(1f);
+		Assert.Equal(1, UserStatusManager.Instance.GetSunflowerTicket());
+		Assert.Equal(50, UserItemManager.Instance.GetCount(UserItemManager.diamondId));
+		Assert.DoesNotContain("SunflowerEnterView", Player.Show());
+		Assert.Equal(SpecialLevelType.SpecialLevelTypeChick, GameLevelManager.Instance.SpecialLevel);
+		AssertNoErrorsButTheLevelStart();
+	}
+}
