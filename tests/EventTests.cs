@@ -49,7 +49,7 @@ public class EventTests : GameTest
 	}
 
 	[Fact]
-	public void TheSunflowerViewShowsEachStepAndABoughtTicketStartsTheLevel()
+	public void LowLevelsAreRefusedAndTheSunflowerViewShowsStepsRanksAndABoughtTicket()
 	{
 		StartWith(10, 3, 150);
 		Player.Click("GameInitLoading.OnStartSpecialLevel");
@@ -62,6 +62,7 @@ public class EventTests : GameTest
 		Assert.Contains(Root + "ChickEnterViewComplete(Clone)/progressText: Text \"6/6\"", Player.Show());
 
 		UserStatusManager.Instance.SetSunflowerTicket(0);
+		GameServer.AddFriend("""{"id":"11","name":"Ann","picture":"","progress":4,"stars":[3],"scores":[0],"sunflower":30}""");
 		UISunFlowerEnterView view = GameAssetManager.LoadGameObject("UI/Menu/SunflowerEnterView").GetComponent<UISunFlowerEnterView>();
 		view.transform.SetParent(GameInitLoading.Instance.transform.Find("root"), false);
 		view.Setup();
@@ -72,6 +73,9 @@ public class EventTests : GameTest
 		Assert.Equal(new[] { "unfinishGroup/count: Text \"x50\"", "progressText: Text \"0/10\"", "unfinishGroup/count: Text \"x1\"", "progressText: Text \"0/25\"" }, steps.Take(4));
 		Assert.Contains("unfinishGroup/count: Text \"2h\"", steps);
 		Assert.Contains(Root + "SunflowerEnterView(Clone)/ticketText: Text \"0\"", shown);
+		// The ranking without an account: the friend by sunflowers, then the player unranked.
+		Assert.Contains(Root + "SunflowerEnterView(Clone)/rankGrid/rankCell(Clone)/otherGroup/name: Text \"Ann\"", shown);
+		Assert.Contains(Root + "SunflowerEnterView(Clone)/rankGrid/rankCell(Clone)/selfGroup/rank: Text \"not in the list\"", shown);
 		Assert.Contains(Root + "SunflowerEnterView(Clone)/cdText: Text \"<color=#E09647>Next try in:</color>", shown);
 
 		UIRestoreTicketView restore = GameAssetManager.LoadGameObject("UI/Menu/RestoreTicketView").GetComponent<UIRestoreTicketView>();
