@@ -21,7 +21,10 @@ public class GameDataItem : GameDataManager.IDataWrapper
     public int SellValue { get; set; }
     /// <summary>Resources path of the icon sprite.</summary>
     public string Icon { get; set; }
+    public string Name { get; set; }
     public string Desc { get; set; }
+    /// <summary>Coins one costs in the battle item view.</summary>
+    public int Price { get; set; }
     /// <summary>Level from which the item is unlocked.</summary>
     public int Rarity { get; set; }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using PelviRio;
 
 /// <summary>
@@ -130,6 +131,46 @@ public class GameMain : UnitySceneWithCommonPopups
     public string SFXCharaSkillClickedName;
 
     /// <summary>
+    /// Layer that holds the in-level views.
+    /// </summary>
+    public Transform root;
+
+    /// <summary>
+    /// The level's targets, shown as the level starts.
+    /// </summary>
+    [SerializeField]
+    UIGameTargeting Targeting;
+
+    [SerializeField]
+    UIPlayerAdmire PlayerAdmire;
+
+    /// <summary>
+    /// The score on its way to the level's last star.
+    /// </summary>
+    [SerializeField]
+    UIValueScrollBar ScoreBar;
+
+    [SerializeField]
+    UIPuzzleGamePause PauseView;
+
+    GameObject mBattleItemView;
+
+    /// <summary>
+    /// Moves the extra-moves booster (503) gives.
+    /// </summary>
+    const int PreItemMoves = 5;
+
+    /// <summary>
+    /// Seconds a booster taken into the level takes to play out.
+    /// </summary>
+    const float PreItemTime = 0.5f;
+
+    /// <summary>
+    /// Seconds the views take to close before the scene changes.
+    /// </summary>
+    const float LeaveTime = 0.5f;
+
+    /// <summary>
     /// While set, refusing the extra-moves offer shows it once more.
     /// </summary>
     [HideInInspector]
@@ -173,7 +214,12 @@ public class GameMain : UnitySceneWithCommonPopups
     {
         get
         {
-            throw new NotImplementedException();
+            if (mBattleItemView == null)
+            {
+                mBattleItemView = GameAssetManager.LoadGameObject("UI/Menu/BattleItemPurchaseView");
+                mBattleItemView.transform.SetParent(root, false);
+            }
+            return mBattleItemView.GetComponent<UIBattleItemView>();
         }
     }
 
@@ -194,7 +240,10 @@ public class GameMain : UnitySceneWithCommonPopups
     }
 
     /// <summary>
-    /// Plays the level last visited (UserStatusManager), from the level data, on a new board.
+    /// Plays the level last visited (UserStatusManager), from the level data, on a new board. The
+    /// level costs a life (value 34) unless lives are unlimited; from full lives the refill clock
+    /// starts now. Its targets are shown, then the boosters taken into it are applied, then its
+    /// tutorial starts.
     /// </summary>
     void Start()
     {
@@ -204,9 +253,32 @@ public class GameMain : UnitySceneWithCommonPopups
         puzzleHub.LevelNumber.SetNumber(Level.Id);
         for (int i = 0; i < data.Targets.Count; i++)
         {
-            UIUtility.SetImage(puzzleHub.puzzleCounter.transform.Find("Target" + i), Resources.Load<Sprite>(UIUtilityManager.GetPicPath(data.Targets[i].Type, 0)));
+            Sprite sprite = Resources.Load<Sprite>(UIUtilityManager.GetPicPath(data.Targets[i].Type, 0));
+            UIUtility.SetImage(puzzleHub.puzzleCounter.transform.Find("Target" + i), sprite);
+            GameObject cell = new GameObject("Target" + i, typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Text));
+            cell.transform.SetParent(Targeting.Grid.transform, false);
+            cell.GetComponent<UnityEngine.UI.Image>().sprite = sprite;
+            cell.GetComponent<UnityEngine.UI.Text>().text = data.Targets[i].Count.ToString();
+        }
+        if (!UserStatusManager.Instance.HaveUnlimitedStamina())
+        {
+            if (UserItemManager.Instance.GetCount(GameConstant.StaminaItemID) == GameValueManager.Instance.GetValue((int)WaitMinEnum.StaminaMaxCount).Value)
+            {
+                UserStatusManager.Instance.ResetTicks(UserStatus.StatusType.StaminaTicksUTC);
+            }
+            UserItemManager.Instance.TryRemoveItem(GameConstant.StaminaItemID, GameValueManager.Instance.GetValue((int)WaitMinEnum.StaminaCostAmount).Value);
         }
         State = GameState.Running;
+        Targeting.Play(() =>
+        {
+            Targeting.gameObject.SetActive(false);
+            State = GameState.Locking;
+            StartCoroutine(ExecutePreItems(() =>
+            {
+                State = GameState.Running;
+                GameTutorialMain.Instance.CheckTutorialLevel(Level.Id);
+            }, true));
+        });
     }
 
     /// <summary>
@@ -221,6 +293,7 @@ public class GameMain : UnitySceneWithCommonPopups
         }
         MoveNumber.SetNumber(Level.GetLimitCounter(LimitType.Move));
         ScoreNumber.SetNumber(Level.GameScore);
+        ScoreBar.Set(Level.GameScore, Level.Data.StarScores[Level.Data.StarScores.Count - 1], UIValueScrollBar.TextType.Fraction);
         StarNumber.SetNumber(Level.GetStarsNum());
         for (int i = 0; i < Level.Data.Targets.Count; i++)
         {
@@ -268,6 +341,7 @@ public class GameMain : UnitySceneWithCommonPopups
         {
             block.StayingNode.PopSelf(false, PuzzlePoppingMethod.ElimitateType.SelfPop);
         }
+        PlayerAdmire.Play(null, UIPlayerAdmire.GetAdmire(scene));
     }
 
     public PuzzleScene GetScene(int index)
@@ -298,7 +372,7 @@ public class GameMain : UnitySceneWithCommonPopups
 
     public bool CanPlayerPause()
     {
-        throw new NotImplementedException();
+        return State == GameState.Running;
     }
 
     public bool IsPicking()
@@ -389,17 +463,59 @@ public class GameMain : UnitySceneWithCommonPopups
         fTotalIAP += dollarPrice;
     }
 
+    /// <summary>
+    /// A battle item used is a round of play, though it costs no move.
+    /// </summary>
     public void UseBattleItem()
     {
-        throw new NotImplementedException();
+        Level.PlayerRoundCounter++;
     }
 
     /// <summary>
-    /// Applies the boosters chosen for this level, then calls onComplete.
+    /// Applies the boosters taken into this level (GameLevelManager.GoLevelItems) one after
+    /// another, then calls onComplete. With bFromStock each costs one of the player's, but the one
+    /// an ad gave for free (FreeGoLevelItem). The hammer (501) gives a free hammer, the bomb (502)
+    /// pops the blocks around a random block, the extra moves (503) add PreItemMoves moves.
     /// </summary>
-    public IEnumerator ExecutePreItems(Callback onComplete, bool b)
+    public IEnumerator ExecutePreItems(Callback onComplete, bool bFromStock)
     {
-        throw new NotImplementedException();
+        List<int> items = new List<int>(GameLevelManager.Instance.GoLevelItems);
+        GameLevelManager.Instance.ClearLevelItem();
+        foreach (int id in items)
+        {
+            if (id == GameLevelManager.Instance.FreeGoLevelItem)
+            {
+                GameLevelManager.Instance.FreeGoLevelItem = -1;
+            }
+            else if (bFromStock)
+            {
+                UserItemManager.Instance.TryRemoveItem(id, 1);
+            }
+            if (id == UserItemManager.preItem1)
+            {
+                bFreeHammer = true;
+                CitrusEventManager.instance.Raise(new UpdateBattleItemEvent(UserItemManager.hammerId));
+            }
+            else if (id == UserItemManager.preItem2)
+            {
+                PuzzleSceneInstance scene = mScenes[0];
+                int cx = UnityEngine.Random.Range(1, scene.Width - 1);
+                int cy = UnityEngine.Random.Range(1, scene.Height - 1);
+                for (int x = cx - 1; x <= cx + 1; x++)
+                {
+                    for (int y = cy - 1; y <= cy + 1; y++)
+                    {
+                        scene.GetBlockFromCoord(new Vector2(x, y)).StayingNode.PopSelf(false, PuzzlePoppingMethod.ElimitateType.PuzzleItem);
+                    }
+                }
+            }
+            else if (id == UserItemManager.preItem3)
+            {
+                AddMoveStep(-PreItemMoves);
+            }
+            yield return new WaitForSeconds(PreItemTime);
+        }
+        onComplete();
     }
 
     public void ResetGame()
@@ -407,9 +523,12 @@ public class GameMain : UnitySceneWithCommonPopups
         throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// Plays the level again from its start.
+    /// </summary>
     public void ResetLevel()
     {
-        throw new NotImplementedException();
+        StartCoroutine(crRetryLevel(true));
     }
 
     public void ResetToNextBoard()
@@ -417,14 +536,18 @@ public class GameMain : UnitySceneWithCommonPopups
         throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// Leaves the level for the menu. What b chooses is not told by the callers (the level-end
+    /// view passes true).
+    /// </summary>
     public void Quit(bool b = false)
     {
-        throw new NotImplementedException();
+        StartCoroutine(crQuit());
     }
 
     public IEnumerator crQuit()
     {
-        throw new NotImplementedException();
+        yield return StartCoroutine(crReturnToLoading());
     }
 
     public IEnumerator crRating()
@@ -432,24 +555,46 @@ public class GameMain : UnitySceneWithCommonPopups
         throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// Once the views have closed, the puzzle scene starts again on the same level. What b
+    /// chooses is not told by the callers (the pause view's retry passes true, the fail view's
+    /// false).
+    /// </summary>
     public IEnumerator crRetryLevel(bool b)
     {
-        throw new NotImplementedException();
+        LockGame(false);
+        yield return new WaitForSeconds(LeaveTime);
+        SceneManager.LoadScene("GameMain");
     }
 
+    /// <summary>
+    /// Once the views have closed, back to the loading scene and its menu.
+    /// </summary>
     public IEnumerator crReturnToLoading()
     {
-        throw new NotImplementedException();
+        LockGame(false);
+        yield return new WaitForSeconds(LeaveTime);
+        SceneManager.LoadScene("GameInitLoading");
     }
 
+    /// <summary>
+    /// The pause view wakes (its Start runs) a frame before it shows.
+    /// </summary>
     public void ShowPauseView()
     {
-        throw new NotImplementedException();
+        PauseView.gameObject.SetActive(true);
+        UnityTimer.Start(this, 0f, PauseView.Show);
     }
 
+    /// <summary>
+    /// Asks whether to leave the level early; yes quits, no plays on.
+    /// </summary>
     public void ShowLeaveConfirmationView()
     {
-        throw new NotImplementedException();
+        Transform view = PoolManager.Spawn("ConfirmationView", Vector3.zero, Quaternion.identity);
+        view.SetParent(root, false);
+        view.GetComponent<UIConfirmation>().SetupInformation("Leave the level? The life it took is lost.", () => StartCoroutine(crQuit()), 0);
+        view.GetComponent<UIConfirmation>().CommonPopupShow();
     }
 
     public void ShowGameFail()

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Text.Json;
 using UnityEngine;
 using PelviRio;
 
@@ -17,11 +19,134 @@ public class GameTutorialMain : Singleton<GameTutorialMain>
     }
 
     /// <summary>
-    /// A button was pressed; the tutorial step waiting for it moves on.
+    /// A step of the level tutorials (Resources/Tutorials.json, in the order a player meets them):
+    /// as its level starts, or is finished (Finish), its comic plays if it has one, then its mask
+    /// shows Tip with the object at Hilite (a path under the scene) brought above it.
+    /// </summary>
+    class Step
+    {
+        public int Level { get; set; }
+        public bool Finish { get; set; }
+        public bool Comic { get; set; }
+        public string Tip { get; set; }
+        public string Hilite { get; set; }
+    }
+
+    /// <summary>
+    /// Seconds the comic plays.
+    /// </summary>
+    const float ComicTime = 3f;
+
+    /// <summary>
+    /// Seconds the mask takes to come in, its shield up meanwhile.
+    /// </summary>
+    const float MaskTime = 0.5f;
+
+    List<Step> mSteps;
+
+    /// <summary>
+    /// The mask of the step being shown, or null.
+    /// </summary>
+    UITutorialMask mMask;
+
+    void Awake()
+    {
+        mSteps = JsonSerializer.Deserialize<List<Step>>(Resources.Load<TextAsset>("Tutorials").text);
+    }
+
+    /// <summary>
+    /// The steps a player has been shown, kept in the saved tutorial progress.
+    /// </summary>
+    int Shown
+    {
+        get
+        {
+            List<long> tutors = UserStatusManager.Instance.GetTutorials();
+            return tutors.Count > (int)GameTutorialManager.TutorialType.LevelSteps ? (int)tutors[(int)GameTutorialManager.TutorialType.LevelSteps] : 0;
+        }
+        set
+        {
+            List<long> tutors = UserStatusManager.Instance.GetTutorials();
+            while (tutors.Count <= (int)GameTutorialManager.TutorialType.LevelSteps)
+            {
+                tutors.Add(0);
+            }
+            tutors[(int)GameTutorialManager.TutorialType.LevelSteps] = value;
+            UserStatusManager.Instance.SaveData();
+        }
+    }
+
+    /// <summary>
+    /// A level has started: its steps not yet shown begin.
+    /// </summary>
+    public void CheckTutorialLevel(int level)
+    {
+        CheckSteps(level, false);
+    }
+
+    /// <summary>
+    /// The next step shows when it belongs to the level's start or finish.
+    /// </summary>
+    void CheckSteps(int level, bool finish)
+    {
+        if (Shown < mSteps.Count && mSteps[Shown].Level == level && mSteps[Shown].Finish == finish)
+        {
+            Step step = mSteps[Shown];
+            Shown++;
+            if (step.Comic)
+            {
+                ShowComic(step);
+            }
+            else
+            {
+                ShowMask(step);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Plays the comic, then the step's mask. No animator states run here, so the comic's last
+    /// state is left (GameAnimationSceneEndBehaviour) once it has played ComicTime.
+    /// </summary>
+    void ShowComic(Step step)
+    {
+        UIComic comic = GameAssetManager.LoadGameObject("UI/Tutorial/Comic").GetComponent<UIComic>();
+        comic.transform.SetParent(UnityScene.GetCurrentScene().transform, false);
+        comic.OnComplete = () => ShowMask(step);
+        UnityTimer.Start(comic, ComicTime, () => new GameAnimationSceneEndBehaviour().OnStateExit(comic.GetComponent<Animator>(), new AnimatorStateInfo(), 0));
+    }
+
+    /// <summary>
+    /// Shows the step's mask and tip over the scene with its object hilited. The mask's coming in
+    /// is its animator's state: entered now (GameAnimationMaskStartBehaviour) and left once
+    /// MaskTime has passed (GameAnimationMaskEndBehaviour).
+    /// </summary>
+    void ShowMask(Step step)
+    {
+        UnityScene scene = UnityScene.GetCurrentScene();
+        mMask = GameAssetManager.LoadGameObject("UI/Tutorial/TutorialMask").GetComponent<UITutorialMask>();
+        mMask.transform.SetParent(scene.transform, false);
+        mMask.Tip.text = step.Tip;
+        scene.HiliteObject(scene.transform.Find(step.Hilite).gameObject, false, 0);
+        Animator animator = mMask.GetComponent<Animator>();
+        new GameAnimationMaskStartBehaviour().OnStateEnter(animator, new AnimatorStateInfo(), 0);
+        UnityTimer.Start(mMask, MaskTime, () => new GameAnimationMaskEndBehaviour().OnStateExit(animator, new AnimatorStateInfo(), 0));
+    }
+
+    /// <summary>
+    /// A button was pressed; the step shown waits for a common one (a tap on its mask is one): its
+    /// mask and hilites go, and the level's next step, if any, follows.
     /// </summary>
     public void CheckIsTutorialBtn(int btnId)
     {
-        throw new NotImplementedException();
+        if (mMask == null || btnId != (int)eBtnType.common)
+        {
+            return;
+        }
+        Destroy(mMask.gameObject);
+        mMask = null;
+        RemoveAllOveride();
+        CheckSteps(mSteps[Shown - 1].Level, mSteps[Shown - 1].Finish);
     }
 
     public void CheckIsTutorialBtn(eBtnType type)
@@ -34,7 +159,7 @@ public class GameTutorialMain : Singleton<GameTutorialMain>
     /// </summary>
     public void RemoveAllOveride()
     {
-        throw new NotImplementedException();
+        UnityScene.GetCurrentScene().RemoveAllHilite();
     }
 
     public void CheckTutorialLottory(int clearedLevel)
@@ -42,8 +167,11 @@ public class GameTutorialMain : Singleton<GameTutorialMain>
         throw new NotImplementedException();
     }
 
+    /// <summary>
+    /// The level is won: its finish steps not yet shown begin.
+    /// </summary>
     public void CheckTutorialToggleFinishLevel(int level)
     {
-        throw new NotImplementedException();
+        CheckSteps(level, true);
     }
 }

@@ -9,6 +9,7 @@ public class GameTutorialManager
     public enum TutorialType
     {
         Claw_Machine,
+        LevelSteps,     // the level tutorial steps a player has been shown (GameTutorialMain)
     }
 
     static GameTutorialManager sSelf;

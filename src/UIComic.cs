@@ -1,5 +1,5 @@
-using System;
 using UnityEngine;
+using PelviRio;
 
 /// <summary>
 /// A comic played as a story scene.
@@ -7,10 +7,16 @@ using UnityEngine;
 public class UIComic : MonoBehaviour
 {
     /// <summary>
-    /// Called when the comic's animation ends.
+    /// Runs once the comic has ended.
+    /// </summary>
+    public Callback OnComplete { get; set; }
+
+    /// <summary>
+    /// Called when the comic's animation ends: the comic goes.
     /// </summary>
     public void ComicCompleteEvent()
     {
-        throw new NotImplementedException();
+        Destroy(gameObject);
+        OnComplete();
     }
 }

@@ -33,6 +33,16 @@ public class UnityScene : MonoBehaviour
     [SerializeField]
     Transform faderLayer;
 
+    /// <summary>
+    /// Sorting order of the scene's mask; a hilited object is drawn above it.
+    /// </summary>
+    const int MaskOrder = 100;
+
+    /// <summary>
+    /// The canvases that lift the hilited objects.
+    /// </summary>
+    readonly List<Canvas> mHilites = new List<Canvas>();
+
     public static UnityScene GetCurrentScene()
     {
         return smCurrentScene;
@@ -57,12 +67,15 @@ public class UnityScene : MonoBehaviour
     }
 
     /// <summary>
-    /// Brings obj above the scene's mask. What the flags and the index choose is not told by the
-    /// callers.
+    /// Brings obj above the scene's mask with a canvas of its own, index places above the mask.
+    /// What the flags choose is not told by the callers.
     /// </summary>
     public void HiliteObject(GameObject obj, bool bFlag, int index, bool bFlag2 = true)
     {
-        throw new NotImplementedException();
+        Canvas canvas = obj.AddComponent<Canvas>();
+        canvas.overrideSorting = true;
+        canvas.sortingOrder = MaskOrder + 1 + index;
+        mHilites.Add(canvas);
     }
 
     /// <summary>
@@ -70,6 +83,10 @@ public class UnityScene : MonoBehaviour
     /// </summary>
     public void RemoveAllHilite()
     {
-        throw new NotImplementedException();
+        foreach (Canvas canvas in mHilites)
+        {
+            Destroy(canvas);
+        }
+        mHilites.Clear();
     }
 }

@@ -1,7 +1,8 @@
 // Stand-in for Unity's assets and the components that play them: sprites, textures, materials,
-// curves, animators (state names only; clips are missing art and last no time), particle systems
-// (play for their duration), renderers, canvases, WWW (no network: every request ends in an error)
-// and Resources (text files from the Resources folder beside the game, else blank placeholders).
+// curves, animators (state names only; clips are missing art and last no time, their events come
+// from the prefab), particle systems (play for their duration), renderers, canvases, WWW (no
+// network: every request ends in an error) and Resources (text files from the Resources folder
+// beside the game, else blank placeholders).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -97,6 +98,8 @@ namespace UnityEngine
 
 	public class Canvas : Behaviour
 	{
+		public bool overrideSorting { get; set; }
+		public int sortingOrder { get; set; }
 	}
 
 	public class ParticleSystem : Component
@@ -122,11 +125,28 @@ namespace UnityEngine
 		readonly HashSet<string> mTriggers = new HashSet<string>();
 		string mState = string.Empty;
 
+		/// <summary>The events of the controller's clips, as the prefab gives them: a bool set to a new value
+		/// ("bShow=true") or a trigger ("Jump") plays a clip that sends these methods (comma-separated) to the object.</summary>
+		public Dictionary<string, string> clipEvents = new Dictionary<string, string>();
+
 		public float speed { get; set; } = 1f;
 		public void Play(string stateName) { mState = stateName; }
-		public void SetBool(string name, bool value) { mBools[name] = value; }
+		public void SetBool(string name, bool value)
+		{
+			bool was = GetBool(name);
+			mBools[name] = value;
+			if (was != value) PlayClip(name + "=" + (value ? "true" : "false"));
+		}
 		public bool GetBool(string name) { return mBools.TryGetValue(name, out bool v) && v; }
-		public void SetTrigger(string name) { mTriggers.Add(name); }
+		public void SetTrigger(string name) { mTriggers.Add(name); PlayClip(name); }
+
+		/// <summary>The clip lasts no time: its events are sent at the frame's timers.</summary>
+		void PlayClip(string key)
+		{
+			if (clipEvents.TryGetValue(key, out string methods))
+				foreach (string m in methods.Split(','))
+					Engine.After(0f, () => gameObject.SendMessage(m), this);
+		}
 		public void ResetTrigger(string name) { mTriggers.Remove(name); }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { length = 0f, normalizedTime = 1f }; }
 	}

@@ -78,7 +78,7 @@ namespace UnityEngine
 				foreach (JsonElement v in value.EnumerateArray()) list.Add(Convert(v, type.GetGenericArguments()[0], root));
 				return list;
 			}
-			return value.Deserialize(type);
+			return value.Deserialize(type, new JsonSerializerOptions { IncludeFields = true });
 		}
 	}
 }
