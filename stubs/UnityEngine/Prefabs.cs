@@ -1,6 +1,7 @@
 // Values a scene or prefab would set and no code sets: Resources/Prefabs/<scene or prefab path>.json
 // holds objects by their path under the root ("" is the root), each with its components and their
-// field values. A value "@a/b" refers to the object at that path (or its component of the field's type).
+// field values. A value "@a/b" refers to the object at that path (or its component of the field's type);
+// any other string given to an object field is a prefab, loaded from that Resources path.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,6 +20,7 @@ namespace UnityEngine
 			if (!File.Exists(file)) return;
 			using JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file));
 			List<(Component, JsonProperty)> values = new List<(Component, JsonProperty)>();
+			List<Component> added = new List<Component>();
 			foreach (JsonProperty obj in doc.RootElement.EnumerateObject())
 			{
 				GameObject go = At(root, obj.Name);
@@ -26,7 +28,15 @@ namespace UnityEngine
 				{
 					if (comp.Name == "active") { go.activeSelfFlag = comp.Value.GetBoolean(); continue; }
 					Type type = TypeOf(comp.Name);
-					Component c = go.Find(type) ?? go.AddComponent(type);
+					Component c = go.Find(type);
+					if (c == null)
+					{
+						// Placeholders fill only the fields the file leaves empty, once its values are set.
+						bool placeholder = go.placeholder;
+						go.placeholder = false;
+						added.Add(c = go.AddComponent(type));
+						go.placeholder = placeholder;
+					}
 					foreach (JsonProperty field in comp.Value.EnumerateObject()) values.Add((c, field));
 				}
 			}
@@ -42,6 +52,8 @@ namespace UnityEngine
 					p.SetValue(c, Convert(field.Value, p.PropertyType, root));
 				}
 			}
+			foreach (Component c in added)
+				if (c.gameObject.placeholder) Engine.Fill(c, new HashSet<Type> { c.GetType() });
 		}
 
 		static GameObject At(GameObject root, string path)
@@ -63,6 +75,7 @@ namespace UnityEngine
 				GameObject go = At(root, value.GetString().Substring(1));
 				return type == typeof(GameObject) ? go : go.GetComponent(type);
 			}
+			if (value.ValueKind == JsonValueKind.String && typeof(Object).IsAssignableFrom(type)) return Resources.Load(value.GetString(), type);
 			if (type.IsEnum) return value.ValueKind == JsonValueKind.String ? Enum.Parse(type, value.GetString()) : Enum.ToObject(type, value.GetInt32());
 			if (type.IsArray)
 			{
