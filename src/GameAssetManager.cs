@@ -76,10 +76,11 @@ public class GameAssetManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The bundles' version and id, shown on the pause view.
+    /// The bundles' version and id, shown on the pause view. No bundle is fetched: the data ships
+    /// in Resources with the build, so its version is the build's and it has no id of its own.
     /// </summary>
     public string GetBundleVersionAndId()
     {
-        throw new NotImplementedException();
+        return Application.version;
     }
 }

@@ -85,14 +85,16 @@ public class GameTutorialMain : Singleton<GameTutorialMain>
     }
 
     /// <summary>
-    /// The next step shows when it belongs to the level's start or finish.
+    /// The first step not yet shown that belongs to the level's start or finish shows; those
+    /// before it are passed by for good.
     /// </summary>
     void CheckSteps(int level, bool finish)
     {
-        if (Shown < mSteps.Count && mSteps[Shown].Level == level && mSteps[Shown].Finish == finish)
+        int next = mSteps.FindIndex(Shown, s => s.Level == level && s.Finish == finish);
+        if (next >= 0)
         {
-            Step step = mSteps[Shown];
-            Shown++;
+            Step step = mSteps[next];
+            Shown = next + 1;
             if (step.Comic)
             {
                 ShowComic(step);

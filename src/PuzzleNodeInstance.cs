@@ -129,17 +129,23 @@ public class PuzzleNodeInstance
 
 	public PuzzlePoppingMethod CreatePoppingMethod(PuzzlePoppingMethod.ElimitateType type)
 	{
-		throw new NotImplementedException();
+		return new PuzzlePoppingMethod(type);
 	}
 
+	/// <summary>
+	/// No node here refuses a way of popping but while it cannot be popped at all.
+	/// </summary>
 	public bool CanPop(PuzzlePoppingMethod method)
 	{
-		throw new NotImplementedException();
+		return CanBePopped();
 	}
 
+	/// <summary>
+	/// A locked node cannot be popped.
+	/// </summary>
 	public bool CanBePopped()
 	{
-		throw new NotImplementedException();
+		return !IsLocked;
 	}
 
 	public bool CanBeShuffled()
@@ -158,19 +164,19 @@ public class PuzzleNodeInstance
 	}
 
 	/// <summary>
-	/// The node that takes effects aimed at this one.
+	/// The node that takes effects aimed at this one: each node here fills one block, so itself.
 	/// </summary>
 	public PuzzleNodeInstance GetEffectiveNode()
 	{
-		throw new NotImplementedException();
+		return this;
 	}
 
 	/// <summary>
-	/// World position where an item's hit effect plays on this node.
+	/// World position where an item's hit effect plays on this node: where it is shown.
 	/// </summary>
 	public Vector3 GetPuzzleItemHitPoint()
 	{
-		throw new NotImplementedException();
+		return SceneNode.transform.position;
 	}
 
 	/// <summary>

@@ -9,4 +9,11 @@ public class PuzzlePoppingMethod
 		PuzzleItem,
 		SelfPop,
 	}
+
+	public PuzzlePoppingMethod(ElimitateType type)
+	{
+		Type = type;
+	}
+
+	public ElimitateType Type { get; private set; }
 }

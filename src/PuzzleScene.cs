@@ -18,15 +18,31 @@ public class PuzzleScene : MonoBehaviour
 	/// </summary>
 	public void PopALineFrom(PuzzleBlockInstance from, PuzzleDir dir, float stepDelay)
 	{
-		throw new NotImplementedException();
+		PuzzleSceneInstance scene = from.PuzzleCoreScene;
+		int count = dir == PuzzleDir.Right ? scene.Width - from.Coord.x : from.Coord.y + 1;
+		for (int i = 0; i < count; i++)
+		{
+			PuzzleBlockInstance block = scene.GetBlockFromCoord(dir == PuzzleDir.Right ? new Vector2(from.Coord.x + i, from.Coord.y) : new Vector2(from.Coord.x, from.Coord.y - i));
+			UnityTimer.Start(this, i * stepDelay, () => block.StayingNode.PopSelf(false, PuzzlePoppingMethod.ElimitateType.PuzzleItem));
+		}
 	}
 
 	/// <summary>
-	/// Locks or unlocks every node of the board.
+	/// Locks or unlocks every node of the board, each shown by a child of this.
 	/// </summary>
 	public void SetLockAll(bool b)
 	{
-		throw new NotImplementedException();
+		foreach (PuzzleNode node in GetComponentsInChildren<PuzzleNode>())
+		{
+			if (b)
+			{
+				node.Node.Lock();
+			}
+			else
+			{
+				node.Node.UnLock();
+			}
+		}
 	}
 
 	public PuzzleSkill.SkillCaster GetAlly(int index)

@@ -1,0 +1,123 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J7 from the menu into a level, J8 boosters, J10 pause, quit and retry, J13 tutorial.</summary>
+public class PlayTests : GameTest
+{
+	const string View = "GameInitLoading/root/StartLevelView(Clone)/";
+
+	static int Count(int item) { return UserItemManager.Instance.GetCount(item); }
+
+	/// <summary>The puzzle scene on a level, as the menu's start leaves it, once its targets have shown.</summary>
+	static void Play(int level)
+	{
+		GDEDataManagerEx.InitData("assets/abbundlesource/gde_data");
+		UserStatusManager.Instance.SetLastVisitedLevel(level);
+		Player.LoadScene("GameMain");
+		Player.Wait(1f);
+	}
+
+	[Fact]
+	public void PlayShowsTheLevelAndItsStartSpendsALifeAndTheBoosterIntoTheLevel()
+	{
+		Player.LoadScene("GameInitLoading");
+		Player.Wait(8f);
+		UserItemManager.Instance.AddItem(UserItemManager.preItem3, 1);
+		Player.Click("JumpToNextScene1");
+		Player.Wait(1f);
+		string shown = Player.Show();
+		Assert.Contains(View + "FontSetter: Text \"1\"", shown);
+		Assert.Contains(View + "Target0: Image PuzzleNodeNormalBlue, Text \"10\"", shown);
+		Assert.Contains(View + "Booster0/Plus: Text \"+\"", shown);
+		Assert.Contains(View + "Booster2/Count: Text \"1\"", shown);
+
+		Player.Click("UIStartLevelView.SelectBooster", "2");
+		Player.Click("UIStartLevelView.EnterLevel");
+		Player.Wait(2f);
+		Assert.Equal("GameMain", Engine.ActiveScene);
+		shown = Player.Show();
+		Assert.Contains("GameMain/puzzleHub/LevelNumber: Text \"1\"", shown);
+		Assert.Contains("GameMain/puzzleHub/puzzleCounter/Target0: Image PuzzleNodeNormalBlue, Text \"10\"", shown);
+		Assert.Contains("GameMain/MoveNumber: Text \"15\"", shown);
+		Assert.Contains("GameMain/ScoreBar/text: Text \"0/150\"", shown);
+		Assert.Equal(new[] { 4, 0 }, new[] { Count(4), Count(UserItemManager.preItem3) });
+		Assert.Equal(4, new UserItem(0).GetUserItemNumber(4));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void PauseTogglesThenQuitAsksFirstAndGoesBackToTheMenu()
+	{
+		Play(1);
+		Player.Click("UIPuzzleHub.ShowPauseView");
+		Player.Wait(0.2f);
+		Assert.Contains("GameMain/PauseView/MusicOn: Button", Player.Show());
+		Player.Click("UIPuzzleGamePause.MusicBtn");
+		Player.Click("UIPuzzleGamePause.SoundBtn");
+		Player.Click("UIPuzzleGamePause.ChangeNotification");
+		Assert.Contains("GameMain/PauseView/MusicOff: Button", Player.Show());
+		Assert.Equal(new[] { false, false, false }, new[] { UserStatusManager.Instance.GetMusicToggle(),
+			UserStatusManager.Instance.GetSoundToggle(), UserStatusManager.Instance.GetNotificationToggle() });
+
+		Player.Click("UIPuzzleGamePause.QuitLevel");
+		Player.Wait(0.5f);
+		string shown = Player.Show();
+		Assert.DoesNotContain("PauseView", shown);
+		Assert.Contains("GameMain/root/ConfirmationView/infoText: Text \"Leave the level? The life it took is lost.\"", shown);
+		Player.Click("ConfirmationView/yesButton");
+		Player.Wait(1f);
+		Assert.Equal("GameInitLoading", Engine.ActiveScene);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ACancelledQuitPlaysOnAndRetryStartsTheLevelAgainForALife()
+	{
+		Play(1);
+		Player.Click("UIPuzzleHub.ShowPauseView");
+		Player.Wait(0.2f);
+		Player.Click("UIPuzzleGamePause.QuitLevel");
+		Player.Wait(0.5f);
+		Player.Click("ConfirmationView/noButton");
+		Player.Wait(1f);
+		Assert.Equal(GameMain.GameState.Running, GameMain.Instance.State);
+		Assert.DoesNotContain("ConfirmationView", Player.Show());
+
+		GameMain.Instance.AddMoveStep(3);
+		Player.Click("UIPuzzleHub.ShowPauseView");
+		Player.Wait(0.2f);
+		Player.Click("UIPuzzleGamePause.ResetLevel");
+		Player.Wait(1.5f);
+		Assert.Equal(10, GameMain.Instance.Level.GetLimitCounter(GameMain.LimitType.Move));
+		Assert.Equal(3, Count(4));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheFirstLevelTellsItsComicThenItsTipOnce()
+	{
+		Play(1);
+		Assert.Contains("GameMain/Comic(Clone)/Page: Text", Player.Show());
+		Player.Wait(2.7f);
+		string shown = Player.Show();
+		Assert.DoesNotContain("Comic", shown);
+		Assert.Contains("GameMain/TutorialMask(Clone): Button (not interactable)", shown);
+		Assert.Contains("GameMain/TutorialMask(Clone)/Tip: Text \"Tap two or more touching blocks of one colour\"", shown);
+		Assert.Single(GameObject.Find("GameMain/Board").GetComponents<Canvas>());
+		Player.Wait(0.5f);
+		Assert.StartsWith("clicked", Player.Click("TutorialMask(Clone)"));
+		Player.Wait(0.1f);
+		Assert.DoesNotContain("TutorialMask", Player.Show());
+		Assert.Empty(GameObject.Find("GameMain/Board").GetComponents<Canvas>());
+
+		// Told once: the level again has no tutorial, the next one its own tip.
+		Restart();
+		Play(1);
+		Player.Wait(3f);
+		Assert.DoesNotContain("Tutorial", Player.Show());
+		Play(2);
+		Assert.Contains("GameMain/TutorialMask(Clone)/Tip: Text \"Stuck? Tap the hammer, then any block\"", Player.Show());
+		Assert.Empty(Engine.Errors);
+	}
+}
