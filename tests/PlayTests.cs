@@ -9,13 +9,19 @@ public class PlayTests : GameTest
 
 	static int Count(int item) { return UserItemManager.Instance.GetCount(item); }
 
-	/// <summary>The puzzle scene on a level, as the menu's start leaves it, once its targets have shown.</summary>
-	static void Play(int level)
+	/// <summary>The game starts, Play opens the level after the cleared ones, the boosters (start view
+	/// indexes) are picked, the level starts and its targets have shown.</summary>
+	static void Play(int level, params int[] boosters)
 	{
-		GDEDataManagerEx.InitData("assets/abbundlesource/gde_data");
-		UserStatusManager.Instance.SetLastVisitedLevel(level);
-		Player.LoadScene("GameMain");
+		Player.LoadScene("GameInitLoading");
+		Player.Wait(8f);
+		UserStatusManager.Instance.SetClearedLevel(level - 1);
+		Player.Click("GameInitLoading.OnStartLevel");
 		Player.Wait(1f);
+		foreach (int booster in boosters)
+			Player.Click("UIStartLevelView.SelectBooster", booster.ToString());
+		Player.Click("UIStartLevelView.EnterLevel");
+		Player.Wait(2f);
 	}
 
 	[Fact]
@@ -99,7 +105,7 @@ public class PlayTests : GameTest
 	{
 		Play(1);
 		Assert.Contains("GameMain/Comic(Clone)/Page: Text", Player.Show());
-		Player.Wait(2.7f);
+		Player.Wait(2.4f);
 		string shown = Player.Show();
 		Assert.DoesNotContain("Comic", shown);
 		Assert.Contains("GameMain/TutorialMask(Clone): Button (not interactable)", shown);
@@ -118,6 +124,60 @@ public class PlayTests : GameTest
 		Assert.DoesNotContain("Tutorial", Player.Show());
 		Play(2);
 		Assert.Contains("GameMain/TutorialMask(Clone)/Tip: Text \"Stuck? Tap the hammer, then any block\"", Player.Show());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AHammerPopsTheTappedBlockTheFreeOneFirstThenOneOfTheStock()
+	{
+		UserItemManager.Instance.AddItem(UserItemManager.hammerId, 1);
+		UserItemManager.Instance.AddItem(UserItemManager.preItem1, 1);
+		Play(1, 0);
+		PuzzleSceneInstance board = GameMain.Instance.GetScene(0).GetComponentInChildren<PuzzleNode>().Node.StayingBlock.PuzzleCoreScene;
+		for (int use = 0; use < 2; use++)
+		{
+			PuzzleNodeInstance node = board.GetBlockFromCoord(new Vector2(2, 2)).StayingNode;
+			Assert.StartsWith("clicked", Player.Click("Hammer"));
+			Assert.True(GameMain.Instance.IsPicking());
+			Assert.True(GameObject.Find("GameMain/TopInfo/InfoObj").GetComponent<Animator>().GetBool("bOn"));
+			Player.Click("Node_2_2");
+			Player.Wait(1.5f);
+			Assert.NotSame(node, board.GetBlockFromCoord(new Vector2(2, 2)).StayingNode);
+			Assert.Equal(10 * (use + 1), GameMain.Instance.Level.GameScore);
+			Assert.Equal(1 - use, new UserItem(0).GetUserItemNumber(UserItemManager.hammerId));
+		}
+		Assert.Equal(10, GameMain.Instance.Level.GetLimitCounter(GameMain.LimitType.Move));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ALockedBoosterDoesNothingAnEmptyOneOffersItselfAndOneBoughtStartsPicking()
+	{
+		Play(1);
+		Assert.StartsWith("clicked", Player.Click("Broom"));
+		Player.Wait(0.5f);
+		Assert.False(GameMain.Instance.IsPicking());
+		Assert.DoesNotContain("BattleItemPurchaseView", Player.Show());
+
+		Player.Click("Hammer");
+		Player.Wait(0.5f);
+		string shown = Player.Show();
+		Assert.False(GameMain.Instance.IsPicking());
+		Assert.Contains("BattleItemPurchaseView(Clone)/itemName: Text \"Hammer\"", shown);
+		Assert.Contains("BattleItemPurchaseView(Clone)/price: Text \"20\"", shown);
+		Assert.Contains("BattleItemPurchaseView(Clone)/itemImage: Image item_401", shown);
+		Player.Click("UIBattleItemView.Purchase");
+		Player.Wait(0.5f);
+		Assert.DoesNotContain("BattleItemPurchaseView", Player.Show());
+		Assert.Equal(new[] { 5, 1 }, new[] { Count(1), new UserItem(0).GetUserItemNumber(UserItemManager.hammerId) });
+		Assert.True(GameMain.Instance.IsPicking());
+
+		// Too few coins for another: the coin shop is asked for.
+		bool shop = false;
+		PelviRio.CitrusEventManager.instance.AddListener<ShowDiamondEvent>(e => shop = true);
+		GameMain.Instance.battleItemView.Purchase();
+		Assert.True(shop);
+		Assert.Equal(1, Count(UserItemManager.hammerId));
 		Assert.Empty(Engine.Errors);
 	}
 }
