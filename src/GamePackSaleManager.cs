@@ -34,9 +34,36 @@ public class GamePackSaleManager : GameDataManager
         return UserStatusManager.Instance.GetClearedLevel() >= (GameArrayManager.Instance.ArrayDic[4] as GameDataArray).Value[0];
     }
 
-    /// <summary>The offer running now, or null.</summary>
+    /// <summary>The offer running now, or null. When no offer has been shown yet (id -1), the
+    /// first one starts now; an offer ends Duration hours after its start, or when bought (its tick
+    /// turned negative).</summary>
     public GameDataPackSale GetCurrentPackSale()
     {
-        throw new NotImplementedException();
+        DateTime now = UnbiasedTime.Instance.Now();
+        int id = UserStatusManager.Instance.GetLastPackSaleId();
+        if (id == -1)
+        {
+            GameDataPackSale first = null;
+            foreach (GameDataPackSale record in PackSaleDic.Values)
+            {
+                if (first == null || record.Id < first.Id)
+                {
+                    first = record;
+                }
+            }
+            if (first != null)
+            {
+                UserStatusManager.Instance.SetLastPackSaleId(first.Id);
+                UserStatusManager.Instance.SetLastPackSaleTick(now.Ticks);
+            }
+            return first;
+        }
+        GameDataPackSale sale = Find<GameDataPackSale>(PackSaleDic, id);
+        long tick = UserStatusManager.Instance.GetLastPackSaleTick();
+        if (sale == null || tick <= 0 || new DateTime(tick).AddHours(sale.Duration) <= now)
+        {
+            return null;
+        }
+        return sale;
     }
 }

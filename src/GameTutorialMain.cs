@@ -136,11 +136,19 @@ public class GameTutorialMain : Singleton<GameTutorialMain>
     }
 
     /// <summary>
-    /// A button was pressed; the step shown waits for a common one (a tap on its mask is one): its
-    /// mask and hilites go, and the level's next step, if any, follows.
+    /// A button was pressed; the tutorial step waiting for it moves on. A level step waits for a
+    /// common one (a tap on its mask is one): its mask and hilites go, and the level's next step,
+    /// if any, follows.
     /// </summary>
     public void CheckIsTutorialBtn(int btnId)
     {
+        // The claw machine's tutorial waits for its button; the press ends it, saved as done.
+        if (GameTutorialManager.Instance.RunTutorial && btnId == (int)GameTutorialBtnEnum.ClawMachine)
+        {
+            UserStatusManager.Instance.GetTutorials()[(int)GameTutorialManager.TutorialType.Claw_Machine] = 1;
+            UserStatusManager.Instance.SaveData();
+            GameTutorialManager.Instance.RunTutorial = false;
+        }
         if (mMask == null || btnId != (int)eBtnType.common)
         {
             return;
@@ -164,9 +172,15 @@ public class GameTutorialMain : Singleton<GameTutorialMain>
         UnityScene.GetCurrentScene().RemoveAllHilite();
     }
 
+    /// <summary>
+    /// The claw machine's tutorial runs while it is not done: the machine's first draw is then free.
+    /// </summary>
     public void CheckTutorialLottory(int clearedLevel)
     {
-        throw new NotImplementedException();
+        if (UserStatusManager.Instance.GetTutorials()[(int)GameTutorialManager.TutorialType.Claw_Machine] < 1)
+        {
+            GameTutorialManager.Instance.RunTutorial = true;
+        }
     }
 
     /// <summary>
