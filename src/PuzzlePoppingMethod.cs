@@ -8,6 +8,7 @@ public class PuzzlePoppingMethod
 	{
 		PuzzleItem,
 		SelfPop,
+		Skill,
 	}
 
 	public PuzzlePoppingMethod(ElimitateType type)

@@ -90,9 +90,13 @@ public class UserStatusManager
         return Status.Status[(int)type];
     }
 
+    /// <summary>
+    /// Saves soon after the value changes, as UserItemManager does, so a restart keeps it.
+    /// </summary>
     private void SetStatus(UserStatus.StatusType type, long value)
     {
         Status.Status[(int)type] = value;
+        Status.Save();
     }
 
     #region Current user
@@ -557,9 +561,20 @@ public class UserStatusManager
         SetStatus(UserStatus.StatusType.TotalFailTime, times);
     }
 
+    /// <summary>
+    /// Counts a lost level in today's fails.
+    /// </summary>
     public void IncreaseFailTime()
     {
-        throw new NotImplementedException();
+        SetStatus(UserStatus.StatusType.FailTimeToday, GetStatus(UserStatus.StatusType.FailTimeToday) + 1);
+    }
+
+    /// <summary>
+    /// Adds moves bought when a level's moves ran out to the player's total.
+    /// </summary>
+    public void AddTotalPlusSteps(int steps)
+    {
+        SetStatus(UserStatus.StatusType.TotalPlusSteps, GetStatus(UserStatus.StatusType.TotalPlusSteps) + steps);
     }
 
     public long GetFailPackageTimer()
