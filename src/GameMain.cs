@@ -146,11 +146,6 @@ public class GameMain : UnitySceneWithCommonPopups
     public string SFXCharaSkillClickedName;
 
     /// <summary>
-    /// Layer that holds the in-level views.
-    /// </summary>
-    public Transform root;
-
-    /// <summary>
     /// The level's targets, shown as the level starts.
     /// </summary>
     [SerializeField]
@@ -168,7 +163,7 @@ public class GameMain : UnitySceneWithCommonPopups
     [SerializeField]
     UIPuzzleGamePause PauseView;
 
-    GameObject mBattleItemView;
+    UIBattleItemView mBattleItemView;
 
     /// <summary>
     /// Moves the extra-moves booster (503) gives.
@@ -226,10 +221,9 @@ public class GameMain : UnitySceneWithCommonPopups
         {
             if (mBattleItemView == null)
             {
-                mBattleItemView = GameAssetManager.LoadGameObject("UI/Menu/BattleItemPurchaseView");
-                mBattleItemView.transform.SetParent(root, false);
+                mBattleItemView = LoadView<UIBattleItemView>("Menu/BattleItemPurchaseView");
             }
-            return mBattleItemView.GetComponent<UIBattleItemView>();
+            return mBattleItemView;
         }
     }
 
@@ -694,7 +688,7 @@ public class GameMain : UnitySceneWithCommonPopups
     public void ShowLeaveConfirmationView()
     {
         Transform view = PoolManager.Spawn("ConfirmationView", Vector3.zero, Quaternion.identity);
-        view.SetParent(root, false);
+        view.SetParent(transform, false);
         view.GetComponent<UIConfirmation>().SetupInformation("Leave the level? The life it took is lost.", () => StartCoroutine(crQuit()), 0);
         view.GetComponent<UIConfirmation>().CommonPopupShow();
     }

@@ -34,7 +34,8 @@ public class PuzzleSceneInstance
 	private readonly List<PuzzleNodeInstance.NodeValue> mColors;
 
 	/// <summary>
-	/// The board of the level, shown by gameScene, filled with nodes of the level's colours.
+	/// The board of the level, shown by gameScene with an object for each block, filled with nodes
+	/// of the level's colours.
 	/// </summary>
 	public PuzzleSceneInstance(LevelData data, PuzzleScene gameScene)
 	{
@@ -52,6 +53,8 @@ public class PuzzleSceneInstance
 				mBlocks[x, y] = new PuzzleBlockInstance();
 				mBlocks[x, y].Coord = new PuzzleBlockInstance.BlockCoord(x, y);
 				mBlocks[x, y].PuzzleCoreScene = this;
+				mBlocks[x, y].SceneBlock = new GameObject("Block_" + x + "_" + y);
+				mBlocks[x, y].SceneBlock.transform.SetParent(gameScene.transform, false);
 			}
 		}
 		Settle();

@@ -70,7 +70,7 @@ public class PlayTests : GameTest
 		Player.Wait(0.5f);
 		string shown = Player.Show();
 		Assert.DoesNotContain("PauseView", shown);
-		Assert.Contains("GameMain/root/ConfirmationView/infoText: Text \"Leave the level? The life it took is lost.\"", shown);
+		Assert.Contains("GameMain/ConfirmationView/infoText: Text \"Leave the level? The life it took is lost.\"", shown);
 		Player.Click("ConfirmationView/yesButton");
 		Player.Wait(1f);
 		Assert.Equal("GameInitLoading", Engine.ActiveScene);
@@ -178,6 +178,31 @@ public class PlayTests : GameTest
 		GameMain.Instance.battleItemView.Purchase();
 		Assert.True(shop);
 		Assert.Equal(1, Count(UserItemManager.hammerId));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheBroomPopsExactlyItsRowAndThePaintExactlyItsColour()
+	{
+		UserItemManager.Instance.AddItem(UserItemManager.battleItem2, 1);
+		UserItemManager.Instance.AddItem(UserItemManager.battleItem3, 1);
+		Play(3);
+		PuzzleSceneInstance board = GameMain.Instance.GetScene(0).GetComponentInChildren<PuzzleNode>().Node.StayingBlock.PuzzleCoreScene;
+		BoardTests.Lay(board);
+		PuzzleNodeInstance[] nodes = GameObject.Find("GameMain/Board").GetComponentsInChildren<PuzzleNode>().Select(n => n.Node).ToArray();
+		PuzzleNodeInstance[] row = nodes.Where(n => n.StayingBlock.Coord.y == 2).ToArray();
+		Player.Click("Broom");
+		Player.Click("Node_4_2");
+		Player.Wait(1.5f);
+		Assert.Equal(row, nodes.Where(n => n.StayingBlock == null));
+		Assert.Equal(80, GameMain.Instance.Level.GameScore);
+
+		BoardTests.Lay(board, (1, 4), (6, 1));
+		Player.Click("Paint");
+		Player.Click("Node_1_4");
+		Player.Wait(5f);
+		Assert.Equal(100, GameMain.Instance.Level.GameScore);
+		Assert.Equal(new[] { 0, 0, 20 }, new[] { Count(UserItemManager.battleItem2), Count(UserItemManager.battleItem3), GameMain.Instance.Level.GetLimitCounter(GameMain.LimitType.Move) });
 		Assert.Empty(Engine.Errors);
 	}
 }
