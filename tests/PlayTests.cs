@@ -49,6 +49,16 @@ public class PlayTests : GameTest
 		Assert.Contains("GameMain/ScoreBar/text: Text \"0/150\"", shown);
 		Assert.Equal(new[] { 4, 0 }, new[] { Count(4), Count(UserItemManager.preItem3) });
 		Assert.Equal(4, new UserItem(0).GetUserItemNumber(4));
+
+		// The hub follows a tap of ten blue blocks, and praises it.
+		PuzzleSceneInstance board = GameMain.Instance.GetScene(0).SceneInstance;
+		BoardTests.Lay(board, (0, 0), (1, 0), (2, 0), (3, 0), (4, 0), (5, 0), (0, 1), (1, 1), (2, 1), (3, 1));
+		Player.Click("Node_0_0");
+		shown = Player.Show();
+		Assert.Contains("GameMain/MoveNumber: Text \"14\"", shown);
+		Assert.Contains("GameMain/ScoreBar/text: Text \"100/150\"", shown);
+		Assert.Contains("GameMain/puzzleHub/puzzleCounter/Target0: Image PuzzleNodeNormalBlue, Text \"0\"", shown);
+		Assert.True(Object.FindObjectOfType<UIPlayerAdmire>().PlayerAdmirePlaying());
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -133,7 +143,7 @@ public class PlayTests : GameTest
 		UserItemManager.Instance.AddItem(UserItemManager.hammerId, 1);
 		UserItemManager.Instance.AddItem(UserItemManager.preItem1, 1);
 		Play(1, 0);
-		PuzzleSceneInstance board = GameMain.Instance.GetScene(0).GetComponentInChildren<PuzzleNode>().Node.StayingBlock.PuzzleCoreScene;
+		PuzzleSceneInstance board = GameMain.Instance.GetScene(0).SceneInstance;
 		for (int use = 0; use < 2; use++)
 		{
 			PuzzleNodeInstance node = board.GetBlockFromCoord(new Vector2(2, 2)).StayingNode;
@@ -187,7 +197,7 @@ public class PlayTests : GameTest
 		UserItemManager.Instance.AddItem(UserItemManager.battleItem2, 1);
 		UserItemManager.Instance.AddItem(UserItemManager.battleItem3, 1);
 		Play(3);
-		PuzzleSceneInstance board = GameMain.Instance.GetScene(0).GetComponentInChildren<PuzzleNode>().Node.StayingBlock.PuzzleCoreScene;
+		PuzzleSceneInstance board = GameMain.Instance.GetScene(0).SceneInstance;
 		BoardTests.Lay(board);
 		PuzzleNodeInstance[] nodes = GameObject.Find("GameMain/Board").GetComponentsInChildren<PuzzleNode>().Select(n => n.Node).ToArray();
 		PuzzleNodeInstance[] row = nodes.Where(n => n.StayingBlock.Coord.y == 2).ToArray();
