@@ -10,4 +10,11 @@ public class PuzzlePoppingMethod
 		SelfPop,
 		Skill,
 	}
+
+	public PuzzlePoppingMethod(ElimitateType type)
+	{
+		Type = type;
+	}
+
+	public ElimitateType Type { get; private set; }
 }
