@@ -269,14 +269,17 @@ public class GameMain : UnitySceneWithCommonPopups
     }
 
     /// <summary>
-    /// Plays the level last visited (UserStatusManager), from the level data, on a new board. The
+    /// Plays the level last visited (UserStatusManager), or for an event level the stage the event's
+    /// progress has reached, from the level data, on a new board. The
     /// level costs a life (value 34) unless lives are unlimited; from full lives the refill clock
     /// starts now. Its targets are shown, then the boosters taken into it are applied, then its
     /// tutorial starts.
     /// </summary>
     void Start()
     {
-        LevelData data = GameLevelManager.Instance.LoadLevel(UserStatusManager.Instance.GetLastVisitedLevel());
+        LevelData data = GameLevelManager.Instance.LoadLevel(GameLevelManager.Instance.SpecialLevel > 0
+            ? UserStatusManager.Instance.GetChickProgress() % GameLevelManager.Instance.GetLevelCount() + 1
+            : UserStatusManager.Instance.GetLastVisitedLevel());
         Level = new GameLevel(data);
         mScenes = new PuzzleSceneInstance[] { new PuzzleSceneInstance(data, Board) };
         puzzleHub.LevelNumber.SetNumber(Level.Id);

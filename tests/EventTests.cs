@@ -20,11 +20,6 @@ public class EventTests : GameTest
 		UserItemManager.Instance.AddItem(UserItemManager.diamondId, coins - UserItemManager.Instance.GetCount(UserItemManager.diamondId));
 	}
 
-	/// <summary>Only the level's own start (J7) may have thrown.</summary>
-	static void AssertNoErrorsButTheLevelStart()
-	{
-		Assert.All(Engine.Errors, e => Assert.Equal("LoadLevle", e.TargetSite.Name));
-	}
 
 	[Fact]
 	public void WithoutATicketTheBadgesAreRestoredForCoinsAndTheEventLevelStarts()
@@ -45,7 +40,9 @@ public class EventTests : GameTest
 		Assert.DoesNotContain("RestoreBadgeView", Player.Show());
 		Assert.DoesNotContain("ChickEnterView", Player.Show());
 		Assert.Equal(SpecialLevelType.SpecialLevelTypeChick, GameLevelManager.Instance.SpecialLevel);
-		AssertNoErrorsButTheLevelStart();
+		Player.Wait(2f);
+		Assert.Equal("GameMain", Engine.ActiveScene);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -88,6 +85,8 @@ public class EventTests : GameTest
 		Assert.Equal(50, UserItemManager.Instance.GetCount(UserItemManager.diamondId));
 		Assert.DoesNotContain("SunflowerEnterView", Player.Show());
 		Assert.Equal(SpecialLevelType.SpecialLevelTypeChick, GameLevelManager.Instance.SpecialLevel);
-		AssertNoErrorsButTheLevelStart();
+		Player.Wait(2f);
+		Assert.Equal("GameMain", Engine.ActiveScene);
+		Assert.Empty(Engine.Errors);
 	}
 }
