@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using PelviRio;
 
@@ -22,9 +21,12 @@ public class CharacterAnimControll : MonoBehaviour
     /// </summary>
     const float CastTime = 1f;
 
+    /// <summary>
+    /// Straight to the idle pose, e.g. as the pet is placed.
+    /// </summary>
     public void ForceIdle()
     {
-        throw new NotImplementedException();
+        GetComponent<Animator>().Play("Idle");
     }
 
     public void DoSelected()
@@ -32,14 +34,17 @@ public class CharacterAnimControll : MonoBehaviour
         GetComponent<Animator>().SetTrigger("Selected");
     }
 
+    /// <summary>
+    /// Walks from StartMove until EndMove.
+    /// </summary>
     public void StartMove()
     {
-        throw new NotImplementedException();
+        GetComponent<Animator>().SetBool("Move", true);
     }
 
     public void EndMove()
     {
-        throw new NotImplementedException();
+        GetComponent<Animator>().SetBool("Move", false);
     }
 
     /// <summary>

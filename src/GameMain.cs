@@ -145,6 +145,8 @@ public class GameMain : UnitySceneWithCommonPopups
 
     public string SFXCharaSkillClickedName;
 
+    public string SFXLoseName;
+
     /// <summary>
     /// The level's targets, shown as the level starts.
     /// </summary>
@@ -164,6 +166,8 @@ public class GameMain : UnitySceneWithCommonPopups
     UIPuzzleGamePause PauseView;
 
     UIBattleItemView mBattleItemView;
+
+    UIFreeBoosterView mFreeBoosterView;
 
     /// <summary>
     /// Moves the extra-moves booster (503) gives.
@@ -465,9 +469,23 @@ public class GameMain : UnitySceneWithCommonPopups
         EndPicking();
     }
 
+    /// <summary>
+    /// Whether a node that has left its block (popped or replaced) is still shown on its way off
+    /// the board.
+    /// </summary>
     public bool HasFlyingNode()
     {
-        throw new NotImplementedException();
+        foreach (PuzzleSceneInstance scene in mScenes)
+        {
+            foreach (PuzzleNode node in scene.GameScene.GetComponentsInChildren<PuzzleNode>())
+            {
+                if (node.Node.StayingBlock == null)
+                {
+                    return true;
+                }
+            }
+        }
+        return false;
     }
 
     /// <summary>
@@ -608,9 +626,14 @@ public class GameMain : UnitySceneWithCommonPopups
         onComplete();
     }
 
+    /// <summary>
+    /// Plays the level again from the level-end view: views holding per-level content clear it,
+    /// then the level starts anew.
+    /// </summary>
     public void ResetGame()
     {
-        throw new NotImplementedException();
+        CitrusEventManager.instance.Raise(new GameResetEvent());
+        StartCoroutine(crRetryLevel(false));
     }
 
     /// <summary>
@@ -621,9 +644,24 @@ public class GameMain : UnitySceneWithCommonPopups
         StartCoroutine(crRetryLevel(true));
     }
 
+    /// <summary>
+    /// The cheat panel's next screen: every block of the boards gets a new node of the level's
+    /// colours in place of its own, without scoring.
+    /// </summary>
     public void ResetToNextBoard()
     {
-        throw new NotImplementedException();
+        foreach (PuzzleSceneInstance scene in mScenes)
+        {
+            for (int x = 0; x < scene.Width; x++)
+            {
+                for (int y = 0; y < scene.Height; y++)
+                {
+                    PuzzleNodeInstance.NodeKey key = new PuzzleNodeInstance.NodeKey { Force = true };
+                    key.Prop.Value = Level.Data.Colors[UnityEngine.Random.Range(0, Level.Data.Colors.Count)];
+                    scene.GetBlockFromCoord(new Vector2(x, y)).ExecuteKey(key);
+                }
+            }
+        }
     }
 
     /// <summary>
@@ -653,9 +691,19 @@ public class GameMain : UnitySceneWithCommonPopups
         yield return crReturnToLoading();
     }
 
+    /// <summary>
+    /// After a won level that asks for a rating: the rating prompt (prefab UI/Menu/RatingView),
+    /// then, once the player has closed it, the level is left as crQuit does.
+    /// </summary>
     public IEnumerator crRating()
     {
-        throw new NotImplementedException();
+        UIRating view = LoadView<UIRating>("Menu/RatingView");
+        view.CommonPopupShow();
+        while (view.gameObject.activeSelf)
+        {
+            yield return null;
+        }
+        yield return crQuit();
     }
 
     /// <summary>
@@ -739,24 +787,45 @@ public class GameMain : UnitySceneWithCommonPopups
         view.Show();
     }
 
+    /// <summary>
+    /// Offers the booster of index extraItemIndex (0 to 2) for a rewarded ad (prefab
+    /// UI/Puzzle/FreeBoosterView).
+    /// </summary>
     public void ShowFreeBoosterView(int extraItemIndex)
     {
-        throw new NotImplementedException();
+        if (mFreeBoosterView == null)
+        {
+            mFreeBoosterView = LoadView<UIFreeBoosterView>("Puzzle/FreeBoosterView");
+        }
+        mFreeBoosterView.Setup(extraItemIndex);
+        mFreeBoosterView.Show();
     }
 
+    /// <summary>
+    /// The lives popup, e.g. when a retry finds too few lives; its ad offer is left out once
+    /// refused in this level. location is what a purchase there reports.
+    /// </summary>
     public void ShowRestoreLifeView(string location)
     {
-        throw new NotImplementedException();
+        UIRestoreLifeView view = SpawnView<UIRestoreLifeView>("RestoreLifeView");
+        view.CommonPopupShow();
+        view.Setup(!bRefuseRestoreByAd);
+        view.SetLocation(location);
     }
 
     public void ShowFriendHelpView(UIFriendHelpView.FriendHelpMode mode, int index)
     {
-        throw new NotImplementedException();
+        UIFriendHelpView view = SpawnView<UIFriendHelpView>("FriendHelpView");
+        view.UpdateWithMode(mode, index);
+        view.CommonPopupShow();
     }
 
+    /// <summary>
+    /// The fail view has moved in.
+    /// </summary>
     public void PlayLoseSound()
     {
-        throw new NotImplementedException();
+        GameSoundManager.Instance.PlaySFX(SFXLoseName);
     }
 
     /// <summary>

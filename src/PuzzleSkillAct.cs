@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using PelviRio;
@@ -43,17 +42,21 @@ public class PuzzleSkillAct
 		GameMain.Instance.UnLockGame(GameMain.GameState.Running, false);
 	}
 
+	/// <summary>
+	/// Whether the node may be picked for this act: by default any node that can be popped.
+	/// </summary>
 	public virtual bool IsTargetNode(PuzzleNodeInstance node)
 	{
-		throw new NotImplementedException();
+		return node.CanBePopped();
 	}
 
 	/// <summary>
-	/// Whether the board darkens while the player picks for this act.
+	/// Whether the board darkens while the player picks for this act; it does unless an act says
+	/// otherwise.
 	/// </summary>
 	public virtual bool DarkOnPanOrNode()
 	{
-		throw new NotImplementedException();
+		return true;
 	}
 
 	/// <summary>
@@ -65,9 +68,15 @@ public class PuzzleSkillAct
 		return true;
 	}
 
+	/// <summary>
+	/// The cast's hit on the picked node: its effect and sound play there and the act applies at
+	/// the node's block.
+	/// </summary>
 	public virtual void CastingSkill(CharacterAnimControll.CastSkillDoneEvent e)
 	{
-		throw new NotImplementedException();
+		GameUtility.PlayPooledAuto(e.HitEffName, GameMain.Instance.GetPopEffLayer("default"), mPickNode.GetPuzzleItemHitPoint(), Vector3.one, Quaternion.identity);
+		GameSoundManager.Instance.Play(e.SFX);
+		UseFromBlock(mPickNode.StayingBlock);
 	}
 
 	/// <summary>

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -14,6 +13,8 @@ public class UICardRewardView : UIMoveAnimationView
     /// </summary>
     public void Setup(int days)
     {
-        throw new NotImplementedException();
+        // -1 is the card's instant bonus, which is not one of its days.
+        dayText.gameObject.SetActive(days >= 0);
+        dayText.text = "Day " + days;
     }
 }

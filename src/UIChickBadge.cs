@@ -1,5 +1,5 @@
-using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// One of the chick event's medals on the extra-moves popup, lit or dark.
@@ -11,8 +11,11 @@ public class UIChickBadge : MonoBehaviour
     /// </summary>
     public Animator anim;
 
+    /// <summary>
+    /// A lit medal shows in its own colours, a dark one greyed.
+    /// </summary>
     public void SetLightDark(bool bLight)
     {
-        throw new NotImplementedException();
+        GetComponent<Image>().color = bLight ? Color.white : Color.gray;
     }
 }

@@ -44,6 +44,23 @@ public class LevelEndTests : GameTest
 	}
 
 	[Fact]
+	public void WithARatingLevelClearedTheRatingPromptComesBeforeTheLevelIsLeft()
+	{
+		UserStatusManager.Instance.SetClearedLevel(8);
+		PuzzleSceneInstance board = Play(1);
+		GameMain.Instance.Level.AddScore(100);
+		GameMain.Instance.Level.AddTargetCount(GameMain.TargetType.Blue, 10);
+		Player.Wait(2);
+		Player.Click("UIPuzzleGameEnd.OnPressNext");
+		Player.Wait(1);
+		Assert.Equal("GameMain", Engine.ActiveScene);
+		Assert.StartsWith("called", Player.Click("UIRating.UserClose"));
+		Player.Wait(1);
+		Assert.Equal("GameInitLoading", Engine.ActiveScene);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void FifteenStarsSpinTheBoardAndTheLastLevelTellsAllAreDone()
 	{
 		UserStatusManager.Instance.SetClearedLevel(4);
