@@ -16,4 +16,7 @@ public static class GameConstant
     /// <summary>The seasonal event runs every week for EventDays days from EventStartDay.</summary>
     public const System.DayOfWeek EventStartDay = System.DayOfWeek.Friday;
     public const int EventDays = 3;
+
+    /// <summary>Minutes of unlimited lives that a coin product marked Unlimited gives.</summary>
+    public const int DiamondUnlimitedMinutes = 120;
 }

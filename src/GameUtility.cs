@@ -52,7 +52,8 @@ public static class GameUtility
     /// </summary>
     public static int WeekEndLeftDays()
     {
-        throw new NotImplementedException();
+        // The sale runs on Saturday and Sunday, counting today: 2 on Saturday, 1 on Sunday.
+        return (7 - (int)UnbiasedTime.Instance.Now().DayOfWeek) % 7 + 1;
     }
 
     /// <summary>
@@ -60,7 +61,14 @@ public static class GameUtility
     /// </summary>
     public static GameDataPackSale GetPackageSale(string productId)
     {
-        throw new NotImplementedException();
+        foreach (GameDataPackSale sale in GamePackSaleManager.Instance.PackSaleDic.Values)
+        {
+            if (sale.PlayId == productId)
+            {
+                return sale;
+            }
+        }
+        return null;
     }
 
     /// <summary>
@@ -68,7 +76,7 @@ public static class GameUtility
     /// </summary>
     public static int GetPackageIndex(string productId)
     {
-        throw new NotImplementedException();
+        return UnityIAPController.PackProductId.IndexOf(productId);
     }
 
     /// <summary>
@@ -76,7 +84,7 @@ public static class GameUtility
     /// </summary>
     public static int GetShopPackageIndex(string productId)
     {
-        throw new NotImplementedException();
+        return UnityIAPController.ShopPackItems.IndexOf(productId);
     }
 
     /// <summary>
@@ -84,7 +92,7 @@ public static class GameUtility
     /// </summary>
     public static int GetHotPackageIndex(string productId)
     {
-        throw new NotImplementedException();
+        return UnityIAPController.HotPackItems.IndexOf(productId);
     }
 
     /// <summary>
@@ -92,15 +100,17 @@ public static class GameUtility
     /// </summary>
     public static int SwitchDiamondIdToInt(string productId)
     {
-        throw new NotImplementedException();
+        return Array.IndexOf(UnityIAPController.DiamondIds, productId.Replace(UnityIAPController.Prefix, string.Empty));
     }
 
     /// <summary>
-    /// The store's localized price in a shorter form for the price labels.
+    /// The store's localized price in a shorter form for the price labels: no spaces and no
+    /// zero cents, e.g. "US$ 2.00" gives "US$2".
     /// </summary>
     public static string ShortenPriceString(string price)
     {
-        throw new NotImplementedException();
+        price = price.Replace(" ", string.Empty).Replace("\u00A0", string.Empty);
+        return price.EndsWith(".00") || price.EndsWith(",00") ? price.Substring(0, price.Length - 3) : price;
     }
 
     /// <summary>

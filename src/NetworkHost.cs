@@ -134,9 +134,24 @@ public class NetworkHost : Singleton<NetworkHost>
         UploadAllUserData(false);
     }
 
+    /// <summary>
+    /// Has the server verify a purchase still waiting; a verified one is granted.
+    /// </summary>
     public void PurchaseItem(string itemId, string receipt, Dictionary<string, string> tokens)
     {
-        throw new NotImplementedException();
+        Dictionary<string, object> body = new Dictionary<string, object>();
+        body["item"] = itemId;
+        body["receipt"] = receipt;
+        body["tokens"] = tokens;
+        Send("purchase", body, delegate (object answer)
+        {
+            bool bVerified = true.Equals(answer);
+            if (bVerified)
+            {
+                UserSocialManager.Instance.ReceiveIAP_Pack(receipt, tokens, true);
+            }
+            UserSocialManager.Instance.SocialSave.SetIAPState(receipt, bVerified ? IAPData.IAPState.Verified : IAPData.IAPState.Failed);
+        });
     }
 
     public IEnumerator crFeedback(string message)
@@ -209,9 +224,33 @@ public class NetworkHost : Singleton<NetworkHost>
         return mFinishLogIn;
     }
 
+    /// <summary>
+    /// Loads the player's Facebook picture; UpdateSelfImageEvent tells when it is there.
+    /// </summary>
     public void GetSelfInformation()
     {
-        throw new NotImplementedException();
+        FB.API("/me/picture?type=square&redirect=false", HttpMethod.GET, delegate (IGraphResult result)
+        {
+            if (FacebookUtility.ResultValid(result))
+            {
+                StartCoroutine(crSelfImage((result.ResultDictionary["data"] as Dictionary<string, object>)["url"] as string));
+            }
+            else
+            {
+                GameDebug.Log("Facebook picture not loaded: " + result.Error);
+            }
+        });
+    }
+
+    IEnumerator crSelfImage(string url)
+    {
+        WWW www = new WWW(url);
+        yield return www;
+        if (string.IsNullOrEmpty(www.error))
+        {
+            mSelfImageTexture = www.texture;
+            CitrusEventManager.instance.Raise(new UpdateSelfImageEvent());
+        }
     }
 
     /// <summary>
@@ -281,9 +320,15 @@ public class NetworkHost : Singleton<NetworkHost>
         FacebookGrantStamina(ids);
     }
 
+    /// <summary>
+    /// Invites the friends to the game with a Facebook app request.
+    /// </summary>
     public void InviteFriends(List<string> facebookIds)
     {
-        throw new NotImplementedException();
+        FB.AppRequest("Come and play", facebookIds, null, null, null, string.Empty, string.Empty, delegate (IAppRequestResult result)
+        {
+            GameDebug.Log(FacebookUtility.ResultValid(result) ? "Friends invited" : "Invite not sent: " + result.Error);
+        });
     }
 
     /// <summary>

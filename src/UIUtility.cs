@@ -33,11 +33,11 @@ public static class UIUtility
     }
 
     /// <summary>
-    /// The label of a fill from 0 to 1 in percent.
+    /// The label of a fill from 0 to 1 in percent, e.g. 0.75 gives "75%".
     /// </summary>
     public static string GetPercentText(float value)
     {
-        throw new NotImplementedException();
+        return Mathf.RoundToInt(value * 100) + "%";
     }
 
     /// <summary>

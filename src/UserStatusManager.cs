@@ -505,7 +505,7 @@ public class UserStatusManager
     /// </summary>
     public void AddUnlimited()
     {
-        throw new NotImplementedException();
+        AddUnlimited(GameConstant.DiamondUnlimitedMinutes);
     }
 
     public long GetOutOfLifeTime()
@@ -969,9 +969,13 @@ public class UserStatusManager
         SetStatus(UserStatus.StatusType.NoAdsNonConsume, value);
     }
 
+    /// <summary>
+    /// Records that the double-coin offer of diamond product diamondIndex has been bought.
+    /// </summary>
     public void PurchasedDoubleCoin(int diamondIndex)
     {
-        throw new NotImplementedException();
+        Status.DoubleCoin.Add(diamondIndex);
+        Status.Save();
     }
 
     #endregion
@@ -988,9 +992,12 @@ public class UserStatusManager
         SetStatus(UserStatus.StatusType.NextHotPack, index);
     }
 
+    /// <summary>
+    /// The hot pack to offer: the one after the last bought, the last pack once all were bought.
+    /// </summary>
     public int FindNextValidPack()
     {
-        throw new NotImplementedException();
+        return (int)Math.Min(GetStatus(UserStatus.StatusType.NextHotPack), UnityIAPController.HotPackItems.Count - 1);
     }
 
     public void SetStarterPackTime(long value)
@@ -1008,9 +1015,13 @@ public class UserStatusManager
         SetStatus(UserStatus.StatusType.HotPackTick, tick);
     }
 
+    /// <summary>
+    /// The hot pack is offered until its deadline (none set yet: 0), and no more once bought (-1).
+    /// </summary>
     public bool IsInHotPackTime()
     {
-        throw new NotImplementedException();
+        long tick = GetHotPackTick();
+        return tick == 0 || tick > UnbiasedTime.Instance.Now().Ticks;
     }
 
     public int GetLastPackSaleId()
@@ -1127,10 +1138,17 @@ public class UserStatusManager
 
     /// <summary>
     /// Returns true when the subscription tick starts a new period that has to be reported.
+    /// A new period also earns one instant bonus.
     /// </summary>
     public bool UpdateSubscriptionInfo(long tick)
     {
-        throw new NotImplementedException();
+        if (tick <= GetStatus(UserStatus.StatusType.LastSubscriptionTick))
+        {
+            return false;
+        }
+        SetStatus(UserStatus.StatusType.LastSubscriptionTick, tick);
+        SetSubscriptionInstantBonusTime(GetSubscriptionInstantBonusTime() + 1);
+        return true;
     }
 
     #endregion

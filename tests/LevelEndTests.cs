@@ -106,6 +106,21 @@ public class LevelEndTests : GameTest
 	}
 
 	[Fact]
+	public void FromLevelTenTheFailViewOffersTheHotPackForAnHour()
+	{
+		UserStatusManager.Instance.SetClearedLevel(10);
+		PuzzleSceneInstance board = Play(1);
+		GameMain.Instance.AddMoveStep(9);
+		TapPair(board);
+		Player.Click("UIPlusStepView.Close");
+		Player.Wait(1);
+		string view = Player.Show();
+		Assert.Contains("FailView(Clone)/bottomAnchor/HotCell(Clone)/bannerImage: Image hot_welcome", view);
+		Assert.Contains("FailView(Clone)/bottomAnchor/HotCell(Clone)/timer: Text \"(00:59:59)\"", view);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void WithTooFewCoinsTheOfferRaisesTheShopAndAnAdGivesTheMoves()
 	{
 		PuzzleSceneInstance board = Play(1);

@@ -159,6 +159,37 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void PaidCoinsMayBringUnlimitedLivesAndABoughtHotPackEndsItsOffer()
+	{
+		StartWith();
+		UserStatusManager status = UserStatusManager.Instance;
+		Assert.True(status.IsInHotPackTime());
+		Assert.Equal(0, status.FindNextValidPack());
+		int coins = Coins;
+		StandardPurchasingModule.TestPurchasesPay = true;
+		try
+		{
+			NetworkHost.Instance.iapController.ProcessPayment(19.99f, UnityIAPController.Prefix + UnityIAPController.DiamondIds[3], 2500);
+			Player.Wait(1f);
+			NetworkHost.Instance.iapController.ProcessHotPackPayment(3);
+			Player.Wait(1f);
+		}
+		finally
+		{
+			StandardPurchasingModule.TestPurchasesPay = false;
+		}
+		// Two hours with the coins (marked Unlimited), two more with the pack.
+		Assert.Equal(coins + 2500 + 1600, Coins);
+		Assert.InRange((new DateTime(status.GetUnlimitedStaminaTicks()) - DateTime.Now).TotalMinutes, 239, 240);
+		// Bought, the offer ends; the last pack stays the one to offer. An offer ends with its hour.
+		Assert.False(status.IsInHotPackTime());
+		Assert.Equal(3, status.FindNextValidPack());
+		status.SetHotPackTick(DateTime.Now.AddMinutes(-1).Ticks);
+		Assert.False(status.IsInHotPackTime());
+		AssertNoErrorsButOthers();
+	}
+
+	[Fact]
 	public void AnAdForFreeCoinsAddsTwentyCoins()
 	{
 		// The menu offers the ad after the day's login bonus (level 10 on): 20 coins over its 20.
