@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
@@ -205,18 +204,29 @@ public class GameMenuMain : UnitySceneWithCommonPopups
         Load(ref mFeedbackView, "UI/Menu/FeedbackView").GetComponent<UIFeedback>().Show();
     }
 
-    public void ShowFriendHelpView(UIFriendHelpView.FriendHelpMode mode, int index)
+    /// <summary>
+    /// bNoFade shows the view without the fade behind it.
+    /// </summary>
+    public void ShowFriendHelpView(UIFriendHelpView.FriendHelpMode mode, int index, bool bNoFade = false)
     {
         UIFriendHelpView view = Spawn(ref mFriendHelpView, "FriendHelpView").GetComponent<UIFriendHelpView>();
         view.UpdateWithMode(mode, index);
-        view.CommonPopupShow();
+        view.CommonPopupShow(bNoFade);
     }
 
     /// <summary>
-    /// Goes on with the map's sequence of windows once a window has closed.
+    /// Goes on with the map's sequence of windows once a window has closed: the next frame, a
+    /// player who must unlock the next world to go on is asked to, as by a tap on its planet;
+    /// bFlag shows that view without the fade behind it.
     /// </summary>
     public IEnumerator crProcessWindowPostClose(bool bFlag)
     {
-        throw new NotImplementedException();
+        yield return null;
+        int cleared = UserStatusManager.Instance.GetClearedLevel();
+        if (NeedUnlockEnteringMap(cleared))
+        {
+            int planet = GameLevelManager.Instance.ChangeLevelToPlanet(cleared);
+            ShowFriendHelpView(UIFriendHelpView.FriendHelpMode.AskForUnlockWorld, GameLevelManager.Instance.MaxWorldOnPlanet(planet - 1) - 2, bFlag);
+        }
     }
 }

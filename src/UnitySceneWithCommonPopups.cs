@@ -1,6 +1,7 @@
-using System;
 using System.Collections;
 using UnityEngine;
+using PelviRio;
+using I2.Loc;
 
 /// <summary>
 /// Scene main that holds the popups shared by the scenes: messages, rewards, the card reward, the
@@ -12,27 +13,27 @@ public class UnitySceneWithCommonPopups : UnityScene
     UILottoryPreview mLottoryPreview;
 
     /// <summary>
-    /// True while a message or reward popup is open.
+    /// True while the shared message or reward popup is open in the scene.
     /// </summary>
     public virtual bool HaveMessage()
     {
-        throw new NotImplementedException();
+        return GetComponentsInChildren<UICommonPopup>().Length > 0;
     }
 
     /// <summary>
-    /// True while the reward view is open.
+    /// True while the reward view is open in the scene.
     /// </summary>
     public virtual bool HaveRewardView()
     {
-        throw new NotImplementedException();
+        return GetComponentsInChildren<UIRewardView>().Length > 0;
     }
 
     /// <summary>
-    /// True while the weekly card reward view is open.
+    /// True while the weekly card reward view is open in the scene.
     /// </summary>
     public virtual bool HaveCardRewardView()
     {
-        throw new NotImplementedException();
+        return GetComponentsInChildren<UICardRewardView>().Length > 0;
     }
 
     /// <summary>
@@ -64,10 +65,14 @@ public class UnitySceneWithCommonPopups : UnityScene
     }
 
     /// <summary>
-    /// Shows the gain of character charId's skin and ends when the player has dismissed it.
+    /// Shows the gain of character charId's skin, a message with its name, and ends when the player has dismissed it.
     /// </summary>
     public IEnumerator crProcessSkinGain(int charId)
     {
-        throw new NotImplementedException();
+        CitrusEventManager.instance.Raise(new ShowMessageEvent("Skin_Gain", ScriptLocalization.Get(GameSkillManager.Instance.LoadAlly(charId).Name)));
+        while (HaveMessage())
+        {
+            yield return null;
+        }
     }
 }
