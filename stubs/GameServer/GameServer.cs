@@ -88,6 +88,11 @@ public class GameServer : MonoBehaviour
 		{
 			mPlayers[id] = request;
 		}
+		else if (command == "purchase")
+		{
+			// No store to check a receipt against: a purchase is never verified, as billing answers unpaid.
+			return false;
+		}
 		else if (command == "delete")
 		{
 			mMail.RemoveAll(m => ((Dictionary<string, object>)m)["id"].Equals(request["request"]));
