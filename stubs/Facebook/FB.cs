@@ -35,18 +35,13 @@ namespace Facebook.Unity
 
 		public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
 		{
-			LogIn("read", permissions, callback);
+			LogIn(permissions, callback);
 		}
 
-		public static void LogInWithPublishPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
-		{
-			LogIn("publish", permissions, callback);
-		}
-
-		static void LogIn(string kind, IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
+		static void LogIn(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
 		{
 			string asked = permissions == null ? string.Empty : string.Join(",", permissions);
-			Debug.Log("Facebook stand-in: login with " + kind + " permissions [" + asked + "] refused (no login in this build)");
+			Debug.Log("Facebook stand-in: login with read permissions [" + asked + "] refused (no login in this build)");
 			Answer(callback, IsInitialized ? StandInResult.Cancel() : StandInResult.Fail(NotInitialised));
 		}
 

@@ -74,17 +74,6 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) { Engine.After(time, () => Engine.CallByName(this, methodName, null), this, methodName); }
 
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			Action repeat = null;
-			repeat = () =>
-			{
-				Engine.CallByName(this, methodName, null);
-				Engine.After(repeatRate, repeat, this, methodName);
-			};
-			Engine.After(time, repeat, this, methodName);
-		}
-
 		public void CancelInvoke() { Engine.CancelTimers(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelTimers(this, methodName); }
 

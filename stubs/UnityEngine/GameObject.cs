@@ -154,12 +154,6 @@ namespace UnityEngine
 					return g;
 			return null;
 		}
-
-		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return Engine.AllObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
-		}
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }

@@ -110,13 +110,12 @@ namespace UnityEngine
 			return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 		}
 
-		/// <summary>Sets the text of the active input field whose name or path ends with NAME and ends its edit.</summary>
+		/// <summary>Sets the text of the active input field whose name or path ends with NAME.</summary>
 		public static string Type(string name, string text)
 		{
 			InputField field = Active().Where(g => Matches(g, name)).Select(g => g.Find(typeof(InputField)) as InputField).FirstOrDefault(f => f != null);
 			if (field == null) return "no active input field " + name;
 			field.text = text;
-			field.onEndEdit.Invoke(text);
 			Engine.Step();
 			return "typed into " + Engine.PathOf(field.gameObject);
 		}

@@ -48,8 +48,6 @@ namespace UnityEngine
 
 	public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English, Japanese, Korean, Unknown }
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-
 	public static class Application
 	{
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);

@@ -7,7 +7,6 @@ using System.Linq;
 namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
-	public delegate void UnityAction<T0>(T0 arg0);
 
 	public abstract class UnityEventBase { }
 
@@ -15,18 +14,8 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction> mCalls = new List<UnityAction>();
 		public void AddListener(UnityAction call) { mCalls.Add(call); }
-		public void RemoveListener(UnityAction call) { mCalls.Remove(call); }
 		public void RemoveAllListeners() { mCalls.Clear(); }
 		public void Invoke() { foreach (UnityAction call in mCalls.ToList()) call(); }
-	}
-
-	public class UnityEvent<T0> : UnityEventBase
-	{
-		readonly List<UnityAction<T0>> mCalls = new List<UnityAction<T0>>();
-		public void AddListener(UnityAction<T0> call) { mCalls.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { mCalls.Remove(call); }
-		public void RemoveAllListeners() { mCalls.Clear(); }
-		public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in mCalls.ToList()) call(arg0); }
 	}
 }
 
@@ -73,42 +62,17 @@ namespace UnityEngine.UI
 		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 	}
 
-	public class Toggle : Selectable
-	{
-		public class ToggleEvent : UnityEvent<bool> { }
-		bool mIsOn;
-		public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
-		public bool isOn { get { return mIsOn; } set { if (mIsOn == value) return; mIsOn = value; onValueChanged.Invoke(value); } }
-	}
-
 	public class InputField : Selectable
 	{
-		public class OnChangeEvent : UnityEvent<string> { }
-		public class SubmitEvent : UnityEvent<string> { }
 		string mText = string.Empty;
-		public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-		public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
 		public int characterLimit { get; set; }
-		public string text
-		{
-			get { return mText; }
-			set { mText = value ?? string.Empty; onValueChanged.Invoke(mText); }
-		}
+		public string text { get { return mText; } set { mText = value ?? string.Empty; } }
 	}
 
 	public class Dropdown : Selectable
 	{
-		public class OptionData
-		{
-			public OptionData(string text) { this.text = text; }
-			public string text { get; set; }
-		}
-		public class DropdownEvent : UnityEvent<int> { }
-		int mValue;
-		public List<OptionData> options { get; set; } = new List<OptionData>();
-		public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
-		public int value { get { return mValue; } set { if (mValue == value) return; mValue = value; onValueChanged.Invoke(value); } }
-		public void AddOptions(List<string> texts) { options.AddRange(texts.Select(t => new OptionData(t))); }
+		public List<string> options { get; } = new List<string>();
+		public void AddOptions(List<string> texts) { options.AddRange(texts); }
 		public void ClearOptions() { options.Clear(); }
 	}
 
