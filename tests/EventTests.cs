@@ -10,13 +10,8 @@ public class EventTests : GameTest
 	/// <summary>A player with these cleared levels, chick tickets and coins at the menu.</summary>
 	static void StartWith(int cleared, int tickets, int coins)
 	{
-		UserStatus status = new UserStatus(0);
-		status.Status[(int)UserStatus.StatusType.MainLevel] = cleared;
-		status.Status[(int)UserStatus.StatusType.ChickTicket] = tickets;
-		status.Status[(int)UserStatus.StatusType.ChickTick] = System.DateTime.Now.Ticks;
-		status.Save();
-		Player.LoadScene("GameInitLoading");
-		Player.Wait(8f);
+		StartWith((UserStatus.StatusType.MainLevel, cleared), (UserStatus.StatusType.ChickTicket, tickets),
+			(UserStatus.StatusType.ChickTick, System.DateTime.Now.Ticks));
 		UserItemManager.Instance.AddItem(UserItemManager.diamondId, coins - UserItemManager.Instance.GetCount(UserItemManager.diamondId));
 	}
 

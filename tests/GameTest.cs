@@ -22,6 +22,24 @@ public abstract class GameTest : IDisposable
 		ClearSingletons();
 	}
 
+	/// <summary>A save with these status values, then the game starts and its start-up popups have come up.</summary>
+	protected static string StartWith(params (UserStatus.StatusType type, long value)[] values)
+	{
+		UserStatus status = new UserStatus(0);
+		foreach ((UserStatus.StatusType type, long value) in values)
+			status.Status[(int)type] = value;
+		status.Save();
+		Player.LoadScene("GameInitLoading");
+		Player.Wait(8f);
+		return Player.Show();
+	}
+
+	/// <summary>Moves left in the level being played.</summary>
+	protected static int Moves()
+	{
+		return GameMain.Instance.Level.GetLimitCounter(GameMain.LimitType.Move);
+	}
+
 	/// <summary>The game quits and starts again on the same save folder.</summary>
 	protected void Restart()
 	{

@@ -17,11 +17,6 @@ public class LevelEndTests : GameTest
 		Player.Wait(1);
 	}
 
-	static int Moves()
-	{
-		return GameMain.Instance.Level.GetLimitCounter(GameMain.LimitType.Move);
-	}
-
 	[Fact]
 	public void AWonLevelShowsItsStarsSavesThemAndNextLeavesTheLevel()
 	{

@@ -11,17 +11,6 @@ public class ShopTests : GameTest
 {
 	const string Shop = "GameInitLoading/root/DiamondView/";
 
-	/// <summary>A save with these status values, then the start up to the menu and its popups.</summary>
-	static void StartWith(params (UserStatus.StatusType type, long value)[] values)
-	{
-		UserStatus status = new UserStatus(0);
-		foreach ((UserStatus.StatusType type, long value) in values)
-			status.Status[(int)type] = value;
-		status.Save();
-		Player.LoadScene("GameInitLoading");
-		Player.Wait(8f);
-	}
-
 	/// <summary>What the game logged while the action ran.</summary>
 	static string Logged(Action action)
 	{

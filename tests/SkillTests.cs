@@ -35,11 +35,6 @@ public class SkillTests : GameTest
 		return board.GetBlockFromCoord(new Vector2(x, y)).StayingNode;
 	}
 
-	static int Moves()
-	{
-		return GameMain.Instance.Level.GetLimitCounter(GameMain.LimitType.Move);
-	}
-
 	[Fact]
 	public void APetFilledByPlayBombsRandomBlocksOnceANodeIsPicked()
 	{

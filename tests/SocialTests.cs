@@ -19,21 +19,11 @@ public class SocialTests : GameTest
 
 	static int Coins { get { return UserItemManager.Instance.GetCount(1); } }
 
-	/// <summary>The game starts (with this many levels cleared) and its start-up popups have come up.</summary>
-	static void StartGame(int clearedLevels = 0)
-	{
-		UserStatus status = new UserStatus(0);
-		status.Status[(int)UserStatus.StatusType.MainLevel] = clearedLevels;
-		status.Save();
-		Player.LoadScene("GameInitLoading");
-		Player.Wait(8f);
-	}
-
 	[Fact]
 	public void ConnectingToFacebookIsRefusedWithoutReward()
 	{
 		// From five levels cleared on, the start offers to connect, once.
-		StartGame(5);
+		StartWith((UserStatus.StatusType.MainLevel, 5));
 		int coins = Coins;
 		Assert.Equal("called UIFBConnectView.SignIn", Player.Click("UIFBConnectView.SignIn"));
 		Player.Wait(1f);
@@ -52,7 +42,7 @@ public class SocialTests : GameTest
 	[Fact]
 	public void TriggerRefusesLikeIsKeptForTheNextStartAndTheRewardButtonPaysOnce()
 	{
-		StartGame();
+		StartWith();
 		int coins = Coins;
 		UIFacebookTriggerView trigger = Load<UIFacebookTriggerView>("FacebookTriggerView");
 		trigger.Show();
@@ -97,7 +87,7 @@ public class SocialTests : GameTest
 	[Fact]
 	public void FriendsViewOpensEmptyThenListsTheServersFriendsWhoCanBeAskedToUnlockAWorld()
 	{
-		StartGame();
+		StartWith();
 		UIFriendsView view = Load<UIFriendsView>("FriendsView");
 		view.Show(2);
 		Player.Wait(4f);
@@ -137,7 +127,7 @@ public class SocialTests : GameTest
 	{
 		GameServer.AddMail("""{"id":"m1","from":{"id":"11","name":"Ann"},"object":{"id":"176965022769387"},"action_type":"send"}""");
 		GameServer.AddMail("""{"id":"m2","from":{"id":"12","name":"Bob"},"object":{"id":"176965022769387"},"action_type":"askfor"}""");
-		StartGame();
+		StartWith();
 		// A life is spent (the refill timer starts from now, as when a level costs one).
 		UserStatusManager.Instance.ResetTicks(UserStatus.StatusType.StaminaTicksUTC);
 		UserItemManager.Instance.TryRemoveItem(4, 1);

@@ -9,18 +9,6 @@ public class StartTests : GameTest
 {
 	const string Root = "GameInitLoading/root/";
 
-	/// <summary>A save with these status values, then the game starts and the start-up popups have come up.</summary>
-	static string StartWith(params (UserStatus.StatusType type, long value)[] values)
-	{
-		UserStatus status = new UserStatus(0);
-		foreach ((UserStatus.StatusType type, long value) in values)
-			status.Status[(int)type] = value;
-		status.Save();
-		Player.LoadScene("GameInitLoading");
-		Player.Wait(8f);
-		return Player.Show();
-	}
-
 	static int Count(int item) { return UserItemManager.Instance.GetCount(item); }
 
 	[Fact]
