@@ -79,7 +79,7 @@ public class CheatPanelTests : GameTest
 
 		// int.Parse throws, and the IAP maximum stays.
 		Player.Click("CheatPanelMain.SetIAPMax");
-		Assert.IsType<FormatException>(Assert.Single(Engine.Errors, e => e.TargetSite.DeclaringType.Name != "GameInitLoading" && e.TargetSite.Name != "GetBundleLoadingState"));
+		Assert.IsType<FormatException>(Assert.Single(Engine.Errors));
 		Assert.Equal(7, UserStatusManager.Instance.GetIAPMax());
 	}
 

@@ -20,12 +20,6 @@ public class CommonPopupsTests : GameTest
 		Player.Wait(1f);
 	}
 
-	/// <summary>Only the start path's own gaps (J4) may have thrown.</summary>
-	static void AssertNoErrorsButTheStartPath()
-	{
-		Assert.All(Engine.Errors, e => Assert.Contains(e.TargetSite.DeclaringType.Name + "." + e.TargetSite.Name, new[] { "GameInitLoading.Start", "GameAssetManager.GetBundleLoadingState" }));
-	}
-
 	[Fact]
 	public void MessageRewardAndSettingsOpenAndClose()
 	{
@@ -53,7 +47,7 @@ public class CommonPopupsTests : GameTest
 		Player.Wait(1f);
 		Close("SettingView(Clone)/closeButton");
 		Assert.DoesNotContain("SettingView", Player.Show());
-		AssertNoErrorsButTheStartPath();
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -82,7 +76,7 @@ public class CommonPopupsTests : GameTest
 		Close("InputView(Clone)/okButton");
 		Assert.Equal(new[] { "Cats" }, names);
 		Assert.DoesNotContain("InputView", Player.Show());
-		AssertNoErrorsButTheStartPath();
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -106,7 +100,7 @@ public class CommonPopupsTests : GameTest
 		Close("UnlimitedView(Clone)/closeButton");
 		Assert.True(likeShown);
 		Assert.True(GameInitLoading.Instance.HaveNoPopups());
-		AssertNoErrorsButTheStartPath();
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -131,7 +125,7 @@ public class CommonPopupsTests : GameTest
 		UIPopupPanelEx.Show("Done", null, null, "OK");
 		Assert.StartsWith("no active button", Player.Click("PopupPanelEx(Clone)/confirmBtn"));
 		Assert.Equal(1, confirmed);
-		AssertNoErrorsButTheStartPath();
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -152,6 +146,6 @@ public class CommonPopupsTests : GameTest
 		Player.Click("UIWelcomebackView.Close");
 		Player.Wait(1f);
 		Assert.DoesNotContain("WelcomebackView", Player.Show());
-		AssertNoErrorsButTheStartPath();
+		Assert.Empty(Engine.Errors);
 	}
 }

@@ -24,13 +24,6 @@ public class ShopTests : GameTest
 
 	static int Coins { get { return UserItemManager.Instance.GetCount(UserItemManager.diamondId); } }
 
-	/// <summary>Only the gaps of other jobs' paths may have thrown.</summary>
-	static void AssertNoErrorsButOthers()
-	{
-		Assert.All(Engine.Errors, e => Assert.Contains(e.TargetSite.DeclaringType.Name + "." + e.TargetSite.Name,
-			new[] { "NetworkHost.UploadAllUserData" }));
-	}
-
 	[Fact]
 	public void TheShopListsItsProductsAndAnUnpaidPurchaseEndsInTheFailure()
 	{
@@ -51,7 +44,7 @@ public class ShopTests : GameTest
 		Assert.Equal(1, UserStatusManager.Instance.GetFailPurchaseCount());
 		Assert.False(Engine.AllObjects().Single(g => g.name == "BlockInputShield(Clone)").activeSelf);
 		Assert.Equal(IAPData.IAPState.Failed, UserSocialManager.Instance.SocialSave.VerityIAPDic.Values.Single().State);
-		AssertNoErrorsButOthers();
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -85,7 +78,7 @@ public class ShopTests : GameTest
 		Assert.Equal(0, UserStatusManager.Instance.GetFailPurchaseCount());
 		Assert.Equal(1, UserStatusManager.Instance.GetIAPCount());
 		Assert.Contains("CommonPopUpView/gridRect/rewardCell(Clone)/number: Text \"x200\"", Player.Show());
-		AssertNoErrorsButOthers();
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -124,7 +117,7 @@ public class ShopTests : GameTest
 		Player.Wait(1f);
 		Assert.Equal(2, UserStatusManager.Instance.GetFailPurchaseCount());
 		Assert.Equal(10, Coins);
-		AssertNoErrorsButOthers();
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -175,7 +168,7 @@ public class ShopTests : GameTest
 		Assert.Equal(3, status.FindNextValidPack());
 		status.SetHotPackTick(DateTime.Now.AddMinutes(-1).Ticks);
 		Assert.False(status.IsInHotPackTime());
-		AssertNoErrorsButOthers();
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -197,7 +190,7 @@ public class ShopTests : GameTest
 		Player.Wait(8f);
 		Assert.Equal("no active UIFreeCoinView", Player.Click("UIFreeCoinView.WatchAd"));
 		Assert.Equal(65, Coins);
-		AssertNoErrorsButOthers();
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -229,7 +222,7 @@ public class ShopTests : GameTest
 		string log = Logged(() => { Player.Click("_btn"); Player.Click("_btnGetArgs"); Player.Wait(1f); });
 		Assert.Contains("onUPRewardDidGivenCallbackadNamereward given", log);
 		Assert.Contains("==> onBtnGetABConfig_Click:{}", log);
-		AssertNoErrorsButOthers();
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -248,6 +241,6 @@ public class ShopTests : GameTest
 			"BI event:shop_stay press_purchase=False finish_purchase=False seconds=", "UPTrace key:ExceptionEnterShop {G=0, S=store, M=, F=0, T=",
 			"AppsFlyer stand-in: event ExceptionEnterShop {G=0, S=store, T=" })
 			Assert.Contains(line, log);
-		AssertNoErrorsButOthers();
+		Assert.Empty(Engine.Errors);
 	}
 }

@@ -113,8 +113,7 @@ public class StartTests : GameTest
 		Assert.Contains("GameInitLoading/Content/Heart/staminaText: Text \"5\"", shown);
 		Assert.Equal(5, new UserItem(0).GetUserItemNumber(4));
 		Assert.Equal(40, new UserItem(0).GetUserItemNumber(1));
-		// Only the upload after the purchase, which is the server's part (J19), is missing.
-		Assert.All(Engine.Errors, e => Assert.Equal("UploadAllUserData", e.TargetSite.Name));
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
