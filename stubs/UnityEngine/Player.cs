@@ -1,5 +1,5 @@
 // The screen and the player's hands: loads the first scene, then reads commands from standard
-// input, one a line: show, click NAME, click Class.Method [args], type NAME TEXT, wait SECONDS, quit.
+// input, one a line: show, click NAME, click Class.Method [args], type NAME TEXT, wait SECONDS, load SCENE, quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -49,6 +49,7 @@ namespace UnityEngine
 					string[] args = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).Skip(2).ToArray();
 					return Click(parts[1], args) + "\n";
 				case "type": return Type(parts[1], parts.Length > 2 ? parts[2] : string.Empty) + "\n";
+				case "load": SceneManagement.SceneManager.LoadScene(parts[1]); Engine.Step(); return "loaded " + parts[1] + "\n";
 				default: return "unknown command " + parts[0] + "\n";
 			}
 		}
@@ -93,10 +94,11 @@ namespace UnityEngine
 			string cls = name.Substring(0, name.LastIndexOf('.')), method = name.Substring(name.LastIndexOf('.') + 1);
 			Component target = Active().SelectMany(g => g.components)
 				.FirstOrDefault(c => !c.destroyed && c.GetType().Name == cls && (!(c is Behaviour b) || b.enabled));
-			if (target == null) return "no active " + cls;
-			MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+			System.Type type = target != null ? target.GetType() : Engine.SceneClass(cls);
+			if (type == null) return "no active " + cls;
+			MethodInfo m = type.GetMethods(BindingFlags.Public | (target != null ? BindingFlags.Instance : BindingFlags.Static))
 				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
-			if (m == null) return "no method " + name + " taking " + args.Length + " arguments";
+			if (m == null) return (target == null ? "no active " + cls + " and no static method " : "no method ") + name + " taking " + args.Length + " arguments";
 			object[] values = m.GetParameters().Select((p, i) => Parse(args[i], p.ParameterType)).ToArray();
 			try { m.Invoke(target, values); }
 			catch (TargetInvocationException e) { Engine.Report(e.InnerException); }
@@ -106,6 +108,7 @@ namespace UnityEngine
 		static object Parse(string text, System.Type type)
 		{
 			if (type == typeof(string)) return text;
+			if (type == typeof(GameObject)) return Resources.Load<GameObject>(text);
 			if (type.IsEnum) return Enum.Parse(type, text);
 			return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 		}
