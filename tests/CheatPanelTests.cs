@@ -57,7 +57,6 @@ public class CheatPanelTests : GameTest
 		string hub = Player.Show();
 		Assert.Contains("GameMain/MoveNumber: Text \"15\"", hub);
 		Assert.Contains("GameMain/ScoreNumber: Text \"5000\"", hub);
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -80,6 +79,7 @@ public class CheatPanelTests : GameTest
 		// int.Parse throws, and the IAP maximum stays.
 		Player.Click("CheatPanelMain.SetIAPMax");
 		Assert.IsType<FormatException>(Assert.Single(Engine.Errors));
+		Engine.Errors.Clear();
 		Assert.Equal(7, UserStatusManager.Instance.GetIAPMax());
 	}
 

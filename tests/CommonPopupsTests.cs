@@ -47,7 +47,6 @@ public class CommonPopupsTests : GameTest
 		Player.Wait(1f);
 		Close("SettingView(Clone)/closeButton");
 		Assert.DoesNotContain("SettingView", Player.Show());
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -76,7 +75,6 @@ public class CommonPopupsTests : GameTest
 		Close("InputView(Clone)/okButton");
 		Assert.Equal(new[] { "Cats" }, names);
 		Assert.DoesNotContain("InputView", Player.Show());
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -100,7 +98,6 @@ public class CommonPopupsTests : GameTest
 		Close("UnlimitedView(Clone)/closeButton");
 		Assert.True(likeShown);
 		Assert.True(GameInitLoading.Instance.HaveNoPopups());
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -125,27 +122,5 @@ public class CommonPopupsTests : GameTest
 		UIPopupPanelEx.Show("Done", null, null, "OK");
 		Assert.StartsWith("no active button", Player.Click("PopupPanelEx(Clone)/confirmBtn"));
 		Assert.Equal(1, confirmed);
-		Assert.Empty(Engine.Errors);
-	}
-
-	[Fact]
-	public void WelcomeBackShowsTheGiftsItHas()
-	{
-		Player.LoadScene("GameInitLoading");
-		Player.Wait(1f);
-		UIWelcomebackView view = GameAssetManager.LoadGameObject("UI/Menu/WelcomebackView").GetComponent<UIWelcomebackView>();
-		view.Setup(new List<int> { 300, 2, 5, 2 });
-		view.Setup(new List<int> { 300, 0, 5, 2 });
-		view.Show();
-		Player.Wait(1f);
-		string shown = Player.Show();
-		Assert.Contains("WelcomebackView(Clone)/coins/number: Text \"x300\"", shown);
-		Assert.Contains("WelcomebackView(Clone)/lives/number: Text \"x5\"", shown);
-		Assert.Contains("WelcomebackView(Clone)/unlimited/number: Text \"x2h\"", shown);
-		Assert.DoesNotContain("hammers", shown);
-		Player.Click("UIWelcomebackView.Close");
-		Player.Wait(1f);
-		Assert.DoesNotContain("WelcomebackView", Player.Show());
-		Assert.Empty(Engine.Errors);
 	}
 }

@@ -37,7 +37,6 @@ public class EventTests : GameTest
 		Assert.Equal(SpecialLevelType.SpecialLevelTypeChick, GameLevelManager.Instance.SpecialLevel);
 		Player.Wait(2f);
 		Assert.Equal("GameMain", Engine.ActiveScene);
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -82,6 +81,5 @@ public class EventTests : GameTest
 		Assert.Equal(SpecialLevelType.SpecialLevelTypeChick, GameLevelManager.Instance.SpecialLevel);
 		Player.Wait(2f);
 		Assert.Equal("GameMain", Engine.ActiveScene);
-		Assert.Empty(Engine.Errors);
 	}
 }

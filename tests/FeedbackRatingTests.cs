@@ -54,6 +54,5 @@ public class FeedbackRatingTests : GameTest
 		Player.Wait(8f);
 		Assert.Equal(0, UserStatusManager.Instance.GetRatingReward());
 		Assert.Contains("GameInitLoading/Content/TopMenu/diamond: Text \"125\"", Player.Show());
-		Assert.Empty(Engine.Errors);
 	}
 }

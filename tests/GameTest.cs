@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -34,6 +35,21 @@ public abstract class GameTest : IDisposable
 		return Player.Show();
 	}
 
+	/// <summary>The game starts, Play opens the level after the cleared ones, the boosters (start view
+	/// indexes) are picked, the level starts and its targets have shown; gives the board.</summary>
+	protected static PuzzleSceneInstance Play(int level, params int[] boosters)
+	{
+		StartWith();
+		UserStatusManager.Instance.SetClearedLevel(level - 1);
+		Player.Click("GameInitLoading.OnStartLevel");
+		Player.Wait(1f);
+		foreach (int booster in boosters)
+			Player.Click("UIStartLevelView.SelectBooster", booster.ToString());
+		Player.Click("UIStartLevelView.EnterLevel");
+		Player.Wait(2f);
+		return GameObject.Find("Node_0_0")?.GetComponent<PuzzleNode>().Node.StayingBlock.PuzzleCoreScene;
+	}
+
 	/// <summary>Moves left in the level being played.</summary>
 	protected static int Moves()
 	{
@@ -65,9 +81,12 @@ public abstract class GameTest : IDisposable
 		}
 	}
 
+	/// <summary>No test passes while the game throws; a test that expects an error takes it out first.</summary>
 	public void Dispose()
 	{
+		List<Exception> errors = Engine.Errors.ToList();
 		Engine.Reset();
 		try { Directory.Delete(SaveFolder, true); } catch (IOException) { }
+		Assert.Empty(errors);
 	}
 }

@@ -35,7 +35,6 @@ public class KitchenQuestTests : GameTest
 		Assert.Equal(1, new UserKitchen(0).ReadyFood[101]);
 		Assert.Equal(1, UserItemManager.Instance.GetCount(201));
 		Assert.Equal(0, UserItemManager.Instance.GetCount(202));
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -71,6 +70,5 @@ public class KitchenQuestTests : GameTest
 		Player.Click("questDetail/GiveUp");
 		Assert.NotSame(first, GameQuestMain.Instance.Quests[0]);
 		Assert.Equal(GameQuestMain.Instance.Quests[0].canShowTicks, new UserRandomTask(0).UserRandomTasks[0].canShowTicks);
-		Assert.Empty(Engine.Errors);
 	}
 }

@@ -41,8 +41,8 @@ public class LevelEndTests : GameTest
 	[Fact]
 	public void WithARatingLevelClearedTheRatingPromptComesBeforeTheLevelIsLeft()
 	{
-		UserStatusManager.Instance.SetClearedLevel(8);
 		PuzzleSceneInstance board = Play(1);
+		UserStatusManager.Instance.SetClearedLevel(8);
 		GameMain.Instance.Level.AddScore(100);
 		GameMain.Instance.Level.AddTargetCount(GameMain.TargetType.Blue, 10);
 		Player.Wait(2);
@@ -52,7 +52,6 @@ public class LevelEndTests : GameTest
 		Assert.StartsWith("called", Player.Click("UIRating.UserClose"));
 		Player.Wait(1);
 		Assert.Equal("GameInitLoading", Engine.ActiveScene);
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -120,8 +119,8 @@ public class LevelEndTests : GameTest
 	[Fact]
 	public void FromLevelTenTheFailViewOffersTheHotPackForAnHour()
 	{
-		UserStatusManager.Instance.SetClearedLevel(10);
 		PuzzleSceneInstance board = Play(1);
+		UserStatusManager.Instance.SetClearedLevel(10);
 		GameMain.Instance.AddMoveStep(9);
 		TapPair(board);
 		Player.Click("UIPlusStepView.Close");
@@ -129,7 +128,6 @@ public class LevelEndTests : GameTest
 		string view = Player.Show();
 		Assert.Contains("FailView(Clone)/bottomAnchor/HotCell(Clone)/bannerImage: Image hot_welcome", view);
 		Assert.Contains("FailView(Clone)/bottomAnchor/HotCell(Clone)/timer: Text \"(00:59:59)\"", view);
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]

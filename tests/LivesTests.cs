@@ -36,7 +36,6 @@ public class LivesTests : GameTest
 		// Saved: the lives, and the clock moved on by four refills of 30 minutes.
 		Assert.Equal(5, new UserItem(0).GetUserItemNumber(GameConstant.StaminaItemID));
 		Assert.Equal(refilled + 4 * 30 * TimeSpan.TicksPerMinute, new UserStatus(0).Status[(int)UserStatus.StatusType.StaminaTicksUTC]);
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -63,7 +62,6 @@ public class LivesTests : GameTest
 		UserStatusManager.Instance.SetFeedbackDaily(4);
 		Player.Wait(6);
 		Assert.Equal(4, UserStatusManager.Instance.GetFeedbackDaily());
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]

@@ -53,7 +53,6 @@ public class MapTests : GameTest
 		shown = Player.Show();
 		Assert.Contains("topMenu/diamond: Text \"125\"", shown);
 		Assert.DoesNotContain("GiftPackageView", shown);
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -76,7 +75,6 @@ public class MapTests : GameTest
 		Assert.Contains("CommonPopUpView/messageText: Text \"Map_Gift_Collected\"", shown);
 		Assert.DoesNotContain("GiftPackageView", shown);
 		Assert.Equal((75, 6), (Count(1), Count(4)));
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -101,7 +99,6 @@ public class MapTests : GameTest
 		Random.InitState(0);
 		Player.Click("UILottory.StartLottoryPaid", "true");
 		Assert.Equal((75, 1), (Count(1), Count(703)));
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -144,6 +141,5 @@ public class MapTests : GameTest
 		Assert.Equal(1, Count(502));
 		Assert.Equal(45f, spin.manualSpinPart.transform.localEulerAngles.z);
 		Assert.Contains("SpinBoard(Clone)/rewardImage: Image spin_bomb", Player.Show());
-		Assert.Empty(Engine.Errors);
 	}
 }

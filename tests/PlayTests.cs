@@ -9,21 +9,6 @@ public class PlayTests : GameTest
 
 	static int Count(int item) { return UserItemManager.Instance.GetCount(item); }
 
-	/// <summary>The game starts, Play opens the level after the cleared ones, the boosters (start view
-	/// indexes) are picked, the level starts and its targets have shown.</summary>
-	static void Play(int level, params int[] boosters)
-	{
-		Player.LoadScene("GameInitLoading");
-		Player.Wait(8f);
-		UserStatusManager.Instance.SetClearedLevel(level - 1);
-		Player.Click("GameInitLoading.OnStartLevel");
-		Player.Wait(1f);
-		foreach (int booster in boosters)
-			Player.Click("UIStartLevelView.SelectBooster", booster.ToString());
-		Player.Click("UIStartLevelView.EnterLevel");
-		Player.Wait(2f);
-	}
-
 	[Fact]
 	public void PlayShowsTheLevelAndItsStartSpendsALifeAndTheBoosterIntoTheLevel()
 	{
@@ -59,7 +44,6 @@ public class PlayTests : GameTest
 		Assert.Contains("GameMain/ScoreBar/text: Text \"100/150\"", shown);
 		Assert.Contains("GameMain/puzzleHub/puzzleCounter/Target0: Image PuzzleNodeNormalBlue, Text \"0\"", shown);
 		Assert.True(Object.FindObjectOfType<UIPlayerAdmire>().PlayerAdmirePlaying());
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -84,7 +68,6 @@ public class PlayTests : GameTest
 		Player.Click("ConfirmationView/yesButton");
 		Player.Wait(1f);
 		Assert.Equal("GameInitLoading", Engine.ActiveScene);
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -107,7 +90,6 @@ public class PlayTests : GameTest
 		Player.Wait(1.5f);
 		Assert.Equal(10, GameMain.Instance.Level.GetLimitCounter(GameMain.LimitType.Move));
 		Assert.Equal(3, Count(4));
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -134,7 +116,6 @@ public class PlayTests : GameTest
 		Assert.DoesNotContain("Tutorial", Player.Show());
 		Play(2);
 		Assert.Contains("GameMain/TutorialMask(Clone)/Tip: Text \"Stuck? Tap the hammer, then any block\"", Player.Show());
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -157,7 +138,6 @@ public class PlayTests : GameTest
 			Assert.Equal(1 - use, new UserItem(0).GetUserItemNumber(UserItemManager.hammerId));
 		}
 		Assert.Equal(10, GameMain.Instance.Level.GetLimitCounter(GameMain.LimitType.Move));
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -188,7 +168,6 @@ public class PlayTests : GameTest
 		GameMain.Instance.battleItemView.Purchase();
 		Assert.True(shop);
 		Assert.Equal(1, Count(UserItemManager.hammerId));
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -213,6 +192,5 @@ public class PlayTests : GameTest
 		Player.Wait(5f);
 		Assert.Equal(100, GameMain.Instance.Level.GameScore);
 		Assert.Equal(new[] { 0, 0, 20 }, new[] { Count(UserItemManager.battleItem2), Count(UserItemManager.battleItem3), GameMain.Instance.Level.GetLimitCounter(GameMain.LimitType.Move) });
-		Assert.Empty(Engine.Errors);
 	}
 }

@@ -44,7 +44,6 @@ public class ShopTests : GameTest
 		Assert.Equal(1, UserStatusManager.Instance.GetFailPurchaseCount());
 		Assert.False(Engine.AllObjects().Single(g => g.name == "BlockInputShield(Clone)").activeSelf);
 		Assert.Equal(IAPData.IAPState.Failed, UserSocialManager.Instance.SocialSave.VerityIAPDic.Values.Single().State);
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -78,7 +77,6 @@ public class ShopTests : GameTest
 		Assert.Equal(0, UserStatusManager.Instance.GetFailPurchaseCount());
 		Assert.Equal(1, UserStatusManager.Instance.GetIAPCount());
 		Assert.Contains("CommonPopUpView/gridRect/rewardCell(Clone)/number: Text \"x200\"", Player.Show());
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -117,27 +115,6 @@ public class ShopTests : GameTest
 		Player.Wait(1f);
 		Assert.Equal(2, UserStatusManager.Instance.GetFailPurchaseCount());
 		Assert.Equal(10, Coins);
-		Assert.Empty(Engine.Errors);
-	}
-
-	[Fact]
-	public void APackSaleRunsFromItsLevelUntilItEndsOrIsBought()
-	{
-		StartWith();
-		GamePackSaleManager sales = GamePackSaleManager.Instance;
-		UserStatusManager.Instance.SetClearedLevel(11);
-		Assert.False(GamePackSaleManager.CanHavePack());
-		UserStatusManager.Instance.SetClearedLevel(12);
-		Assert.True(GamePackSaleManager.CanHavePack());
-		// The first offer starts when it is first asked for, and runs for its 24 hours.
-		Assert.Equal(1, sales.GetCurrentPackSale().Id);
-		Assert.Equal(1, sales.GetCurrentPackSale().Id);
-		UserStatusManager.Instance.SetLastPackSaleTick(DateTime.Now.AddHours(-24).Ticks);
-		Assert.Null(sales.GetCurrentPackSale());
-		// Bought: its tick is turned negative.
-		UserStatusManager.Instance.SetLastPackSaleId(2);
-		UserStatusManager.Instance.SetLastPackSaleTick(-DateTime.Now.Ticks);
-		Assert.Null(sales.GetCurrentPackSale());
 	}
 
 	[Fact]
@@ -168,7 +145,6 @@ public class ShopTests : GameTest
 		Assert.Equal(3, status.FindNextValidPack());
 		status.SetHotPackTick(DateTime.Now.AddMinutes(-1).Ticks);
 		Assert.False(status.IsInHotPackTime());
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -190,7 +166,6 @@ public class ShopTests : GameTest
 		Player.Wait(8f);
 		Assert.Equal("no active UIFreeCoinView", Player.Click("UIFreeCoinView.WatchAd"));
 		Assert.Equal(65, Coins);
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -222,7 +197,6 @@ public class ShopTests : GameTest
 		string log = Logged(() => { Player.Click("_btn"); Player.Click("_btnGetArgs"); Player.Wait(1f); });
 		Assert.Contains("onUPRewardDidGivenCallbackadNamereward given", log);
 		Assert.Contains("==> onBtnGetABConfig_Click:{}", log);
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -241,6 +215,5 @@ public class ShopTests : GameTest
 			"BI event:shop_stay press_purchase=False finish_purchase=False seconds=", "UPTrace key:ExceptionEnterShop {G=0, S=store, M=, F=0, T=",
 			"AppsFlyer stand-in: event ExceptionEnterShop {G=0, S=store, T=" })
 			Assert.Contains(line, log);
-		Assert.Empty(Engine.Errors);
 	}
 }

@@ -8,14 +8,11 @@ using Value = PuzzleNodeInstance.NodeValue;
 /// <summary>J9: the pets' skills act on the board.</summary>
 public class SkillTests : GameTest
 {
-	/// <summary>A level with the player's pets on the board and the managers the start makes.</summary>
+	/// <summary>A level with the player's pets on the board.</summary>
 	internal static PuzzleSceneInstance PlayWith(int level, params int[] pets)
 	{
-		GDEDataManagerEx.InitData("assets/abbundlesource/gde_data");
 		UserDataManager.Instance.AllySave.Allies.AddRange(pets);
-		PuzzleSceneInstance board = BoardTests.Play(level);
-		new GameObject("Managers", typeof(GameSoundManager), typeof(AdsUtility));
-		return board;
+		return Play(level);
 	}
 
 	static int sPets;
@@ -58,7 +55,6 @@ public class SkillTests : GameTest
 		Assert.Contains("GameMain/MoveNumber: Text \"13\"", hub);
 		Assert.Matches("GameMain/ScoreNumber: Text \"1[23]0\"", hub);
 		Assert.Equal(GameMain.GameState.Running, GameMain.Instance.State);
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -104,7 +100,6 @@ public class SkillTests : GameTest
 			for (int y = 0; y < board.Height; y++)
 				red += At(board, x, y).Value == Value.Red ? 1 : 0;
 		Assert.Equal(25 + 3, red);
-		Assert.Empty(Engine.Errors);
 	}
 
 	static string Colours(PuzzleSceneInstance board)
@@ -144,6 +139,5 @@ public class SkillTests : GameTest
 		TapPet(board, new Act { Act = "StepRuin", Damage = { 3 }, Count = { 48 }, CountProb = { 1 }, TargetId = 1 });
 		Player.Wait(1.5f);
 		Assert.Equal(15 - 3, Moves());
-		Assert.Empty(Engine.Errors);
 	}
 }

@@ -36,7 +36,6 @@ public class SocialTests : GameTest
 		Assert.Equal(coins, Coins);
 		Assert.Equal(0, UserStatusManager.Instance.GetFacebookReward());
 		Assert.Equal(1, UserStatusManager.Instance.GetFacebookConnectTime());
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -119,7 +118,6 @@ public class SocialTests : GameTest
 		Player.Wait(1f);
 		Assert.Equal("Ann", Assert.Single(NetworkHost.Instance.rankUsers).facebookName);
 		Assert.Equal(-1, NetworkHost.Instance.MyRank);
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]

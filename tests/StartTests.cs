@@ -26,7 +26,6 @@ public class StartTests : GameTest
 		Assert.Contains("GameInitLoading/Content/TopMenu/diamond: Text \"25\"", shown);
 		Assert.Contains("GameInitLoading/Content/Heart/staminaInfo: Text \"Full\"", shown);
 		Assert.Contains("GameInitLoading/SpecialEventText: Text \"5\"", shown);
-		Assert.Empty(Engine.Errors);
 
 		// Fifteen levels cleared: the play button names the next, and the finger points at the event.
 		Restart();
@@ -55,7 +54,6 @@ public class StartTests : GameTest
 		Assert.StartsWith("clicked", Player.Click("UnlimitedView(Clone)/closeButton"));
 		Player.Wait(1f);
 		Assert.Contains("GameInitLoading/JumpToNextScene2: Button, Text \"Level 3\"", Player.Show());
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -113,7 +111,6 @@ public class StartTests : GameTest
 		Assert.Contains("GameInitLoading/Content/Heart/staminaText: Text \"5\"", shown);
 		Assert.Equal(5, new UserItem(0).GetUserItemNumber(4));
 		Assert.Equal(40, new UserItem(0).GetUserItemNumber(1));
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]

@@ -98,7 +98,7 @@ namespace UnityEngine
 			if (type == null) return "no active " + cls;
 			MethodInfo m = type.GetMethods(BindingFlags.Public | (target != null ? BindingFlags.Instance : BindingFlags.Static))
 				.FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
-			if (m == null) return (target == null ? "no active " + cls + " and no static method " : "no method ") + name + " taking " + args.Length + " arguments";
+			if (m == null) return target == null ? "no active " + cls : "no method " + name + " taking " + args.Length + " arguments";
 			object[] values = m.GetParameters().Select((p, i) => Parse(args[i], p.ParameterType)).ToArray();
 			try { m.Invoke(target, values); }
 			catch (TargetInvocationException e) { Engine.Report(e.InnerException); }
