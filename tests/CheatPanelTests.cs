@@ -6,12 +6,11 @@ using Xunit;
 /// <summary>J27: the cheat panel; J28: the log reporter.</summary>
 public class CheatPanelTests : GameTest
 {
-	/// <summary>The loading scene with its data, and the panel as CheatPanelMain.ShowPanel creates it (nothing in the game calls it).</summary>
+	/// <summary>The game starts and the console opens the panel, as a scene's debug button hands its prefab to CheatPanelMain.ShowPanel.</summary>
 	static void Open()
 	{
-		Player.LoadScene("GameInitLoading");
-		GDEDataManagerEx.InitData("assets/abbundlesource/gde_data");
-		CheatPanelMain.ShowPanel(Resources.Load<GameObject>("CheatPanelMain"));
+		StartWith();
+		Player.Click("CheatPanelMain.ShowPanel", "CheatPanelMain");
 		Player.Wait(0.1f);
 		Player.Click("CheatPanelMain.Show");
 	}
@@ -44,10 +43,8 @@ public class CheatPanelTests : GameTest
 	[Fact]
 	public void InALevelItsLevelButtonsGiveMovesAndScore()
 	{
-		GDEDataManagerEx.InitData("assets/abbundlesource/gde_data");
-		UserStatusManager.Instance.SetLastVisitedLevel(1);
-		Player.LoadScene("GameMain");
-		CheatPanelMain.ShowPanel(Resources.Load<GameObject>("CheatPanelMain"));
+		Play(1);
+		Player.Click("CheatPanelMain.ShowPanel", "CheatPanelMain");
 		Player.Wait(0.1f);
 		Player.Click("CheatPanelMain.Show");
 		Assert.Contains("CheatPanelMain(Clone)/Panel/playingGroup/AddSteps: Button" + Environment.NewLine, Player.Show());
@@ -103,13 +100,13 @@ public class CheatPanelTests : GameTest
 	[Fact]
 	public void TheReporterCollectsTheLogHiddenUntilOpened()
 	{
-		ReporterPanelMain.Init(Resources.Load<GameObject>("ReporterPanelMain"));
-		Player.LoadScene("GameInitLoading");
-		Player.Wait(1f);
+		StartWith();
+		Player.Click("ReporterPanelMain.Init", "ReporterPanelMain");
 		Assert.DoesNotContain("Logs", Player.Show());
+		Player.Click("GameInitLoading.OnStartLevel");
 
 		Assert.Equal("called Reporter.Open", Player.Click("Reporter.Open"));
-		Assert.Contains("ReporterPanelMain(Clone)/Logs: Text \"UPTrace key:EnterApp {}\\n", Player.Show());
+		Assert.Contains("ReporterPanelMain(Clone)/Logs: Text \"Polymer stand-in: no remote A/B config for prop_video\\n", Player.Show());
 		Player.Click("Reporter.Close");
 		Assert.DoesNotContain("Logs", Player.Show());
 		// Sized for the 1080 pixel wide screen.

@@ -6,15 +6,11 @@ using Xunit;
 /// <summary>J23 and J24: recipes cooked in the kitchen, quests taken, given up and submitted for the dishes.</summary>
 public class KitchenQuestTests : GameTest
 {
-	public KitchenQuestTests()
-	{
-		GDEDataManagerEx.InitData("assets/abbundlesource/gde_data");
-	}
-
 	[Fact]
 	public void RecipesAreListedAndCookedFromTheirFoods()
 	{
-		Player.LoadScene("GameKitchenMain");
+		StartWith();
+		Player.Command("load GameKitchenMain");
 		Player.Wait(1f);
 		string shown = Player.Show();
 		Assert.Contains("recipeList/Grid/UIItem(Clone)/TargetItem/itemImage: Image item_101", shown);
@@ -40,7 +36,8 @@ public class KitchenQuestTests : GameTest
 	[Fact]
 	public void AQuestIsSubmittedOnlyWithItsDishesAndAGivenUpOneIsReplaced()
 	{
-		Player.LoadScene("GameQuestMain");
+		StartWith();
+		Player.Command("load GameQuestMain");
 		Player.Wait(1f);
 		Quest shown = GameQuestMain.Instance.Quests[5];
 		Assert.Contains("questDetail/Coins: Text \"" + shown.Bonus + "\"", Player.Show());
@@ -53,11 +50,11 @@ public class KitchenQuestTests : GameTest
 		// A new player's quests ask for at most five berry cakes.
 		UserItemManager.Instance.AddItem(201, 10);
 		UserItemManager.Instance.AddItem(202, 15);
-		Player.LoadScene("GameKitchenMain");
+		Player.Command("load GameKitchenMain");
 		Player.Wait(1f);
 		for (int i = 0; i < 5; i++)
 			Player.Click("GameKitchenMain.Cook", "101");
-		Player.LoadScene("GameQuestMain");
+		Player.Command("load GameQuestMain");
 		Player.Wait(1f);
 		Quest quest = GameQuestMain.Instance.Quests[5];
 		Player.Click("questDetail/Submit");

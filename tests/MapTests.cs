@@ -5,14 +5,11 @@ using Xunit;
 /// <summary>J20 the world map and its gifts, J21 the claw machine, J22 the spin wheel.</summary>
 public class MapTests : GameTest
 {
-	/// <summary>What the start makes (data, status, the sound and ad managers), then the map.</summary>
+	/// <summary>The game starts, then the console loads the map.</summary>
 	static void OpenMap()
 	{
-		GDEDataManagerEx.InitData("assets/abbundlesource/gde_data");
-		UserStatusManager.Instance.RefreshStatus();
-		new GameObject("GameSoundManager").AddComponent<GameSoundManager>();
-		Object.DontDestroyOnLoad(new GameObject("AdsUtility").AddComponent<AdsUtility>());
-		Player.LoadScene("GameMenuMain");
+		StartWith();
+		Player.Command("load GameMenuMain");
 		Player.Wait(0.5f);
 	}
 
@@ -24,14 +21,14 @@ public class MapTests : GameTest
 	/// <summary>A tap on the first planet, centred for a new player, opens its world.</summary>
 	static void OpenFirstWorld()
 	{
-		Planet("planet_1").ClickPlanet();
+		Assert.StartsWith("clicked", Player.Click("planetImage"));
 		Player.Wait(1f);
 	}
 
 	static int Count(int item) { return UserItemManager.Instance.GetCount(item); }
 
 	[Fact]
-	public void TheMapOpensAWorldAndItsGiftIsCollected()
+	public void TheMapOpensAWorldAndItsGiftIsCollectedOnlyOnceEvenAfterARestart()
 	{
 		OpenMap();
 		string shown = Player.Show();
@@ -53,28 +50,16 @@ public class MapTests : GameTest
 		shown = Player.Show();
 		Assert.Contains("topMenu/diamond: Text \"125\"", shown);
 		Assert.DoesNotContain("GiftPackageView", shown);
-	}
-
-	[Fact]
-	public void AGiftIsCollectedOnlyOnceEvenAfterARestart()
-	{
-		OpenMap();
-		OpenFirstWorld();
-		Player.Click("Gift2");
-		Player.Wait(0.5f);
-		Player.Click("UIGiftPackageView.Close");
-		Player.Wait(2f);
-		Assert.Equal((75, 6), (Count(1), Count(4)));
 
 		Restart();
 		OpenMap();
 		OpenFirstWorld();
-		Player.Click("Gift2");
+		Player.Click("Gift1");
 		Player.Wait(0.5f);
-		string shown = Player.Show();
+		shown = Player.Show();
 		Assert.Contains("CommonPopUpView/messageText: Text \"Map_Gift_Collected\"", shown);
 		Assert.DoesNotContain("GiftPackageView", shown);
-		Assert.Equal((75, 6), (Count(1), Count(4)));
+		Assert.Equal((125, 5), (Count(1), Count(4)));
 	}
 
 	[Fact]

@@ -103,7 +103,7 @@ public class SocialTests : GameTest
 			"img: Image", "nameText: Text \"Ann\"", "gameScore: Text \"900\"", "bRank: Text \"2\"" }, rows);
 
 		// On the map, a world's unlock asks the friends, all picked.
-		Player.LoadScene("GameMenuMain");
+		Player.Command("load GameMenuMain");
 		Player.Wait(1f);
 		Player.Click("GameMenuMain.ShowUnlockWorldView", "0");
 		Player.Wait(1f);

@@ -2,7 +2,8 @@
 // holds objects by their path under the root ("" is the root), each with its components and their
 // field values (a list of them for several components of one class). A value "@a/b" refers to the
 // object at that path (or its component of the field's type); any other string given to an object
-// field is a prefab, loaded from that Resources path.
+// field is a prefab, loaded from that Resources path; one given to an event (a button's onClick) is its
+// persistent call, "Class.Method".
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -55,15 +56,24 @@ namespace UnityEngine
 				const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 				FieldInfo f = null;
 				for (Type t = c.GetType(); t != null && f == null; t = t.BaseType) f = t.GetField(field.Name, all | BindingFlags.DeclaredOnly);
-				if (f != null) f.SetValue(c, Convert(field.Value, f.FieldType, root));
-				else
-				{
-					PropertyInfo p = c.GetType().GetProperty(field.Name, all) ?? throw new MissingMemberException(c.GetType().Name, field.Name);
-					p.SetValue(c, Convert(field.Value, p.PropertyType, root));
-				}
+				PropertyInfo p = f != null ? null : c.GetType().GetProperty(field.Name, all) ?? throw new MissingMemberException(c.GetType().Name, field.Name);
+				Type type = f?.FieldType ?? p.PropertyType;
+				object value = typeof(Events.UnityEvent).IsAssignableFrom(type) ? Call(field.Value.GetString(), type, c.gameObject) : Convert(field.Value, type, root);
+				if (f != null) f.SetValue(c, value);
+				else p.SetValue(c, value);
 			}
 			foreach (Component c in added)
 				if (c.gameObject.placeholder) Engine.Fill(c, new HashSet<Type> { c.GetType() });
+		}
+
+		/// <summary>An event's persistent call "Class.Method": that method of the component of that class on the object or a parent.</summary>
+		static object Call(string call, Type type, GameObject owner)
+		{
+			int dot = call.LastIndexOf('.');
+			Events.UnityEventBase e = (Events.UnityEventBase)Activator.CreateInstance(type);
+			for (Transform t = owner.transform; e.persistentTarget == null; t = t.parent) e.persistentTarget = t.gameObject.Find(TypeOf(call.Substring(0, dot)));
+			e.persistentMethod = call.Substring(dot + 1);
+			return e;
 		}
 
 		static GameObject At(GameObject root, string path)

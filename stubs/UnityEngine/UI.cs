@@ -8,14 +8,23 @@ namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
 
-	public abstract class UnityEventBase { }
+	public abstract class UnityEventBase
+	{
+		/// <summary>The persistent call a prefab sets (a component and its method's name); copied with the prefab, unlike listeners.</summary>
+		internal Object persistentTarget;
+		internal string persistentMethod;
+	}
 
 	public class UnityEvent : UnityEventBase
 	{
 		readonly List<UnityAction> mCalls = new List<UnityAction>();
 		public void AddListener(UnityAction call) { mCalls.Add(call); }
 		public void RemoveAllListeners() { mCalls.Clear(); }
-		public void Invoke() { foreach (UnityAction call in mCalls.ToList()) call(); }
+		public void Invoke()
+		{
+			if (persistentTarget != null) ((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), persistentTarget, persistentMethod))();
+			foreach (UnityAction call in mCalls.ToList()) call();
+		}
 	}
 }
 
