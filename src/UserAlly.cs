@@ -3,7 +3,8 @@ using PelviRio;
 
 /// <summary>
 /// Per-user save block for ally data, created and saved with the level data by UserDataManager:
-/// the ids of the pets the player owns.
+/// the ids of the pets the player owns. A pet whose skin the player gains (SkinCollectEvent, raised
+/// by UserItemManager.TryToExchangeOrAdd for a claw-machine prize) is theirs and saved at once.
 /// </summary>
 public class UserAlly : UserData
 {
@@ -19,6 +20,13 @@ public class UserAlly : UserData
     public UserAlly(int id)
         : base(id)
     {
+        CitrusEventManager.instance.AddListener<SkinCollectEvent>(OnSkinCollectEvent);
+    }
+
+    void OnSkinCollectEvent(SkinCollectEvent e)
+    {
+        Allies.Add(e.charId);
+        Save();
     }
 
     public override void Read(ES2Reader reader)

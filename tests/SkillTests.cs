@@ -1,30 +1,27 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using Act = GameDataSkill.SkillActData;
 using Value = PuzzleNodeInstance.NodeValue;
 
-/// <summary>J9: the pets' skills act on the board.</summary>
+/// <summary>J9: the pets the player wins at the claw machine join the board, and their skills act on it.</summary>
 public class SkillTests : GameTest
 {
-	/// <summary>A level with the player's pets on the board.</summary>
+	/// <summary>The game starts, the player wins these pets (their pieces, as the claw machine gives a
+	/// prize), then plays the level.</summary>
 	internal static PuzzleSceneInstance PlayWith(int level, params int[] pets)
 	{
-		UserDataManager.Instance.AllySave.Allies.AddRange(pets);
+		StartWith();
+		foreach (int pet in pets)
+			UserItemManager.Instance.TryToExchangeOrAdd(GameSkillManager.Instance.LoadAlly(pet).PieceId[0], 1, out int _);
 		return Play(level);
 	}
 
-	static int sPets;
-
-	/// <summary>A pet with full MP whose skill is these acts, tapped: it casts, or waits for a pick.</summary>
-	static void TapPet(PuzzleSceneInstance board, params Act[] acts)
+	/// <summary>The pet at that place on the hub, with full MP, tapped.</summary>
+	static void TapPet(int index, string name)
 	{
-		GameDataSkill data = new GameDataSkill { MP = 1, HitEff = "FX_Test", SFX = "sfx_test" };
-		data.Acts.AddRange(acts);
-		GameObject pet = new GameObject("TestPet" + ++sPets, typeof(Button), typeof(Text), typeof(Animator), typeof(CharacterAnimControll));
-		new PuzzleSkill.SkillCaster(board.GameScene, new PuzzleSkill(data), pet).ForceMaxMP();
-		Player.Click(pet.name);
+		GameMain.Instance.GetScene(0).GetAlly(index).ForceMaxMP();
+		Player.Click(name);
 	}
 
 	static PuzzleNodeInstance At(PuzzleSceneInstance board, int x, int y)
@@ -32,35 +29,52 @@ public class SkillTests : GameTest
 		return board.GetBlockFromCoord(new Vector2(x, y)).StayingNode;
 	}
 
-	[Fact]
-	public void APetFilledByPlayBombsRandomBlocksOnceANodeIsPicked()
+	/// <summary>Every node blue, so that a tap pops them all.</summary>
+	static void AllBlue(PuzzleSceneInstance board)
 	{
-		PuzzleSceneInstance board = PlayWith(2, 1);
-		Assert.Contains("GameMain/puzzleHub/CharLocator/Pet_Bunny: Text \"0/10\", Button", Player.Show());
-		Player.Click("Pet_Bunny");
-		Assert.False(GameMain.Instance.IsPicking());
+		BoardTests.Lay(board, Enumerable.Range(0, board.Width * board.Height).Select(i => (i % board.Width, i / board.Width)).ToArray());
+	}
 
-		BoardTests.Lay(board, (0, 0), (1, 0), (2, 0), (3, 0), (4, 0), (5, 0));
-		Player.Click("Node_0_0");
-		BoardTests.Lay(board, (0, 0), (1, 0), (2, 0), (3, 0));
-		Player.Click("Node_0_0");
-		Assert.Contains("Pet_Bunny: Text \"10/10\"", Player.Show());
-		Player.Click("Pet_Bunny");
-		Assert.True(GameMain.Instance.IsPicking());
-		Player.Click("Node_3_3");
-		Assert.Equal(GameMain.GameState.Locking, GameMain.Instance.State);
+	[Fact]
+	public void APetWonAtTheClawMachineFillsByPlayAndCastsAndASecondOneIsSold()
+	{
+		StartWith();
+		Player.Click("GameInitLoading.ShowLottoryView", "true");
 		Player.Wait(1.5f);
-		string hub = Player.Show();
-		Assert.Contains("Pet_Bunny: Text \"0/10\"", hub);
-		Assert.Contains("GameMain/MoveNumber: Text \"13\"", hub);
-		Assert.Matches("GameMain/ScoreNumber: Text \"1[23]0\"", hub);
-		Assert.Equal(GameMain.GameState.Running, GameMain.Instance.State);
+		Player.Click("UILottory.StartLottoryPaid", "true");
+		UserItemManager.Instance.AddItem(1, 200);
+		// After the tutorial's coins, two paid draws give the puppy's piece: the second is sold.
+		Random.InitState(0);
+		Player.Click("UILottory.StartLottoryPaid", "true");
+		Random.InitState(0);
+		Player.Click("UILottory.StartLottoryPaid", "true");
+		Assert.Equal((1, 20), (UserItemManager.Instance.GetCount(703), UserItemManager.Instance.GetCount(5)));
+
+		Restart();
+		PuzzleSceneInstance board = Play(2);
+		Assert.Contains("GameMain/puzzleHub/CharLocator/Pet_Puppy: Text \"0/15\", Button", Player.Show());
+		Player.Click("Pet_Puppy");
+		Assert.Equal(GameMain.GameState.Running, GameMain.Instance.State); // not cast without its MP
+		foreach (int size in new[] { 6, 6, 3 })
+		{
+			BoardTests.Lay(board, Enumerable.Range(0, size).Select(x => (x, 0)).ToArray());
+			Player.Click("Node_0_0");
+		}
+		Assert.Contains("Pet_Puppy: Text \"15/15\"", Player.Show());
+		AllBlue(board);
+		Player.Click("Pet_Puppy");
+		Player.Wait(1.5f);
+		Assert.Contains("Pet_Puppy: Text \"0/15\"", Player.Show());
+		Assert.Equal(12 + 2, Moves());
+		// The two blocks it marked give a move back each when popped.
+		Player.Click("Node_0_0");
+		Assert.Equal(14 - 1 + 2, Moves());
 	}
 
 	[Fact]
 	public void BombingPopsTheAreaAroundItsTargetsButNotALockedNode()
 	{
-		PuzzleSceneInstance board = PlayWith(2);
+		PuzzleSceneInstance board = Play(2);
 		BoardTests.Lay(board);
 		At(board, 3, 4).Lock();
 		PuzzleNodeInstance locked = At(board, 3, 4);
@@ -72,17 +86,26 @@ public class SkillTests : GameTest
 	}
 
 	[Fact]
-	public void RocketingPaintingAndColoringRemakeNodes()
+	public void PetsThatPickANodeBombRocketPaintAndColourIt()
 	{
-		PuzzleSceneInstance board = PlayWith(2, 2);
+		PuzzleSceneInstance board = PlayWith(2, 1, 4, 5, 2);
 		BoardTests.Lay(board, (0, 0));
-		TapPet(board, new Act { Act = "Rocketing", Pick = true });
+		TapPet(0, "Pet_Bunny");
+		Assert.True(GameMain.Instance.IsPicking());
+		Player.Click("Node_3_3");
+		Assert.Equal(GameMain.GameState.Locking, GameMain.Instance.State);
+		Player.Wait(1.5f);
+		Assert.Matches("GameMain/ScoreNumber: Text \"[23]0\"", Player.Show());
+		Assert.Equal(GameMain.GameState.Running, GameMain.Instance.State);
+
+		BoardTests.Lay(board, (0, 0));
+		TapPet(1, "Pet_Fox");
 		Player.Click("Node_2_2");
 		Player.Wait(1.5f);
 		Assert.False(At(board, 2, 2).IsNormalNode());
 		Assert.Equal(15, Moves());
 
-		TapPet(board, new Act { Act = "Painting", Pick = true });
+		TapPet(2, "Pet_Panda");
 		Player.Click("Node_2_2");
 		Assert.True(GameMain.Instance.IsPicking());
 		Player.Click("Node_0_0");
@@ -91,8 +114,7 @@ public class SkillTests : GameTest
 		Assert.Equal(Value.Green, At(board, 0, 0).Value);
 
 		BoardTests.Lay(board);
-		GameMain.Instance.GetScene(0).GetAlly(0).ForceMaxMP();
-		Player.Click("Pet_Kitten");
+		TapPet(3, "Pet_Kitten");
 		Player.Click("Node_5_5");
 		Player.Wait(1.5f);
 		int red = 0;
@@ -108,36 +130,33 @@ public class SkillTests : GameTest
 	}
 
 	[Fact]
-	public void ShufflingSwapsNodesAndMoveActsAndStatesChangeTheMoves()
+	public void PetsShuffleTheBoardPoisonItTakeMovesOrDoNothing()
 	{
-		PuzzleSceneInstance board = PlayWith(2, 3);
+		PuzzleSceneInstance board = PlayWith(2, 6, 7, 8, 9, 10, 11);
 		BoardTests.Lay(board, (0, 0), (1, 0));
 		string before = Colours(board);
-		TapPet(board, new Act { Act = "Shuffling", Pick = true });
+		TapPet(0, "Pet_Hamster");
 		Player.Click("Node_3_3");
 		Player.Wait(2);
 		Assert.NotEqual(before, Colours(board));
 		Assert.Equal(before.OrderBy(c => c), Colours(board).OrderBy(c => c));
 
-		GameMain.Instance.GetScene(0).GetAlly(0).ForceMaxMP();
-		Player.Click("Pet_Puppy");
-		Player.Wait(1.5f);
-		Assert.Equal(15 + 2, Moves());
-		new PuzzleSkillActRandomBombing(new Act { Range = 7 }).UseFromBlock(board.GetBlockFromCoord(new Vector2(3, 3)));
-		Assert.Equal(17 + 2, Moves());
+		before = Colours(board);
+		foreach ((int pet, string name) in new[] { (3, "Pet_Snake"), (4, "Pet_Owl"), (5, "Pet_Duck") })
+		{
+			TapPet(pet, name);
+			Player.Wait(1.5f);
+		}
+		Assert.Equal((before, 15), (Colours(board), Moves()));
+		Assert.Contains("Pet_Duck: Text \"0/10\"", Player.Show());
 
-		Player.Wait(0);
-		BoardTests.Lay(board, (0, 0), (1, 0));
-		TapPet(board, new Act { Act = "Poisoning", Damage = { 1 }, Count = { 1 }, CountProb = { 1 }, TargetId = 1, Range = 7 });
+		TapPet(2, "Pet_Turtle");
+		Player.Wait(1.5f);
+		Assert.Equal(15 - 2, Moves());
+		AllBlue(board);
+		TapPet(1, "Pet_Frog");
 		Player.Wait(1.5f);
 		Player.Click("Node_0_0");
-		Assert.Equal(19 - 1 - 2, Moves());
-
-		TapPet(board, new Act { Act = "StepRuin", Damage = { 3 }, Count = { 49 }, CountProb = { 1 }, TargetId = 1 });
-		Player.Wait(1.5f);
-		Assert.Equal(16 - 1, Moves());
-		TapPet(board, new Act { Act = "StepRuin", Damage = { 3 }, Count = { 48 }, CountProb = { 1 }, TargetId = 1 });
-		Player.Wait(1.5f);
-		Assert.Equal(15 - 3, Moves());
+		Assert.InRange(13 - 1 - Moves(), 4, 9);
 	}
 }
