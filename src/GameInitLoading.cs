@@ -1001,6 +1001,7 @@ public class GameInitLoading : UnitySceneWithCommonPopups
     {
         UpdateCountDown(true);
         StartCoroutine(crUpdateCountDownLabel());
+        StartToUpdatePackSale();
 
         UserStatusManager.Instance.CheckChickTicketRefresh();
         GameLevelManager.Instance.SpecialLevel = SpecialLevelType.SpecialLevelTypeEmpty;
@@ -1640,6 +1641,7 @@ public class GameInitLoading : UnitySceneWithCommonPopups
 
     void OnUpdatePackSaleEvent(UpdatePackSaleEvent e)
     {
+        StartToUpdatePackSale();
     }
 
     void StartToUpdatePackSale()

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using PelviRio;
 
 /// <summary>The pack sale offers, from the "PackSale" table.</summary>
 public class GamePackSaleManager : GameDataManager
@@ -34,36 +35,33 @@ public class GamePackSaleManager : GameDataManager
         return UserStatusManager.Instance.GetClearedLevel() >= (GameArrayManager.Instance.ArrayDic[4] as GameDataArray).Value[0];
     }
 
-    /// <summary>The offer running now, or null. When no offer has been shown yet (id -1), the
-    /// first one starts now; an offer ends Duration hours after its start, or when bought (its tick
-    /// turned negative).</summary>
+    /// <summary>The offer running now, or null. When none runs (none shown yet, id -1, or the
+    /// last one over), the next offer by id starts now, and listeners refresh the pack sale; an
+    /// offer ends Duration hours after its start, or when bought (its tick turned negative).</summary>
     public GameDataPackSale GetCurrentPackSale()
     {
         DateTime now = UnbiasedTime.Instance.Now();
         int id = UserStatusManager.Instance.GetLastPackSaleId();
-        if (id == -1)
-        {
-            GameDataPackSale first = null;
-            foreach (GameDataPackSale record in PackSaleDic.Values)
-            {
-                if (first == null || record.Id < first.Id)
-                {
-                    first = record;
-                }
-            }
-            if (first != null)
-            {
-                UserStatusManager.Instance.SetLastPackSaleId(first.Id);
-                UserStatusManager.Instance.SetLastPackSaleTick(now.Ticks);
-            }
-            return first;
-        }
         GameDataPackSale sale = Find<GameDataPackSale>(PackSaleDic, id);
         long tick = UserStatusManager.Instance.GetLastPackSaleTick();
-        if (sale == null || tick <= 0 || new DateTime(tick).AddHours(sale.Duration) <= now)
+        if (sale != null && tick > 0 && new DateTime(tick).AddHours(sale.Duration) > now)
         {
-            return null;
+            return sale;
         }
-        return sale;
+        GameDataPackSale next = null;
+        foreach (GameDataPackSale record in PackSaleDic.Values)
+        {
+            if (record.Id > id && (next == null || record.Id < next.Id))
+            {
+                next = record;
+            }
+        }
+        if (next != null)
+        {
+            UserStatusManager.Instance.SetLastPackSaleId(next.Id);
+            UserStatusManager.Instance.SetLastPackSaleTick(now.Ticks);
+            CitrusEventManager.instance.Raise(new UpdatePackSaleEvent());
+        }
+        return next;
     }
 }

@@ -331,6 +331,7 @@ public class UIRestoreLifeView : UIMoveAnimationView
         if (!bManualClose)
         {
             CitrusEventManager.instance.Raise(new RestoreLifePostCloseEvent());
+            CitrusEventManager.instance.Raise(new RefillLifeEvent());
         }
     }
 

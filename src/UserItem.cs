@@ -31,6 +31,7 @@ public class UserItem : UserData
         }
         else
         {
+            UserItemManager.Instance.SetLoadingItems(this);
             this.ResetItems();
         }
     }

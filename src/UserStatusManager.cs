@@ -119,6 +119,7 @@ public class UserStatusManager
     public void SetCurrentUserFBId(string fbId)
     {
         Status.FBid = fbId;
+        Status.Save();
     }
 
     public bool FBIdExsits()
@@ -129,6 +130,7 @@ public class UserStatusManager
     public void ResetDataId()
     {
         Status.DataId = string.Empty;
+        Status.Save();
     }
 
     public string GetName()
@@ -139,6 +141,7 @@ public class UserStatusManager
     public void SetName(string name)
     {
         Status.Name = name;
+        Status.Save();
     }
 
     public List<byte> GetIcon()
@@ -263,17 +266,17 @@ public class UserStatusManager
     }
 
     /// <summary>
-    /// CurrentDay holds the day of the month it was last updated on, as UserStatus.ResetStatus
-    /// sets it.
+    /// CurrentDay holds the date (its ticks) it was last updated on, as UserStatus.ResetStatus
+    /// sets it: the same day of another month is a new day.
     /// </summary>
     public bool IsANewDay()
     {
-        return GetStatus(UserStatus.StatusType.CurrentDay) != UnbiasedTime.Instance.Now().Day;
+        return GetStatus(UserStatus.StatusType.CurrentDay) != UnbiasedTime.Instance.Now().Date.Ticks;
     }
 
     public void UpdateCurrentDay()
     {
-        SetStatus(UserStatus.StatusType.CurrentDay, UnbiasedTime.Instance.Now().Day);
+        SetStatus(UserStatus.StatusType.CurrentDay, UnbiasedTime.Instance.Now().Date.Ticks);
     }
 
     /// <summary>
@@ -304,6 +307,7 @@ public class UserStatusManager
     public void SetClearedLevel(int level)
     {
         SetStatus(UserStatus.StatusType.MainLevel, level);
+        CitrusEventManager.instance.Raise(new UpdateLevelEvent());
     }
 
     public int GetUnlockWorld()
@@ -436,18 +440,20 @@ public class UserStatusManager
     }
 
     /// <summary>
-    /// Adds one life (up to the limit) once the refill time, value 3 in minutes, has passed since
-    /// the clock; the clock then moves on by that time, so lives owed for a long absence come back
-    /// one a call. Items and status are saved together so a restart cannot give a life twice.
+    /// Adds a life (up to the limit) for each refill time, value 3 in minutes, passed since the
+    /// clock, all at once; the clock then moves on by the lives added. Items and status are saved
+    /// together so a restart cannot give a life twice.
     /// </summary>
     public void CheckUpdateStamina()
     {
         long ticks = GetStatus(UserStatus.StatusType.StaminaTicksUTC);
         long refill = GameValueManager.Instance.GetValue(3).Value * TimeSpan.TicksPerMinute;
-        if (UnbiasedTime.Instance.UtcNow().Ticks - ticks >= refill)
+        int missing = GameValueManager.Instance.GetValue((int)WaitMinEnum.StaminaMaxCount).Value - UserItemManager.Instance.GetCount(UserItemManager.staminaId);
+        int owed = (int)Math.Min((UnbiasedTime.Instance.UtcNow().Ticks - ticks) / refill, missing);
+        if (owed > 0)
         {
-            SetStaminaTicks(ticks + refill);
-            UserItemManager.Instance.TryToAddStamina(1);
+            SetStaminaTicks(ticks + owed * refill);
+            UserItemManager.Instance.TryToAddStamina(owed);
             SaveData();
         }
     }

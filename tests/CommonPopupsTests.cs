@@ -27,7 +27,7 @@ public class CommonPopupsTests : GameTest
 		Player.Wait(1f);
 
 		Open(new ShowMessageEvent("Purchase_Coins_Success", "500"));
-		Assert.Contains(Root + "CommonPopUpView/messageText: Text \"Purchase_Coins_Success 500\"", Player.Show());
+		Assert.Contains(Root + "CommonPopUpView/messageText: Text \"Purchase successful! Coins received: 500\"", Player.Show());
 		Assert.True(GameInitLoading.Instance.HaveMessage());
 		Close("CommonPopUpView/closeButton");
 		Assert.DoesNotContain("CommonPopUpView", Player.Show());
@@ -38,7 +38,7 @@ public class CommonPopupsTests : GameTest
 		string shown = Player.Show();
 		Assert.Contains(Root + "CommonPopUpView/gridRect/rewardCell(Clone)/number: Text \"x100\"", shown);
 		Assert.Contains(Root + "CommonPopUpView/gridRect/rewardCell(Clone)/number: Text \"3h\"", shown);
-		Assert.DoesNotContain("Purchase_Coins_Success", shown);
+		Assert.DoesNotContain("Purchase successful", shown);
 		Assert.Single(Engine.AllObjects(), g => g.name == "CommonPopUpView");
 		Close("CommonPopUpView/closeButton");
 		Assert.DoesNotContain("CommonPopUpView", Player.Show());

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using PelviRio;
 using UnityEngine;
 using Xunit;
@@ -7,51 +6,35 @@ using Xunit;
 /// <summary>J2: lives refill and days roll over while the game runs; the sound follows its toggles.</summary>
 public class LivesTests : GameTest
 {
-	/// <summary>The save of a returning player, then the start-up's data load and GameUpdateMain.</summary>
-	static void Start(Action<UserStatus> save)
-	{
-		UserStatus status = new UserStatus(0);
-		save(status);
-		status.Save();
-		GDEDataManagerEx.InitData("assets/abbundlesource/gde_data");
-		GameUpdateMain main = GameUpdateMain.Instance;
-	}
-
 	[Fact]
-	public void LivesComeBackOneASecondUpToTheMaximum()
+	public void LivesOwedForTheTimeAwayAreGivenAtOnceOnLoadUpToTheMaximum()
 	{
-		// Four of five lives spent, the last refill three hours ago.
+		// No lives left, the last refill three hours ago: six refills of 30 minutes owed, five given.
+		UserItemManager.Instance.TryRemoveItem(GameConstant.StaminaItemID, 5);
+		Restart();
 		long refilled = DateTime.UtcNow.AddHours(-3).Ticks;
-		Start(s => s.Status[(int)UserStatus.StatusType.StaminaTicksUTC] = refilled);
-		UserItemManager.Instance.TryRemoveItem(GameConstant.StaminaItemID, 4);
+		UserStatus status = new UserStatus(0);
+		status.Status[(int)UserStatus.StatusType.StaminaTicksUTC] = refilled;
+		status.Save();
+		Player.LoadScene("GameInitLoading");
+		Player.Wait(4f);
 
-		List<int> lives = new List<int>();
-		Player.Wait(0.5f);
-		for (int i = 0; i < 6; i++)
-		{
-			lives.Add(UserItemManager.Instance.GetCount(GameConstant.StaminaItemID));
-			Player.Wait(1);
-		}
-		Assert.Equal(new[] { 2, 3, 4, 5, 5, 5 }, lives);
-		// Saved: the lives, and the clock moved on by four refills of 30 minutes.
+		// The menu has just come up, and the heart is full.
+		Assert.Contains("Heart/staminaText: Text \"5\"", Player.Show());
 		Assert.Equal(5, new UserItem(0).GetUserItemNumber(GameConstant.StaminaItemID));
-		Assert.Equal(refilled + 4 * 30 * TimeSpan.TicksPerMinute, new UserStatus(0).Status[(int)UserStatus.StatusType.StaminaTicksUTC]);
+		Assert.Equal(refilled + 5 * 30 * TimeSpan.TicksPerMinute, new UserStatus(0).Status[(int)UserStatus.StatusType.StaminaTicksUTC]);
 	}
 
 	[Fact]
-	public void ANewDayResetsTheDailyCountsOnceAndRefillsChickTickets()
+	public void TheSameDateAMonthLaterIsANewDayThatResetsTheDailyCountsOnce()
 	{
-		Start(s =>
-		{
-			s.Status[(int)UserStatus.StatusType.CurrentDay] = DateTime.Now.AddDays(-1).Day;
-			s.Status[(int)UserStatus.StatusType.FeedbackTimesDaily] = 10;
-			s.Status[(int)UserStatus.StatusType.AdFreeStaminaTime] = 5;
-			s.Status[(int)UserStatus.StatusType.ChickTicket] = 0;
-			s.Status[(int)UserStatus.StatusType.ChickTick] = DateTime.Now.AddHours(-9).Ticks;
-		});
 		UserSocialManager.Instance.SocialSave.ReceiveStaminaCount = 3;
+		UserSocialManager.Instance.SocialSave.Save();
+		Restart();
+		StartWith((UserStatus.StatusType.CurrentDay, DateTime.Now.Date.AddMonths(-1).Ticks),
+			(UserStatus.StatusType.FeedbackTimesDaily, 10), (UserStatus.StatusType.AdFreeStaminaTime, 5),
+			(UserStatus.StatusType.ChickTicket, 0), (UserStatus.StatusType.ChickTick, DateTime.Now.AddHours(-9).Ticks));
 
-		Player.Wait(0.5f);
 		Assert.False(UserStatusManager.Instance.IsANewDay());
 		Assert.Equal(0, UserStatusManager.Instance.GetFeedbackDaily());
 		Assert.Equal(0, new UserStatus(0).Status[(int)UserStatus.StatusType.AdFreeStaminaTime]);
@@ -67,7 +50,8 @@ public class LivesTests : GameTest
 	[Fact]
 	public void MusicAndSoundFollowTheSavedToggles()
 	{
-		GameSoundManager sound = new GameObject("Sound").AddComponent<GameSoundManager>();
+		StartWith();
+		GameSoundManager sound = GameSoundManager.Instance;
 		UserStatusManager.Instance.SetMusicToggle(0);
 		UserStatusManager.Instance.SetSoundToggle(0);
 		sound.PlayBGM();

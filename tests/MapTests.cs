@@ -72,7 +72,7 @@ public class MapTests : GameTest
 		Player.Click("Gift2");
 		Player.Wait(0.5f);
 		string shown = Player.Show();
-		Assert.Contains("CommonPopUpView/messageText: Text \"Map_Gift_Collected\"", shown);
+		Assert.Contains("CommonPopUpView/messageText: Text \"You have already collected this gift\"", shown);
 		Assert.DoesNotContain("GiftPackageView", shown);
 		Assert.Equal((75, 6), (Count(1), Count(4)));
 	}

@@ -22,7 +22,7 @@ public class SaveTests : GameTest
 		Assert.True(UserItemManager.Instance.TryRemoveItem(UserItemManager.diamondId, 45));
 		UserStatusManager.Instance.SetClearedLevel(1);
 		UserDataManager.Instance.LevelDataSave.SetLevelStarNum(0, 3);
-		UserStatusManager.Instance.SaveData();
+		UserStatusManager.Instance.SetName("Ann");
 		UserSocialManager.Instance.SocialSave.SetIAPData(new IAPData("r1", "coins", IAPData.IAPState.FinishPurchase, -1, new Dictionary<string, string> { { "t", "x" } }));
 
 		Restart();
@@ -31,8 +31,21 @@ public class SaveTests : GameTest
 		Assert.Equal(45, UserStatusManager.Instance.GetTotalCoins());
 		Assert.Equal(1, UserStatusManager.Instance.GetClearedLevel());
 		Assert.Equal(3, UserDataManager.Instance.LevelDataSave.GetLevelStarNum(0));
+		Assert.Equal("Ann", UserStatusManager.Instance.GetName());
 		Assert.True(UserSocialManager.Instance.SocialSave.ReceiptWaiting("r1"));
 		Assert.Equal("x", UserSocialManager.Instance.SocialSave.VerityIAPDic["r1"].tokens["t"]);
+	}
+
+	[Fact]
+	public void ANewSaveReportsItsStartingLivesWithTheirCount()
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { StartWith(); }
+		finally { Console.SetOut(console); }
+		Assert.Contains("UPTrace key:LifeChange {U=, G=1, E=ResetItems, M=, C=5, A=5, O=0}", log.ToString());
+		Assert.DoesNotContain("Item is null", log.ToString());
 	}
 
 	[Fact]

@@ -39,7 +39,7 @@ public class ShopTests : GameTest
 		int coins = Coins;
 		Assert.StartsWith("clicked", Player.Click("cellPrefab(Clone)"));
 		Player.Wait(1f);
-		Assert.Contains("CommonPopUpView/messageText: Text \"Internet_Unconnect_Des\"", Player.Show());
+		Assert.Contains("CommonPopUpView/messageText: Text \"Could not connect, check your network and try again\"", Player.Show());
 		Assert.Equal(coins, Coins);
 		Assert.Equal(1, UserStatusManager.Instance.GetFailPurchaseCount());
 		Assert.False(Engine.AllObjects().Single(g => g.name == "BlockInputShield(Clone)").activeSelf);
@@ -102,7 +102,7 @@ public class ShopTests : GameTest
 			Assert.Contains("PackSaleView(Clone)/" + text, shown);
 		Player.Click("UIPackSaleView.OnPurchase");
 		Player.Wait(1f);
-		Assert.Contains("CommonPopUpView/messageText: Text \"Internet_Unconnect_Des\"", Player.Show());
+		Assert.Contains("CommonPopUpView/messageText: Text \"Could not connect, check your network and try again\"", Player.Show());
 		Player.Click("CommonPopUpView/closeButton");
 
 		// The weekly card from the shop's question mark.
@@ -115,6 +115,31 @@ public class ShopTests : GameTest
 		Player.Wait(1f);
 		Assert.Equal(2, UserStatusManager.Instance.GetFailPurchaseCount());
 		Assert.Equal(10, Coins);
+	}
+
+	[Fact]
+	public void TheMenuRunsThePackSalesInTurnFromTheirLevel()
+	{
+		StartWith((UserStatus.StatusType.MainLevel, 11), (UserStatus.StatusType.FacebookConnectTime, 1), (UserStatus.StatusType.LastDailyBonusDays, 1));
+		// Progress made elsewhere (the server's) reaches the sales' level: the Play label follows.
+		UserStatusManager.Instance.SetClearedLevel(12);
+		Assert.Contains("JumpToNextScene2: Button, Text \"Level 13\"", Player.Show());
+		Assert.DoesNotContain("PackSaleButton", Player.Show());
+
+		// The refill's offer begins the first sale: the menu's button shows it.
+		Assert.Equal(1, GamePackSaleManager.Instance.GetCurrentPackSale().Id);
+		Assert.Contains("PackSaleButton/root/timer: Text", Player.Show());
+		// Over, the second one follows; bought, none is left.
+		UserStatusManager.Instance.SetLastPackSaleTick(DateTime.Now.AddHours(-24).Ticks);
+		Player.Wait(1.5f);
+		Player.Click("UIPackSale.OnClick");
+		Player.Wait(1f);
+		Assert.Contains("PackSaleView(Clone)/coinCount: Text \"900\"", Player.Show());
+		Player.Click("UIPackSaleView.Close");
+		UserStatusManager.Instance.SetLastPackSaleTick(-UserStatusManager.Instance.GetLastPackSaleTick());
+		Player.Wait(1.5f);
+		Assert.DoesNotContain("PackSaleButton", Player.Show());
+		Assert.Equal(2, UserStatusManager.Instance.GetLastPackSaleId());
 	}
 
 	[Fact]
@@ -155,6 +180,9 @@ public class ShopTests : GameTest
 		Player.Click("Claim");
 		Player.Wait(1f);
 		Assert.Equal(45, Coins);
+		string shown = Player.Show();
+		Assert.Contains("FreeCoinView(Clone)/message: Text \"Watch a video and get 20 coins!\"", shown);
+		Assert.Contains("FreeCoinView(Clone)/WatchAd/label: Text \"Watch\"", shown);
 		Assert.Equal("called UIFreeCoinView.WatchAd", Player.Click("UIFreeCoinView.WatchAd"));
 		Player.Wait(1f);
 		Assert.Equal(65, Coins);

@@ -23,7 +23,9 @@ public class SocialTests : GameTest
 	public void ConnectingToFacebookIsRefusedWithoutReward()
 	{
 		// From five levels cleared on, the start offers to connect, once.
-		StartWith((UserStatus.StatusType.MainLevel, 5));
+		string shown = StartWith((UserStatus.StatusType.MainLevel, 5));
+		Assert.Contains("FBConnectView(Clone)/title: Text \"Connect to Facebook\"", shown);
+		Assert.Contains("FBConnectView(Clone)/SignIn/label: Text \"Connect\"", shown);
 		int coins = Coins;
 		Assert.Equal("called UIFBConnectView.SignIn", Player.Click("UIFBConnectView.SignIn"));
 		Player.Wait(1f);
