@@ -276,8 +276,9 @@ public class GameMain : UnitySceneWithCommonPopups
     /// Plays the level last visited (UserStatusManager), or for an event level the stage the event's
     /// progress has reached, from the level data, on a new board. The
     /// level costs a life (value 34) unless lives are unlimited; from full lives the refill clock
-    /// starts now. Its targets are shown, then the boosters taken into it are applied, then its
-    /// tutorial starts.
+    /// starts now; an event level costs a medal instead (the +5 offer counts it as still held), and
+    /// the last one starts the wait for new medals. Its targets are shown, then the boosters taken
+    /// into it are applied, then its tutorial starts.
     /// </summary>
     void Start()
     {
@@ -296,7 +297,15 @@ public class GameMain : UnitySceneWithCommonPopups
             cell.GetComponent<UnityEngine.UI.Image>().sprite = sprite;
             cell.GetComponent<UnityEngine.UI.Text>().text = data.Targets[i].Count.ToString();
         }
-        if (!UserStatusManager.Instance.HaveUnlimitedStamina())
+        if (GameLevelManager.Instance.SpecialLevel > 0)
+        {
+            UserStatusManager.Instance.SetChickTicket(UserStatusManager.Instance.GetChickTicket() - 1);
+            if (UserStatusManager.Instance.GetChickTicket() <= 0)
+            {
+                UserStatusManager.Instance.SetChickTick(UnbiasedTime.Instance.Now().Ticks);
+            }
+        }
+        else if (!UserStatusManager.Instance.HaveUnlimitedStamina())
         {
             if (UserItemManager.Instance.GetCount(GameConstant.StaminaItemID) == GameValueManager.Instance.GetValue((int)WaitMinEnum.StaminaMaxCount).Value)
             {
@@ -707,19 +716,33 @@ public class GameMain : UnitySceneWithCommonPopups
     }
 
     /// <summary>
-    /// Plays the level again from its start. What b chooses is not told by the callers.
+    /// Plays the level again from its start, when a life (for an event level, a medal) is there to
+    /// start it, as the menu and the fail view check; else the lives view opens. What b chooses is
+    /// not told by the callers.
     /// </summary>
     public IEnumerator crRetryLevel(bool b)
     {
+        if (GameLevelManager.Instance.SpecialLevel > 0 ? UserStatusManager.Instance.GetChickTicket() <= 0
+            : !UserStatusManager.Instance.HaveUnlimitedStamina() && UserItemManager.Instance.GetCount(GameConstant.StaminaItemID) < GameValueManager.Instance.GetValue((int)WaitMinEnum.StaminaCostAmount).Value)
+        {
+            ShowRestoreLifeView(null);
+            yield break;
+        }
         SceneManager.LoadScene("GameMain");
         yield break;
     }
 
     /// <summary>
-    /// Back to the loading scene and its menu.
+    /// Back to the loading scene and its menu. An event level left unwon keeps the medal its start
+    /// took; if that was the last, the event starts again from its first stage once the wait for
+    /// new medals is over.
     /// </summary>
     public IEnumerator crReturnToLoading()
     {
+        if (GameLevelManager.Instance.SpecialLevel > 0 && !Level.IsTargetMet() && UserStatusManager.Instance.GetChickTicket() <= 0)
+        {
+            UserStatusManager.Instance.SetChickProgress(0);
+        }
         SceneManager.LoadScene("GameInitLoading");
         yield break;
     }
@@ -755,20 +778,30 @@ public class GameMain : UnitySceneWithCommonPopups
     /// <summary>
     /// The level is won: saves the cleared level, its stars and score, and shows the level-end
     /// view (prefab UI/Puzzle/GameEndView). Each time the stars of all levels fill another 15, the
-    /// view spins the board for a reward, given here.
+    /// view spins the board for a reward, given here. An event level won gives back the medal its
+    /// start took and moves the event on a stage, which the view shows; the levels are left alone.
     /// </summary>
     public void ShowGameWin()
     {
         UserLevelData levels = UserDataManager.Instance.LevelDataSave;
         int starsBefore = levels.GetLevelStarTotal();
-        bool oldScore = Level.Id <= UserStatusManager.Instance.GetClearedLevel();
+        bool special = GameLevelManager.Instance.SpecialLevel > 0;
+        bool oldScore = special || Level.Id <= UserStatusManager.Instance.GetClearedLevel();
         if (!oldScore)
         {
             UserStatusManager.Instance.SetClearedLevel(Level.Id);
             UserStatusManager.Instance.SaveData();
         }
-        levels.SetLevelStarNum(Level.Id, Level.GetStarsNum());
-        levels.SetLevelScores(Level.Id, Level.GameScore);
+        if (special)
+        {
+            UserStatusManager.Instance.SetChickTicket(UserStatusManager.Instance.GetChickTicket() + 1);
+            UserStatusManager.Instance.SetChickProgress(UserStatusManager.Instance.GetChickProgress() + 1);
+        }
+        else
+        {
+            levels.SetLevelStarNum(Level.Id, Level.GetStarsNum());
+            levels.SetLevelScores(Level.Id, Level.GameScore);
+        }
         GameDataTurnTable reward = null;
         if (levels.GetLevelStarTotal() / 15 > starsBefore / 15)
         {
@@ -784,6 +817,10 @@ public class GameMain : UnitySceneWithCommonPopups
         }
         UIPuzzleGameEnd view = LoadView<UIPuzzleGameEnd>("Puzzle/GameEndView");
         view.SetWin(true, Level.GameScore, reward, Level.GetStarsNum(), oldScore);
+        if (special)
+        {
+            view.levelNum.text = UserStatusManager.Instance.GetChickProgress().ToString();
+        }
         view.Show();
     }
 

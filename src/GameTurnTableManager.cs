@@ -35,6 +35,7 @@ public class GameTurnTableManager : GameDataManager
     /// as likely.</summary>
     public GameDataTurnTable findReward(SpinMode mode)
     {
-        return mTurnTableDic[UnityEngine.Random.Range(0, mTurnTableDic.Count)] as GameDataTurnTable;
+        List<IDataWrapper> slots = new List<IDataWrapper>(mTurnTableDic.Values);
+        return slots[UnityEngine.Random.Range(0, slots.Count)] as GameDataTurnTable;
     }
 }

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J25: the weekly event's entry from the menu, its tickets restored for coins, its rewards per step.</summary>
+/// <summary>J25: the weekly event's entry from the menu, its levels won and lost, its tickets restored for coins, its rewards per step.</summary>
 public class EventTests : GameTest
 {
 	const string Root = "GameInitLoading/root/";
@@ -30,13 +30,81 @@ public class EventTests : GameTest
 		Assert.Contains(Root + "RestoreBadgeView(Clone)/timerText: Text \"<color=#E19747FF>Next try in:</color> <size=30>07h59m</size>\"", Player.Show());
 		Player.Click("UIRestoreBadgeView.PurchaseTicket");
 		Player.Wait(1f);
-		Assert.Equal(3, UserStatusManager.Instance.GetChickTicket());
+		// Three bought, one taken by the level's start.
+		Assert.Equal(2, UserStatusManager.Instance.GetChickTicket());
 		Assert.Equal(25, UserItemManager.Instance.GetCount(UserItemManager.diamondId));
 		Assert.DoesNotContain("RestoreBadgeView", Player.Show());
 		Assert.DoesNotContain("ChickEnterView", Player.Show());
 		Assert.Equal(SpecialLevelType.SpecialLevelTypeChick, GameLevelManager.Instance.SpecialLevel);
 		Player.Wait(2f);
 		Assert.Equal("GameMain", Engine.ActiveScene);
+	}
+
+	/// <summary>From the menu into the event level, whose start takes a medal.</summary>
+	static void EnterEventLevel()
+	{
+		Player.Click("GameInitLoading.OnStartSpecialLevel");
+		Player.Wait(1f);
+		Player.Click("UIChickEnterView.OnEnterLevel");
+		Player.Wait(3f);
+	}
+
+	/// <summary>The event level is won (its targets met); gives its end view, then Next leads back to the menu.</summary>
+	static string WinEventLevel()
+	{
+		EnterEventLevel();
+		foreach (LevelData.TargetData target in GameMain.Instance.Level.Data.Targets)
+			GameMain.Instance.Level.AddTargetCount(target.Type, target.Count);
+		Player.Wait(1f);
+		string view = Player.Show();
+		Player.Click("UIPuzzleGameEnd.OnPressNext");
+		Player.Wait(3f);
+		return view;
+	}
+
+	static (int tickets, int progress) Chick()
+	{
+		return (UserStatusManager.Instance.GetChickTicket(), UserStatusManager.Instance.GetChickProgress());
+	}
+
+	[Fact]
+	public void WonEventLevelsMoveItOnAStageALostOneCostsAMedalAndLosingTheLastStartsItAgain()
+	{
+		StartWith(15, 2, 0);
+		UserStatusManager.Instance.SetChickTick(0);
+		Assert.Contains("GameMain/GameEndView(Clone)/levelNum: Text \"1\"", WinEventLevel());
+		Assert.Contains("GameMain/GameEndView(Clone)/levelNum: Text \"2\"", WinEventLevel());
+		Player.Click("GameInitLoading.OnStartSpecialLevel");
+		Player.Wait(1f);
+		Assert.Contains(Root + "ChickEnterView(Clone)/ticketText: Text \"2\"", Player.Show());
+		Assert.Contains(Root + "ChickEnterView(Clone)/progressText: Text \"2/6\"", Player.Show());
+		Assert.Equal(15, UserStatusManager.Instance.GetClearedLevel());
+
+		// Given up: the medal its start took stays spent.
+		Player.Click("UIChickEnterView.OnEnterLevel");
+		Player.Wait(3f);
+		Player.Click("UIPuzzleHub.ShowPauseView");
+		Player.Wait(0.2f);
+		Player.Click("UIPuzzleGamePause.QuitLevel");
+		Player.Wait(0.5f);
+		Player.Click("ConfirmationView/yesButton");
+		Player.Wait(3f);
+		Assert.Equal((1, 2), Chick());
+
+		// The last medal's start begins the wait (the running game checks it every 5 s); lost out of
+		// moves, the event starts again from its first stage.
+		EnterEventLevel();
+		Player.Wait(5f);
+		GameMain.Instance.AddMoveStep(Moves() - 1);
+		BoardTests.Lay(GameMain.Instance.GetScene(0).SceneInstance, (0, 0), (1, 0));
+		Player.Click("Node_0_0");
+		Player.Wait(1f);
+		Player.Click("UIPlusStepView.Close");
+		Player.Wait(1f);
+		Player.Click("UIFailView.Close");
+		Player.Wait(3f);
+		Assert.Equal((0, 0), Chick());
+		Assert.Equal(System.DateTime.Now.Ticks, UserStatusManager.Instance.GetChickTick(), 600000000.0);
 	}
 
 	[Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J11 (a won level) and J12 (out of moves: +5 moves, the fail view).</summary>
+/// <summary>J11 (a won level), J22 (the spin wheel it shows) and J12 (out of moves: +5 moves, the fail view).</summary>
 public class LevelEndTests : GameTest
 {
 	static PuzzleSceneInstance Play(int level)
@@ -28,6 +28,7 @@ public class LevelEndTests : GameTest
 		Player.Wait(2);
 		string view = Player.Show();
 		Assert.Contains("GameMain/GameEndView(Clone)/levelNum: Text \"1\"", view);
+		Assert.Contains("GameMain/GameEndView(Clone)/StarText: Text \"2/15\"", view);
 		Assert.Contains("GameMain/GameEndView(Clone)/Next: Button", view);
 
 		Player.Click("UIPuzzleGameEnd.OnPressNext");
@@ -54,29 +55,64 @@ public class LevelEndTests : GameTest
 		Assert.Equal("GameInitLoading", Engine.ActiveScene);
 	}
 
-	[Fact]
-	public void FifteenStarsSpinTheBoardAndTheLastLevelTellsAllAreDone()
+	/// <summary>Levels 1-4 at three stars each, then level 5 won with three: the level end spins the board.</summary>
+	static UISpinGame WinFifteenStars()
 	{
 		UserStatusManager.Instance.SetClearedLevel(4);
 		for (int level = 1; level <= 4; level++)
 			UserDataManager.Instance.LevelDataSave.SetLevelStarNum(level, 3);
 		Play(5);
-		int coins = UserItemManager.Instance.GetCount(JellyData.Diamond);
 		GameMain.Instance.Level.AddScore(600);
 		GameMain.Instance.Level.AddTargetCount(GameMain.TargetType.Blue, 20);
 		GameMain.Instance.Level.AddTargetCount(GameMain.TargetType.Purple, 20);
+		Random.InitState(0);
 		Player.Wait(1);
-		Assert.Equal(15, UserDataManager.Instance.LevelDataSave.GetLevelStarTotal());
-		Assert.DoesNotContain("GameEndView(Clone)/Next", Player.Show());
-		Assert.Equal("SpinBoard(Clone)", Object.FindObjectOfType<UISpinGame>().name);
+		return Object.FindObjectOfType<UISpinGame>();
+	}
+
+	[Fact]
+	public void FifteenStarsSpinTheBoardForItsRewardAndTheLastLevelTellsAllAreDone()
+	{
+		WinFifteenStars();
+		Assert.Equal(1, UserItemManager.Instance.GetCount(502));
+		string view = Player.Show();
+		Assert.Contains("GameMain/GameEndView(Clone)/StarText: Text \"15/15\"", view);
+		Assert.DoesNotContain("GameEndView(Clone)/Next", view);
 
 		Player.Click("UISpinGame.StartSpin");
+		Player.Wait(4);
+		view = Player.Show();
+		Assert.Contains("GameEndView(Clone)/enterAnimation/SpinBoard(Clone)/rewardImage: Image spin_bomb", view);
+		Assert.Contains("GameMain/GameEndView(Clone)/Next: Button", view);
+		Player.Click("UISpinGame.Quit");
 		Player.Click("UIPuzzleGameEnd.OnPressNext");
 		Player.Wait(1);
-		Assert.Contains("FinishAllLevelView(Clone)/infoText: Text \"Memorable moment!", Player.Show());
+		view = Player.Show();
+		Assert.DoesNotContain("SpinBoard", view);
+		Assert.Contains("FinishAllLevelView(Clone)/infoText: Text \"Memorable moment!", view);
 		Player.Click("UIFinishAllLevelView.Close");
 		Player.Wait(1);
 		Assert.Equal("GameInitLoading", Engine.ActiveScene);
+	}
+
+	[Fact]
+	public void TheWheelStopsOnItsSlotAndTheAdSpinAddsItsReward()
+	{
+		UISpinGame spin = WinFifteenStars();
+		Player.Click("UISpinGame.StartSpin");
+		Player.Wait(4);
+		Assert.Equal(45f, spin.manualSpinPart.transform.localEulerAngles.z);
+		Assert.Contains("SpinBoard(Clone)/freeButton: Button", Player.Show());
+
+		int lives = UserItemManager.Instance.GetCount(4);
+		Random.InitState(3);
+		Player.Click("UISpinGame.FreeSpin");
+		Player.Wait(1);
+		Assert.Equal(lives + 1, UserItemManager.Instance.GetCount(4));
+		Assert.Contains("SpinBoard(Clone)/rewardImage: Image spin_life", Player.Show());
+		Player.Wait(3);
+		Assert.Equal(225f, spin.manualSpinPart.transform.localEulerAngles.z);
+		Assert.False(spin.gameObject.activeSelf);
 	}
 
 	static int Coins()

@@ -122,24 +122,4 @@ public class MapTests : GameTest
 		Player.Click("UILottory.StartLottoryPaid", "true");
 		Assert.Equal((25, 0, 20), (Count(1), Count(703), Count(5)));
 	}
-
-	[Fact]
-	public void TheWheelStopsOnItsSlotAndTheAdSpinAddsItsReward()
-	{
-		OpenMap();
-		UISpinGame spin = Object.Instantiate(Resources.Load<GameObject>("UI/Puzzle/SpinBoard")).GetComponent<UISpinGame>();
-		spin.SetupRewardIndex(2, null);
-		Player.Click("UISpinGame.StartSpin");
-		Player.Wait(4f);
-		Assert.Equal(225f, spin.manualSpinPart.transform.localEulerAngles.z);
-		Player.Click("UISpinGame.OnFinishSpin");
-		Assert.Contains("SpinBoard(Clone)/freeButton: Button", Player.Show());
-
-		Random.InitState(0);
-		Player.Click("UISpinGame.FreeSpin");
-		Player.Wait(4f);
-		Assert.Equal(1, Count(502));
-		Assert.Equal(45f, spin.manualSpinPart.transform.localEulerAngles.z);
-		Assert.Contains("SpinBoard(Clone)/rewardImage: Image spin_bomb", Player.Show());
-	}
 }

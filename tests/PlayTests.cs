@@ -93,6 +93,21 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
+	public void RetryWithoutALifeOpensTheLivesViewAndStartsNothing()
+	{
+		Play(1);
+		UserItemManager.Instance.TryRemoveItem(4, Count(4));
+		GameMain.Instance.AddMoveStep(3);
+		Player.Click("UIPuzzleHub.ShowPauseView");
+		Player.Wait(0.2f);
+		Player.Click("UIPuzzleGamePause.ResetLevel");
+		Player.Wait(1.5f);
+		Assert.Contains("GameMain/RestoreLifeView/price: Text", Player.Show());
+		Assert.Equal(7, Moves());
+		Assert.Equal(0, Count(4));
+	}
+
+	[Fact]
 	public void TheFirstLevelTellsItsComicThenItsTipOnce()
 	{
 		Play(1);

@@ -1,5 +1,5 @@
 // Stand-in for Unity's assets and the components that play them: sprites, textures, materials,
-// curves, animators (state names only; clips are missing art and last no time, their events come
+// curves, animators (state names only; clips are missing art, their events and their times come
 // from the prefab), particle systems (play for their duration), renderers, canvases, WWW (no
 // network: every request ends in an error) and Resources (text files from the Resources folder
 // beside the game, else blank placeholders).
@@ -118,7 +118,7 @@ namespace UnityEngine
 		public float normalizedTime { get; internal set; }
 	}
 
-	/// <summary>Keeps the parameters and the state played; clips are missing art and last no time.</summary>
+	/// <summary>Keeps the parameters and the state played; clips are missing art, only their events are played.</summary>
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, bool> mBools = new Dictionary<string, bool>();
@@ -126,7 +126,8 @@ namespace UnityEngine
 		string mState = string.Empty;
 
 		/// <summary>The events of the controller's clips, as the prefab gives them: a bool set to a new value
-		/// ("bShow=true") or a trigger ("Jump") plays a clip that sends these methods (comma-separated) to the object.</summary>
+		/// ("bShow=true") or a trigger ("Jump") plays a clip that sends these methods (comma-separated, each at once or
+		/// "Method@seconds" later) to the object.</summary>
 		public Dictionary<string, string> clipEvents = new Dictionary<string, string>();
 
 		public float speed { get; set; } = 1f;
@@ -140,12 +141,18 @@ namespace UnityEngine
 		public bool GetBool(string name) { return mBools.TryGetValue(name, out bool v) && v; }
 		public void SetTrigger(string name) { mTriggers.Add(name); PlayClip(name); }
 
-		/// <summary>The clip lasts no time: its events are sent at the frame's timers.</summary>
+		/// <summary>The clip's events are sent at the frame's timers, at once or at the time the prefab gives ("Method@seconds"),
+		/// and never before the animator's first frame (as in Unity, Start runs first).</summary>
 		void PlayClip(string key)
 		{
 			if (clipEvents.TryGetValue(key, out string methods))
-				foreach (string m in methods.Split(','))
-					Engine.After(0f, () => gameObject.SendMessage(m), this);
+				foreach (string[] m in methods.Split(',').Select(e => e.Split('@')))
+					Engine.After(m.Length > 1 ? float.Parse(m[1], System.Globalization.CultureInfo.InvariantCulture) : 0f, () => Send(m[0]), this);
+		}
+		void Send(string method)
+		{
+			if (started) gameObject.SendMessage(method);
+			else Engine.After(0f, () => Send(method), this);
 		}
 		public void ResetTrigger(string name) { mTriggers.Remove(name); }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { length = 0f, normalizedTime = 1f }; }
