@@ -22,6 +22,7 @@ public class AdsUtility : MonoBehaviour
         FreePreItem,
         FreeCoin,
         FreeBooster,
+        ClawMachine,
     }
 
     private AdLocation location;
@@ -286,6 +287,10 @@ public class AdsUtility : MonoBehaviour
         {
             CitrusEventManager.instance.Raise(new FreeBoosterEvent());
         }
+        else if (location == AdLocation.ClawMachine)
+        {
+            CitrusEventManager.instance.Raise(new ClawMachineVideoEvent());
+        }
 
         // Cleared so a stray callback later cannot pay the same place twice.
         location = AdLocation.None;
@@ -321,6 +326,10 @@ public class AdsUtility : MonoBehaviour
         else if (location == AdLocation.FreeBooster)
         {
             CitrusEventManager.instance.Raise(new FreeBoosterSkipEvent());
+        }
+        else if (location == AdLocation.ClawMachine)
+        {
+            CitrusEventManager.instance.Raise(new ResetLottoryEvent());
         }
 
         // Cleared so a later callback cannot raise a skip event for an old place.

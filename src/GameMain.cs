@@ -316,12 +316,24 @@ public class GameMain : UnitySceneWithCommonPopups
     {
         CitrusEventManager.instance.AddListener<ShowDiamondEvent>(OnShowDiamondEvent);
         CitrusEventManager.instance.AddListener<ShowMessageEvent>(OnShowMessageEvent);
+        CitrusEventManager.instance.AddListener<ShowFeedbackEvent>(OnShowFeedbackEvent);
+        CitrusEventManager.instance.AddListener<ShowRewardEvent>(OnShowRewardEvent);
+        CitrusEventManager.instance.AddListener<ShowPackSaleEvent>(OnShowPackSaleEvent);
+        CitrusEventManager.instance.AddListener<ShowWeeklyCardSaleEvent>(OnShowWeeklyCardSaleEvent);
+        CitrusEventManager.instance.AddListener<ShowCardRewardEvent>(OnShowCardRewardEvent);
+        CitrusEventManager.instance.AddListener<BattleItemViewShowEvent>(OnBattleItemViewShowEvent);
     }
 
     void OnDisable()
     {
         CitrusEventManager.instance.RemoveListener<ShowDiamondEvent>(OnShowDiamondEvent);
         CitrusEventManager.instance.RemoveListener<ShowMessageEvent>(OnShowMessageEvent);
+        CitrusEventManager.instance.RemoveListener<ShowFeedbackEvent>(OnShowFeedbackEvent);
+        CitrusEventManager.instance.RemoveListener<ShowRewardEvent>(OnShowRewardEvent);
+        CitrusEventManager.instance.RemoveListener<ShowPackSaleEvent>(OnShowPackSaleEvent);
+        CitrusEventManager.instance.RemoveListener<ShowWeeklyCardSaleEvent>(OnShowWeeklyCardSaleEvent);
+        CitrusEventManager.instance.RemoveListener<ShowCardRewardEvent>(OnShowCardRewardEvent);
+        CitrusEventManager.instance.RemoveListener<BattleItemViewShowEvent>(OnBattleItemViewShowEvent);
     }
 
     /// <summary>
@@ -339,6 +351,61 @@ public class GameMain : UnitySceneWithCommonPopups
     void OnShowMessageEvent(ShowMessageEvent e)
     {
         SpawnView<UICommonPopup>("CommonPopUpView").ShowText(e.message, e.extra);
+    }
+
+    /// <summary>
+    /// The feedback form, from the rating prompt; sending it closes the prompt too.
+    /// </summary>
+    void OnShowFeedbackEvent(ShowFeedbackEvent e)
+    {
+        LoadView<UIFeedback>("Menu/FeedbackView").Show();
+    }
+
+    /// <summary>
+    /// What the shop gave, e.g. the coins of its ad.
+    /// </summary>
+    void OnShowRewardEvent(ShowRewardEvent e)
+    {
+        SpawnView<UICommonPopup>("CommonPopUpView").ShowReward(e.ItemIds, e.ItemCounts, 0);
+    }
+
+    /// <summary>
+    /// A pack offer, e.g. when the coins are too few for extra moves.
+    /// </summary>
+    void OnShowPackSaleEvent(ShowPackSaleEvent e)
+    {
+        UIPackSaleView view = LoadView<UIPackSaleView>("Menu/PackSaleView");
+        view.SetUp(e.currentSale);
+        view.Show();
+    }
+
+    /// <summary>
+    /// The weekly card's offer, e.g. from the shop's question mark.
+    /// </summary>
+    void OnShowWeeklyCardSaleEvent(ShowWeeklyCardSaleEvent e)
+    {
+        UIWeeklyCardSaleView view = LoadView<UIWeeklyCardSaleView>("Menu/WeeklyCardSaleView");
+        view.SetupView(e.currentMode);
+        view.Show();
+    }
+
+    /// <summary>
+    /// The weekly card's coins after a won level (UIPuzzleGameEnd waits while it is open).
+    /// </summary>
+    void OnShowCardRewardEvent(ShowCardRewardEvent e)
+    {
+        UICardRewardView view = LoadView<UICardRewardView>("Menu/CardRewardView");
+        view.Setup(e.Days);
+        view.Show();
+    }
+
+    /// <summary>
+    /// A booster to buy, e.g. one the fail view offers and the player has none of.
+    /// </summary>
+    void OnBattleItemViewShowEvent(BattleItemViewShowEvent e)
+    {
+        battleItemView.UpdateInformation(e.itemId);
+        battleItemView.Show();
     }
 
     /// <summary>

@@ -26,6 +26,7 @@ public class ClawMachineVideoEvent : CitrusGameEvent
 /// </summary>
 public class UILottory : MonoBehaviour
 {
+	const string REWARD_STRING = "clawMachine_video";
 	public Animator anim;
     public Text PriceLabel;
     public Text CurrentDiamond;
@@ -181,8 +182,8 @@ public class UILottory : MonoBehaviour
     }
 
     /// <summary>
-    /// This only records the free claim (count and cooldown start). The draw itself begins when
-    /// ClawMachineVideoEvent arrives.
+    /// This records the free claim (count and cooldown start) and shows the ad. The draw itself
+    /// begins when ClawMachineVideoEvent arrives.
     /// </summary>
     public void StartLottoryFree()
     {
@@ -202,6 +203,8 @@ public class UILottory : MonoBehaviour
 
 		System.DateTime now = UnbiasedTime.Instance.Now();
 		UserStatusManager.Instance.SetClawMachineTicks(now.Ticks);
+
+		AdsUtility.Instance.TryToShowRewarded(REWARD_STRING, AdsUtility.AdLocation.ClawMachine);
     }
 
     private void StartLottory(GameLottoryManager.LottoryType type)

@@ -84,12 +84,17 @@ public class UIMoveAnimationView : MonoBehaviour
 
     /// <summary>
     /// Closes without Close, which views override to call this; the view then goes back to its pool.
+    /// An end event that the view's prefab names runs too, before PostClose makes the view inactive.
     /// </summary>
     public virtual void CommonPopupClose()
     {
         enterAnimation.transform.DOLocalMove(new Vector3(0f, -Screen.height, 0f), MoveTime).OnComplete(delegate
         {
             Mask.SetActive(false);
+            if (closeEndEvent != "PostClose")
+            {
+                SendMessage(closeEndEvent);
+            }
             PostClose();
             PoolManager.Despawn(transform);
             if (mOnClosed != null)

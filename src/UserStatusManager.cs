@@ -1054,6 +1054,11 @@ public class UserStatusManager
         SetStatus(UserStatus.StatusType.CountDownTick, tick);
     }
 
+    public int GetCountDownGift()
+    {
+        return (int)GetStatus(UserStatus.StatusType.CountDownGift);
+    }
+
     public void SetCountDownGift(int gift)
     {
         SetStatus(UserStatus.StatusType.CountDownGift, gift);

@@ -3,23 +3,27 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J26: the rating prompt opens the store page and leaves its reward; its feedback form refuses mistakes and sends.</summary>
+/// <summary>J26: the rating prompt after a level opens the store page and leaves its reward; its feedback form refuses mistakes and sends.</summary>
 public class FeedbackRatingTests : GameTest
 {
-	const string Root = "GameInitLoading/root/";
+	const string Root = "GameMain/";
+
+	/// <summary>Level 1 is won while eight levels count as cleared, a rating level: Next opens the rating prompt.</summary>
+	static void WinARatingLevel()
+	{
+		Play(1);
+		UserStatusManager.Instance.SetClearedLevel(8);
+		GameMain.Instance.Level.AddScore(100);
+		GameMain.Instance.Level.AddTargetCount(GameMain.TargetType.Blue, 10);
+		Player.Wait(2f);
+		Player.Click("UIPuzzleGameEnd.OnPressNext");
+		Player.Wait(1f);
+	}
 
 	[Fact]
-	public void RatingGivesItsRewardAndFeedbackIsSentOnceItsMistakesAreMended()
+	public void FeedbackFromTheRatingPromptIsSentOnceItsMistakesAreMended()
 	{
-		List<string> log = new List<string>();
-		Application.logMessageReceived += (line, stack, type) => log.Add(line);
-		Player.LoadScene("GameInitLoading");
-		Player.Wait(8f);
-		UIRating rating = GameAssetManager.LoadGameObject("UI/Menu/RatingView").GetComponent<UIRating>();
-		rating.transform.SetParent(GameInitLoading.Instance.transform.Find("root"), false);
-		rating.Show();
-		Player.Wait(1f);
-
+		WinARatingLevel();
 		Player.Click("UIRating.GotoFeedback");
 		Player.Wait(1f);
 		Player.Type("FeedbackView(Clone)/input", "Too short");
@@ -35,24 +39,30 @@ public class FeedbackRatingTests : GameTest
 		Player.Wait(1f);
 		Player.Type("FeedbackView(Clone)/email", "me@example.com");
 		Player.Click("UIFeedback.SendMessage");
-		Player.Wait(1f);
-		Assert.DoesNotContain("FeedbackView", Player.Show());
-		Assert.False(rating.gameObject.activeSelf);
+		Player.Wait(2f);
+
+		// Sent, the form and the prompt close and the level is left.
+		Assert.Equal("GameInitLoading", Engine.ActiveScene);
 		Assert.Contains("The third level is too hard for me Email: me@example.com", Assert.Single(GameServer.Sent));
 		Assert.Equal(1, UserStatusManager.Instance.GetFeedback());
 		Assert.Contains("me@example.com", File.ReadAllText(Path.Combine(SaveFolder, UserStatus.SaveName)));
+	}
 
-		rating.Show();
-		Player.Wait(1f);
+	[Fact]
+	public void RatingOpensTheStorePageAndItsRewardComesWithTheNextStart()
+	{
+		List<string> log = new List<string>();
+		Application.logMessageReceived += (line, stack, type) => log.Add(line);
+		WinARatingLevel();
 		Player.Click("UIRating.GotoRate");
 		Assert.Contains("BI event:rate button=button_rate", log);
 		Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.candy.cube.blast", log);
+		int coins = UserItemManager.Instance.GetCount(1);
 
-		// The reward comes with the next start.
 		Restart();
 		Player.LoadScene("GameInitLoading");
 		Player.Wait(8f);
 		Assert.Equal(0, UserStatusManager.Instance.GetRatingReward());
-		Assert.Contains("GameInitLoading/Content/TopMenu/diamond: Text \"125\"", Player.Show());
+		Assert.Equal(coins + 100, UserItemManager.Instance.GetCount(1));
 	}
 }

@@ -78,7 +78,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void TheClawMachinesTutorialDrawIsFreeThenADrawCostsItsPrice()
+	public void TheClawMachinesTutorialDrawIsFreeThenAnAdOrItsPricePaysForADraw()
 	{
 		OpenMap();
 		Player.Click("GameMenuMain.ShowLottoryView", "true");
@@ -94,6 +94,18 @@ public class MapTests : GameTest
 		Assert.Equal(4, shown.Split('\n').Count(l => l.Contains("LottoryPreviewView(Clone)/gridRect/cell(Clone)/countText")));
 		Assert.Contains("cell(Clone)/itemImage: Image pet_1", shown);
 		Player.Click("UILottoryPreview.Close");
+
+		// The free draw plays an ad, then draws; a second tap while the ad plays finds no video.
+		Player.Wait(0.5f);
+		Assert.Contains("LottoryView(Clone)/WaitingTime: Text \"Free\"", Player.Show());
+		Random.InitState(0);
+		Player.Click("UILottory.StartLottoryFree");
+		Player.Click("UILottory.StartLottoryFree");
+		Player.Wait(1f);
+		shown = Player.Show();
+		Assert.Contains("CommonPopUpView/messageText: Text \"No video is ready, try again later\"", shown);
+		Assert.Contains("LottoryView(Clone)/WaitingTime: Text \"29:", shown);
+		Assert.Equal((1, 1), (UserStatusManager.Instance.GetFreeClawCount(), Count(701)));
 
 		UserItemManager.Instance.AddItem(1, 100);
 		Random.InitState(0);

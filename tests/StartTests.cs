@@ -95,7 +95,7 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
-	public void WithNoLivesPlayOpensTheRefillAndCoinsFillTheLives()
+	public void WithNoLivesPlayOpensTheRefillAndCoinsFillTheLivesThenTheLevel()
 	{
 		PlayWithNoLives(100);
 		string shown = Player.Show();
@@ -103,10 +103,18 @@ public class StartTests : GameTest
 		Assert.Matches("RestoreLifeView/nextTimeLabel: Text \"(29|30):", shown);
 		Assert.Contains("GameInitLoading/Content/Heart/staminaInfo: Text \"29:", shown);
 
+		// Closed by hand, the refill starts no level; the next play opens it again.
+		Player.Click("UIRestoreLifeView.ManualClose");
+		Player.Wait(1f);
+		Assert.DoesNotContain("LevelView", Player.Show());
+		Player.Click("JumpToNextScene2");
+		Player.Wait(1f);
+
 		Player.Click("UIRestoreLifeView.PurchaseLife");
 		Player.Wait(1f);
 		shown = Player.Show();
 		Assert.DoesNotContain("RestoreLifeView", shown);
+		Assert.Contains(Root + "StartLevelView(Clone)/Start: Button", shown);
 		Assert.Contains("GameInitLoading/Content/TopMenu/diamond: Text \"40\"", shown);
 		Assert.Contains("GameInitLoading/Content/Heart/staminaText: Text \"5\"", shown);
 		Assert.Equal(5, new UserItem(0).GetUserItemNumber(4));
@@ -129,5 +137,37 @@ public class StartTests : GameTest
 		Assert.Equal(1, Count(4));
 		Assert.DoesNotContain("RestoreLifeView", Player.Show());
 		Assert.Contains("GameInitLoading/Content/Heart/staminaText: Text \"1\"", Player.Show());
+		Assert.Contains(Root + "StartLevelView(Clone)/Start: Button", Player.Show());
+	}
+
+	[Fact]
+	public void TheCountDownGiftIsShownAndGivenOnceTheCountDownIsOver()
+	{
+		StartWith((UserStatus.StatusType.CountDownTick, DateTime.Now.AddHours(1).Ticks), (UserStatus.StatusType.CountDownGift, 11));
+		Player.Click("GameInitLoading.ClickCountDown");
+		Player.Wait(1f);
+		string shown = Player.Show();
+		Assert.Contains(Root + "CountDownView(Clone)/reward/hammers: Image item_401", shown);
+		Assert.Contains(Root + "CountDownView(Clone)/reward/number: Text \"x1\"", shown);
+		Assert.DoesNotContain("openButton", shown);
+		Player.Click("UICountDownView.Open");
+		Assert.Equal(0, Count(401));
+		Player.Click("UICountDownView.Close");
+		Player.Wait(1f);
+
+		// Once the count-down is over the label reads "Open", and the gift is given once.
+		UserStatusManager.Instance.SetCountDownTick(DateTime.Now.AddSeconds(-1).Ticks);
+		Player.Wait(1f);
+		Assert.Contains("GameInitLoading/CountDownLabel: Text \"Open\"", Player.Show());
+		Player.Click("GameInitLoading.ClickCountDown");
+		Player.Wait(1f);
+		Assert.StartsWith("clicked", Player.Click("openButton"));
+		Player.Wait(1f);
+		Assert.DoesNotContain("CountDownView", Player.Show());
+		Player.Click("GameInitLoading.ClickCountDown");
+		Player.Wait(1f);
+		Assert.DoesNotContain("CountDownView", Player.Show());
+		Assert.Equal(1, Count(401));
+		Assert.Equal(-1, new UserStatus(0).Status[(int)UserStatus.StatusType.CountDownTick]);
 	}
 }
