@@ -8,9 +8,7 @@ namespace DG.Tweening
 {
 	public delegate void TweenCallback();
 
-	// After Linear the values come in families of three (In, Out, InOut); Tween.Evaluate relies
-	// on that order.
-	public enum Ease { Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InBack, OutBack, InOutBack }
+	public enum Ease { Linear, OutQuad }
 
 	public enum LoopType { Restart, Yoyo, Incremental }
 
@@ -117,8 +115,7 @@ namespace DG.Tweening
 	public class Tween
 	{
 		internal readonly UnityEngine.Object target;
-		internal string stringId;
-		internal bool autoKill = true, relative, started, killed;
+		internal bool started, killed;
 		readonly float mDuration;
 		readonly Func<V4> mGet;
 		readonly Action<V4, float> mSet;
@@ -157,17 +154,11 @@ namespace DG.Tweening
 			return this;
 		}
 
-		/// <summary>Stops the tween for good; with complete, it first jumps to its end and calls OnComplete.</summary>
-		public void Kill(bool complete = false)
+		/// <summary>Stops the tween for good where it is.</summary>
+		public void Kill()
 		{
 			if (killed)
 				return;
-			if (complete && !mComplete && mLoops > 0)
-			{
-				autoKill = true;
-				Complete();
-				return;
-			}
 			killed = true;
 			DOTween.Remove(this);
 		}
@@ -211,12 +202,6 @@ namespace DG.Tweening
 			return this;
 		}
 
-		internal void Restart()
-		{
-			Rewind(true);
-			Play();
-		}
-
 		internal bool IsPlaying()
 		{
 			return !killed && mPlaying && !mComplete && target != null;
@@ -254,20 +239,15 @@ namespace DG.Tweening
 		{
 			started = true;
 			mStart = mGet();
-			mDelta = relative ? mEnd : mChange != null ? mChange(mStart, mEnd) : mEnd - mStart;
+			mDelta = mChange != null ? mChange(mStart, mEnd) : mEnd - mStart;
 		}
 
 		void Complete()
 		{
-			if (!started)
-				Startup();
 			Goto(mDuration * mLoops);
 			mComplete = true;
-			if (autoKill)
-			{
-				killed = true;
-				DOTween.Remove(this);
-			}
+			killed = true;
+			DOTween.Remove(this);
 			if (mOnComplete != null)
 				mOnComplete();
 		}
@@ -299,37 +279,9 @@ namespace DG.Tweening
 			mSet(mStart + mDelta * k, e);
 		}
 
-		internal static float Evaluate(Ease ease, float t)
+		static float Evaluate(Ease ease, float t)
 		{
-			if (ease == Ease.Linear)
-				return t;
-			int family = ((int)ease - 1) / 3;
-			switch (((int)ease - 1) % 3)
-			{
-				case 0:
-					return In(family, t);
-				case 1:
-					return 1f - In(family, 1f - t);
-				default:
-					return t < 0.5f ? In(family, 2f * t) / 2f : 1f - In(family, 2f - 2f * t) / 2f;
-			}
-		}
-
-		/// <summary>The "In" curve of a family: sine, quad, cubic, back.</summary>
-		static float In(int family, float t)
-		{
-			switch (family)
-			{
-				case 0:
-					return 1f - Mathf.Cos(t * Mathf.PI / 2f);
-				case 1:
-					return t * t;
-				case 2:
-					return t * t * t;
-				default:
-					const float s = 1.70158f;
-					return t * t * ((s + 1f) * t - s);
-			}
+			return ease == Ease.Linear ? t : 1f - (1f - t) * (1f - t);
 		}
 	}
 }

@@ -9,11 +9,7 @@ namespace DG.Tweening
 	{
 		public static Tween DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
 		{
-			return new Tween(target, duration, () => new V4(target.localPosition), (v, e) =>
-			{
-				Vector3 p = v.V3;
-				target.localPosition = snapping ? new Vector3(Mathf.Round(p.x), Mathf.Round(p.y), Mathf.Round(p.z)) : p;
-			}, new V4(endValue));
+			return new Tween(target, duration, () => new V4(target.localPosition), (v, e) => target.localPosition = v.V3, new V4(endValue));
 		}
 
 		public static Tween DOLocalMoveX(this Transform target, float endValue, float duration)
@@ -71,7 +67,7 @@ namespace DG.Tweening
 			return new Tween(target, duration, () => new V4(target.color), (v, e) => target.color = v.C, new V4(endValue));
 		}
 
-		/// <summary>Kills every tween on this target; returns how many.</summary>
+		/// <summary>Kills every tween on this target where it is; returns how many.</summary>
 		public static int DOKill(this Component target, bool complete = false)
 		{
 			int count = 0;
@@ -79,7 +75,7 @@ namespace DG.Tweening
 			{
 				if (ReferenceEquals(t.target, target) && !t.killed)
 				{
-					t.Kill(complete);
+					t.Kill();
 					count++;
 				}
 			}
