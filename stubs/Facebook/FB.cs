@@ -73,15 +73,12 @@ namespace Facebook.Unity
 		{
 			if (callback != null)
 			{
-				FacebookFrames.Later(() => callback(result));
+				Engine.Later(() => callback(result));
 			}
 		}
 	}
 
-	/// <summary>
-	/// Hidden object that holds whether the SDK is initialised and runs its answers on a later
-	/// frame. A fresh engine destroys it, so the SDK starts afresh with the next player.
-	/// </summary>
+	/// <summary>Hidden object that holds whether the SDK is initialised (Engine.Hidden).</summary>
 	class FacebookFrames : MonoBehaviour
 	{
 		static FacebookFrames sRunner;
@@ -90,24 +87,6 @@ namespace Facebook.Unity
 
 		public static bool Initialised { get { return sRunner != null && sRunner.initialised; } }
 
-		public static FacebookFrames State
-		{
-			get
-			{
-				if (sRunner == null)
-				{
-					GameObject go = new GameObject("FacebookStandIn");
-					go.hideFlags = HideFlags.HideAndDontSave;
-					UnityEngine.Object.DontDestroyOnLoad(go);
-					sRunner = go.AddComponent<FacebookFrames>();
-				}
-				return sRunner;
-			}
-		}
-
-		public static void Later(Action step)
-		{
-			Engine.Later(step);
-		}
+		public static FacebookFrames State { get { return Engine.Hidden(ref sRunner, "FacebookStandIn"); } }
 	}
 }

@@ -19,20 +19,7 @@ public class GameServer : MonoBehaviour
 	readonly List<string> mSent = new List<string>();
 
 	/// <summary>A fresh engine destroys the hidden object, so the server starts empty again.</summary>
-	static GameServer Server
-	{
-		get
-		{
-			if (sServer == null)
-			{
-				GameObject go = new GameObject("GameServerStandIn");
-				go.hideFlags = HideFlags.HideAndDontSave;
-				DontDestroyOnLoad(go);
-				sServer = go.AddComponent<GameServer>();
-			}
-			return sServer;
-		}
-	}
+	static GameServer Server { get { return Engine.Hidden(ref sServer, "GameServerStandIn"); } }
 
 	/// <summary>What the game sent for other players or the makers (requests, gifts, feedback): command and JSON.</summary>
 	public static List<string> Sent { get { return Server.mSent; } }

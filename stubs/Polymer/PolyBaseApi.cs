@@ -4,8 +4,9 @@
 // the privacy checks answer on a later frame. Calls are logged with Debug.Log; no network
 // address is contacted and no remote A/B config exists, so a config is an empty JSON object.
 using System;
-using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 
 namespace Polymer
@@ -26,7 +27,7 @@ namespace Polymer
 			string region = SystemRegion();
 			bool inEu = region != null && Array.IndexOf(ConsentRegions.Split(' '), region) >= 0;
 			Debug.Log("Polymer stand-in: EU user check, region " + (region ?? "unknown") + ": " + inEu);
-			AdFrames.Later(() =>
+			Engine.Later(() =>
 			{
 				if (callback != null)
 				{
@@ -58,7 +59,7 @@ namespace Polymer
 			AdFrames sdk = AdFrames.State;
 			sdk.privacyStatus = UPConstant.UPAccessPrivacyInfoStatusEnum.UPAccessPrivacyInfoStatusDenied;
 			Debug.Log("Polymer stand-in: no privacy dialog in this build, consent denied");
-			AdFrames.Later(() =>
+			Engine.Later(() =>
 			{
 				if (callback != null)
 				{
@@ -77,7 +78,7 @@ namespace Polymer
 			}
 			sdk.initStarted = true;
 			Debug.Log("Polymer stand-in: init, zone " + zone);
-			AdFrames.Later(() => Invoke(UPSDK.UPSDKInitFinishedCallback, true, "init finished (stand-in, no ad network)"));
+			Engine.Later(() => Invoke(UPSDK.UPSDKInitFinishedCallback, true, "init finished (stand-in, no ad network)"));
 		}
 
 		public static void initAbtConfigJson(string gameAccountId, bool completeTask, int isPaid, string promotionChannelName, string gender, int age, string[] tags = null)
@@ -95,62 +96,51 @@ namespace Polymer
 		public static void setRewardVideoLoadCallback(Action<string, string> success, Action<string, string> fail)
 		{
 			// The video is loaded already, so the load succeeds.
-			AdFrames.Later(() => Invoke(success, "reward", "reward video loaded"));
+			Engine.Later(() => Invoke(success, "reward", "reward video loaded"));
 		}
 
 		public static bool isRewardReady()
 		{
-			return !AdFrames.State.rewardShowing;
+			return !AdFrames.State.showing.Contains("rewarded video");
 		}
 
 		public static void showRewardAd(string placeId)
 		{
-			AdFrames sdk = AdFrames.State;
-			if (sdk.rewardShowing)
-			{
-				Debug.Log("Polymer stand-in: a rewarded video is showing already, " + placeId + " not shown");
-				return;
-			}
-			sdk.rewardShowing = true;
-			Debug.Log("Polymer stand-in: rewarded video " + placeId + " shown");
-			AdFrames.Later(
+			Show("rewarded video", placeId, UPSDK.UPRewardDidCloseCallback,
 				() =>
 				{
 					Invoke(UPSDK.UPRewardWillOpenCallback, placeId, "reward video will open");
 					Invoke(UPSDK.UPRewardDidOpenCallback, placeId, "reward video did open");
 				},
-				() => Invoke(UPSDK.UPRewardDidGivenCallback, placeId, "reward given"),
-				() =>
-				{
-					sdk.rewardShowing = false;
-					Debug.Log("Polymer stand-in: rewarded video " + placeId + " closed");
-					Invoke(UPSDK.UPRewardDidCloseCallback, placeId, "reward video closed");
-				});
+				() => Invoke(UPSDK.UPRewardDidGivenCallback, placeId, "reward given"));
 		}
 
 		public static bool isInterstitialReady(string placeId)
 		{
-			return !AdFrames.State.interstitialShowing;
+			return !AdFrames.State.showing.Contains("interstitial");
 		}
 
 		public static void showInterstitialAd(string placeId)
 		{
-			AdFrames sdk = AdFrames.State;
-			if (sdk.interstitialShowing)
+			Show("interstitial", placeId, UPSDK.UPInterstitialDidCloseCallback, () => Invoke(UPSDK.UPInterstitialWillShowCallback, placeId, "interstitial will show"));
+		}
+
+		/// <summary>Shows an ad of this kind unless one is showing: each step on its own later frame, then it closes.</summary>
+		static void Show(string kind, string placeId, Action<string, string> closed, params Action[] steps)
+		{
+			HashSet<string> showing = AdFrames.State.showing;
+			if (!showing.Add(kind))
 			{
-				Debug.Log("Polymer stand-in: an interstitial is showing already, " + placeId + " not shown");
+				Debug.Log("Polymer stand-in: " + kind + " is showing already, " + placeId + " not shown");
 				return;
 			}
-			sdk.interstitialShowing = true;
-			Debug.Log("Polymer stand-in: interstitial " + placeId + " shown");
-			AdFrames.Later(
-				() => Invoke(UPSDK.UPInterstitialWillShowCallback, placeId, "interstitial will show"),
-				() =>
-				{
-					sdk.interstitialShowing = false;
-					Debug.Log("Polymer stand-in: interstitial " + placeId + " closed");
-					Invoke(UPSDK.UPInterstitialDidCloseCallback, placeId, "interstitial closed");
-				});
+			Debug.Log("Polymer stand-in: " + kind + " " + placeId + " shown");
+			Engine.Later(steps.Append(() =>
+			{
+				showing.Remove(kind);
+				Debug.Log("Polymer stand-in: " + kind + " " + placeId + " closed");
+				Invoke(closed, placeId, kind + " closed");
+			}).ToArray());
 		}
 
 		static void Invoke<T>(Action<T, string> callback, T first, string message)
@@ -162,38 +152,16 @@ namespace Polymer
 		}
 	}
 
-	/// <summary>
-	/// Hidden object that holds the SDK's state and runs its callbacks on later frames. A fresh
-	/// engine destroys it, so the SDK starts afresh with the next player.
-	/// </summary>
+	/// <summary>Hidden object that holds the SDK's state (Engine.Hidden).</summary>
 	class AdFrames : MonoBehaviour
 	{
 		static AdFrames sRunner;
 
 		internal UPConstant.UPAccessPrivacyInfoStatusEnum privacyStatus = UPConstant.UPAccessPrivacyInfoStatusEnum.UPAccessPrivacyInfoStatusUnset;
 		internal bool initStarted;
-		internal bool rewardShowing;
-		internal bool interstitialShowing;
+		/// <summary>The kinds of ad showing now (a rewarded video, an interstitial).</summary>
+		internal readonly HashSet<string> showing = new HashSet<string>();
 
-		public static AdFrames State
-		{
-			get
-			{
-				if (sRunner == null)
-				{
-					GameObject go = new GameObject("PolymerStandIn");
-					go.hideFlags = HideFlags.HideAndDontSave;
-					UnityEngine.Object.DontDestroyOnLoad(go);
-					sRunner = go.AddComponent<AdFrames>();
-				}
-				return sRunner;
-			}
-		}
-
-		/// <summary>Runs each step on its own later frame, in order.</summary>
-		public static void Later(params Action[] steps)
-		{
-			Engine.Later(steps);
-		}
+		public static AdFrames State { get { return Engine.Hidden(ref sRunner, "PolymerStandIn"); } }
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Component, Behaviour and MonoBehaviour: the object a script lives on,
-// enabling, coroutines and Invoke, all driven by the engine stand-in's frame loop.
+// enabling and coroutines, all driven by the engine stand-in's frame loop.
 using System;
 using System.Collections;
 using System.Linq;
@@ -17,20 +17,16 @@ namespace UnityEngine
 		public GameObject gameObject { get { return mGameObject; } }
 		public Transform transform { get { return mGameObject.transform; } }
 		public override string name { get { return mGameObject != null ? mGameObject.name : base.name; } set { if (mGameObject != null) mGameObject.name = value; else base.name = value; } }
-		public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
-		public bool CompareTag(string t) { return mGameObject.CompareTag(t); }
 
 		public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
 		public Component GetComponent(string type) { return mGameObject.GetComponent(type); }
-		public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return mGameObject.GetComponentInChildren<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return mGameObject.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return mGameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return mGameObject.GetComponentInParent<T>(); }
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { mGameObject.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { mGameObject.BroadcastMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -71,11 +67,6 @@ namespace UnityEngine
 		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.methodName == methodName); }
 		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
-
-		public void Invoke(string methodName, float time) { Engine.After(time, () => Engine.CallByName(this, methodName, null), this, methodName); }
-
-		public void CancelInvoke() { Engine.CancelTimers(this, null); }
-		public void CancelInvoke(string methodName) { Engine.CancelTimers(this, methodName); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}

@@ -42,8 +42,6 @@ namespace UnityEngine
 		readonly RectTransform transformField;
 		public Transform transform { get { return transformField; } }
 		public GameObject gameObject { get { return this; } }
-		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
 		public bool activeSelf { get { return activeSelfFlag; } }
 		public bool activeInHierarchy
 		{
@@ -55,7 +53,6 @@ namespace UnityEngine
 				return p.gameObject.activeInHierarchy;
 			}
 		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value)
 		{
@@ -139,12 +136,6 @@ namespace UnityEngine
 		{
 			foreach (Component c in components.ToList())
 				Engine.CallByName(c, methodName, value);
-		}
-
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (GameObject g in SelfAndDescendants(false).ToList())
-				g.SendMessage(methodName, value, options);
 		}
 
 		public static GameObject Find(string name)

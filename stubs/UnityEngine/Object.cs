@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal bool destroyed;
 
 		public virtual string name { get { return mName; } set { mName = value ?? string.Empty; } }
-		public HideFlags hideFlags { get; set; }
 
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 		public override int GetHashCode() { return mId; }
@@ -94,7 +93,4 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 	}
-
-	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
 }

@@ -1,13 +1,12 @@
 // Stand-in for Unity's Transform and RectTransform: the parent and child tree, sibling order and
 // positions kept as plain values (a child's world position is its parent's plus its own).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		[NonSerialized] internal Transform parentField;
 		[NonSerialized] internal readonly List<Transform> children = new List<Transform>();
@@ -27,7 +26,6 @@ namespace UnityEngine
 			get { return parentField == null ? localPosition : parentField.position + localPosition; }
 			set { localPosition = parentField == null ? value : value - parentField.position; }
 		}
-		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
@@ -35,7 +33,6 @@ namespace UnityEngine
 		public Transform root { get { Transform t = this; while (t.parentField != null) t = t.parentField; return t; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
@@ -76,10 +73,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public void Translate(Vector3 v) { localPosition += v; }
-		public void Translate(float x, float y, float z) { localPosition += new Vector3(x, y, z); }
-		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public Vector3 TransformPoint(Vector3 p) { return position + p; }
 		public Vector3 InverseTransformPoint(Vector3 p) { return p - position; }
 	}
@@ -88,7 +81,5 @@ namespace UnityEngine
 	{
 		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
 		public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-		public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
 	}
 }

@@ -52,9 +52,7 @@ namespace UnityEngine.UI
 
 	public class Image : MaskableGraphic
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
 		public Sprite sprite { get; set; }
-		public Type type { get; set; }
 		public float fillAmount { get; set; } = 1f;
 		public void SetNativeSize() { if (sprite != null) ((RectTransform)transform).sizeDelta = sprite.rect.size; }
 	}
@@ -62,7 +60,6 @@ namespace UnityEngine.UI
 	public class Selectable : Behaviour
 	{
 		public bool interactable { get; set; } = true;
-		public Image image { get { return GetComponent<Image>(); } }
 	}
 
 	public class Button : Selectable
@@ -88,10 +85,7 @@ namespace UnityEngine.UI
 	public class Scrollbar : Selectable
 	{
 		public float size { get; set; }
-		public float value { get; set; }
 	}
-
-	public class Mask : Behaviour { }
 
 	public class CanvasScaler : Behaviour
 	{
