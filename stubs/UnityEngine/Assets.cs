@@ -51,9 +51,6 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Material() { }
-		public Material(Material source) { name = source.name; color = source.color; mainTextureOffset = source.mainTextureOffset; }
-		public Color color { get; set; } = Color.white;
 		public Vector2 mainTextureOffset { get; set; }
 	}
 
@@ -61,34 +58,10 @@ namespace UnityEngine
 	{
 		public TextAsset(string text) { this.text = text; }
 		public string text { get; private set; }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
 	}
 
-	public class AnimationCurve
-	{
-		readonly List<Keyframe> mKeys = new List<Keyframe>();
-		public AnimationCurve(params Keyframe[] keys) { mKeys.AddRange(keys); }
-
-		/// <summary>Linear between the keys; a curve without keys gives 0.</summary>
-		public float Evaluate(float time)
-		{
-			if (mKeys.Count == 0) return 0f;
-			if (time <= mKeys[0].time) return mKeys[0].value;
-			for (int i = 1; i < mKeys.Count; i++)
-				if (time <= mKeys[i].time)
-				{
-					Keyframe a = mKeys[i - 1], b = mKeys[i];
-					return a.value + (b.value - a.value) * (time - a.time) / (b.time - a.time);
-				}
-			return mKeys[mKeys.Count - 1].value;
-		}
-	}
-
-	public struct Keyframe
-	{
-		public float time, value;
-		public Keyframe(float time, float value) { this.time = time; this.value = value; }
-	}
+	/// <summary>Only the type of fields a script declares; no script reads a curve.</summary>
+	public class AnimationCurve { }
 
 	public class Renderer : Component
 	{
@@ -130,7 +103,6 @@ namespace UnityEngine
 		/// "Method@seconds" later) to the object.</summary>
 		public Dictionary<string, string> clipEvents = new Dictionary<string, string>();
 
-		public float speed { get; set; } = 1f;
 		public void Play(string stateName) { mState = stateName; }
 		public void SetBool(string name, bool value)
 		{
@@ -167,33 +139,21 @@ namespace UnityEngine
 
 	public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
 
+	/// <summary>No physics runs here: a force moves nothing.</summary>
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity { get; set; }
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { velocity += force; }
-		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) { AddForce(force, mode); }
+		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) { }
 	}
 
 	/// <summary>A web request on a machine with no network: it is done at once, with an error.</summary>
 	public class WWW : YieldInstruction
 	{
-		public WWW(string url) { this.url = url; Debug.Log("WWW " + url + ": no connection"); }
-		public WWW(string url, WWWForm form) : this(url) { }
+		public WWW(string url) { Debug.Log("WWW " + url + ": no connection"); }
 		public WWW(string url, byte[] postData) : this(url) { }
-		public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url) { }
-		public string url { get; private set; }
 		public bool isDone { get { return true; } }
 		public string error { get { return "Cannot connect to destination host"; } }
 		public string text { get { return string.Empty; } }
-		public byte[] bytes { get { return new byte[0]; } }
 		public Texture2D texture { get { return new Texture2D(); } }
-	}
-
-	public class WWWForm
-	{
-		readonly Dictionary<string, string> mFields = new Dictionary<string, string>();
-		public void AddField(string name, string value) { mFields[name] = value; }
-		public void AddField(string name, int value) { mFields[name] = value.ToString(); }
 	}
 
 	/// <summary>Text files from the Resources folder beside the game; anything else is a blank placeholder named after its path.</summary>
@@ -227,7 +187,5 @@ namespace UnityEngine
 			asset.name = Path.GetFileName(path);
 			return asset;
 		}
-
-		public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
 	}
 }

@@ -13,8 +13,6 @@ namespace UnityEngine
 {
 	public static class Player
 	{
-		internal static bool quitRequested;
-
 		public static void Run(string firstScene) { Run(firstScene, Console.In, Console.Out); }
 
 		public static void Run(string firstScene, TextReader input, TextWriter output)
@@ -26,7 +24,7 @@ namespace UnityEngine
 			}
 			LoadScene(firstScene);
 			string line;
-			while (!quitRequested && (line = input.ReadLine()) != null)
+			while ((line = input.ReadLine()) != null)
 			{
 				line = line.Trim();
 				if (line.Length == 0) continue;
@@ -54,11 +52,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static void LoadScene(string name)
-		{
-			quitRequested = false;
-			Engine.OpenScene(name);
-		}
+		public static void LoadScene(string name) { Engine.OpenScene(name); }
 
 		public static void Wait(float seconds) { Engine.Wait(seconds); }
 

@@ -11,19 +11,16 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time { get; private set; }
-		public static float deltaTime { get { return Engine.FrameTime * timeScale; } }
-		public static float unscaledTime { get; private set; }
+		public static float deltaTime { get { return Engine.FrameTime; } }
 		public static int frameCount { get; private set; }
-		public static float timeScale { get; set; } = 1f;
 
 		internal static void Advance()
 		{
 			time += deltaTime;
-			unscaledTime += Engine.FrameTime;
 			frameCount++;
 		}
 
-		internal static void Reset() { time = 0; unscaledTime = 0; frameCount = 0; timeScale = 1f; }
+		internal static void Reset() { time = 0; frameCount = 0; }
 	}
 
 	public enum LogType { Error, Assert, Warning, Log, Exception }
@@ -40,11 +37,9 @@ namespace UnityEngine
 		public static void LogWarning(object message) { Write("Warning: " + message, LogType.Warning); }
 		public static void LogError(object message) { Write("Error: " + message, LogType.Error); }
 		public static void LogException(Exception e) { Engine.Report(e); }
-		public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
-		public static void Assert(bool condition, object message) { if (!condition) LogError("Assertion failed: " + message); }
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
+	public enum RuntimePlatform { Android, LinuxPlayer }
 
 	public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English, Japanese, Korean, Unknown }
 
@@ -77,8 +72,6 @@ namespace UnityEngine
 
 		/// <summary>The desktop player opens no browser: the address is logged.</summary>
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
-
-		public static void Quit() { Player.quitRequested = true; }
 	}
 
 	/// <summary>Keys and values kept in playerprefs.json under persistentDataPath.</summary>
@@ -103,12 +96,10 @@ namespace UnityEngine
 
 		internal static void Reload() { sValues = null; }
 
-		static void Set(string key, object value) { Values[key] = JsonSerializer.SerializeToElement(value); Save(); }
+		static void Set(string key, object value) { Values[key] = JsonSerializer.SerializeToElement(value); File.WriteAllText(sFile, JsonSerializer.Serialize(Values)); }
 
-		public static void Save() { File.WriteAllText(sFile ?? Path.Combine(Application.persistentDataPath, "playerprefs.json"), JsonSerializer.Serialize(Values)); }
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? (int)e.GetDouble() : defaultValue; }
-		public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue; }
 	}
 
 	public static class Screen
@@ -119,7 +110,7 @@ namespace UnityEngine
 	}
 
 
-	public enum KeyCode { None, Escape, Home, Return, Space, Menu, A, B, C, D, Q, R, S, W, F1, F2 }
+	public enum KeyCode { Escape, Home }
 
 	/// <summary>No keyboard or touches: the console's commands stand for the player's input.</summary>
 	public static class Input
@@ -130,7 +121,6 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static string deviceUniqueIdentifier { get { return "desktop-" + Environment.MachineName; } }
-		public static int systemMemorySize { get { return 4096; } }
 	}
 
 	public static class Caching
@@ -142,11 +132,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute(float height = 8) { } }
 }
 
 namespace UnityEngine.SceneManagement
@@ -161,7 +146,6 @@ namespace UnityEngine.SceneManagement
 		/// <summary>The scene opens at the end of this frame, as in Unity.</summary>
 		public static void LoadScene(string sceneName) { Engine.RequestScene(sceneName); }
 		public static Scene GetActiveScene() { return new Scene { name = Engine.ActiveScene }; }
-		public static void LoadScene(int index) { throw new NotSupportedException("scenes are loaded by name"); }
 	}
 }
 
