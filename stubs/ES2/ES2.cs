@@ -75,7 +75,7 @@ public static class ES2
 public sealed class ES2Writer : IDisposable
 {
 	readonly string mFile;
-	Dictionary<string, JsonElement> mTags = new Dictionary<string, JsonElement>();
+	readonly Dictionary<string, JsonElement> mTags = new Dictionary<string, JsonElement>();
 
 	ES2Writer(string file)
 	{
@@ -104,19 +104,11 @@ public sealed class ES2Writer : IDisposable
 
 	void Put(string tag, JsonElement value)
 	{
-		if (mTags == null)
-		{
-			throw new ObjectDisposedException(nameof(ES2Writer));
-		}
 		mTags[tag] = value;
 	}
 
 	public void Save()
 	{
-		if (mTags == null)
-		{
-			throw new ObjectDisposedException(nameof(ES2Writer));
-		}
 		Dictionary<string, JsonElement> all = ES2.Load(mFile);
 		foreach (KeyValuePair<string, JsonElement> pair in mTags)
 		{
@@ -128,10 +120,9 @@ public sealed class ES2Writer : IDisposable
 		File.Move(temp, mFile, true);
 	}
 
-	/// <summary>Tags written but not saved are dropped.</summary>
+	/// <summary>Nothing is held open: tags written but not saved are dropped with the writer.</summary>
 	public void Dispose()
 	{
-		mTags = null;
 	}
 }
 
@@ -139,7 +130,7 @@ public sealed class ES2Writer : IDisposable
 public sealed class ES2Reader : IDisposable
 {
 	readonly string mFile;
-	Dictionary<string, JsonElement> mTags;
+	readonly Dictionary<string, JsonElement> mTags;
 
 	ES2Reader(string file)
 	{
@@ -179,10 +170,6 @@ public sealed class ES2Reader : IDisposable
 
 	JsonElement Get(string tag)
 	{
-		if (mTags == null)
-		{
-			throw new ObjectDisposedException(nameof(ES2Reader));
-		}
 		if (!mTags.TryGetValue(tag, out JsonElement value))
 		{
 			throw new KeyNotFoundException("ES2: tag '" + tag + "' is not in " + mFile);
@@ -190,8 +177,8 @@ public sealed class ES2Reader : IDisposable
 		return value;
 	}
 
+	/// <summary>Nothing is held open: the file was read whole.</summary>
 	public void Dispose()
 	{
-		mTags = null;
 	}
 }

@@ -12,9 +12,7 @@ public class Reporter : MonoBehaviour
 {
 	public class Log
 	{
-		public LogType logType;
 		public string condition;
-		public string stacktrace;
 	}
 
 	/// <summary>Font size of the log lines.</summary>
@@ -79,7 +77,7 @@ public class Reporter : MonoBehaviour
 
 	void OnLogMessage(string condition, string stackTrace, LogType type)
 	{
-		Log log = new Log { logType = type, condition = condition, stacktrace = stackTrace };
+		Log log = new Log { condition = condition };
 		mLogs.Add(log);
 		Refresh();
 		// A line logged by a receiver of OnLog is kept but not sent again, so it cannot loop.
