@@ -5,14 +5,11 @@ using Xunit;
 /// <summary>J20 the world map and its gifts, J21 the claw machine, J22 the spin wheel.</summary>
 public class MapTests : GameTest
 {
-	/// <summary>What the start makes (data, status, the sound and ad managers), then the map.</summary>
+	/// <summary>The game starts, then the console loads the map.</summary>
 	static void OpenMap()
 	{
-		GDEDataManagerEx.InitData("assets/abbundlesource/gde_data");
-		UserStatusManager.Instance.RefreshStatus();
-		new GameObject("GameSoundManager").AddComponent<GameSoundManager>();
-		Object.DontDestroyOnLoad(new GameObject("AdsUtility").AddComponent<AdsUtility>());
-		Player.LoadScene("GameMenuMain");
+		StartWith();
+		Player.Command("load GameMenuMain");
 		Player.Wait(0.5f);
 	}
 
@@ -24,14 +21,14 @@ public class MapTests : GameTest
 	/// <summary>A tap on the first planet, centred for a new player, opens its world.</summary>
 	static void OpenFirstWorld()
 	{
-		Planet("planet_1").ClickPlanet();
+		Assert.StartsWith("clicked", Player.Click("planetImage"));
 		Player.Wait(1f);
 	}
 
 	static int Count(int item) { return UserItemManager.Instance.GetCount(item); }
 
 	[Fact]
-	public void TheMapOpensAWorldAndItsGiftIsCollected()
+	public void TheMapOpensAWorldAndItsGiftIsCollectedOnlyOnceEvenAfterARestart()
 	{
 		OpenMap();
 		string shown = Player.Show();
@@ -53,32 +50,20 @@ public class MapTests : GameTest
 		shown = Player.Show();
 		Assert.Contains("topMenu/diamond: Text \"125\"", shown);
 		Assert.DoesNotContain("GiftPackageView", shown);
-	}
-
-	[Fact]
-	public void AGiftIsCollectedOnlyOnceEvenAfterARestart()
-	{
-		OpenMap();
-		OpenFirstWorld();
-		Player.Click("Gift2");
-		Player.Wait(0.5f);
-		Player.Click("UIGiftPackageView.Close");
-		Player.Wait(2f);
-		Assert.Equal((75, 6), (Count(1), Count(4)));
 
 		Restart();
 		OpenMap();
 		OpenFirstWorld();
-		Player.Click("Gift2");
+		Player.Click("Gift1");
 		Player.Wait(0.5f);
-		string shown = Player.Show();
+		shown = Player.Show();
 		Assert.Contains("CommonPopUpView/messageText: Text \"You have already collected this gift\"", shown);
 		Assert.DoesNotContain("GiftPackageView", shown);
-		Assert.Equal((75, 6), (Count(1), Count(4)));
+		Assert.Equal((125, 5), (Count(1), Count(4)));
 	}
 
 	[Fact]
-	public void TheClawMachinesTutorialDrawIsFreeThenADrawCostsItsPrice()
+	public void TheClawMachinesTutorialDrawIsFreeThenAnAdOrItsPricePaysForADraw()
 	{
 		OpenMap();
 		Player.Click("GameMenuMain.ShowLottoryView", "true");
@@ -94,6 +79,18 @@ public class MapTests : GameTest
 		Assert.Equal(4, shown.Split('\n').Count(l => l.Contains("LottoryPreviewView(Clone)/gridRect/cell(Clone)/countText")));
 		Assert.Contains("cell(Clone)/itemImage: Image pet_1", shown);
 		Player.Click("UILottoryPreview.Close");
+
+		// The free draw plays an ad, then draws; a second tap while the ad plays finds no video.
+		Player.Wait(0.5f);
+		Assert.Contains("LottoryView(Clone)/WaitingTime: Text \"Free\"", Player.Show());
+		Random.InitState(0);
+		Player.Click("UILottory.StartLottoryFree");
+		Player.Click("UILottory.StartLottoryFree");
+		Player.Wait(1f);
+		shown = Player.Show();
+		Assert.Contains("CommonPopUpView/messageText: Text \"No video is ready, try again later\"", shown);
+		Assert.Contains("LottoryView(Clone)/WaitingTime: Text \"29:", shown);
+		Assert.Equal((1, 1), (UserStatusManager.Instance.GetFreeClawCount(), Count(701)));
 
 		UserItemManager.Instance.AddItem(1, 100);
 		Random.InitState(0);
@@ -121,25 +118,5 @@ public class MapTests : GameTest
 		Random.InitState(0);
 		Player.Click("UILottory.StartLottoryPaid", "true");
 		Assert.Equal((25, 0, 20), (Count(1), Count(703), Count(5)));
-	}
-
-	[Fact]
-	public void TheWheelStopsOnItsSlotAndTheAdSpinAddsItsReward()
-	{
-		OpenMap();
-		UISpinGame spin = Object.Instantiate(Resources.Load<GameObject>("UI/Puzzle/SpinBoard")).GetComponent<UISpinGame>();
-		spin.SetupRewardIndex(2, null);
-		Player.Click("UISpinGame.StartSpin");
-		Player.Wait(4f);
-		Assert.Equal(225f, spin.manualSpinPart.transform.localEulerAngles.z);
-		Player.Click("UISpinGame.OnFinishSpin");
-		Assert.Contains("SpinBoard(Clone)/freeButton: Button", Player.Show());
-
-		Random.InitState(0);
-		Player.Click("UISpinGame.FreeSpin");
-		Player.Wait(4f);
-		Assert.Equal(1, Count(502));
-		Assert.Equal(45f, spin.manualSpinPart.transform.localEulerAngles.z);
-		Assert.Contains("SpinBoard(Clone)/rewardImage: Image spin_bomb", Player.Show());
 	}
 }

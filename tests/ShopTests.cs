@@ -183,7 +183,7 @@ public class ShopTests : GameTest
 		string shown = Player.Show();
 		Assert.Contains("FreeCoinView(Clone)/message: Text \"Watch a video and get 20 coins!\"", shown);
 		Assert.Contains("FreeCoinView(Clone)/WatchAd/label: Text \"Watch\"", shown);
-		Assert.Equal("called UIFreeCoinView.WatchAd", Player.Click("UIFreeCoinView.WatchAd"));
+		Assert.StartsWith("clicked", Player.Click("FreeCoinView(Clone)/WatchAd"));
 		Player.Wait(1f);
 		Assert.Equal(65, Coins);
 		Assert.Equal(65, new UserItem(0).GetUserItemNumber(UserItemManager.diamondId));

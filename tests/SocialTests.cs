@@ -31,7 +31,7 @@ public class SocialTests : GameTest
 		Player.Wait(1f);
 		Assert.Contains(Refused, Player.Show());
 		Player.Click("CommonPopUpView/closeButton");
-		Assert.Equal("called UIFBConnectView.Close", Player.Click("UIFBConnectView.Close"));
+		Assert.StartsWith("clicked", Player.Click("FBConnectView(Clone)/Close"));
 		Player.Wait(1f);
 		Assert.Equal("no active UIFBConnectView", Player.Click("UIFBConnectView.SignIn"));
 		Assert.False(NetworkHost.Instance.HaveFinishLogIn());
@@ -105,7 +105,7 @@ public class SocialTests : GameTest
 			"img: Image", "nameText: Text \"Ann\"", "gameScore: Text \"900\"", "bRank: Text \"2\"" }, rows);
 
 		// On the map, a world's unlock asks the friends, all picked.
-		Player.LoadScene("GameMenuMain");
+		Player.Command("load GameMenuMain");
 		Player.Wait(1f);
 		Player.Click("GameMenuMain.ShowUnlockWorldView", "0");
 		Player.Wait(1f);

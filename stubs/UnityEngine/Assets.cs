@@ -1,5 +1,5 @@
 // Stand-in for Unity's assets and the components that play them: sprites, textures, materials,
-// curves, animators (state names only; clips are missing art and last no time, their events come
+// curves, animators (state names only; clips are missing art, their events and their times come
 // from the prefab), particle systems (play for their duration), renderers, canvases, WWW (no
 // network: every request ends in an error) and Resources (text files from the Resources folder
 // beside the game, else blank placeholders).
@@ -51,9 +51,6 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Material() { }
-		public Material(Material source) { name = source.name; color = source.color; mainTextureOffset = source.mainTextureOffset; }
-		public Color color { get; set; } = Color.white;
 		public Vector2 mainTextureOffset { get; set; }
 	}
 
@@ -61,34 +58,10 @@ namespace UnityEngine
 	{
 		public TextAsset(string text) { this.text = text; }
 		public string text { get; private set; }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
 	}
 
-	public class AnimationCurve
-	{
-		readonly List<Keyframe> mKeys = new List<Keyframe>();
-		public AnimationCurve(params Keyframe[] keys) { mKeys.AddRange(keys); }
-
-		/// <summary>Linear between the keys; a curve without keys gives 0.</summary>
-		public float Evaluate(float time)
-		{
-			if (mKeys.Count == 0) return 0f;
-			if (time <= mKeys[0].time) return mKeys[0].value;
-			for (int i = 1; i < mKeys.Count; i++)
-				if (time <= mKeys[i].time)
-				{
-					Keyframe a = mKeys[i - 1], b = mKeys[i];
-					return a.value + (b.value - a.value) * (time - a.time) / (b.time - a.time);
-				}
-			return mKeys[mKeys.Count - 1].value;
-		}
-	}
-
-	public struct Keyframe
-	{
-		public float time, value;
-		public Keyframe(float time, float value) { this.time = time; this.value = value; }
-	}
+	/// <summary>Only the type of fields a script declares; no script reads a curve.</summary>
+	public class AnimationCurve { }
 
 	public class Renderer : Component
 	{
@@ -118,7 +91,7 @@ namespace UnityEngine
 		public float normalizedTime { get; internal set; }
 	}
 
-	/// <summary>Keeps the parameters and the state played; clips are missing art and last no time.</summary>
+	/// <summary>Keeps the parameters and the state played; clips are missing art, only their events are played.</summary>
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, bool> mBools = new Dictionary<string, bool>();
@@ -126,10 +99,10 @@ namespace UnityEngine
 		string mState = string.Empty;
 
 		/// <summary>The events of the controller's clips, as the prefab gives them: a bool set to a new value
-		/// ("bShow=true") or a trigger ("Jump") plays a clip that sends these methods (comma-separated) to the object.</summary>
+		/// ("bShow=true") or a trigger ("Jump") plays a clip that sends these methods (comma-separated, each at once or
+		/// "Method@seconds" later) to the object.</summary>
 		public Dictionary<string, string> clipEvents = new Dictionary<string, string>();
 
-		public float speed { get; set; } = 1f;
 		public void Play(string stateName) { mState = stateName; }
 		public void SetBool(string name, bool value)
 		{
@@ -140,12 +113,18 @@ namespace UnityEngine
 		public bool GetBool(string name) { return mBools.TryGetValue(name, out bool v) && v; }
 		public void SetTrigger(string name) { mTriggers.Add(name); PlayClip(name); }
 
-		/// <summary>The clip lasts no time: its events are sent at the frame's timers.</summary>
+		/// <summary>The clip's events are sent at the frame's timers, at once or at the time the prefab gives ("Method@seconds"),
+		/// and never before the animator's first frame (as in Unity, Start runs first).</summary>
 		void PlayClip(string key)
 		{
 			if (clipEvents.TryGetValue(key, out string methods))
-				foreach (string m in methods.Split(','))
-					Engine.After(0f, () => gameObject.SendMessage(m), this);
+				foreach (string[] m in methods.Split(',').Select(e => e.Split('@')))
+					Engine.After(m.Length > 1 ? float.Parse(m[1], System.Globalization.CultureInfo.InvariantCulture) : 0f, () => Send(m[0]), this);
+		}
+		void Send(string method)
+		{
+			if (started) gameObject.SendMessage(method);
+			else Engine.After(0f, () => Send(method), this);
 		}
 		public void ResetTrigger(string name) { mTriggers.Remove(name); }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { length = 0f, normalizedTime = 1f }; }
@@ -160,33 +139,21 @@ namespace UnityEngine
 
 	public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
 
+	/// <summary>No physics runs here: a force moves nothing.</summary>
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity { get; set; }
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { velocity += force; }
-		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) { AddForce(force, mode); }
+		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) { }
 	}
 
 	/// <summary>A web request on a machine with no network: it is done at once, with an error.</summary>
 	public class WWW : YieldInstruction
 	{
-		public WWW(string url) { this.url = url; Debug.Log("WWW " + url + ": no connection"); }
-		public WWW(string url, WWWForm form) : this(url) { }
+		public WWW(string url) { Debug.Log("WWW " + url + ": no connection"); }
 		public WWW(string url, byte[] postData) : this(url) { }
-		public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url) { }
-		public string url { get; private set; }
 		public bool isDone { get { return true; } }
 		public string error { get { return "Cannot connect to destination host"; } }
 		public string text { get { return string.Empty; } }
-		public byte[] bytes { get { return new byte[0]; } }
 		public Texture2D texture { get { return new Texture2D(); } }
-	}
-
-	public class WWWForm
-	{
-		readonly Dictionary<string, string> mFields = new Dictionary<string, string>();
-		public void AddField(string name, string value) { mFields[name] = value; }
-		public void AddField(string name, int value) { mFields[name] = value.ToString(); }
 	}
 
 	/// <summary>Text files from the Resources folder beside the game; anything else is a blank placeholder named after its path.</summary>
@@ -220,7 +187,5 @@ namespace UnityEngine
 			asset.name = Path.GetFileName(path);
 			return asset;
 		}
-
-		public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
 	}
 }

@@ -8,14 +8,23 @@ namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
 
-	public abstract class UnityEventBase { }
+	public abstract class UnityEventBase
+	{
+		/// <summary>The persistent call a prefab sets (a component and its method's name); copied with the prefab, unlike listeners.</summary>
+		internal Object persistentTarget;
+		internal string persistentMethod;
+	}
 
 	public class UnityEvent : UnityEventBase
 	{
 		readonly List<UnityAction> mCalls = new List<UnityAction>();
 		public void AddListener(UnityAction call) { mCalls.Add(call); }
 		public void RemoveAllListeners() { mCalls.Clear(); }
-		public void Invoke() { foreach (UnityAction call in mCalls.ToList()) call(); }
+		public void Invoke()
+		{
+			if (persistentTarget != null) ((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), persistentTarget, persistentMethod))();
+			foreach (UnityAction call in mCalls.ToList()) call();
+		}
 	}
 }
 
@@ -43,9 +52,7 @@ namespace UnityEngine.UI
 
 	public class Image : MaskableGraphic
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
 		public Sprite sprite { get; set; }
-		public Type type { get; set; }
 		public float fillAmount { get; set; } = 1f;
 		public void SetNativeSize() { if (sprite != null) ((RectTransform)transform).sizeDelta = sprite.rect.size; }
 	}
@@ -53,7 +60,6 @@ namespace UnityEngine.UI
 	public class Selectable : Behaviour
 	{
 		public bool interactable { get; set; } = true;
-		public Image image { get { return GetComponent<Image>(); } }
 	}
 
 	public class Button : Selectable
@@ -79,10 +85,7 @@ namespace UnityEngine.UI
 	public class Scrollbar : Selectable
 	{
 		public float size { get; set; }
-		public float value { get; set; }
 	}
-
-	public class Mask : Behaviour { }
 
 	public class CanvasScaler : Behaviour
 	{
