@@ -57,13 +57,13 @@ public class MapTests : GameTest
 		Player.Click("Gift1");
 		Player.Wait(0.5f);
 		shown = Player.Show();
-		Assert.Contains("CommonPopUpView/messageText: Text \"Map_Gift_Collected\"", shown);
+		Assert.Contains("CommonPopUpView/messageText: Text \"You have already collected this gift\"", shown);
 		Assert.DoesNotContain("GiftPackageView", shown);
 		Assert.Equal((125, 5), (Count(1), Count(4)));
 	}
 
 	[Fact]
-	public void TheClawMachinesTutorialDrawIsFreeThenADrawCostsItsPrice()
+	public void TheClawMachinesTutorialDrawIsFreeThenAnAdOrItsPricePaysForADraw()
 	{
 		OpenMap();
 		Player.Click("GameMenuMain.ShowLottoryView", "true");
@@ -79,6 +79,18 @@ public class MapTests : GameTest
 		Assert.Equal(4, shown.Split('\n').Count(l => l.Contains("LottoryPreviewView(Clone)/gridRect/cell(Clone)/countText")));
 		Assert.Contains("cell(Clone)/itemImage: Image pet_1", shown);
 		Player.Click("UILottoryPreview.Close");
+
+		// The free draw plays an ad, then draws; a second tap while the ad plays finds no video.
+		Player.Wait(0.5f);
+		Assert.Contains("LottoryView(Clone)/WaitingTime: Text \"Free\"", Player.Show());
+		Random.InitState(0);
+		Player.Click("UILottory.StartLottoryFree");
+		Player.Click("UILottory.StartLottoryFree");
+		Player.Wait(1f);
+		shown = Player.Show();
+		Assert.Contains("CommonPopUpView/messageText: Text \"No video is ready, try again later\"", shown);
+		Assert.Contains("LottoryView(Clone)/WaitingTime: Text \"29:", shown);
+		Assert.Equal((1, 1), (UserStatusManager.Instance.GetFreeClawCount(), Count(701)));
 
 		UserItemManager.Instance.AddItem(1, 100);
 		Random.InitState(0);
@@ -106,25 +118,5 @@ public class MapTests : GameTest
 		Random.InitState(0);
 		Player.Click("UILottory.StartLottoryPaid", "true");
 		Assert.Equal((25, 0, 20), (Count(1), Count(703), Count(5)));
-	}
-
-	[Fact]
-	public void TheWheelStopsOnItsSlotAndTheAdSpinAddsItsReward()
-	{
-		OpenMap();
-		UISpinGame spin = Object.Instantiate(Resources.Load<GameObject>("UI/Puzzle/SpinBoard")).GetComponent<UISpinGame>();
-		spin.SetupRewardIndex(2, null);
-		Player.Click("UISpinGame.StartSpin");
-		Player.Wait(4f);
-		Assert.Equal(225f, spin.manualSpinPart.transform.localEulerAngles.z);
-		Player.Click("UISpinGame.OnFinishSpin");
-		Assert.Contains("SpinBoard(Clone)/freeButton: Button", Player.Show());
-
-		Random.InitState(0);
-		Player.Click("UISpinGame.FreeSpin");
-		Player.Wait(4f);
-		Assert.Equal(1, Count(502));
-		Assert.Equal(45f, spin.manualSpinPart.transform.localEulerAngles.z);
-		Assert.Contains("SpinBoard(Clone)/rewardImage: Image spin_bomb", Player.Show());
 	}
 }

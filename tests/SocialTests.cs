@@ -23,13 +23,15 @@ public class SocialTests : GameTest
 	public void ConnectingToFacebookIsRefusedWithoutReward()
 	{
 		// From five levels cleared on, the start offers to connect, once.
-		StartWith((UserStatus.StatusType.MainLevel, 5));
+		string shown = StartWith((UserStatus.StatusType.MainLevel, 5));
+		Assert.Contains("FBConnectView(Clone)/title: Text \"Connect to Facebook\"", shown);
+		Assert.Contains("FBConnectView(Clone)/SignIn/label: Text \"Connect\"", shown);
 		int coins = Coins;
 		Assert.Equal("called UIFBConnectView.SignIn", Player.Click("UIFBConnectView.SignIn"));
 		Player.Wait(1f);
 		Assert.Contains(Refused, Player.Show());
 		Player.Click("CommonPopUpView/closeButton");
-		Assert.Equal("called UIFBConnectView.Close", Player.Click("UIFBConnectView.Close"));
+		Assert.StartsWith("clicked", Player.Click("FBConnectView(Clone)/Close"));
 		Player.Wait(1f);
 		Assert.Equal("no active UIFBConnectView", Player.Click("UIFBConnectView.SignIn"));
 		Assert.False(NetworkHost.Instance.HaveFinishLogIn());
