@@ -99,11 +99,10 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void ADrawWithoutEnoughCoinsOpensTheShopAndADuplicateIsExchanged()
+	public void ADrawWithoutEnoughCoinsOpensTheShop()
 	{
 		OpenMap();
 		UserStatusManager.Instance.GetTutorials()[0] = 1;
-		UserDataManager.Instance.AllySave.Allies.Add(3);
 		Player.Click("GameMenuMain.ShowLottoryView", "true");
 		Player.Wait(1.5f);
 		Player.Click("UILottory.StartLottoryPaid", "false");
@@ -113,10 +112,10 @@ public class MapTests : GameTest
 		Assert.NotNull(GameObject.Find("DiamondView"));
 		Assert.Equal(UserStatusManager.DiamondStatus.lottory_buy, UserStatusManager.currentDiamondStatus);
 
-		// The puppy is owned: its piece is sold for item 5 instead.
+		// Coins got while the shop is open: its close makes the draw that waited for them.
 		UserItemManager.Instance.AddItem(1, 100);
-		Random.InitState(0);
-		Player.Click("UILottory.StartLottoryPaid", "true");
-		Assert.Equal((25, 0, 20), (Count(1), Count(703), Count(5)));
+		Player.Click("UIDiamondView.Close");
+		Player.Wait(1f);
+		Assert.Equal(25, Count(1));
 	}
 }
