@@ -9,7 +9,7 @@ public class FeedbackRatingTests : GameTest
 	const string Root = "GameMain/";
 
 	/// <summary>Level 1 is won while eight levels count as cleared, a rating level: Next opens the rating prompt.</summary>
-	static void WinARatingLevel()
+	internal static void WinARatingLevel()
 	{
 		Play(1);
 		UserStatusManager.Instance.SetClearedLevel(8);

@@ -42,13 +42,7 @@ public class LevelEndTests : GameTest
 	[Fact]
 	public void WithARatingLevelClearedTheRatingPromptComesBeforeTheLevelIsLeft()
 	{
-		PuzzleSceneInstance board = Play(1);
-		UserStatusManager.Instance.SetClearedLevel(8);
-		GameMain.Instance.Level.AddScore(100);
-		GameMain.Instance.Level.AddTargetCount(GameMain.TargetType.Blue, 10);
-		Player.Wait(2);
-		Player.Click("UIPuzzleGameEnd.OnPressNext");
-		Player.Wait(1);
+		FeedbackRatingTests.WinARatingLevel();
 		Assert.Equal("GameMain", Engine.ActiveScene);
 		Assert.StartsWith("called", Player.Click("UIRating.UserClose"));
 		Player.Wait(1);
