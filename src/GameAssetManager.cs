@@ -3,7 +3,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Downloads the asset bundles at the first start and loads the prefabs of the views.
+/// Loads the prefabs of the views and reports the asset bundles' download state; the game's data
+/// ships in Resources, so nothing is downloaded.
 /// </summary>
 public class GameAssetManager : MonoBehaviour
 {

@@ -134,7 +134,7 @@ public class GameMain : UnitySceneWithCommonPopups
     /// <summary>
     /// When the level started, for the level-end report.
     /// </summary>
-    float mStartTime = Time.time;
+    float mStartTime;
 
     PuzzleSceneInstance[] mScenes;
 
@@ -314,6 +314,7 @@ public class GameMain : UnitySceneWithCommonPopups
             UserItemManager.Instance.TryRemoveItem(GameConstant.StaminaItemID, GameValueManager.Instance.GetValue((int)WaitMinEnum.StaminaCostAmount).Value);
         }
         State = GameState.Running;
+        mStartTime = Time.time;
         Targeting.Play(() =>
         {
             Targeting.gameObject.SetActive(false);

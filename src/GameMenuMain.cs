@@ -174,7 +174,7 @@ public class GameMenuMain : UnitySceneWithCommonPopups
         }
         mGiftPackageView = GameAssetManager.LoadGameObject("UI/Map/GiftPackageView");
         mGiftPackageView.transform.SetParent(root, false);
-        mGiftPackageView.GetComponent<UIGiftPackageView>().ShowMapReward(reward, new GameLevel(GameLevelManager.Instance.LoadLevel(reward.Id)));
+        mGiftPackageView.GetComponent<UIGiftPackageView>().ShowMapReward(reward, null);
     }
 
     /// <summary>

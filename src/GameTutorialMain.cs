@@ -61,17 +61,11 @@ public class GameTutorialMain : Singleton<GameTutorialMain>
     {
         get
         {
-            List<long> tutors = UserStatusManager.Instance.GetTutorials();
-            return tutors.Count > (int)GameTutorialManager.TutorialType.LevelSteps ? (int)tutors[(int)GameTutorialManager.TutorialType.LevelSteps] : 0;
+            return (int)UserStatusManager.Instance.GetTutorials()[(int)GameTutorialManager.TutorialType.LevelSteps];
         }
         set
         {
-            List<long> tutors = UserStatusManager.Instance.GetTutorials();
-            while (tutors.Count <= (int)GameTutorialManager.TutorialType.LevelSteps)
-            {
-                tutors.Add(0);
-            }
-            tutors[(int)GameTutorialManager.TutorialType.LevelSteps] = value;
+            UserStatusManager.Instance.GetTutorials()[(int)GameTutorialManager.TutorialType.LevelSteps] = value;
             UserStatusManager.Instance.SaveData();
         }
     }

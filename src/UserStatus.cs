@@ -670,7 +670,7 @@ public class UserStatus : UserData
     /// This only appends. Existing values are never changed, which keeps loaded progress intact
     /// while giving new flags their defaults.
     /// </summary>
-    public void RefreshStatus()
+    private void RefreshStatus()
     {
         if(mStatus.Count < (int)StatusType.Count)
         {

@@ -185,12 +185,11 @@ public class UserStatusManager
     #region Status maintenance
 
     /// <summary>
-    /// Gives the flags added since the save was written their defaults, as ForceRefresh does for
-    /// new items once the game data is loaded, and each tutorial a progress of 0 (not done).
+    /// Gives each tutorial added since the save was written a progress of 0 (not done); the status
+    /// flags were padded when the save was read.
     /// </summary>
     public void RefreshStatus()
     {
-        Status.RefreshStatus();
         while (Status.Tutors.Count < Enum.GetValues(typeof(GameTutorialManager.TutorialType)).Length)
         {
             Status.Tutors.Add(0);

@@ -38,12 +38,11 @@ public class FeedbackRatingTests : GameTest
 		Player.Click("CommonPopUpView/closeButton");
 		Player.Wait(1f);
 		Player.Type("FeedbackView(Clone)/email", "me@example.com");
-		Player.Click("UIFeedback.SendMessage");
-		Player.Wait(2f);
+		string log = Logged(() => { Player.Click("UIFeedback.SendMessage"); Player.Wait(2f); });
 
 		// Sent, the form and the prompt close and the level is left.
 		Assert.Equal("GameInitLoading", Engine.ActiveScene);
-		Assert.Contains("The third level is too hard for me Email: me@example.com", Assert.Single(GameServer.Sent));
+		Assert.Contains("Game server stand-in: feedback {\"message\":\"The third level is too hard for me Email: me@example.com", log);
 		Assert.Equal(1, UserStatusManager.Instance.GetFeedback());
 		Assert.Contains("me@example.com", File.ReadAllText(Path.Combine(SaveFolder, UserStatus.SaveName)));
 	}

@@ -50,6 +50,17 @@ public abstract class GameTest : IDisposable
 		return GameObject.Find("Node_0_0")?.GetComponent<PuzzleNode>().Node.StayingBlock.PuzzleCoreScene;
 	}
 
+	/// <summary>What the game logged while the action ran.</summary>
+	protected static string Logged(Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { action(); }
+		finally { Console.SetOut(console); }
+		return log.ToString();
+	}
+
 	/// <summary>Moves left in the level being played.</summary>
 	protected static int Moves()
 	{

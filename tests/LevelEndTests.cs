@@ -59,7 +59,7 @@ public class LevelEndTests : GameTest
 		GameMain.Instance.Level.AddScore(600);
 		GameMain.Instance.Level.AddTargetCount(GameMain.TargetType.Blue, 20);
 		GameMain.Instance.Level.AddTargetCount(GameMain.TargetType.Purple, 20);
-		Random.InitState(0);
+		Random.seed = 0;
 		Player.Wait(1);
 		return Object.FindObjectOfType<UISpinGame>();
 	}
@@ -99,7 +99,7 @@ public class LevelEndTests : GameTest
 		Assert.Contains("SpinBoard(Clone)/freeButton: Button", Player.Show());
 
 		int lives = UserItemManager.Instance.GetCount(4);
-		Random.InitState(3);
+		Random.seed = 3;
 		Player.Click("UISpinGame.FreeSpin");
 		Player.Wait(1);
 		Assert.Equal(lives + 1, UserItemManager.Instance.GetCount(4));

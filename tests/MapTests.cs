@@ -83,7 +83,7 @@ public class MapTests : GameTest
 		// The free draw plays an ad, then draws; a second tap while the ad plays finds no video.
 		Player.Wait(0.5f);
 		Assert.Contains("LottoryView(Clone)/WaitingTime: Text \"Free\"", Player.Show());
-		Random.InitState(0);
+		Random.seed = 0;
 		Player.Click("UILottory.StartLottoryFree");
 		Player.Click("UILottory.StartLottoryFree");
 		Player.Wait(1f);
@@ -93,7 +93,7 @@ public class MapTests : GameTest
 		Assert.Equal((1, 1), (UserStatusManager.Instance.GetFreeClawCount(), Count(701)));
 
 		UserItemManager.Instance.AddItem(1, 100);
-		Random.InitState(0);
+		Random.seed = 0;
 		Player.Click("UILottory.StartLottoryPaid", "true");
 		Assert.Equal((75, 1), (Count(1), Count(703)));
 	}

@@ -1,5 +1,5 @@
 using System;
-using System.IO;
+using System.Collections.Generic;
 using System.Linq;
 using PelviRio;
 using UnityEngine;
@@ -10,17 +10,6 @@ using Xunit;
 public class ShopTests : GameTest
 {
 	const string Shop = "GameInitLoading/root/DiamondView/";
-
-	/// <summary>What the game logged while the action ran.</summary>
-	static string Logged(Action action)
-	{
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try { action(); }
-		finally { Console.SetOut(console); }
-		return log.ToString();
-	}
 
 	static int Coins { get { return UserItemManager.Instance.GetCount(UserItemManager.diamondId); } }
 
@@ -47,7 +36,7 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
-	public void APurchaseBeforeTheStoreIsReadyFailsAndAPaidOneIsGrantedWhenTheReceiptServerIsUnreachable()
+	public void APurchaseBeforeTheStoreIsReadyFailsAndAPaidOneIsRefusedByTheReceiptCheck()
 	{
 		// The store answers a frame after it is made: a purchase before that fails as the code says.
 		StartWith();
@@ -60,7 +49,7 @@ public class ShopTests : GameTest
 		Player.Click("CommonPopUpView/closeButton");
 		Player.Wait(1f);
 
-		// Paid by the test: the receipt server cannot be reached, and the code grants the coins then.
+		// Paid by the test: the receipt server's stand-in verifies no receipt, so nothing is granted.
 		int coins = Coins;
 		StandardPurchasingModule.TestPurchasesPay = true;
 		try
@@ -72,11 +61,19 @@ public class ShopTests : GameTest
 		{
 			StandardPurchasingModule.TestPurchasesPay = false;
 		}
-		Assert.Equal(coins + 200, Coins);
-		Assert.Equal(coins + 200, new UserItem(0).GetUserItemNumber(UserItemManager.diamondId));
-		Assert.Equal(0, UserStatusManager.Instance.GetFailPurchaseCount());
-		Assert.Equal(1, UserStatusManager.Instance.GetIAPCount());
-		Assert.Contains("CommonPopUpView/gridRect/rewardCell(Clone)/number: Text \"x200\"", Player.Show());
+		Assert.Equal(coins, Coins);
+		Assert.Equal(2, UserStatusManager.Instance.GetFailPurchaseCount());
+		Assert.Equal(IAPData.IAPState.Failed, UserSocialManager.Instance.SocialSave.VerityIAPDic.Values.Single().State);
+	}
+
+	[Fact]
+	public void AnUnfinishedPurchaseInTheSaveIsRefusedAtTheStart()
+	{
+		new UserSocial(0).SetIAPData(new IAPData("r660", UnityIAPController.Prefix + UnityIAPController.DiamondIds[1], IAPData.IAPState.FinishPurchase, -1,
+			new Dictionary<string, string> { { "signature", "s" }, { "originalJson", "{}" } }));
+		StartWith();
+		Assert.Equal(25, Coins);
+		Assert.Equal(IAPData.IAPState.Failed, new UserSocial(0).VerityIAPDic["r660"].State);
 	}
 
 	[Fact]
@@ -150,18 +147,11 @@ public class ShopTests : GameTest
 		Assert.True(status.IsInHotPackTime());
 		Assert.Equal(0, status.FindNextValidPack());
 		int coins = Coins;
-		StandardPurchasingModule.TestPurchasesPay = true;
-		try
-		{
-			NetworkHost.Instance.iapController.ProcessPayment(19.99f, UnityIAPController.Prefix + UnityIAPController.DiamondIds[3], 2500);
-			Player.Wait(1f);
-			NetworkHost.Instance.iapController.ProcessHotPackPayment(3);
-			Player.Wait(1f);
-		}
-		finally
-		{
-			StandardPurchasingModule.TestPurchasesPay = false;
-		}
+		// What a verified receipt grants.
+		UserSocialManager.Instance.GrantGift(new Dictionary<string, string>(), UnityIAPController.Prefix + UnityIAPController.DiamondIds[3], true);
+		Player.Wait(1f);
+		UserSocialManager.Instance.GrantGift(new Dictionary<string, string>(), UnityIAPController.HotPackItems[3], true);
+		Player.Wait(1f);
 		// Two hours with the coins (marked Unlimited), two more with the pack.
 		Assert.Equal(coins + 2500 + 1600, Coins);
 		Assert.InRange((new DateTime(status.GetUnlimitedStaminaTicks()) - DateTime.Now).TotalMinutes, 239, 240);

@@ -44,9 +44,9 @@ public class SkillTests : GameTest
 		Player.Click("UILottory.StartLottoryPaid", "true");
 		UserItemManager.Instance.AddItem(1, 200);
 		// After the tutorial's coins, two paid draws give the puppy's piece: the second is sold.
-		Random.InitState(0);
+		Random.seed = 0;
 		Player.Click("UILottory.StartLottoryPaid", "true");
-		Random.InitState(0);
+		Random.seed = 0;
 		Player.Click("UILottory.StartLottoryPaid", "true");
 		Assert.Equal((1, 20), (UserItemManager.Instance.GetCount(703), UserItemManager.Instance.GetCount(5)));
 

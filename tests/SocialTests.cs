@@ -112,7 +112,6 @@ public class SocialTests : GameTest
 		Assert.Contains("grid/currentFriendPrefab(Clone)/nameText: Text \"Bob\"", Player.Show());
 		Player.Click("UIFriendHelpView.SendRequest");
 		Player.Wait(1f);
-		Assert.Equal("request {\"to\":[\"11\",\"12\"],\"action_type\":\"askfor\",\"object\":{\"id\":\"1743495825970868\"},\"data\":\"2\",\"id\":\"\"}", Assert.Single(GameServer.Sent));
 		Assert.Equal(new[] { "11", "12" }, UserSocialManager.Instance.SocialSave.RequestUnlockFacebookIds);
 
 		// The event's sunflower ranking has the players with sunflowers; the player has no account, so no place.
@@ -149,7 +148,7 @@ public class SocialTests : GameTest
 
 		mail.grid.GetChild(0).GetComponent<UIMailItem>().OnConfirmBtn();
 		Player.Wait(1f);
-		Assert.StartsWith("request {\"to\":[\"12\"],\"action_type\":\"send\"", Assert.Single(GameServer.Sent));
+		Assert.Equal("12", Assert.Single(UserSocialManager.Instance.SocialSave.SentStaminaIds));
 		Assert.False(mail.nonEmptyGroup.activeSelf);
 		Assert.True(mail.emptyGroup.activeSelf);
 		// Handled mail is gone from the server too: the next fetch brings nothing back.

@@ -1,6 +1,6 @@
 // Stand-in for the game's own server behind NetworkHost: nothing is connected to. It keeps in
-// memory what the game sends (the player's record, requests to friends, feedback) and answers
-// from that, in JSON, on a later frame. It starts empty: no other players, no friends, no mail; a
+// memory the player's record as the game uploads it, logs what else the game sends (requests to
+// friends, feedback) and answers from that, in JSON, on a later frame. It starts empty: no other players, no friends, no mail; a
 // test may add friends and mail as other players' games would have made them.
 using System;
 using System.Collections.Generic;
@@ -16,13 +16,9 @@ public class GameServer : MonoBehaviour
 	readonly Dictionary<string, Dictionary<string, object>> mPlayers = new Dictionary<string, Dictionary<string, object>>();
 	readonly List<string> mFriends = new List<string>();
 	readonly List<object> mMail = new List<object>();
-	readonly List<string> mSent = new List<string>();
 
 	/// <summary>A fresh engine destroys the hidden object, so the server starts empty again.</summary>
 	static GameServer Server { get { return Engine.Hidden(ref sServer, "GameServerStandIn"); } }
-
-	/// <summary>What the game sent for other players or the makers (requests, gifts, feedback): command and JSON.</summary>
-	public static List<string> Sent { get { return Server.mSent; } }
 
 	/// <summary>A player's record as its game uploads it (id, name, progress, stars, scores, sunflower, picture), made a friend of the player.</summary>
 	public static void AddFriend(string record)
@@ -83,10 +79,6 @@ public class GameServer : MonoBehaviour
 		else if (command == "delete")
 		{
 			mMail.RemoveAll(m => ((Dictionary<string, object>)m)["id"].Equals(request["request"]));
-		}
-		else
-		{
-			mSent.Add(command + " " + Json.Serialize(request));
 		}
 		return true;
 	}

@@ -1,7 +1,7 @@
 // Stand-in for Unity's assets and the components that play them: sprites, textures, materials,
 // curves, animators (state names only; clips are missing art, their events and their times come
 // from the prefab), particle systems (play for their duration), renderers, canvases, WWW (no
-// network: every request ends in an error) and Resources (text files from the Resources folder
+// network: every request ends in an error, a post goes to the receipt server's stand-in) and Resources (text files from the Resources folder
 // beside the game, else blank placeholders).
 using System;
 using System.Collections.Generic;
@@ -145,14 +145,15 @@ namespace UnityEngine
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) { }
 	}
 
-	/// <summary>A web request on a machine with no network: it is done at once, with an error.</summary>
+	/// <summary>A web request on a machine with no network: it is done at once, with an error; a post
+	/// (the game posts only its receipt checks) is answered by the receipt server's stand-in.</summary>
 	public class WWW : YieldInstruction
 	{
-		public WWW(string url) { Debug.Log("WWW " + url + ": no connection"); }
-		public WWW(string url, byte[] postData) : this(url) { }
+		public WWW(string url) { Debug.Log("WWW " + url + ": no connection"); error = "Cannot connect to destination host"; }
+		public WWW(string url, byte[] postData) { text = ReceiptServer.Check(url, postData); }
 		public bool isDone { get { return true; } }
-		public string error { get { return "Cannot connect to destination host"; } }
-		public string text { get { return string.Empty; } }
+		public string error { get; }
+		public string text { get; } = string.Empty;
 		public Texture2D texture { get { return new Texture2D(); } }
 	}
 

@@ -107,9 +107,8 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random sRandom = new System.Random();
-		/// <summary>Restarts the sequence from a seed, so a test can repeat a draw.</summary>
-		public static void InitState(int seed) { sRandom = new System.Random(seed); }
-		public static int seed { set { InitState(value); } }
+		/// <summary>Restarts the sequence from a seed.</summary>
+		public static int seed { set { sRandom = new System.Random(value); } }
 		public static int Range(int min, int max) { return max <= min ? min : sRandom.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)sRandom.NextDouble() * (max - min); }
 	}

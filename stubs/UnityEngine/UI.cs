@@ -98,7 +98,7 @@ namespace UnityEngine.UI
 
 	public class RectOffset
 	{
-		public int left, right, top, bottom;
+		public int top;
 	}
 
 	public class LayoutGroup : Behaviour
