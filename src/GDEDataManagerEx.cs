@@ -1,28 +1,24 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
-using System.Text.Json;
+using System.Globalization;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
 /// The game's data, read from one plain JSON file of tables: the root object holds one list of
 /// records per schema name, e.g. { "Item": [ { "Id": 1, "Desc": "Coins" } ], "PackSale": [ ... ] }.
 /// Each record's keys are the member names of its GameData* class, which is built from the record
-/// by System.Text.Json; the managers (GameDataManager subclasses) keep those by Id.
+/// by Build; the managers (GameDataManager subclasses) keep those by Id.
 /// </summary>
 public static class GDEDataManagerEx
 {
-    static readonly JsonSerializerOptions sOptions = new JsonSerializerOptions
-    {
-        ReadCommentHandling = JsonCommentHandling.Skip,
-        AllowTrailingCommas = true,
-    };
-
-    static Dictionary<string, List<JsonElement>> sTables = null;
+    static Dictionary<string, object> sTables = null;
 
     /// <summary>
     /// Loads the data file at path under Resources (Resources.Load&lt;TextAsset&gt;, so the file is
     /// path + ".json" in the Resources folder). Returns false, logs an error and keeps what was
-    /// loaded before when the file is missing; a file that is not valid JSON throws.
+    /// loaded before when the file is missing; a file that MiniJSON cannot read throws.
     /// </summary>
     public static bool InitData(string path)
     {
@@ -33,25 +29,7 @@ public static class GDEDataManagerEx
             return false;
         }
 
-        Dictionary<string, List<JsonElement>> tables = new Dictionary<string, List<JsonElement>>();
-        JsonDocumentOptions options = new JsonDocumentOptions
-        {
-            CommentHandling = JsonCommentHandling.Skip,
-            AllowTrailingCommas = true,
-        };
-        using (JsonDocument doc = JsonDocument.Parse(asset.text, options))
-        {
-            foreach (JsonProperty table in doc.RootElement.EnumerateObject())
-            {
-                List<JsonElement> records = new List<JsonElement>();
-                foreach (JsonElement record in table.Value.EnumerateArray())
-                {
-                    records.Add(record.Clone());
-                }
-                tables[table.Name] = records;
-            }
-        }
-        sTables = tables;
+        sTables = new Dictionary<string, object>((Dictionary<string, object>)MiniJSON.Json.Deserialize(asset.text));
         return true;
     }
 
@@ -72,14 +50,55 @@ public static class GDEDataManagerEx
         }
 
         List<T> result = new List<T>();
-        List<JsonElement> records;
+        object records;
         if (sTables.TryGetValue(schema, out records))
         {
-            foreach (JsonElement record in records)
+            foreach (object record in (List<object>)records)
             {
-                result.Add(record.Deserialize<T>(sOptions));
+                result.Add((T)Build(typeof(T), record));
             }
         }
         return result;
+    }
+
+    /// <summary>
+    /// Builds a value of type from what MiniJSON.Json.Deserialize gives: a record sets the writable
+    /// public properties named by its keys (other keys are skipped) or fills a dictionary, a list
+    /// fills a List&lt;&gt;, numbers become the number or enum type.
+    /// </summary>
+    public static object Build(Type type, object value)
+    {
+        Dictionary<string, object> record = value as Dictionary<string, object>;
+        if (record != null)
+        {
+            object result = Activator.CreateInstance(type);
+            IDictionary dic = result as IDictionary;
+            foreach (KeyValuePair<string, object> entry in record)
+            {
+                if (dic != null)
+                {
+                    Type[] args = type.GetGenericArguments();
+                    dic.Add(Build(args[0], entry.Key), Build(args[1], entry.Value));
+                    continue;
+                }
+                PropertyInfo property = type.GetProperty(entry.Key);
+                if (property != null && property.CanWrite)
+                {
+                    property.SetValue(result, Build(property.PropertyType, entry.Value));
+                }
+            }
+            return result;
+        }
+        List<object> list = value as List<object>;
+        if (list != null)
+        {
+            IList result = (IList)Activator.CreateInstance(type);
+            foreach (object item in list)
+            {
+                result.Add(Build(type.GetGenericArguments()[0], item));
+            }
+            return result;
+        }
+        return type.IsEnum ? Enum.ToObject(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Text.Json.Serialization;
 
 /// <summary>A kitchen recipe from the "FoodRecipe" table: makes the item TargetId.</summary>
 public class GameDataFoodRecipe : GameDataManager.IDataWrapper
@@ -15,7 +14,6 @@ public class GameDataFoodRecipe : GameDataManager.IDataWrapper
     public List<int> FoodCounts { get; set; } = new List<int>();
 
     /// <summary>The item the recipe makes (null when the item table lacks it).</summary>
-    [JsonIgnore]
     public GameDataItem Target
     {
         get { return GameItemManager.Instance.GetItem(TargetId); }

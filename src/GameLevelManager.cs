@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Text.Json;
 using UnityEngine;
 
 /// <summary>
@@ -59,7 +58,7 @@ public class GameLevelManager : GameDataManager
         TextAsset asset;
         while ((asset = Resources.Load<TextAsset>(LevelFolder + (dic.Count + 1))) != null)
         {
-            LevelData level = JsonSerializer.Deserialize<LevelData>(asset.text);
+            LevelData level = (LevelData)GDEDataManagerEx.Build(typeof(LevelData), MiniJSON.Json.Deserialize(asset.text));
             level.Id = dic.Count + 1;
             dic.Add(level.Id, level);
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Text.Json;
 using UnityEngine;
 using PelviRio;
 
@@ -51,7 +50,7 @@ public class GameTutorialMain : Singleton<GameTutorialMain>
 
     void Awake()
     {
-        mSteps = JsonSerializer.Deserialize<List<Step>>(Resources.Load<TextAsset>("Tutorials").text);
+        mSteps = (List<Step>)GDEDataManagerEx.Build(typeof(List<Step>), MiniJSON.Json.Deserialize(Resources.Load<TextAsset>("Tutorials").text));
     }
 
     /// <summary>
