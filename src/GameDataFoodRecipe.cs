@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>A kitchen recipe from the "FoodRecipe" table: makes the item TargetId.</summary>
 public class GameDataFoodRecipe : GameDataManager.IDataWrapper
 {
@@ -9,9 +7,6 @@ public class GameDataFoodRecipe : GameDataManager.IDataWrapper
     public int Unlock_Level { get; set; }
     /// <summary>Cooking time.</summary>
     public float CostTime { get; set; }
-    /// <summary>The foods (item ids) it is cooked from, with the counts at the same index in FoodCounts.</summary>
-    public List<int> FoodIds { get; set; } = new List<int>();
-    public List<int> FoodCounts { get; set; } = new List<int>();
 
     /// <summary>The item the recipe makes (null when the item table lacks it).</summary>
     public GameDataItem Target

@@ -54,31 +54,4 @@ public class GameKitchenMain : UnityScene
         recipeHelp.position = anchor.position;
         UIUtility.SetText(recipeHelp, desc);
     }
-
-    /// <summary>
-    /// The cook button of a recipe: an unlocked recipe whose foods are in stock takes them and
-    /// adds its dish to the kitchen's ready food; otherwise a message says why not.
-    /// </summary>
-    public void Cook(int recipeId)
-    {
-        GameDataFoodRecipe recipe = GameFoodManager.Instance.GetRecipe(recipeId);
-        if (mRecipes.IsLocked(recipeId))
-        {
-            UIPopupPanel.Show("Clear level " + recipe.Unlock_Level + " first");
-            return;
-        }
-        for (int i = 0; i < recipe.FoodIds.Count; i++)
-        {
-            if (!UserItemManager.Instance.HasEnoughItem(recipe.FoodIds[i], recipe.FoodCounts[i]))
-            {
-                UIPopupPanel.Show("Not enough " + GameItemManager.Instance.GetItem(recipe.FoodIds[i]).Desc);
-                return;
-            }
-        }
-        for (int i = 0; i < recipe.FoodIds.Count; i++)
-        {
-            UserItemManager.Instance.TryRemoveItem(recipe.FoodIds[i], recipe.FoodCounts[i]);
-        }
-        mKitchen.AddReadyFood(recipe.TargetId, 1);
-    }
 }

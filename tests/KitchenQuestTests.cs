@@ -3,13 +3,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J23 and J24: recipes cooked in the kitchen, quests taken, given up and submitted for the dishes.</summary>
+/// <summary>J23 and J24: recipes listed and unlocked in the kitchen, quests taken, given up and submitted for the dishes.</summary>
 public class KitchenQuestTests : GameTest
 {
 	[Fact]
-	public void RecipesAreListedAndCookedFromTheirFoods()
+	public void RecipesAreListedAndUnlockedByTheClearedLevel()
 	{
-		StartWith();
+		StartWith((UserStatus.StatusType.MainLevel, 5));
 		Player.Command("load GameKitchenMain");
 		Player.Wait(1f);
 		string shown = Player.Show();
@@ -18,19 +18,10 @@ public class KitchenQuestTests : GameTest
 		Player.Click("Grid/UIItem(Clone)/TargetItem/helpButton");
 		Assert.Contains("GameKitchenMain/recipeHelp: Text \"Berry cake: cook it in the kitchen\"", Player.Show());
 
-		// Berry cake takes 2 flour and 3 berries; honey cookie waits for level 5.
-		UserItemManager.Instance.AddItem(201, 3);
-		Player.Click("GameKitchenMain.Cook", "101");
-		Assert.Contains("PopupPanel(Clone)/popupText: Text \"Not enough Berries\"", Player.Show());
-		UserItemManager.Instance.AddItem(202, 3);
-		Player.Click("GameKitchenMain.Cook", "102");
-		Assert.Contains("PopupPanel(Clone)/popupText: Text \"Clear level 5 first\"", Player.Show());
-		Player.Click("GameKitchenMain.Cook", "101");
-
-		Restart();
-		Assert.Equal(1, new UserKitchen(0).ReadyFood[101]);
-		Assert.Equal(1, UserItemManager.Instance.GetCount(201));
-		Assert.Equal(0, UserItemManager.Instance.GetCount(202));
+		// Honey cookie unlocks at level 5, apple pie at level 10.
+		UserRecipe recipes = new UserRecipe(0);
+		Assert.False(recipes.IsLocked(102));
+		Assert.True(recipes.IsLocked(103));
 	}
 
 	[Fact]
@@ -48,12 +39,7 @@ public class KitchenQuestTests : GameTest
 		Assert.Equal(25, UserItemManager.Instance.GetCount(UserItemManager.diamondId));
 
 		// A new player's quests ask for at most five berry cakes.
-		UserItemManager.Instance.AddItem(201, 10);
-		UserItemManager.Instance.AddItem(202, 15);
-		Player.Command("load GameKitchenMain");
-		Player.Wait(1f);
-		for (int i = 0; i < 5; i++)
-			Player.Click("GameKitchenMain.Cook", "101");
+		new UserKitchen(0).AddReadyFood(101, 5);
 		Player.Command("load GameQuestMain");
 		Player.Wait(1f);
 		Quest quest = GameQuestMain.Instance.Quests[5];
