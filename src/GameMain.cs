@@ -543,6 +543,7 @@ public class GameMain : UnitySceneWithCommonPopups
     public void EndPicking(PuzzleSkillAct act)
     {
         EndPicking();
+        act.DarkBoard(false);
     }
 
     /// <summary>

@@ -5,8 +5,8 @@ using PelviRio;
 
 /// <summary>
 /// Plays the background music and the sound effects, by name. Kept across scene loads.
-/// Music and sounds follow the toggles saved in UserStatus. The engine has no audio here, so what
-/// plays is this state: the music's name (null when stopped) and volume, and the last sound.
+/// Music and sounds follow the toggles saved in UserStatus. The clips are loaded from Resources by
+/// name (the music's is the scene's) and played through the prefab's two audio sources.
 /// </summary>
 public class GameSoundManager : MonoBehaviour
 {
@@ -18,9 +18,13 @@ public class GameSoundManager : MonoBehaviour
     public string earnLifeSoundName;
     public string fillLifeSoundName;
 
-    public string Music { get; private set; }
-    public float MusicVolume { get; private set; }
-    public string LastSound { get; private set; }
+    /// <summary>
+    /// The sound a popup plays as it opens (UIMoveAnimationView.Show), unless it plays its own.
+    /// </summary>
+    public string popupOpenSoundName;
+
+    public AudioSource musicSource;
+    public AudioSource soundSource;
 
     void Awake()
     {
@@ -43,13 +47,14 @@ public class GameSoundManager : MonoBehaviour
     /// </summary>
     public void PlayBGM(float volume = 1f)
     {
-        Music = SceneManager.GetActiveScene().name;
-        MusicVolume = UserStatusManager.Instance.GetMusicToggle() ? volume : 0f;
+        musicSource.clip = Resources.Load<AudioClip>("Sounds/" + SceneManager.GetActiveScene().name);
+        musicSource.volume = UserStatusManager.Instance.GetMusicToggle() ? volume : 0f;
+        musicSource.Play();
     }
 
     public void StopBGM()
     {
-        Music = null;
+        musicSource.Stop();
     }
 
     /// <summary>
@@ -59,7 +64,8 @@ public class GameSoundManager : MonoBehaviour
     {
         if (UserStatusManager.Instance.GetSoundToggle())
         {
-            LastSound = name;
+            soundSource.clip = Resources.Load<AudioClip>("Sounds/" + name);
+            soundSource.Play();
         }
     }
 
@@ -83,12 +89,12 @@ public class GameSoundManager : MonoBehaviour
 
     IEnumerator crFadeMusic(float volume, float duration)
     {
-        float from = MusicVolume;
+        float from = musicSource.volume;
         for (float t = 0; t < duration; t += Time.deltaTime)
         {
-            MusicVolume = Mathf.Lerp(from, volume, t / duration);
+            musicSource.volume = Mathf.Lerp(from, volume, t / duration);
             yield return null;
         }
-        MusicVolume = volume;
+        musicSource.volume = volume;
     }
 }

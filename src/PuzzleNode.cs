@@ -24,6 +24,14 @@ public class PuzzleNode : MonoBehaviour
 		{
 			mImage.color = Color.white;
 		}
+
+		/// <summary>
+		/// The dark look of a node the player cannot pick.
+		/// </summary>
+		public void DoDark()
+		{
+			mImage.color = Color.gray;
+		}
 	}
 
 	public NodeFSM FSM { get; set; }

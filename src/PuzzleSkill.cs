@@ -75,6 +75,7 @@ public class PuzzleSkill
 			if (pick >= 0)
 			{
 				GameMain.Instance.StartPicking(mSkill.Acts[pick].OnPickNode);
+				mSkill.Acts[pick].DarkBoard(true);
 				CitrusEventManager.instance.Raise(new UIGameTopInfo.UITopInfoEvent(true, UIGameTopInfo.UITopInfoEvent.Type.None, mSkill.Data.Desc));
 			}
 			else

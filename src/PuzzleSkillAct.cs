@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 using PelviRio;
 
 /// <summary>
@@ -51,12 +52,32 @@ public class PuzzleSkillAct
 	}
 
 	/// <summary>
-	/// Whether the board darkens while the player picks for this act; it does unless an act says
-	/// otherwise.
+	/// Whether picking for this act darkens the board's pan (true) or the nodes it cannot take.
 	/// </summary>
 	public virtual bool DarkOnPanOrNode()
 	{
 		return true;
+	}
+
+	/// <summary>
+	/// Darkens the board while the player picks for this act: its pan behind the nodes, or the
+	/// nodes the act cannot take (DarkOnPanOrNode); false lights it again.
+	/// </summary>
+	public void DarkBoard(bool dark)
+	{
+		PuzzleScene pan = GameMain.Instance.GetScene(0);
+		pan.GetComponent<Image>().color = dark && DarkOnPanOrNode() ? Color.gray : Color.white;
+		foreach (PuzzleNode node in pan.GetComponentsInChildren<PuzzleNode>())
+		{
+			if (dark && !DarkOnPanOrNode() && !IsTargetNode(node.Node))
+			{
+				node.FSM.DoDark();
+			}
+			else
+			{
+				node.FSM.DoIdle();
+			}
+		}
 	}
 
 	/// <summary>

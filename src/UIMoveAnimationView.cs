@@ -52,6 +52,10 @@ public class UIMoveAnimationView : MonoBehaviour
         gameObject.SetActive(true);
         ToggleButtonActive(false);
         CitrusEventManager.instance.Raise(new UpdatePopupLayerCount(1));
+        if (IfShowOpenSound())
+        {
+            GameSoundManager.Instance.PlaySFX(GameSoundManager.Instance.popupOpenSoundName);
+        }
         enterAnimation.transform.localPosition = new Vector3(0f, -Screen.height, 0f);
         enterAnimation.transform.DOLocalMove(Vector3.zero, MoveTime).OnComplete(PostShow);
     }

@@ -58,17 +58,20 @@ public class LivesTests : GameTest
 		sound.PlaySFX("click");
 		CitrusEventManager.instance.Raise(new MusicVolumeEvent(1, 0.5f));
 		Player.Wait(1);
-		Assert.Equal(0f, sound.MusicVolume);
-		Assert.Null(sound.LastSound);
+		Assert.Equal((0f, "GameInitLoading"), (sound.musicSource.volume, sound.musicSource.clip.name));
+		Assert.Null(sound.soundSource.clip);
 
 		UserStatusManager.Instance.SetMusicToggle(1);
 		UserStatusManager.Instance.SetSoundToggle(1);
 		sound.PlaySFX("click");
+		Assert.Equal("click", sound.soundSource.clip.name);
 		CitrusEventManager.instance.Raise(new MusicVolumeEvent(0.5f, 0.5f));
 		Player.Wait(0.25f);
-		Assert.InRange(sound.MusicVolume, 0.1f, 0.4f);
+		Assert.InRange(sound.musicSource.volume, 0.1f, 0.4f);
 		Player.Wait(0.5f);
-		Assert.Equal(0.5f, sound.MusicVolume);
-		Assert.Equal("click", sound.LastSound);
+		Assert.Equal(0.5f, sound.musicSource.volume);
+		// Play opens the level view, a popup that opens with the open sound.
+		Player.Click("GameInitLoading.OnStartLevel");
+		Assert.Equal("popup_open", sound.soundSource.clip.name);
 	}
 }

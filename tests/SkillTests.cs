@@ -29,6 +29,11 @@ public class SkillTests : GameTest
 		return board.GetBlockFromCoord(new Vector2(x, y)).StayingNode;
 	}
 
+	static Color Look(GameObject shown)
+	{
+		return shown.GetComponent<UnityEngine.UI.Image>().color;
+	}
+
 	/// <summary>Every node blue, so that a tap pops them all.</summary>
 	static void AllBlue(PuzzleSceneInstance board)
 	{
@@ -92,7 +97,10 @@ public class SkillTests : GameTest
 		BoardTests.Lay(board, (0, 0));
 		TapPet(0, "Pet_Bunny");
 		Assert.True(GameMain.Instance.IsPicking());
+		// While it picks, the pan behind the nodes darkens.
+		Assert.Equal((Color.gray, Color.white), (Look(GameMain.Instance.GetScene(0).gameObject), Look(GameObject.Find("Node_3_3"))));
 		Player.Click("Node_3_3");
+		Assert.Equal(Color.white, Look(GameMain.Instance.GetScene(0).gameObject));
 		Assert.Equal(GameMain.GameState.Locking, GameMain.Instance.State);
 		Player.Wait(1.5f);
 		Assert.Matches("GameMain/ScoreNumber: Text \"[23]0\"", Player.Show());
@@ -108,8 +116,11 @@ public class SkillTests : GameTest
 		TapPet(2, "Pet_Panda");
 		Player.Click("Node_2_2");
 		Assert.True(GameMain.Instance.IsPicking());
+		// Painting darkens the nodes it cannot take (the rocket) instead.
+		Assert.Equal((Color.gray, Color.white), (Look(GameObject.Find("Node_2_2")), Look(GameObject.Find("Node_0_0"))));
 		Player.Click("Node_0_0");
 		Player.Click("UIPuzzlePallete.OnColorPicked", "Green");
+		Assert.Equal(Color.white, Look(GameObject.Find("Node_2_2")));
 		Player.Wait(2);
 		Assert.Equal(Value.Green, At(board, 0, 0).Value);
 

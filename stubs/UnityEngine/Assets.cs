@@ -1,6 +1,7 @@
 // Stand-in for Unity's assets and the components that play them: sprites, textures, materials,
 // curves, animators (state names only; clips are missing art, their events and their times come
-// from the prefab), particle systems (play for their duration), renderers, canvases, WWW (no
+// from the prefab), particle systems (play for their duration), audio sources (no sound comes out:
+// they keep the clip, its volume and whether it plays), renderers, canvases, WWW (no
 // network: every request ends in an error) and Resources (text files from the Resources folder
 // beside the game, else blank placeholders).
 using System;
@@ -83,6 +84,18 @@ namespace UnityEngine
 		public bool isPlaying { get { return Time.time < mStopAt; } }
 		public void Play() { mStopAt = Time.time + duration; }
 		public void Stop() { mStopAt = float.NegativeInfinity; }
+	}
+
+	/// <summary>A sound; its samples are missing art.</summary>
+	public class AudioClip : Object { }
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip { get; set; }
+		public float volume { get; set; } = 1f;
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
 	}
 
 	public struct AnimatorStateInfo
