@@ -58,7 +58,7 @@ public class LivesTests : GameTest
 		sound.PlaySFX("click");
 		CitrusEventManager.instance.Raise(new MusicVolumeEvent(1, 0.5f));
 		Player.Wait(1);
-		Assert.Equal((0f, "GameInitLoading"), (sound.musicSource.volume, sound.musicSource.clip.name));
+		Assert.Equal((0f, "GameInitLoading", true), (sound.musicSource.volume, sound.musicSource.clip.name, sound.musicSource.isPlaying));
 		Assert.Null(sound.soundSource.clip);
 
 		UserStatusManager.Instance.SetMusicToggle(1);
