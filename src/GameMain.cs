@@ -544,6 +544,7 @@ public class GameMain : UnitySceneWithCommonPopups
     public void EndPicking(PuzzleSkillAct act)
     {
         EndPicking();
+        act.DarkBoard(false);
     }
 
     /// <summary>
