@@ -39,13 +39,9 @@ public class SaveTests : GameTest
 	[Fact]
 	public void ANewSaveReportsItsStartingLivesWithTheirCount()
 	{
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try { StartWith(); }
-		finally { Console.SetOut(console); }
-		Assert.Contains("UPTrace key:LifeChange {U=, G=1, E=ResetItems, M=, C=5, A=5, O=0}", log.ToString());
-		Assert.DoesNotContain("Item is null", log.ToString());
+		string log = Logged(() => StartWith());
+		Assert.Contains("UPTrace key:LifeChange {U=, G=1, E=ResetItems, M=, C=5, A=5, O=0}", log);
+		Assert.DoesNotContain("Item is null", log);
 	}
 
 	[Fact]
