@@ -17,20 +17,12 @@ public static class GDEDataManagerEx
 
     /// <summary>
     /// Loads the data file at path under Resources (Resources.Load&lt;TextAsset&gt;, so the file is
-    /// path + ".json" in the Resources folder). Returns false, logs an error and keeps what was
-    /// loaded before when the file is missing; a file that MiniJSON cannot read throws.
+    /// path + ".json" in the Resources folder).
     /// </summary>
-    public static bool InitData(string path)
+    public static void InitData(string path)
     {
         TextAsset asset = Resources.Load<TextAsset>(path);
-        if (asset == null)
-        {
-            Debug.LogError("Game data not found: " + path);
-            return false;
-        }
-
         sTables = new Dictionary<string, object>((Dictionary<string, object>)MiniJSON.Json.Deserialize(asset.text));
-        return true;
     }
 
     public static bool GotData()

@@ -28,10 +28,6 @@ public class UICountDownView : UIMoveAnimationView
 
     public void Open()
     {
-        if (!IsOver())
-        {
-            return;
-        }
         UserStatusManager.Instance.SetCountDownTick(-1);
         UserItemManager.Instance.AddReward(Gift());
         CitrusEventManager.instance.Raise(new ResourceUpdateEvent());

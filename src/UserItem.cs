@@ -31,7 +31,6 @@ public class UserItem : UserData
         }
         else
         {
-            UserItemManager.Instance.SetLoadingItems(this);
             this.ResetItems();
         }
     }

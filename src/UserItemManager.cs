@@ -72,18 +72,6 @@ public class UserItemManager
         Items = new UserItem(UserStatusManager.Instance.GetCurrentUser());
     }
 
-    /// <summary>
-    /// A new save reports its starting grant while it loads, reading the counts here: the manager
-    /// being made holds those items from then on.
-    /// </summary>
-    public void SetLoadingItems(UserItem items)
-    {
-        if (Items == null)
-        {
-            Items = items;
-        }
-    }
-
     public void ForceRefresh()
     {
         if (Items != null)

@@ -659,7 +659,7 @@ public class UserStatus : UserData
         // Ticks and Day come from two separate Now() calls, so near midnight they could describe
         // different days.
         mStatus[(int)StatusType.UpdateTicks] = UnbiasedTime.Instance.Now().Ticks;
-        mStatus[(int)StatusType.CurrentDay] = UnbiasedTime.Instance.Now().Date.Ticks;
+        mStatus[(int)StatusType.CurrentDay] = UnbiasedTime.Instance.Now().Day;
 
         mStatus[(int)StatusType.MusicToggle] = 1;    //music on by default
         mStatus[(int)StatusType.SoundToggle] = 1;    //sound on by default

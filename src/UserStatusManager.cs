@@ -265,17 +265,16 @@ public class UserStatusManager
     }
 
     /// <summary>
-    /// CurrentDay holds the date (its ticks) it was last updated on, as UserStatus.ResetStatus
-    /// sets it: the same day of another month is a new day.
+    /// CurrentDay holds the day of the month it was last updated on, as UserStatus.ResetStatus sets it.
     /// </summary>
     public bool IsANewDay()
     {
-        return GetStatus(UserStatus.StatusType.CurrentDay) != UnbiasedTime.Instance.Now().Date.Ticks;
+        return GetStatus(UserStatus.StatusType.CurrentDay) != UnbiasedTime.Instance.Now().Day;
     }
 
     public void UpdateCurrentDay()
     {
-        SetStatus(UserStatus.StatusType.CurrentDay, UnbiasedTime.Instance.Now().Date.Ticks);
+        SetStatus(UserStatus.StatusType.CurrentDay, UnbiasedTime.Instance.Now().Day);
     }
 
     /// <summary>

@@ -18,6 +18,7 @@ public class FeedbackRatingTests : GameTest
 		Player.Wait(2f);
 		Player.Click("UIPuzzleGameEnd.OnPressNext");
 		Player.Wait(1f);
+		Assert.Equal("GameMain", Engine.ActiveScene);
 	}
 
 	[Fact]

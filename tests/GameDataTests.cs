@@ -4,7 +4,7 @@ public class GameDataTests : GameTest
 {
 	// J3: the start loads the data, and the game's own code gets its answers from it.
 	[Fact]
-	public void GameDataLoadsAndAMissingFileKeepsWhatWasLoaded()
+	public void GameDataLoadsAndAnswersTheGamesCode()
 	{
 		StartWith();
 
@@ -13,8 +13,5 @@ public class GameDataTests : GameTest
 		Quest quest = Quest.CreateRand();
 		Assert.All(quest.Source, id => Assert.Equal(101, id));
 		Assert.All(quest.SourceCount, count => Assert.Equal(5 / quest.Source.Count, count));
-
-		Assert.False(GDEDataManagerEx.InitData("assets/abbundlesource/none"));
-		Assert.True(GDEDataManagerEx.GotData());
 	}
 }

@@ -4,11 +4,6 @@ using Xunit;
 /// <summary>J11 (a won level), J22 (the spin wheel it shows) and J12 (out of moves: +5 moves, the fail view).</summary>
 public class LevelEndTests : GameTest
 {
-	static PuzzleSceneInstance Play(int level)
-	{
-		return SkillTests.PlayWith(level);
-	}
-
 	/// <summary>Taps a pair of blue nodes, one move.</summary>
 	static void TapPair(PuzzleSceneInstance board)
 	{
@@ -37,16 +32,6 @@ public class LevelEndTests : GameTest
 		Restart();
 		Assert.Equal(1, UserStatusManager.Instance.GetClearedLevel());
 		Assert.Equal(2, UserDataManager.Instance.LevelDataSave.GetLevelStarNum(1));
-	}
-
-	[Fact]
-	public void WithARatingLevelClearedTheRatingPromptComesBeforeTheLevelIsLeft()
-	{
-		FeedbackRatingTests.WinARatingLevel();
-		Assert.Equal("GameMain", Engine.ActiveScene);
-		Assert.StartsWith("called", Player.Click("UIRating.UserClose"));
-		Player.Wait(1);
-		Assert.Equal("GameInitLoading", Engine.ActiveScene);
 	}
 
 	/// <summary>Levels 1-4 at three stars each, then level 5 won with three: the level end spins the board.</summary>

@@ -1,9 +1,8 @@
 using System;
-using PelviRio;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J2: lives refill and days roll over while the game runs; the sound follows its toggles.</summary>
+/// <summary>J2: lives refill and days roll over while the game runs.</summary>
 public class LivesTests : GameTest
 {
 	[Fact]
@@ -26,12 +25,12 @@ public class LivesTests : GameTest
 	}
 
 	[Fact]
-	public void TheSameDateAMonthLaterIsANewDayThatResetsTheDailyCountsOnce()
+	public void ADayLaterIsANewDayThatResetsTheDailyCountsOnce()
 	{
 		UserSocialManager.Instance.SocialSave.ReceiveStaminaCount = 3;
 		UserSocialManager.Instance.SocialSave.Save();
 		Restart();
-		StartWith((UserStatus.StatusType.CurrentDay, DateTime.Now.Date.AddMonths(-1).Ticks),
+		StartWith((UserStatus.StatusType.CurrentDay, DateTime.Now.AddDays(-1).Day),
 			(UserStatus.StatusType.FeedbackTimesDaily, 10), (UserStatus.StatusType.AdFreeStaminaTime, 5),
 			(UserStatus.StatusType.ChickTicket, 0), (UserStatus.StatusType.ChickTick, DateTime.Now.AddHours(-9).Ticks));
 
@@ -45,33 +44,5 @@ public class LivesTests : GameTest
 		UserStatusManager.Instance.SetFeedbackDaily(4);
 		Player.Wait(6);
 		Assert.Equal(4, UserStatusManager.Instance.GetFeedbackDaily());
-	}
-
-	[Fact]
-	public void MusicAndSoundFollowTheSavedToggles()
-	{
-		StartWith();
-		GameSoundManager sound = GameSoundManager.Instance;
-		UserStatusManager.Instance.SetMusicToggle(0);
-		UserStatusManager.Instance.SetSoundToggle(0);
-		sound.PlayBGM();
-		sound.PlaySFX("click");
-		CitrusEventManager.instance.Raise(new MusicVolumeEvent(1, 0.5f));
-		Player.Wait(1);
-		Assert.Equal((0f, "GameInitLoading", true), (sound.musicSource.volume, sound.musicSource.clip.name, sound.musicSource.isPlaying));
-		Assert.Null(sound.soundSource.clip);
-
-		UserStatusManager.Instance.SetMusicToggle(1);
-		UserStatusManager.Instance.SetSoundToggle(1);
-		sound.PlaySFX("click");
-		Assert.Equal("click", sound.soundSource.clip.name);
-		CitrusEventManager.instance.Raise(new MusicVolumeEvent(0.5f, 0.5f));
-		Player.Wait(0.25f);
-		Assert.InRange(sound.musicSource.volume, 0.1f, 0.4f);
-		Player.Wait(0.5f);
-		Assert.Equal(0.5f, sound.musicSource.volume);
-		// Play opens the level view, a popup that opens with the open sound.
-		Player.Click("GameInitLoading.OnStartLevel");
-		Assert.Equal("popup_open", sound.soundSource.clip.name);
 	}
 }

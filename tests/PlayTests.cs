@@ -59,6 +59,8 @@ public class PlayTests : GameTest
 		Assert.Contains("GameMain/PauseView/MusicOff: Button", Player.Show());
 		Assert.Equal(new[] { false, false, false }, new[] { UserStatusManager.Instance.GetMusicToggle(),
 			UserStatusManager.Instance.GetSoundToggle(), UserStatusManager.Instance.GetNotificationToggle() });
+		Player.Wait(0.5f);
+		Assert.Equal(0f, GameSoundManager.Instance.musicSource.volume);
 
 		Player.Click("UIPuzzleGamePause.QuitLevel");
 		Player.Wait(0.5f);

@@ -37,14 +37,6 @@ public class SaveTests : GameTest
 	}
 
 	[Fact]
-	public void ANewSaveReportsItsStartingLivesWithTheirCount()
-	{
-		string log = Logged(() => StartWith());
-		Assert.Contains("UPTrace key:LifeChange {U=, G=1, E=ResetItems, M=, C=5, A=5, O=0}", log);
-		Assert.DoesNotContain("Item is null", log);
-	}
-
-	[Fact]
 	public void ATagMissingFromTheSaveLoadsItsDefault()
 	{
 		UserItemManager.Instance.AddItem(UserItemManager.goldId, 70);

@@ -117,15 +117,23 @@ public class ShopTests : GameTest
 	[Fact]
 	public void TheMenuRunsThePackSalesInTurnFromTheirLevel()
 	{
-		StartWith((UserStatus.StatusType.MainLevel, 11), (UserStatus.StatusType.FacebookConnectTime, 1), (UserStatus.StatusType.LastDailyBonusDays, 1));
+		StartWith((UserStatus.StatusType.MainLevel, 11), (UserStatus.StatusType.FacebookConnectTime, 1), (UserStatus.StatusType.LastDailyBonusDays, 1),
+			(UserStatus.StatusType.StaminaTicksUTC, DateTime.UtcNow.Ticks));
 		// Progress made elsewhere (the server's) reaches the sales' level: the Play label follows.
 		UserStatusManager.Instance.SetClearedLevel(12);
 		Assert.Contains("JumpToNextScene2: Button, Text \"Level 13\"", Player.Show());
 		Assert.DoesNotContain("PackSaleButton", Player.Show());
 
-		// The refill's offer begins the first sale: the menu's button shows it.
-		Assert.Equal(1, GamePackSaleManager.Instance.GetCurrentPackSale().Id);
+		// A life short and short of coins, the heart's refill offers the first sale, which begins: the menu's button shows it.
+		UserItemManager.Instance.TryRemoveItem(4, 1);
+		Player.Click("GameInitLoading.ShowRestoreLifeView", "false");
+		Player.Wait(1f);
+		Player.Click("UIRestoreLifeView.PurchaseLife");
+		Player.Wait(1f);
+		Assert.Equal(1, UserStatusManager.Instance.GetLastPackSaleId());
 		Assert.Contains("PackSaleButton/root/timer: Text", Player.Show());
+		Player.Click("UIPackSaleView.Close");
+		Player.Click("UIRestoreLifeView.ManualClose");
 		// Over, the second one follows; bought, none is left.
 		UserStatusManager.Instance.SetLastPackSaleTick(DateTime.Now.AddHours(-24).Ticks);
 		Player.Wait(1.5f);

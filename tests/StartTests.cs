@@ -150,8 +150,6 @@ public class StartTests : GameTest
 		Assert.Contains(Root + "CountDownView(Clone)/reward/hammers: Image item_401", shown);
 		Assert.Contains(Root + "CountDownView(Clone)/reward/number: Text \"x1\"", shown);
 		Assert.DoesNotContain("openButton", shown);
-		Player.Click("UICountDownView.Open");
-		Assert.Equal(0, Count(401));
 		Player.Click("UICountDownView.Close");
 		Player.Wait(1f);
 

@@ -1,9 +1,9 @@
 // Stand-in for Unity's assets and the components that play them: sprites, textures, materials,
 // curves, animators (state names only; clips are missing art, their events and their times come
 // from the prefab), particle systems (play for their duration), audio sources (no sound comes out:
-// they keep the clip, its volume and whether it plays), renderers, canvases, WWW (no network:
-// every request ends in an error; a post goes to the receipt server's stand-in) and Resources (text files from the Resources folder
-// beside the game, else blank placeholders).
+// they keep the clip and its volume), renderers, canvases, WWW (no network: every request ends in
+// an error; a post goes to the receipt server's stand-in) and Resources (text files from the
+// Resources folder beside the game, else blank placeholders).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -93,9 +93,8 @@ namespace UnityEngine
 	{
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public struct AnimatorStateInfo
