@@ -651,6 +651,7 @@ public class GameInitLoading : UnitySceneWithCommonPopups
         CitrusEventManager.instance.AddListener<ShowTipsViewEvent>(OnShowTipsViewEvent);
         CitrusEventManager.instance.AddListener<UpdatePackSaleEvent>(OnUpdatePackSaleEvent);
         CitrusEventManager.instance.AddListener<BattleItemViewShowEvent>(OnBattleItemViewShowEvent);
+        CitrusEventManager.instance.AddListener<ShowAskForStaminaEvent>(OnShowAskForStaminaEvent);
     }
 
     void OnDisable()
@@ -681,6 +682,7 @@ public class GameInitLoading : UnitySceneWithCommonPopups
         CitrusEventManager.instance.RemoveListener<ShowTipsViewEvent>(OnShowTipsViewEvent);
         CitrusEventManager.instance.RemoveListener<UpdatePackSaleEvent>(OnUpdatePackSaleEvent);
         CitrusEventManager.instance.RemoveListener<BattleItemViewShowEvent>(OnBattleItemViewShowEvent);
+        CitrusEventManager.instance.RemoveListener<ShowAskForStaminaEvent>(OnShowAskForStaminaEvent);
     }
 
     void UpdateImageQuality()
@@ -1396,6 +1398,17 @@ public class GameInitLoading : UnitySceneWithCommonPopups
 
     void OnFacebookLogOutEvent(FacebookLogOutEvent e)
     {
+    }
+
+    /// <summary>
+    /// The lives view asks friends for lives: the friend help view opens in its lives mode.
+    /// </summary>
+    void OnShowAskForStaminaEvent(ShowAskForStaminaEvent e)
+    {
+        UIFriendHelpView view = PoolManager.Spawn("FriendHelpView", Vector3.zero, Quaternion.identity).GetComponent<UIFriendHelpView>();
+        view.transform.SetParent(root, false);
+        view.UpdateWithMode(UIFriendHelpView.FriendHelpMode.AskForStamina);
+        view.CommonPopupShow();
     }
 
     public void ShowDiamondView()

@@ -332,6 +332,7 @@ public class GameMain : UnitySceneWithCommonPopups
         CitrusEventManager.instance.AddListener<ShowWeeklyCardSaleEvent>(OnShowWeeklyCardSaleEvent);
         CitrusEventManager.instance.AddListener<ShowCardRewardEvent>(OnShowCardRewardEvent);
         CitrusEventManager.instance.AddListener<BattleItemViewShowEvent>(OnBattleItemViewShowEvent);
+        CitrusEventManager.instance.AddListener<ShowAskForStaminaEvent>(OnShowAskForStaminaEvent);
     }
 
     void OnDisable()
@@ -344,6 +345,7 @@ public class GameMain : UnitySceneWithCommonPopups
         CitrusEventManager.instance.RemoveListener<ShowWeeklyCardSaleEvent>(OnShowWeeklyCardSaleEvent);
         CitrusEventManager.instance.RemoveListener<ShowCardRewardEvent>(OnShowCardRewardEvent);
         CitrusEventManager.instance.RemoveListener<BattleItemViewShowEvent>(OnBattleItemViewShowEvent);
+        CitrusEventManager.instance.RemoveListener<ShowAskForStaminaEvent>(OnShowAskForStaminaEvent);
     }
 
     /// <summary>
@@ -924,6 +926,14 @@ public class GameMain : UnitySceneWithCommonPopups
         UIFriendHelpView view = SpawnView<UIFriendHelpView>("FriendHelpView");
         view.UpdateWithMode(mode, index);
         view.CommonPopupShow();
+    }
+
+    /// <summary>
+    /// The lives view asks friends for lives.
+    /// </summary>
+    void OnShowAskForStaminaEvent(ShowAskForStaminaEvent e)
+    {
+        ShowFriendHelpView(UIFriendHelpView.FriendHelpMode.AskForStamina, 0);
     }
 
     /// <summary>

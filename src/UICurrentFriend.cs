@@ -29,6 +29,14 @@ public class UICurrentFriend : MonoBehaviour
         Singleton<NetworkHost>.Instance.StartCoroutine(Singleton<NetworkHost>.Instance.UpdateImage(url, picture));
     }
 
+    /// <summary>
+    /// A tap on the row picks the friend or leaves the friend out.
+    /// </summary>
+    public void ToggleCheck()
+    {
+        checkMark.gameObject.SetActive(!checkMark.gameObject.activeSelf);
+    }
+
     public string GetFriendFacebookID()
     {
         return friendFacebookId;

@@ -1,15 +1,22 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using PelviRio;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J18 Facebook (the sign-in stand-in refuses) and J19 friends, help and mail over the server stand-in.</summary>
+/// <summary>J18 Facebook (without the tester's file the sign-in stand-in refuses) and J19 friends, help and mail from that file.</summary>
 public class SocialTests : GameTest
 {
 	const string Refused = "CommonPopUpView/messageText: Text \"Could not connect to Facebook, try again later\"";
 	const string Ann = """{"id":"11","name":"Ann","picture":"","progress":4,"stars":[3,3],"scores":[0,900],"sunflower":30}""";
 	const string Bob = """{"id":"12","name":"Bob","picture":"","progress":6,"stars":[2],"scores":[0,1500],"sunflower":0}""";
+	const string Life = "176965022769387";
+	/// <summary>The tester's facebook.json: the player's account, two friends and three mails from them.</summary>
+	const string Account = $$"""
+		{"id":"10","name":"Mia","friends":[{{Ann}},{{Bob}}],"mail":[{"id":"m1","from":{"id":"11","name":"Ann"},"object":{"id":"{{Life}}"},"action_type":"send"},
+		{"id":"m2","from":{"id":"12","name":"Bob"},"object":{"id":"{{Life}}"},"action_type":"askfor"},{"id":"m3","from":{"id":"11","name":"Ann"},"object":{"id":"1743495825970868"},"action_type":"askfor","data":"2"}]}
+		""";
 
 	/// <summary>A view's prefab, as the game loads its popups: hidden until shown.</summary>
 	static T Load<T>(string prefab) where T : Component
@@ -18,6 +25,21 @@ public class SocialTests : GameTest
 	}
 
 	static int Coins { get { return UserItemManager.Instance.GetCount(1); } }
+
+	static int Lives { get { return UserItemManager.Instance.GetCount(4); } }
+
+	/// <summary>A life is spent, as a level costs one: the refill timer starts from now.</summary>
+	static void SpendALife()
+	{
+		UserStatusManager.Instance.ResetTicks(UserStatus.StatusType.StaminaTicksUTC);
+		UserItemManager.Instance.TryRemoveItem(4, 1);
+	}
+
+	/// <summary>The rows the mail scene lists.</summary>
+	static string[] Mail()
+	{
+		return Player.Show().Split('\n').Where(l => l.Contains("mailItem(Clone)/nameText")).Select(l => l.Split('"')[1]).ToArray();
+	}
 
 	[Fact]
 	public void ConnectingToFacebookIsRefusedWithoutReward()
@@ -41,7 +63,7 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void TriggerRefusesLikeIsKeptForTheNextStartAndTheRewardButtonPaysOnce()
+	public void TriggerRefusesAndTheLikeIsPaidOnceAtTheNextStart()
 	{
 		StartWith();
 		int coins = Coins;
@@ -75,19 +97,12 @@ public class SocialTests : GameTest
 		Player.LoadScene("GameInitLoading");
 		Player.Wait(8f);
 		Assert.Equal(coins + 100, Coins);
-		coins = Coins;
-
-		// What a completed login raises once (reward state 0 to 1): the button pays and marks it paid.
-		GameObject button = new GameObject("FacebookButton");
-		button.AddComponent<UIFacebookTriggerButton>();
-		CitrusEventManager.instance.Raise(new FacebookRewardAnimationEvent());
-		Assert.Equal(coins + 200, Coins);
-		Assert.Equal(2, UserStatusManager.Instance.GetFacebookReward());
 	}
 
 	[Fact]
-	public void FriendsViewOpensEmptyThenListsTheServersFriendsWhoCanBeAskedToUnlockAWorld()
+	public void FriendsViewOpensEmptyWithoutTheAccountThenListsItsFriendsWhoCanBeAskedToUnlockAWorld()
 	{
+		File.WriteAllText(Path.Combine(SaveFolder, "facebook.json"), Account);
 		StartWith();
 		UIFriendsView view = Load<UIFriendsView>("FriendsView");
 		view.Show(2);
@@ -95,8 +110,7 @@ public class SocialTests : GameTest
 		Assert.DoesNotContain("friendPrefab", Player.Show());
 		view.Close();
 
-		GameServer.AddFriend(Ann);
-		GameServer.AddFriend(Bob);
+		UserStatusManager.Instance.SetCurrentUserFBId("10");
 		Player.Wait(10f);
 		view.Show(1);
 		Player.Wait(4f);
@@ -114,7 +128,7 @@ public class SocialTests : GameTest
 		Player.Wait(1f);
 		Assert.Equal(new[] { "11", "12" }, UserSocialManager.Instance.SocialSave.RequestUnlockFacebookIds);
 
-		// The event's sunflower ranking has the players with sunflowers; the player has no account, so no place.
+		// The event's sunflower ranking has the players with sunflowers; the player's record is not uploaded, so no place.
 		NetworkHost.Instance.StartCoroutine(NetworkHost.Instance.crTryToGetSunFlowerScore());
 		Player.Wait(1f);
 		Assert.Equal("Ann", Assert.Single(NetworkHost.Instance.rankUsers).facebookName);
@@ -122,41 +136,54 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void AcceptedMailGivesItsLifeAndAnAskIsAnsweredOnceADay()
+	public void TheTestersAccountConnectsWithItsRewardOnceAnswersMailThatStaysHandledAndAsksAFriend()
 	{
-		GameServer.AddMail("""{"id":"m1","from":{"id":"11","name":"Ann"},"object":{"id":"176965022769387"},"action_type":"send"}""");
-		GameServer.AddMail("""{"id":"m2","from":{"id":"12","name":"Bob"},"object":{"id":"176965022769387"},"action_type":"askfor"}""");
-		StartWith();
-		// A life is spent (the refill timer starts from now, as when a level costs one).
-		UserStatusManager.Instance.ResetTicks(UserStatus.StatusType.StaminaTicksUTC);
-		UserItemManager.Instance.TryRemoveItem(4, 1);
-		int lives = UserItemManager.Instance.GetCount(4);
-		UIFriendMailView mail = Load<UIFriendMailView>("FriendMailView");
-		mail.gameObject.SetActive(true);
+		File.WriteAllText(Path.Combine(SaveFolder, "facebook.json"), Account);
+		StartWith((UserStatus.StatusType.MainLevel, 5));
+		int coins = Coins;
+		Player.Click("UIFBConnectView.SignIn");
 		Player.Wait(1f);
-		string shown = Player.Show();
-		Assert.Contains("grid/mailItem(Clone)/nameText: Text \"Ann sent you a life\"", shown);
-		Assert.Contains("grid/mailItem(Clone)/nameText: Text \"Bob asks you for a life\"", shown);
-
-		mail.grid.GetChild(0).GetComponent<UIMailItem>().OnConfirmBtn();
-		Assert.Equal(1, NetworkHost.Instance.pendingReceiveStaminaCount);
-		Player.Wait(1f);
-		Assert.Equal(lives + 1, UserItemManager.Instance.GetCount(4));
-		Assert.Equal(0, NetworkHost.Instance.pendingReceiveStaminaCount);
-		Assert.Equal(1, UserSocialManager.Instance.SocialSave.ReceiveStaminaCount);
-		Assert.DoesNotContain("Ann", Player.Show());
-
-		mail.grid.GetChild(0).GetComponent<UIMailItem>().OnConfirmBtn();
-		Player.Wait(1f);
-		Assert.Equal("12", Assert.Single(UserSocialManager.Instance.SocialSave.SentStaminaIds));
-		Assert.False(mail.nonEmptyGroup.activeSelf);
-		Assert.True(mail.emptyGroup.activeSelf);
-		// Handled mail is gone from the server too: the next fetch brings nothing back.
+		Assert.Contains("CommonPopUpView/gridRect/rewardCell(Clone)/number: Text \"x200\"", Player.Show());
+		Assert.Equal(coins + 200, Coins);
+		Player.Click("CommonPopUpView/closeButton");
 		Player.Wait(10f);
-		Assert.True(mail.emptyGroup.activeSelf);
+
+		// A life is refused at full lives, comes once one is spent; Bob's ask is answered with a life.
+		Player.Command("load GameMailMain");
+		Player.Wait(1f);
+		Assert.Equal(new[] { "Ann sent you a life", "Bob asks you for a life", "Ann asks you to unlock a world" }, Mail());
+		Player.Click("UIMailItem.OnConfirmBtn");
+		Player.Wait(1f);
+		Assert.Equal(3, Mail().Length);
+		Assert.Equal(5, Lives);
+		SpendALife();
+		Player.Click("UIMailItem.OnConfirmBtn");
+		Player.Wait(1f);
+		Assert.Equal(5, Lives);
+		Assert.Contains("request {\"to\":[\"12\"],\"action_type\":\"send\"", Logged(() => Player.Click("UIMailItem.OnConfirmBtn")));
+		Player.Wait(1f);
 		Assert.False(UserSocialManager.Instance.SocialSave.CouldReturnStamina("12"));
 		UserSocialManager.Instance.UpdatePerDay();
 		Assert.True(UserSocialManager.Instance.SocialSave.CouldReturnStamina("12"));
-		Assert.Equal(0, UserSocialManager.Instance.SocialSave.ReceiveStaminaCount);
+
+		// At the next start the handled mail is gone; the lives view's ask logs in again, with no second reward.
+		Restart();
+		Player.LoadScene("GameInitLoading");
+		Player.Wait(8f);
+		SpendALife();
+		Player.Click("GameInitLoading.ShowRestoreLifeView", "False");
+		Player.Wait(1f);
+		Player.Click("UIRestoreLifeView.RequestLife");
+		Player.Wait(1f);
+		string shown = Player.Show();
+		Assert.Contains("FriendHelpView/grid/currentFriendPrefab(Clone)/nameText: Text \"Ann\"", shown);
+		Assert.Contains("FriendHelpView/grid/currentFriendPrefab(Clone)/nameText: Text \"Bob\"", shown);
+		Player.Click("UICurrentFriend.ToggleCheck");
+		Assert.Contains("request {\"to\":[\"12\"],\"action_type\":\"askfor\"", Logged(() => Player.Click("UIFriendHelpView.SendRequest")));
+		Assert.Equal("12", Assert.Single(new UserSocial(0).RequestStaminaFacebookIds));
+		Assert.Equal(coins + 200, Coins);
+		Player.Command("load GameMailMain");
+		Player.Wait(1f);
+		Assert.Equal(new[] { "Ann asks you to unlock a world" }, Mail());
 	}
 }

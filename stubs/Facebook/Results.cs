@@ -1,5 +1,6 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity): the result interfaces, the callback
-// delegates, HttpMethod and AccessToken. Nobody is ever logged in, so there is never a token.
+// delegates, HttpMethod and AccessToken. A login's token carries the id of the account in the
+// tester's facebook.json and no token string: no sign-in service issues one.
 using System.Collections.Generic;
 using System.Text.Json;
 
@@ -17,10 +18,15 @@ namespace Facebook.Unity
 
 	public class AccessToken
 	{
-		/// <summary>The logged-in user's token; null, since the stand-in never logs in.</summary>
-		public static AccessToken CurrentAccessToken { get; internal set; }
+		/// <summary>The logged-in user's token; null until a login, and in a fresh engine.</summary>
+		public static AccessToken CurrentAccessToken { get { return FacebookFrames.Token; } }
 		public string TokenString { get; }
 		public string UserId { get; }
+
+		internal AccessToken(string userId)
+		{
+			UserId = userId;
+		}
 	}
 
 	public interface IResult
@@ -53,15 +59,16 @@ namespace Facebook.Unity
 	}
 
 	/// <summary>
-	/// A result the stand-in answers with: cancelled, or failed with an error message. The raw
-	/// result is the JSON of its dictionary.
+	/// A result the stand-in answers with: a login with its token, cancelled, or failed with an
+	/// error message. The raw result is the JSON of its dictionary.
 	/// </summary>
 	class StandInResult : ILoginResult, IGraphResult, IAppRequestResult, IShareResult
 	{
-		StandInResult(string error, bool cancelled)
+		StandInResult(string error, bool cancelled, AccessToken token = null)
 		{
 			Error = error;
 			Cancelled = cancelled;
+			AccessToken = token;
 			ResultDictionary = new Dictionary<string, object>();
 			if (cancelled)
 			{
@@ -76,12 +83,13 @@ namespace Facebook.Unity
 
 		public static StandInResult Cancel() { return new StandInResult(null, true); }
 		public static StandInResult Fail(string error) { return new StandInResult(error, false); }
+		public static StandInResult LogIn(AccessToken token) { return new StandInResult(null, false, token); }
 
 		public string Error { get; private set; }
 		public IDictionary<string, object> ResultDictionary { get; private set; }
 		public string RawResult { get; private set; }
 		public bool Cancelled { get; private set; }
-		/// <summary>No login succeeds, so a result never carries a token.</summary>
-		public AccessToken AccessToken { get { return null; } }
+		/// <summary>A login's token; null in any other result.</summary>
+		public AccessToken AccessToken { get; private set; }
 	}
 }

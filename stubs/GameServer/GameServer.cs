@@ -1,10 +1,14 @@
 // Stand-in for the game's own server behind NetworkHost: nothing is connected to. It keeps in
 // memory the player's record as the game uploads it, logs what else the game sends (requests to
-// friends, feedback) and answers from that, in JSON, on a later frame. It starts empty: no other players, no friends, no mail; a
-// test may add friends and mail as other players' games would have made them.
+// friends, feedback) and answers from that, in JSON, on a later frame. The friends' records and
+// the mail of the account in the tester's facebook.json (see FB.Account) are answered to that
+// account only; a mail the game deletes is taken out of the file too, so it stays gone at the
+// next start. Without the file there are no friends and no mail; a test may add friends.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using Facebook.Unity;
 using MiniJSON;
 using UnityEngine;
 
@@ -15,23 +19,34 @@ public class GameServer : MonoBehaviour
 	/// <summary>Player records as their games upload them, by account (Facebook) id.</summary>
 	readonly Dictionary<string, Dictionary<string, object>> mPlayers = new Dictionary<string, Dictionary<string, object>>();
 	readonly List<string> mFriends = new List<string>();
-	readonly List<object> mMail = new List<object>();
+	/// <summary>The tester's file (id, name, friends, mail); null without it.</summary>
+	Dictionary<string, object> mAccount;
 
-	/// <summary>A fresh engine destroys the hidden object, so the server starts empty again.</summary>
+	/// <summary>A fresh engine destroys the hidden object, so the server starts again from the file.</summary>
 	static GameServer Server { get { return Engine.Hidden(ref sServer, "GameServerStandIn"); } }
+
+	void Awake()
+	{
+		mAccount = FB.Account();
+		if (mAccount != null)
+		{
+			foreach (Dictionary<string, object> friend in (List<object>)mAccount["friends"])
+			{
+				Befriend(friend);
+			}
+		}
+	}
 
 	/// <summary>A player's record as its game uploads it (id, name, progress, stars, scores, sunflower, picture), made a friend of the player.</summary>
 	public static void AddFriend(string record)
 	{
-		Dictionary<string, object> player = (Dictionary<string, object>)Json.Deserialize(record);
-		Server.mPlayers[(string)player["id"]] = player;
-		Server.mFriends.Add((string)player["id"]);
+		Server.Befriend((Dictionary<string, object>)Json.Deserialize(record));
 	}
 
-	/// <summary>A request to the player, shaped as Facebook's app requests (id, from, object, action_type, data).</summary>
-	public static void AddMail(string request)
+	void Befriend(Dictionary<string, object> player)
 	{
-		Server.mMail.Add(Json.Deserialize(request));
+		mPlayers[(string)player["id"]] = player;
+		mFriends.Add((string)player["id"]);
 	}
 
 	/// <summary>Answers the command with body (JSON, "id" the asking player's account) on a later frame.</summary>
@@ -44,12 +59,13 @@ public class GameServer : MonoBehaviour
 	object Answer(string command, Dictionary<string, object> request)
 	{
 		string id = (string)request["id"];
+		bool bAccount = mAccount != null && id == (string)mAccount["id"];
 		switch (command)
 		{
 			case "download":
 				return mPlayers.TryGetValue(id, out Dictionary<string, object> record) ? record : null;
 			case "friends":
-				return mFriends.Select(f => mPlayers[f]).ToList();
+				return bAccount ? mFriends.Select(f => mPlayers[f]).ToList() : new List<Dictionary<string, object>>();
 			case "players":
 				return mPlayers.Values.Where(p => ((List<object>)request["ids"]).Contains(p["id"])).ToList();
 			case "scores":
@@ -64,7 +80,7 @@ public class GameServer : MonoBehaviour
 				int place = ranked.FindIndex(p => (string)p["id"] == id);
 				return new Dictionary<string, object> { { "users", ranked.Take(10).ToList() }, { "rank", place < 0 ? -1 : place + 1 } };
 			case "mail":
-				return mMail;
+				return bAccount ? mAccount["mail"] : new List<object>();
 		}
 		Debug.Log("Game server stand-in: " + command + " " + Json.Serialize(request));
 		if (command == "upload")
@@ -76,9 +92,10 @@ public class GameServer : MonoBehaviour
 			// No store to check a receipt against: a purchase is never verified, as billing answers unpaid.
 			return false;
 		}
-		else if (command == "delete")
+		else if (command == "delete" && bAccount)
 		{
-			mMail.RemoveAll(m => ((Dictionary<string, object>)m)["id"].Equals(request["request"]));
+			((List<object>)mAccount["mail"]).RemoveAll(m => ((Dictionary<string, object>)m)["id"].Equals(request["request"]));
+			File.WriteAllText(FB.AccountFile, Json.Serialize(mAccount));
 		}
 		return true;
 	}
