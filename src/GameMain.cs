@@ -462,7 +462,8 @@ public class GameMain : UnitySceneWithCommonPopups
 
     /// <summary>
     /// A node tapped by the player: it goes to the item or skill act that is picking; else its
-    /// group of one colour pops, for one move, when it has at least MinPopCount nodes.
+    /// group of one colour (a rocket's: its column or row) pops, for one move, when it has at least
+    /// MinPopCount nodes.
     /// </summary>
     public void TapNode(PuzzleNodeInstance node)
     {
@@ -476,7 +477,7 @@ public class GameMain : UnitySceneWithCommonPopups
             return;
         }
         PuzzleSceneInstance scene = node.StayingBlock.PuzzleCoreScene;
-        List<PuzzleBlockInstance> group = scene.GetSameColorGroup(node.StayingBlock);
+        List<PuzzleBlockInstance> group = node.IsNormalNode() ? scene.GetSameColorGroup(node.StayingBlock) : scene.GetRocketLine(node.StayingBlock);
         if (group.Count < PuzzleSceneInstance.MinPopCount)
         {
             return;

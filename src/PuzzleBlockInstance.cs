@@ -68,10 +68,7 @@ public class PuzzleBlockInstance
 		sceneNode.transform.SetParent(PuzzleCoreScene.GameScene.transform, false);
 		node.SceneNode = sceneNode.GetComponent<PuzzleNode>();
 		node.SceneNode.Node = node;
-		if (node.IsNormalNode())
-		{
-			sceneNode.GetComponent<Image>().sprite = Resources.Load<Sprite>(UIUtilityManager.GetPicPath(node.GetTargetType(), 0));
-		}
+		sceneNode.GetComponent<Image>().sprite = Resources.Load<Sprite>(node.IsNormalNode() ? UIUtilityManager.GetPicPath(node.GetTargetType(), 0) : "Puzzle/" + node.Item);
 		node.MoveTo(this);
 		if (key.GeneratingEff != null)
 		{

@@ -108,6 +108,11 @@ public class PuzzleNodeInstance
 
 	public NodeValue Value { get; set; }
 
+	/// <summary>
+	/// The item an item node is, e.g. a rocket.
+	/// </summary>
+	public ItemType Item { get { return mProp.Item; } }
+
 	public bool IsLocked { get; private set; }
 
 	/// <summary>

@@ -113,6 +113,24 @@ public class PuzzleSceneInstance
 		return group;
 	}
 
+	/// <summary>
+	/// The blocks of the rocket's column (ITEM_ROCKETING_U) or row (ITEM_ROCKETING_H) holding nodes
+	/// that can be popped, the rocket's own among them.
+	/// </summary>
+	public List<PuzzleBlockInstance> GetRocketLine(PuzzleBlockInstance rocket)
+	{
+		bool column = rocket.StayingNode.Item == PuzzleNodeInstance.ItemType.ITEM_ROCKETING_U;
+		List<PuzzleBlockInstance> line = new List<PuzzleBlockInstance>();
+		foreach (PuzzleBlockInstance block in mBlocks)
+		{
+			if ((column ? block.Coord.x == rocket.Coord.x : block.Coord.y == rocket.Coord.y) && block.StayingNode != null && block.StayingNode.CanBePopped())
+			{
+				line.Add(block);
+			}
+		}
+		return line;
+	}
+
 	private static bool Joins(PuzzleBlockInstance block, PuzzleNodeInstance.NodeValue value)
 	{
 		PuzzleNodeInstance node = block.StayingNode;

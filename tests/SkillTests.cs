@@ -110,7 +110,7 @@ public class SkillTests : GameTest
 		TapPet(1, "Pet_Fox");
 		Player.Click("Node_2_2");
 		Player.Wait(1.5f);
-		Assert.False(At(board, 2, 2).IsNormalNode());
+		Assert.Contains("Node_2_2: Image ITEM_ROCKETING_", Player.Show());
 		Assert.Equal(15, Moves());
 
 		TapPet(2, "Pet_Panda");
@@ -123,6 +123,10 @@ public class SkillTests : GameTest
 		Assert.Equal(Color.white, Look(GameObject.Find("Node_2_2")));
 		Player.Wait(2);
 		Assert.Equal(Value.Green, At(board, 0, 0).Value);
+		// The rocket, tapped, pops its column or row (7 nodes) for one move.
+		int score = GameMain.Instance.Level.GameScore;
+		Player.Click("Node_2_2");
+		Assert.Equal((14, score + 70), (Moves(), GameMain.Instance.Level.GameScore));
 
 		BoardTests.Lay(board);
 		TapPet(3, "Pet_Kitten");
