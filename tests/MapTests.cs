@@ -93,7 +93,7 @@ public class MapTests : GameTest
 		Assert.Equal((1, 1), (UserStatusManager.Instance.GetFreeClawCount(), Count(701)));
 
 		UserItemManager.Instance.AddItem(1, 100);
-		Random.seed = 0;
+		Random.seed = 4;
 		Player.Click("UILottory.StartLottoryPaid", "true");
 		Assert.Equal((75, 1), (Count(1), Count(703)));
 	}
@@ -114,6 +114,7 @@ public class MapTests : GameTest
 
 		// Coins got while the shop is open: its close makes the draw that waited for them.
 		UserItemManager.Instance.AddItem(1, 100);
+		Random.seed = 4;
 		Player.Click("UIDiamondView.Close");
 		Player.Wait(1f);
 		Assert.Equal(25, Count(1));
