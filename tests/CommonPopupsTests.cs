@@ -37,7 +37,7 @@ public class CommonPopupsTests : GameTest
 		Open(new ShowRewardEvent(new List<int> { 1, 1001 }, new List<int> { 100, 3 }));
 		string shown = Player.Show();
 		Assert.Contains(Root + "CommonPopUpView/gridRect/rewardCell(Clone)/number: Text \"x100\"", shown);
-		Assert.Contains(Root + "CommonPopUpView/gridRect/rewardCell(Clone)/number: Text \"3h\"", shown);
+		Assert.Contains(Root + "CommonPopUpView/gridRect/rewardCell(Clone)/number#2: Text \"3h\"", shown);
 		Assert.DoesNotContain("Purchase successful", shown);
 		Assert.Single(Engine.AllObjects(), g => g.name == "CommonPopUpView");
 		Close("CommonPopUpView/closeButton");

@@ -129,8 +129,8 @@ public class EventTests : GameTest
 		Player.Wait(1f);
 		string shown = Player.Show();
 		string[] steps = shown.Split('\n').Where(l => l.Contains("rewardPrefab(Clone)/")).Select(l => l.Substring(l.IndexOf("rewardPrefab(Clone)/") + 20)).ToArray();
-		Assert.Equal(new[] { "unfinishGroup/count: Text \"x50\"", "progressText: Text \"0/10\"", "unfinishGroup/count: Text \"x1\"", "progressText: Text \"0/25\"" }, steps.Take(4));
-		Assert.Contains("unfinishGroup/count: Text \"2h\"", steps);
+		Assert.Equal(new[] { "unfinishGroup/count: Text \"x50\"", "progressText: Text \"0/10\"", "unfinishGroup/count#2: Text \"x1\"", "progressText#2: Text \"0/25\"" }, steps.Take(4));
+		Assert.Contains("unfinishGroup/count#4: Text \"2h\"", steps);
 		Assert.Contains(Root + "SunflowerEnterView(Clone)/ticketText: Text \"0\"", shown);
 		// The ranking without an account: the friend by sunflowers, then the player unranked.
 		Assert.Contains(Root + "SunflowerEnterView(Clone)/rankGrid/rankCell(Clone)/otherGroup/name: Text \"Ann\"", shown);

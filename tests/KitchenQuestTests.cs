@@ -14,7 +14,7 @@ public class KitchenQuestTests : GameTest
 		Player.Wait(1f);
 		string shown = Player.Show();
 		Assert.Contains("recipeList/Grid/UIItem(Clone)/TargetItem/itemImage: Image item_101", shown);
-		Assert.Contains("recipeList/Grid/UIItem(Clone)/TargetItem/itemImage: Image item_103", shown);
+		Assert.Contains("recipeList/Grid/UIItem(Clone)/TargetItem/itemImage#3: Image item_103", shown);
 		Player.Click("Grid/UIItem(Clone)/TargetItem/helpButton");
 		Assert.Contains("GameKitchenMain/recipeHelp: Text \"Berry cake: cook it in the kitchen\"", Player.Show());
 
@@ -48,10 +48,10 @@ public class KitchenQuestTests : GameTest
 		Assert.Equal(5 - quest.Bonus, new UserKitchen(0).ReadyFood.GetValueOrDefault(101));
 		Assert.NotSame(quest, GameQuestMain.Instance.Quests[5]);
 
-		Quest first = GameQuestMain.Instance.Quests[0];
-		Player.Click("questGrid/Quest(Clone)");
+		Quest second = GameQuestMain.Instance.Quests[1];
+		Player.Click("questGrid/Quest(Clone)#2");
 		Player.Click("questDetail/GiveUp");
-		Assert.NotSame(first, GameQuestMain.Instance.Quests[0]);
-		Assert.Equal(GameQuestMain.Instance.Quests[0].canShowTicks, new UserRandomTask(0).UserRandomTasks[0].canShowTicks);
+		Assert.NotSame(second, GameQuestMain.Instance.Quests[1]);
+		Assert.Equal(GameQuestMain.Instance.Quests[1].canShowTicks, new UserRandomTask(0).UserRandomTasks[1].canShowTicks);
 	}
 }

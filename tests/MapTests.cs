@@ -32,7 +32,7 @@ public class MapTests : GameTest
 	{
 		OpenMap();
 		string shown = Player.Show();
-		Assert.Contains("planetImage: Image planet_2", shown);
+		Assert.Contains("planetImage#2: Image planet_2", shown);
 		Assert.Contains("GameMenuMain/mapHud/topMenu/diamond: Text \"25\"", shown);
 		Assert.NotNull(Planet("planet_2").planetImage.material);
 		Assert.Null(Planet("planet_1").planetImage.material);
@@ -60,6 +60,14 @@ public class MapTests : GameTest
 		Assert.Contains("CommonPopUpView/messageText: Text \"You have already collected this gift\"", shown);
 		Assert.DoesNotContain("GiftPackageView", shown);
 		Assert.Equal((125, 5), (Count(1), Count(4)));
+
+		// Level 2 cleared: the map centres the second planet, whose tap asks friends to unlock its world.
+		UserStatusManager.Instance.SetClearedLevel(2);
+		Player.Command("load GameMenuMain");
+		Player.Wait(0.5f);
+		Assert.StartsWith("clicked", Player.Click("planetImage#2"));
+		Player.Wait(1f);
+		Assert.Contains("FriendHelpView/title: Text \"Ask your friends to unlock the next world\"", Player.Show());
 	}
 
 	[Fact]
@@ -77,7 +85,7 @@ public class MapTests : GameTest
 		Player.Wait(1f);
 		string shown = Player.Show();
 		Assert.Equal(4, shown.Split('\n').Count(l => l.Contains("LottoryPreviewView(Clone)/gridRect/cell(Clone)/countText")));
-		Assert.Contains("cell(Clone)/itemImage: Image pet_1", shown);
+		Assert.Contains("cell(Clone)/itemImage#4: Image pet_1", shown);
 		Player.Click("UILottoryPreview.Close");
 
 		// The free draw plays an ad, then draws; a second tap while the ad plays finds no video.

@@ -56,24 +56,35 @@ namespace UnityEngine
 
 		public static void Wait(float seconds) { Engine.Wait(seconds); }
 
-		static bool Matches(GameObject go, string name)
+		static bool Matches((GameObject go, string path) g, string name)
 		{
-			string path = Engine.PathOf(go);
-			return go.name == name || path == name || path.EndsWith("/" + name);
+			return g.go.name == name || g.path == name || g.path.EndsWith("/" + name);
 		}
 
 		static IEnumerable<GameObject> Active() { return Engine.AllObjects().Where(g => g.activeInHierarchy); }
 
+		/// <summary>The active objects with their paths; a copy after the first on one path has #2, #3, ... on its name.</summary>
+		static IEnumerable<(GameObject go, string path)> Paths()
+		{
+			Dictionary<string, int> copies = new Dictionary<string, int>();
+			foreach (GameObject g in Active())
+			{
+				string path = Engine.PathOf(g);
+				int n = copies[path] = copies.GetValueOrDefault(path) + 1;
+				yield return (g, n > 1 ? path + "#" + n : path);
+			}
+		}
+
 		/// <summary>Clicks the active button whose name or path ends with NAME, or calls Class.Method on the active component of that class.</summary>
 		public static string Click(string name, params string[] args)
 		{
-			Button button = Active().Where(g => Matches(g, name)).Select(g => g.Find(typeof(Button)) as Button).FirstOrDefault(b => b != null && b.enabled);
+			(Button button, string path) = Paths().Where(g => Matches(g, name)).Select(g => (g.go.Find(typeof(Button)) as Button, g.path)).FirstOrDefault(b => b.Item1 != null && b.Item1.enabled);
 			string result;
 			if (button != null)
 			{
 				if (!button.interactable) return "the button " + name + " is not interactable";
 				button.onClick.Invoke();
-				result = "clicked " + Engine.PathOf(button.gameObject);
+				result = "clicked " + path;
 			}
 			else if (name.Contains('.'))
 				result = CallMethod(name, args);
@@ -110,18 +121,18 @@ namespace UnityEngine
 		/// <summary>Sets the text of the active input field whose name or path ends with NAME.</summary>
 		public static string Type(string name, string text)
 		{
-			InputField field = Active().Where(g => Matches(g, name)).Select(g => g.Find(typeof(InputField)) as InputField).FirstOrDefault(f => f != null);
+			(InputField field, string path) = Paths().Where(g => Matches(g, name)).Select(g => (g.go.Find(typeof(InputField)) as InputField, g.path)).FirstOrDefault(f => f.Item1 != null);
 			if (field == null) return "no active input field " + name;
 			field.text = text;
 			Engine.Step();
-			return "typed into " + Engine.PathOf(field.gameObject);
+			return "typed into " + path;
 		}
 
 		/// <summary>Each active object that shows something: texts, buttons, input fields, image sprites.</summary>
 		public static string Show()
 		{
 			StringBuilder sb = new StringBuilder();
-			foreach (GameObject g in Active())
+			foreach ((GameObject g, string path) in Paths())
 			{
 				List<string> shown = new List<string>();
 				foreach (Component c in g.components)
@@ -132,7 +143,7 @@ namespace UnityEngine
 					else if (c is InputField f) shown.Add("InputField \"" + f.text + "\"");
 					else if (c is Image i && i.sprite != null) shown.Add("Image " + i.sprite.name);
 				}
-				if (shown.Count > 0) sb.AppendLine(Engine.PathOf(g) + ": " + string.Join(", ", shown));
+				if (shown.Count > 0) sb.AppendLine(path + ": " + string.Join(", ", shown));
 			}
 			return sb.ToString();
 		}
