@@ -62,6 +62,23 @@ public class EventTests : GameTest
 		return view;
 	}
 
+	/// <summary>The event level is lost out of moves (the running game checks the medals' wait every 5 s); gives the +5 offer, refused, then the fail view leads back to the menu.</summary>
+	static string LoseEventLevel()
+	{
+		EnterEventLevel();
+		Player.Wait(5f);
+		GameMain.Instance.AddMoveStep(Moves() - 1);
+		BoardTests.Lay(GameMain.Instance.GetScene(0).SceneInstance, (0, 0), (1, 0));
+		Player.Click("Node_0_0");
+		Player.Wait(1f);
+		string offer = Player.Show();
+		Player.Click("UIPlusStepView.Close");
+		Player.Wait(1f);
+		Player.Click("UIFailView.Close");
+		Player.Wait(3f);
+		return offer;
+	}
+
 	static (int tickets, int progress) Chick()
 	{
 		return (UserStatusManager.Instance.GetChickTicket(), UserStatusManager.Instance.GetChickProgress());
@@ -80,29 +97,12 @@ public class EventTests : GameTest
 		Assert.Contains(Root + "ChickEnterView(Clone)/progressText: Text \"2/6\"", Player.Show());
 		Assert.Equal(15, UserStatusManager.Instance.GetClearedLevel());
 
-		// Given up: the medal its start took stays spent.
-		Player.Click("UIChickEnterView.OnEnterLevel");
-		Player.Wait(3f);
-		Player.Click("UIPuzzleHub.ShowPauseView");
-		Player.Wait(0.2f);
-		Player.Click("UIPuzzleGamePause.QuitLevel");
-		Player.Wait(0.5f);
-		Player.Click("ConfirmationView/yesButton");
-		Player.Wait(3f);
+		// Lost with a medal left: the +5 offer warns of it, and given up, the medal its start took stays spent.
+		Assert.Contains("PlusStepView(Clone)/extraText: Text \" If you give up now, \\nyou will lose <color=#FE69D6FF>1</color> medal!\"", LoseEventLevel());
 		Assert.Equal((1, 2), Chick());
 
-		// The last medal's start begins the wait (the running game checks it every 5 s); lost out of
-		// moves, the event starts again from its first stage.
-		EnterEventLevel();
-		Player.Wait(5f);
-		GameMain.Instance.AddMoveStep(Moves() - 1);
-		BoardTests.Lay(GameMain.Instance.GetScene(0).SceneInstance, (0, 0), (1, 0));
-		Player.Click("Node_0_0");
-		Player.Wait(1f);
-		Player.Click("UIPlusStepView.Close");
-		Player.Wait(1f);
-		Player.Click("UIFailView.Close");
-		Player.Wait(3f);
+		// The last medal's start begins the wait; lost, the event starts again from its first stage.
+		Assert.Contains("PlusStepView(Clone)/extraText: Text \"If you give up now, you will\\nstart from the first level\\nafter waiting.\"", LoseEventLevel());
 		Assert.Equal((0, 0), Chick());
 		Assert.Equal(System.DateTime.Now.Ticks, UserStatusManager.Instance.GetChickTick(), 600000000.0);
 	}
