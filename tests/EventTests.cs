@@ -62,6 +62,23 @@ public class EventTests : GameTest
 		return view;
 	}
 
+	/// <summary>The event level is lost out of moves (the running game checks the medals' wait every 5 s); gives the +5 offer, refused, then the fail view leads back to the menu.</summary>
+	static string LoseEventLevel()
+	{
+		EnterEventLevel();
+		Player.Wait(5f);
+		GameMain.Instance.AddMoveStep(Moves() - 1);
+		BoardTests.Lay(GameMain.Instance.GetScene(0).SceneInstance, (0, 0), (1, 0));
+		Player.Click("Node_0_0");
+		Player.Wait(1f);
+		string offer = Player.Show();
+		Player.Click("UIPlusStepView.Close");
+		Player.Wait(1f);
+		Player.Click("UIFailView.Close");
+		Player.Wait(3f);
+		return offer;
+	}
+
 	static (int tickets, int progress) Chick()
 	{
 		return (UserStatusManager.Instance.GetChickTicket(), UserStatusManager.Instance.GetChickProgress());
@@ -80,29 +97,12 @@ public class EventTests : GameTest
 		Assert.Contains(Root + "ChickEnterView(Clone)/progressText: Text \"2/6\"", Player.Show());
 		Assert.Equal(15, UserStatusManager.Instance.GetClearedLevel());
 
-		// Given up: the medal its start took stays spent.
-		Player.Click("UIChickEnterView.OnEnterLevel");
-		Player.Wait(3f);
-		Player.Click("UIPuzzleHub.ShowPauseView");
-		Player.Wait(0.2f);
-		Player.Click("UIPuzzleGamePause.QuitLevel");
-		Player.Wait(0.5f);
-		Player.Click("ConfirmationView/yesButton");
-		Player.Wait(3f);
+		// Lost with a medal left: the +5 offer warns of it, and given up, the medal its start took stays spent.
+		Assert.Contains("PlusStepView(Clone)/extraText: Text \" If you give up now, \\nyou will lose <color=#FE69D6FF>1</color> medal!\"", LoseEventLevel());
 		Assert.Equal((1, 2), Chick());
 
-		// The last medal's start begins the wait (the running game checks it every 5 s); lost out of
-		// moves, the event starts again from its first stage.
-		EnterEventLevel();
-		Player.Wait(5f);
-		GameMain.Instance.AddMoveStep(Moves() - 1);
-		BoardTests.Lay(GameMain.Instance.GetScene(0).SceneInstance, (0, 0), (1, 0));
-		Player.Click("Node_0_0");
-		Player.Wait(1f);
-		Player.Click("UIPlusStepView.Close");
-		Player.Wait(1f);
-		Player.Click("UIFailView.Close");
-		Player.Wait(3f);
+		// The last medal's start begins the wait; lost, the event starts again from its first stage.
+		Assert.Contains("PlusStepView(Clone)/extraText: Text \"If you give up now, you will\\nstart from the first level\\nafter waiting.\"", LoseEventLevel());
 		Assert.Equal((0, 0), Chick());
 		Assert.Equal(System.DateTime.Now.Ticks, UserStatusManager.Instance.GetChickTick(), 600000000.0);
 	}
@@ -129,8 +129,8 @@ public class EventTests : GameTest
 		Player.Wait(1f);
 		string shown = Player.Show();
 		string[] steps = shown.Split('\n').Where(l => l.Contains("rewardPrefab(Clone)/")).Select(l => l.Substring(l.IndexOf("rewardPrefab(Clone)/") + 20)).ToArray();
-		Assert.Equal(new[] { "unfinishGroup/count: Text \"x50\"", "progressText: Text \"0/10\"", "unfinishGroup/count: Text \"x1\"", "progressText: Text \"0/25\"" }, steps.Take(4));
-		Assert.Contains("unfinishGroup/count: Text \"2h\"", steps);
+		Assert.Equal(new[] { "unfinishGroup/count: Text \"x50\"", "progressText: Text \"0/10\"", "unfinishGroup/count#2: Text \"x1\"", "progressText#2: Text \"0/25\"" }, steps.Take(4));
+		Assert.Contains("unfinishGroup/count#4: Text \"2h\"", steps);
 		Assert.Contains(Root + "SunflowerEnterView(Clone)/ticketText: Text \"0\"", shown);
 		// The ranking without an account: the friend by sunflowers, then the player unranked.
 		Assert.Contains(Root + "SunflowerEnterView(Clone)/rankGrid/rankCell(Clone)/otherGroup/name: Text \"Ann\"", shown);
