@@ -20,10 +20,10 @@ public class ShopTests : GameTest
 		Player.Click("GameInitLoading.PressShopDiamond");
 		Player.Wait(1f);
 		string shown = Player.Show();
-		Assert.Contains(Shop + "grid/cellPrefab(Clone)/countText: Text \"660\"", shown);
-		Assert.Contains(Shop + "grid/cellPrefab(Clone)/priceText: Text \"$5.99\"", shown);
-		Assert.Contains(Shop + "packGrid/PackCell(Clone)/priceLabel: Text \"$12.99\"", shown);
-		Assert.Contains(Shop + "packGrid/PackCell(Clone)/unlimited: Text \"2h\"", shown);
+		Assert.Contains(Shop + "grid/cellPrefab(Clone)/countText#2: Text \"660\"", shown);
+		Assert.Contains(Shop + "grid/cellPrefab(Clone)/priceText#2: Text \"$5.99\"", shown);
+		Assert.Contains(Shop + "packGrid/PackCell(Clone)/priceLabel#3: Text \"$12.99\"", shown);
+		Assert.Contains(Shop + "packGrid/PackCell(Clone)/unlimited#3: Text \"2h\"", shown);
 
 		int coins = Coins;
 		Assert.StartsWith("clicked", Player.Click("cellPrefab(Clone)"));

@@ -116,14 +116,14 @@ public class SocialTests : GameTest
 		Player.Wait(4f);
 		string[] rows = Player.Show().Split('\n').Where(l => l.Contains("friendRankGrid/")).Select(l => l.Substring(l.LastIndexOf("(Clone)/") + 8).Trim()).ToArray();
 		Assert.Equal(new[] { "img: Image", "nameText: Text \"Bob\"", "gameScore: Text \"1500\"", "bRank: Text \"1\"",
-			"img: Image", "nameText: Text \"Ann\"", "gameScore: Text \"900\"", "bRank: Text \"2\"" }, rows);
+			"img#2: Image", "nameText#2: Text \"Ann\"", "gameScore#2: Text \"900\"", "bRank#2: Text \"2\"" }, rows);
 
 		// On the map, a world's unlock asks the friends, all picked.
 		Player.Command("load GameMenuMain");
 		Player.Wait(1f);
 		Player.Click("GameMenuMain.ShowUnlockWorldView", "0");
 		Player.Wait(1f);
-		Assert.Contains("grid/currentFriendPrefab(Clone)/nameText: Text \"Bob\"", Player.Show());
+		Assert.Contains("grid/currentFriendPrefab(Clone)/nameText#2: Text \"Bob\"", Player.Show());
 		Player.Click("UIFriendHelpView.SendRequest");
 		Player.Wait(1f);
 		Assert.Equal(new[] { "11", "12" }, UserSocialManager.Instance.SocialSave.RequestUnlockFacebookIds);
@@ -177,7 +177,7 @@ public class SocialTests : GameTest
 		Player.Wait(1f);
 		string shown = Player.Show();
 		Assert.Contains("FriendHelpView/grid/currentFriendPrefab(Clone)/nameText: Text \"Ann\"", shown);
-		Assert.Contains("FriendHelpView/grid/currentFriendPrefab(Clone)/nameText: Text \"Bob\"", shown);
+		Assert.Contains("FriendHelpView/grid/currentFriendPrefab(Clone)/nameText#2: Text \"Bob\"", shown);
 		Player.Click("UICurrentFriend.ToggleCheck");
 		Assert.Contains("request {\"to\":[\"12\"],\"action_type\":\"askfor\"", Logged(() => Player.Click("UIFriendHelpView.SendRequest")));
 		Assert.Equal("12", Assert.Single(new UserSocial(0).RequestStaminaFacebookIds));
