@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using PelviRio;
 
 /// <summary>
 /// Main of the mail scene.
@@ -20,6 +21,26 @@ public class GameMailMain : UnityScene
             }
             return mSelf;
         }
+    }
+
+    void OnEnable()
+    {
+        CitrusEventManager.instance.AddListener<ShowMessageEvent>(OnShowMessageEvent);
+    }
+
+    void OnDisable()
+    {
+        CitrusEventManager.instance.RemoveListener<ShowMessageEvent>(OnShowMessageEvent);
+    }
+
+    /// <summary>
+    /// A mail's refusal (lives full, the day's lives received) in the common popup, under the scene.
+    /// </summary>
+    void OnShowMessageEvent(ShowMessageEvent e)
+    {
+        Transform view = PoolManager.Spawn("CommonPopUpView", Vector3.zero, Quaternion.identity);
+        view.SetParent(transform, false);
+        view.GetComponent<UICommonPopup>().ShowText(e.message, e.extra);
     }
 
     /// <summary>

@@ -110,6 +110,9 @@ public class EventTests : GameTest
 	[Fact]
 	public void LowLevelsAreRefusedAndTheSunflowerViewShowsStepsRanksAndABoughtTicket()
 	{
+		// The tester's facebook.json names Ann, a friend with sunflowers; the player stays logged out.
+		System.IO.File.WriteAllText(System.IO.Path.Combine(SaveFolder, "facebook.json"),
+			"""{"id":"10","name":"Mia","friends":[{"id":"11","name":"Ann","picture":"","progress":4,"stars":[3],"scores":[0],"sunflower":30}],"mail":[]}""");
 		StartWith(10, 3, 150);
 		Player.Click("GameInitLoading.OnStartSpecialLevel");
 		Player.Wait(1f);
@@ -121,7 +124,6 @@ public class EventTests : GameTest
 		Assert.Contains(Root + "ChickEnterViewComplete(Clone)/progressText: Text \"6/6\"", Player.Show());
 
 		UserStatusManager.Instance.SetSunflowerTicket(0);
-		GameServer.AddFriend("""{"id":"11","name":"Ann","picture":"","progress":4,"stars":[3],"scores":[0],"sunflower":30}""");
 		UISunFlowerEnterView view = GameAssetManager.LoadGameObject("UI/Menu/SunflowerEnterView").GetComponent<UISunFlowerEnterView>();
 		view.transform.SetParent(GameInitLoading.Instance.transform.Find("root"), false);
 		view.Setup();

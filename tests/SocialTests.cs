@@ -154,6 +154,7 @@ public class SocialTests : GameTest
 		Assert.Equal(new[] { "Ann sent you a life", "Bob asks you for a life", "Ann asks you to unlock a world" }, Mail());
 		Player.Click("UIMailItem.OnConfirmBtn");
 		Player.Wait(1f);
+		Assert.Contains("CommonPopUpView/messageText: Text \"Your lives are full, the life waits in your mail\"", Player.Show());
 		Assert.Equal(3, Mail().Length);
 		Assert.Equal(5, Lives);
 		SpendALife();
@@ -185,5 +186,9 @@ public class SocialTests : GameTest
 		Player.Command("load GameMailMain");
 		Player.Wait(1f);
 		Assert.Equal(new[] { "Ann asks you to unlock a world" }, Mail());
+		Player.Click("UIMailItem.OnConfirmBtn");
+		Player.Wait(1f);
+		Assert.Empty(Mail());
+		Assert.Equal("no active UIMailItem", Player.Click("UIMailItem.OnConfirmBtn"));
 	}
 }

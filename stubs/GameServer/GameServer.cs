@@ -3,7 +3,7 @@
 // friends, feedback) and answers from that, in JSON, on a later frame. The friends' records and
 // the mail of the account in the tester's facebook.json (see FB.Account) are answered to that
 // account only; a mail the game deletes is taken out of the file too, so it stays gone at the
-// next start. Without the file there are no friends and no mail; a test may add friends.
+// next start. Without the file there are no friends and no mail.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,21 +32,10 @@ public class GameServer : MonoBehaviour
 		{
 			foreach (Dictionary<string, object> friend in (List<object>)mAccount["friends"])
 			{
-				Befriend(friend);
+				mPlayers[(string)friend["id"]] = friend;
+				mFriends.Add((string)friend["id"]);
 			}
 		}
-	}
-
-	/// <summary>A player's record as its game uploads it (id, name, progress, stars, scores, sunflower, picture), made a friend of the player.</summary>
-	public static void AddFriend(string record)
-	{
-		Server.Befriend((Dictionary<string, object>)Json.Deserialize(record));
-	}
-
-	void Befriend(Dictionary<string, object> player)
-	{
-		mPlayers[(string)player["id"]] = player;
-		mFriends.Add((string)player["id"]);
 	}
 
 	/// <summary>Answers the command with body (JSON, "id" the asking player's account) on a later frame.</summary>
