@@ -38,9 +38,7 @@ public class GameMailMain : UnityScene
     /// </summary>
     void OnShowMessageEvent(ShowMessageEvent e)
     {
-        Transform view = PoolManager.Spawn("CommonPopUpView", Vector3.zero, Quaternion.identity);
-        view.SetParent(transform, false);
-        view.GetComponent<UICommonPopup>().ShowText(e.message, e.extra);
+        SpawnView<UICommonPopup>("CommonPopUpView").ShowText(e.message, e.extra);
     }
 
     /// <summary>

@@ -421,16 +421,6 @@ public class GameMain : UnitySceneWithCommonPopups
     }
 
     /// <summary>
-    /// A view from its pool, under the scene.
-    /// </summary>
-    T SpawnView<T>(string name) where T : Component
-    {
-        Transform view = PoolManager.Spawn(name, Vector3.zero, Quaternion.identity);
-        view.SetParent(transform, false);
-        return view.GetComponent<T>();
-    }
-
-    /// <summary>
     /// The boards fill, the hub follows the level, and a running level ends once its targets are
     /// met (won) or its moves are used up (the extra-moves offer).
     /// </summary>

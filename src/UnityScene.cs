@@ -56,6 +56,16 @@ public class UnityScene : MonoBehaviour
         return smCurrentScene as UnitySceneWithCommonPopups;
     }
 
+    /// <summary>
+    /// A view from its pool, under the scene.
+    /// </summary>
+    protected T SpawnView<T>(string name) where T : Component
+    {
+        Transform view = PoolManager.Spawn(name, Vector3.zero, Quaternion.identity);
+        view.SetParent(transform, false);
+        return view.GetComponent<T>();
+    }
+
     protected virtual void Awake()
     {
         smCurrentScene = this;
