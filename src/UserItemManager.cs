@@ -310,7 +310,12 @@ public class UserItemManager
 
     public bool HasAllAllyPieces(int petId)
     {
-        for(int i = 0; i < GameSkillManager.Instance.GetPetCount(); i++)
+        GameDataCharacterAlly ally = GameSkillManager.Instance.LoadAlly(petId);
+        if(ally == null)
+        {
+            return false;
+        }
+        for(int i = 0; i < ally.PieceId.Count; i++)
         {
             if(!HasAllyPiece(petId, i))
             {

@@ -252,9 +252,12 @@ public class UserLevelData : UserData
 
     public bool TryToSetChallengeLeverScores(int index, int score)
     {
-        // Unlike the level scores, this list never grows here, so an index at or past its length
-        // returns false.
-        if (index < UserChallengeLevelScores.Count && UserChallengeLevelScores[index] < score)
+        // A gap is padded with zeros, as in SetLevelScores; the score is set only when it is higher.
+        for (int i = UserChallengeLevelScores.Count; i <= index; i++)
+        {
+            UserChallengeLevelScores.Add(0);
+        }
+        if (UserChallengeLevelScores[index] < score)
         {
             UserChallengeLevelScores[index] = score;
             Save();

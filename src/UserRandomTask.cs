@@ -43,10 +43,11 @@ public class UserRandomTask : UserData
     }
 
     /// <summary>
-    /// Adds without clearing, so it relies on the dictionary being empty or holding no keys 0 to 5.
+    /// Clears the slots, then adds six blank tasks keyed 0 to 5.
     /// </summary>
     void ResetUserRandomTasks()
     {
+        UserRandomTasks.Clear();
         for (int i = 0; i < 6; i++)
         {
             List<int> require = new List<int>(5);

@@ -126,14 +126,12 @@ public class UserSocialManager
                 if (t.Progress > max.Progress)
                 {
                     max = t;
-                    break;
                 }
                 else if (t.Progress == max.Progress)
                 {
                     if (t.TotalStar > max.TotalStar)
                     {
                         max = t;
-                        break;
                     }
                 }
             }

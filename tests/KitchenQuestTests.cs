@@ -27,6 +27,10 @@ public class KitchenQuestTests : GameTest
 	[Fact]
 	public void AQuestIsSubmittedOnlyWithItsDishesAndAGivenUpOneIsReplaced()
 	{
+		// A save that holds five of the six slots loads as six blank ones, which the scene fills.
+		UserRandomTask saved = new UserRandomTask(0);
+		saved.UserRandomTasks.Remove(5);
+		saved.Save();
 		StartWith();
 		Player.Command("load GameQuestMain");
 		Player.Wait(1f);
