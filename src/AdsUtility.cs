@@ -23,6 +23,7 @@ public class AdsUtility : MonoBehaviour
         FreeCoin,
         FreeBooster,
         ClawMachine,
+        FreeSkin,
     }
 
     private AdLocation location;
@@ -291,6 +292,10 @@ public class AdsUtility : MonoBehaviour
         {
             CitrusEventManager.instance.Raise(new ClawMachineVideoEvent());
         }
+        else if (location == AdLocation.FreeSkin)
+        {
+            CitrusEventManager.instance.Raise(new FreeSkinVideoEvent());
+        }
 
         // Cleared so a stray callback later cannot pay the same place twice.
         location = AdLocation.None;
@@ -330,6 +335,10 @@ public class AdsUtility : MonoBehaviour
         else if (location == AdLocation.ClawMachine)
         {
             CitrusEventManager.instance.Raise(new ResetLottoryEvent());
+        }
+        else if (location == AdLocation.FreeSkin)
+        {
+            CitrusEventManager.instance.Raise(new FreeSkinVideoSkipEvent());
         }
 
         // Cleared so a later callback cannot raise a skip event for an old place.

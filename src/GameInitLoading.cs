@@ -1281,6 +1281,7 @@ public class GameInitLoading : UnitySceneWithCommonPopups
 
                 {
                     rewardView.GetComponent<UIRewardView>().Setup(reward);
+                    rewardView.GetComponent<UIRewardView>().Show();
 
                     while (rewardView.activeSelf)
                     {

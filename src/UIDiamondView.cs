@@ -128,7 +128,7 @@ public class UIDiamondView : UIMoveAnimationView
 		}
 		
 		
-		base.CommonPopupShow(bNoFade);
+		base.CommonPopupShow(bNoFade, onClosed);
 	}
 
 	/// <summary>

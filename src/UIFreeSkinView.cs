@@ -14,6 +14,8 @@ public class FreeSkinVideoSkipEvent : CitrusGameEvent
 
 public class UIFreeSkinView : UIMoveAnimationView
 {
+	const string REWARD_STRING = "skin_video";
+
 	private bool bClose;
 
 	// Use this for initialization
@@ -26,12 +28,9 @@ public class UIFreeSkinView : UIMoveAnimationView
 	{
 	}
 
-	/// <summary>
-	/// onClosed is not passed on to the base call.
-	/// </summary>
 	public override void CommonPopupShow(bool bNoFade = false, Callback onClosed = null)
 	{
-		base.CommonPopupShow(bNoFade);
+		base.CommonPopupShow(bNoFade, onClosed);
 		bClose = false;
 	}
 
@@ -56,6 +55,8 @@ public class UIFreeSkinView : UIMoveAnimationView
 		UserStatusManager.Instance.SetFreeSkinAdCount(count + 1);
 		long ticks = UnbiasedTime.Instance.Now().Ticks;
 		UserStatusManager.Instance.SetFreeSkinAdTicks(ticks);
+
+		AdsUtility.Instance.TryToShowRewarded(REWARD_STRING, AdsUtility.AdLocation.FreeSkin);
 	}
 
 	/// <summary>

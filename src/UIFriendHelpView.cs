@@ -79,7 +79,7 @@ public class UIFriendHelpView : UIMoveAnimationView
         // The grid is rebuilt before the base show so rows match the current mode and friend list
         // on every open, not only the first.
         RefreshGrid();
-        base.CommonPopupShow(bNoFade);
+        base.CommonPopupShow(bNoFade, onClosed);
     }
 
     public override void Close()

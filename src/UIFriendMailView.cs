@@ -72,12 +72,15 @@ public class UIFriendMailView : MonoBehaviour
                 string id = aRequest ["id"] as string;
                 Singleton<NetworkHost>.Instance.DeleteMessage (id);
                 toRemoveMails.Add (anObject);
+                if (i < childCount) {
+                    grid.GetChild (i).gameObject.SetActive (false);
+                }
                 continue;
             }
 
             UIMailItem mailItem = null;
-            // Rows are matched to list indices, so a skipped entry leaves its row unchanged rather
-            // than compacting the list.
+            // Rows are matched to list indices, so a skipped entry hides its row rather than
+            // compacting the list.
             if (i < childCount) {
                 mailItem = grid.GetChild (i).GetComponent<UIMailItem> ();
                 mailItem.gameObject.SetActive (true);

@@ -46,6 +46,7 @@ public class UIFriendsView : UIMoveAnimationView
             ResetNeedRefreshFriendDatas();
         }
         mLevelId = levelId;
+        Start();
         Show();
     }
 

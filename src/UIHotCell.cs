@@ -42,8 +42,8 @@ public class UIHotCell : MonoBehaviour {
     }
 
     /// <summary>
-    /// Shows time left as hh:mm:ss and recurses each second until expiry. Days are not shown, so 25
-    /// h left reads 01:00:00.
+    /// Shows time left as hh:mm:ss and starts itself again each second until expiry. Days are
+    /// not shown, so 25 h left reads 01:00:00.
     /// </summary>
     IEnumerator crUpdateLabel()
     {
@@ -61,7 +61,7 @@ public class UIHotCell : MonoBehaviour {
 
 
             yield return new WaitForSeconds(1);
-            yield return StartCoroutine (crUpdateLabel ());
+            StartCoroutine (crUpdateLabel ());
         } else {
             timer.text = "(00:00:00)";
             yield return null;

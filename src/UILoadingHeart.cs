@@ -93,8 +93,7 @@ public class UILoadingHeart : MonoBehaviour
             yield return new WaitForSeconds(1.0f);
         }
 
-        // Waits for the next pass to finish, which makes each pass nest one level inside the one
-        // before it.
-        yield return StartCoroutine(UpdateStamina());
+        // Starts the next pass and ends this one, so passes never nest.
+        StartCoroutine(UpdateStamina());
     }
 }

@@ -28,11 +28,16 @@ public class UILoadingTheme : MonoBehaviour
 
     void UpdateImage()
     {
-        // Only the backdrop is destroyed here, so every enable adds one more logo instance.
+        // The backdrop and logo of an earlier enable are destroyed, so each enable leaves one of each.
         if (instance != null)
         {
             Destroy(instance);
             instance = null;
+        }
+        if (logo != null)
+        {
+            Destroy(logo);
+            logo = null;
         }
         GameObject prefab = Resources.Load<GameObject>("Classic/DefaultLoading");
         GameObject prefabLogo = Resources.Load<GameObject>("Effect/prefab/Board");

@@ -118,6 +118,7 @@ public class UILottory : MonoBehaviour
     public void SetUpView()
     {
         ToggleButtonGroup(true);
+        ToggleArrows(true);
         
         ResetAnim();
 

@@ -112,13 +112,14 @@ public class UIPopupPanelEx : UIPopupPanel
 
             if (cb != null)
             {
+                t.enabled = true;
                 t.onClick.AddListener(delegate {
                     cb();
                 });
             } else
             {
-                // With a label but no callback, the button is shown but disabled. This stays
-                // disabled on later shows, because nothing here turns it back on.
+                // With a label but no callback, the button is shown but disabled until a show
+                // with a callback.
                 t.enabled = false;
             }
         }

@@ -220,7 +220,7 @@ public class UIPuzzleGameEnd : UIMoveAnimationView
     {
         base.PostShow();
 
-        if (this.Win)
+        if (this.Win.activeSelf)
         {
             // 檢測是否啟動教程.
             GameTutorialMain.Instance.CheckTutorialToggleFinishLevel(UserStatusManager.Instance.GetLastVisitedLevel());

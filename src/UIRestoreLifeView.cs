@@ -200,6 +200,10 @@ public class UIRestoreLifeView : UIMoveAnimationView
     bool TryToPurchase()
     {
         int count = UserItemManager.Instance.GetCount(4);
+        if (count >= limit)
+        {
+            return false;
+        }
 
         if (UserItemManager.Instance.TryRemoveItem(1, singlePrice, AnalysisConstant.ETrigger.BuyItem.ToString()))
         {

@@ -122,5 +122,10 @@ public class CommonPopupsTests : GameTest
 		UIPopupPanelEx.Show("Done", null, null, "OK");
 		Assert.StartsWith("no active button", Player.Click("PopupPanelEx(Clone)/confirmBtn"));
 		Assert.Equal(1, confirmed);
+
+		// A later show with a callback can be pressed again.
+		UIPopupPanelEx.Show("Sync again?", null, null, "OK", () => confirmed++);
+		Player.Click("PopupPanelEx(Clone)/confirmBtn");
+		Assert.Equal(2, confirmed);
 	}
 }

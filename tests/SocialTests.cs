@@ -104,6 +104,7 @@ public class SocialTests : GameTest
 	{
 		File.WriteAllText(Path.Combine(SaveFolder, "facebook.json"), Account);
 		StartWith();
+		UserDataManager.Instance.LevelDataSave.SetLevelScores(1, 700);
 		UIFriendsView view = Load<UIFriendsView>("FriendsView");
 		view.Show(2);
 		Player.Wait(4f);
@@ -117,6 +118,8 @@ public class SocialTests : GameTest
 		string[] rows = Player.Show().Split('\n').Where(l => l.Contains("friendRankGrid/")).Select(l => l.Substring(l.LastIndexOf("(Clone)/") + 8).Trim()).ToArray();
 		Assert.Equal(new[] { "img: Image", "nameText: Text \"Bob\"", "gameScore: Text \"1500\"", "bRank: Text \"1\"",
 			"img#2: Image", "nameText#2: Text \"Ann\"", "gameScore#2: Text \"900\"", "bRank#2: Text \"2\"" }, rows);
+		// The player's row has the score of the level shown now.
+		Assert.Contains("FriendsView(Clone)/player/gameScore: Text \"700\"", Player.Show());
 
 		// On the map, a world's unlock asks the friends, all picked.
 		Player.Command("load GameMenuMain");

@@ -36,6 +36,19 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
+	public void EachPendingLinkRewardIsShownInTurn()
+	{
+		UserStatusManager.Instance.GetRewardList().Add(new RewardList(new int[] { 0, 50 }));
+		UserStatusManager.Instance.GetRewardList().Add(new RewardList(new int[] { 70 }));
+		UserStatusManager.Instance.SaveData();
+		string shown = StartWith();
+		Assert.Contains(Root + "RewardView(Clone)/gridRect/rewardCell(Clone)/number: Text \"x50\"", shown);
+		Player.Click("RewardView(Clone)/closeButton");
+		Player.Wait(1f);
+		Assert.Contains(Root + "RewardView(Clone)/gridRect/rewardCell(Clone)/number: Text \"x70\"", Player.Show());
+	}
+
+	[Fact]
 	public void EightDaysAwayBringTheBiggestWelcomeBackGift()
 	{
 		string shown = StartWith((UserStatus.StatusType.MainLevel, 2), (UserStatus.StatusType.LastPlayTick, DateTime.Now.AddDays(-8).Ticks));
