@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using PelviRio;
 
 /// <summary>
@@ -38,13 +39,13 @@ public static class AppsFlyerTrackerManager
         // of the session.
         Singleton<AppsFlyerObject>.Instance.InitAppsFlyerSDK();
         // The af_ keys and the single USD currency are what the purchase event is sent with. The
-        // amount is turned into text with the float's default ToString.
+        // amount is turned into text with a point for its decimals, whatever the device's locale.
         var dic = new Dictionary<string, string>()
         {
 
             { "af_content_id", productID },
             { "af_content_type", "category_a" },
-            { "af_revenue", payAmount.ToString() },
+            { "af_revenue", payAmount.ToString(CultureInfo.InvariantCulture) },
             { "af_currency", "USD" }
         };
         // The log below reads back from dic, so it shows exactly the values that were sent.
@@ -70,7 +71,7 @@ public static class AppsFlyerTrackerManager
     {
         Singleton<AppsFlyerObject>.Instance.InitAppsFlyerSDK();
         Dictionary<string, string> dicFrontGamaAge = new Dictionary<string, string>(){
-            {AnalysisConstant.AnalysisKeyField.KEY_GameTime,gameDuration.ToString()}
+            {AnalysisConstant.AnalysisKeyField.KEY_GameTime,gameDuration.ToString(CultureInfo.InvariantCulture)}
         };
         TrackEvent(AnalysisConstant.AnalysisKeyField.KEY_GameTime, dicFrontGamaAge);
         GameDebug.Log(string.Format("打点AF:游戏前台时长:{0}", gameDuration));
@@ -482,9 +483,10 @@ public static class AppsFlyerTrackerManager
             if (level > item.Key)
             {
                 int userLevel = PlayerPrefs.GetInt("UserLevel", 1);
-                // A report is sent only when the stored level is at most the current level. A
-                // lower level passed later, for example on a replay, fires nothing.
-                if (userLevel <= level)
+                // A report is sent only while the stored level has not passed this milestone, so
+                // none is sent twice. A lower level passed later, for example on a replay, fires
+                // nothing.
+                if (userLevel <= item.Key)
                 {
                     item.Value();
                     // The stored value is moved up to the current level after each report that

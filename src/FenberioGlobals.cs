@@ -17,8 +17,13 @@ public class FenberioGlobals : MonoBehaviour
 
     void Awake()
     {
-        // The last instance to wake replaces Instance; earlier ones are kept because they are not
-        // destroyed.
+        // A copy that wakes with the scene loaded again destroys itself, so the first instance and
+        // the settings changed on it stay.
+        if (Instance && Instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         Instance = this;
 		// Keeps these settings across scene loads.
 		DontDestroyOnLoad(gameObject);

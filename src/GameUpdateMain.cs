@@ -98,12 +98,12 @@ public class GameUpdateMain : MonoBehaviourEx
     /// </summary>
     public void UploadDatasImmediately()
     {
-        // StopCoroutine with a freshly created enumerator does not match the running one.
-        StopCoroutine(UploadAllDatasCmd());
+        // The loop runs by name, so stopping by name ends the running pass.
+        StopCoroutine("UploadAllDatasCmd");
         Singleton<NetworkHost>.Instance.StartNeedCallCmd(CmdType.UploadData);
         Singleton<NetworkHost>.Instance.UploadData();
         Singleton<NetworkHost>.Instance.EndNeedCallCmd(CmdType.UploadData);
-        StartCoroutine(UploadAllDatasCmd());
+        StartCoroutine("UploadAllDatasCmd");
     }
 
     IEnumerator UploadAllDatasCmd()
@@ -116,7 +116,7 @@ public class GameUpdateMain : MonoBehaviourEx
             Singleton<NetworkHost>.Instance.StartNeedCallCmd(CmdType.UploadData);
         }
 
-        StartCoroutine(UploadAllDatasCmd());
+        StartCoroutine("UploadAllDatasCmd");
     }
 
     IEnumerator UpdateDataCmd()

@@ -47,19 +47,20 @@ public class Kismet : MonoBehaviour
 
 	KismetFlow AppendFlow(string name, IEnumerator body)
 	{
+		mActiveFlows.RemoveAll(flow => flow.Finished);
 		mActiveFlows.Add(new KismetFlow(name, body));
 		return mActiveFlows[mActiveFlows.Count - 1];
 	}
 
 	/// <summary>
-	/// Removes only the first flow with a matching id; returns null if none matches.
+	/// Removes only the first unfinished flow with a matching id; returns null if none matches.
 	/// </summary>
 	KismetFlow RemoveFlow(string name)
 	{
 		for (int i = 0; i < mActiveFlows.Count; ++i)
 		{
 			KismetFlow flow = mActiveFlows[i];
-			if (flow.KismetFlowId == name)
+			if (flow.KismetFlowId == name && !flow.Finished)
 			{
 				flow.Stop();
 				mActiveFlows.RemoveAt(i);

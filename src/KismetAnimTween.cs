@@ -29,8 +29,9 @@ public class KismetAnimTween : KismetTask
 		base.Start();
 
 		mAnimator.Play(mStatName);
-		// Read right after Play, so the length may belong to the state that was playing before the
-		// new clip takes effect.
+		// Play takes effect at the animator's next update; updating it by no time now makes the
+		// length read below the new state's.
+		mAnimator.Update(0f);
 		mDuration = mAnimator.GetCurrentAnimatorStateInfo(0).length;
 
 		mElapsed = 0;

@@ -30,7 +30,8 @@ public class KismetDOTween : KismetTask
 		if (Done == true)
 			return true;
 
-		return mFinished == true && FireFinishEvent();
+		// A tween killed, or whose target was destroyed, before completing is finished too.
+		return (mFinished == true || mDOTween.IsActive() == false) && FireFinishEvent();
 	}
 
 	private Tween mDOTween;

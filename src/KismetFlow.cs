@@ -40,6 +40,10 @@ public class KismetFlow
 		mRequestQuit = true;
 	}
 
+	public bool Finished {
+		get { return mRequestQuit; }
+	}
+
 	public void Suspend (bool pause)
 	{
 		mRequestWait = pause;
@@ -75,6 +79,7 @@ public class KismetFlow
 					continue;
 
 				Debug.Log (DateTime.Now.ToShortTimeString () + " Kismet [" + KismetFlowId + "] done!");
+				mRequestQuit = true;
 				break;
 			}
 		}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using DG.Tweening;
 using UnityEngine;
 using Xunit;
 
@@ -87,5 +88,31 @@ public class KismetTests : GameTest
 		Assert.Null(Kismet.DeleteFlow("stopped"));
 		Player.Wait(2f);
 		Assert.DoesNotContain("flow end", mLog);
+	}
+
+	[Fact]
+	public void DeletingAFlowStopsTheRunningOneNotAFinishedOneOfTheSameName()
+	{
+		Kismet.CreateFlow("again", Ordered());
+		Player.Wait(1.5f);
+		Kismet.CreateFlow("again", Ordered());
+		Assert.NotNull(Kismet.DeleteFlow("again"));
+		Player.Wait(1.5f);
+		Assert.Equal(new[] { "one", "two", "flow end" }, mLog);
+		Assert.Null(Kismet.DeleteFlow("again"));
+	}
+
+	[Fact]
+	public void AStepWhoseTweenTargetIsDestroyedFinishesAndTheQueueGoesOn()
+	{
+		GameObject box = new GameObject("box");
+		Kismet.AppendStep(box.transform.DOScale(Vector3.zero, 1f));
+		Kismet.AppendStep(Wait(0.2f, "after"));
+		Kismet.StartUnityCoroutine(Kismet.WaitUntilFinish());
+		Player.Wait(0.3f);
+		UnityEngine.Object.Destroy(box);
+		Player.Wait(0.5f);
+		Assert.Equal(new[] { "after" }, mLog);
+		Assert.True(Kismet.Idle());
 	}
 }

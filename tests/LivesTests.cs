@@ -45,4 +45,23 @@ public class LivesTests : GameTest
 		Player.Wait(6);
 		Assert.Equal(4, UserStatusManager.Instance.GetFeedbackDaily());
 	}
+
+	[Fact]
+	public void AnUploadAtOnceStartsTheTimerOfTheNextCheckAgain()
+	{
+		// A hammer used uploads at once for a player with an account; a minute and a half later another.
+		UserItemManager.Instance.AddItem(UserItemManager.hammerId, 2);
+		Play(1);
+		UserStatusManager.Instance.SetCurrentUserFBId("10");
+		const string Upload = "Game server stand-in: upload";
+		foreach (float wait in new[] { 60f, 30f })
+		{
+			Player.Click("Hammer");
+			Assert.Contains(Upload, Logged(() => Player.Click("Node_2_2")));
+			Player.Wait(wait);
+		}
+		// The next check comes two minutes after the second upload, not after the first.
+		Assert.DoesNotContain(Upload, Logged(() => Player.Wait(50f)));
+		Assert.Contains(Upload, Logged(() => Player.Wait(60f)));
+	}
 }

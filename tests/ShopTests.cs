@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using PelviRio;
 using UnityEngine;
@@ -64,6 +65,28 @@ public class ShopTests : GameTest
 		Assert.Equal(coins, Coins);
 		Assert.Equal(2, UserStatusManager.Instance.GetFailPurchaseCount());
 		Assert.Equal(IAPData.IAPState.Failed, UserSocialManager.Instance.SocialSave.VerityIAPDic.Values.Single().State);
+	}
+
+	[Fact]
+	public void APaidPurchaseReportsItsRevenueAsANumberOnADeviceWithACommaDecimal()
+	{
+		StartWith();
+		Player.Click("GameInitLoading.PressShopDiamond");
+		Player.Wait(1f);
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		StandardPurchasingModule.TestPurchasesPay = true;
+		string log;
+		try
+		{
+			log = Logged(() => { Player.Click("cellPrefab(Clone)"); Player.Wait(1f); });
+		}
+		finally
+		{
+			StandardPurchasingModule.TestPurchasesPay = false;
+			CultureInfo.CurrentCulture = culture;
+		}
+		Assert.Contains("af_content_type=category_a, af_revenue=1.99, af_currency=USD", log);
 	}
 
 	[Fact]

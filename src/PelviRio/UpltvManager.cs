@@ -81,9 +81,8 @@ namespace PelviRio
             , _delOnUpltvInvoke onUPRewardDidAbandonCallback = null)
         {
             // Uses null for the will-open, did-open and click callbacks. The parameter order
-            // differs from the full overload: close is passed where abandon is expected and the
-            // other way round.
-            ShowRewardVideo(strAdName, onRewardLoadSuccess, onRewardLoadFail, null, null, null, onUPRewardDidGivenCallback, onUPRewardDidCloseCallback, onUPRewardDidAbandonCallback);
+            // differs from the full overload, which takes abandon before close.
+            ShowRewardVideo(strAdName, onRewardLoadSuccess, onRewardLoadFail, null, null, null, onUPRewardDidGivenCallback, onUPRewardDidAbandonCallback, onUPRewardDidCloseCallback);
         }
 
         public void ShowRewardVideo(string strAdName, _delOnUpltvInvoke onRewardLoadSuccess, _delOnUpltvInvoke onRewardLoadFail,

@@ -163,6 +163,12 @@ namespace DG.Tweening
 			DOTween.Remove(this);
 		}
 
+		/// <summary>False once killed: when complete, or at the frame after its target is destroyed, too.</summary>
+		public bool IsActive()
+		{
+			return !killed;
+		}
+
 		/// <summary>Puts the start value back and pauses, ready to play from the beginning.</summary>
 		public Tween Rewind(bool includeDelay = true)
 		{

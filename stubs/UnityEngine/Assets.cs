@@ -116,6 +116,8 @@ namespace UnityEngine
 		public Dictionary<string, string> clipEvents = new Dictionary<string, string>();
 
 		public void Play(string stateName) { mState = stateName; }
+		/// <summary>Play takes effect at once here, so an update by hand changes nothing.</summary>
+		public void Update(float deltaTime) { }
 		public void SetBool(string name, bool value)
 		{
 			bool was = GetBool(name);
