@@ -104,7 +104,7 @@ public class UIDiamondView : UIMoveAnimationView
         if(UserStatusManager.currentWeeklyStatus == UserStatusManager.WeeklyCardStatus.none)
             UserStatusManager.currentWeeklyStatus = UserStatusManager.WeeklyCardStatus.shop;
 		int packCount = 4;
-        int startPrice = ((GameArrayManager.Instance.ArrayDic[4] as GameDataArray).Value as List<int>)[0];
+        int startPrice = (GameArrayManager.Instance.ArrayDic[4] as GameDataArray).Value[0];
 
 
         GridLayoutGroup grid = gridRect.GetComponent<GridLayoutGroup>();

@@ -41,8 +41,8 @@ public class UILoadingTheme : MonoBehaviour
         }
         GameObject prefab = Resources.Load<GameObject>("Classic/DefaultLoading");
         GameObject prefabLogo = Resources.Load<GameObject>("Effect/prefab/Board");
-        instance = (GameObject)Instantiate(prefab, transform, false);
-        logo = (GameObject)Instantiate(prefabLogo, transform, false);
+        instance = Instantiate(prefab, transform, false);
+        logo = Instantiate(prefabLogo, transform, false);
 		instance.GetComponent<Animator>().SetTrigger("Second");
 		logo.GetComponent<Animator>().SetTrigger("Normal");
 		prefab = null;
