@@ -63,7 +63,7 @@ public class UIEventRewardCell : MonoBehaviour
             finishRewards[i].SetActive(i == index);
             unfinishRewards[i].SetActive(i == index);
         }
-        string countText = null;
+        string countText;
         // Index 3 shows hours, e.g. "2h". Others show a count, e.g. "x5".
         if (index == 3)
         {

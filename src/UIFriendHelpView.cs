@@ -146,7 +146,7 @@ public class UIFriendHelpView : UIMoveAnimationView
         int childCount = grid.transform.childCount;
         for (int i = 0; i < friendList.Count; i++)
         {
-            UICurrentFriend currentFriend = null;
+            UICurrentFriend currentFriend;
             if (i < childCount) {
                 grid.transform.GetChild (i).gameObject.SetActive (true);
                 currentFriend = grid.transform.GetChild (i).GetComponent<UICurrentFriend> ();

@@ -78,7 +78,7 @@ public class UIFriendMailView : MonoBehaviour
                 continue;
             }
 
-            UIMailItem mailItem = null;
+            UIMailItem mailItem;
             // Rows are matched to list indices, so a skipped entry hides its row rather than
             // compacting the list.
             if (i < childCount) {

@@ -88,7 +88,7 @@ public class UIFriendsView : UIMoveAnimationView
     {
         RefreshFriendBgs(count);
 
-        List<FriendScore> scores = null;
+        List<FriendScore> scores;
         if(UserSocialManager.Instance.SocialSave.TrytoGetFriendScores(mLevelId.ToString(), out scores))
         {
             List<FriendInfo> friends = UserSocialManager.Instance.GetFriendsLevelRank(mLevelId, scores);
@@ -107,7 +107,7 @@ public class UIFriendsView : UIMoveAnimationView
     {
         RefreshWorldBgs(count);
 
-        List<FriendScore> scores = null;
+        List<FriendScore> scores;
         if(UserSocialManager.Instance.SocialSave.TrytoGetWorldScores(mLevelId.ToString(), out scores))
         {
             List<FriendInfo> allFriends = UserSocialManager.Instance.GetLevelRank(mLevelId, scores);

@@ -213,7 +213,7 @@ public class UILottory : MonoBehaviour
         ResetAnim();
         ToggleButtonGroup(false);
         
-        GameDataLottory data = null;
+        GameDataLottory data;
         if(!bShouldShowTutor)
         {
             data = GameLottoryManager.Instance.StartLottory(type, true);
@@ -250,7 +250,7 @@ public class UILottory : MonoBehaviour
         int duplicateItemType = 0;
         for(int i = 0; i < data.RewardContent.Count; i++)
         {
-            int itemType = 0;
+            int itemType;
             int changeValue = UserItemManager.Instance.TryToExchangeOrAdd(data.RewardContent[i], data.RewardNumber[i], out itemType);
             if (itemType != 0)
             {
