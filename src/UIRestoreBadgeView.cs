@@ -126,10 +126,9 @@ public class UIRestoreBadgeView : UIMoveAnimationView
             var current = UnbiasedTime.Instance.Now();
 
             long tick = UserStatusManager.Instance.GetChickTick();
-            DateTime temp = DateTime.MinValue;
             // The stored tick counts from DateTime.MinValue, and the next try is 8 hours after it;
             // for example, a tick 2h15m before now shows "05h45m".
-            DateTime tickTime = temp.AddTicks(tick).AddHours(8);           
+            DateTime tickTime = DateTime.MinValue.AddTicks(tick).AddHours(8);           
             if (tickTime.CompareTo(current) >= 0)
             {
                  var dif = tickTime - current;

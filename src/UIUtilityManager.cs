@@ -206,8 +206,7 @@ public class UIUtilityManager
         {
             return null;
         }
-        string path = "Puzzle/"+name;
-        return path;
+        return "Puzzle/"+name;
     }
 
     /// <summary>
