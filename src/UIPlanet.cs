@@ -138,7 +138,7 @@ public class UIPlanet : MonoBehaviour
 					} );
 				}
 
-				GameTutorialMain.Instance.CheckIsTutorialBtn( 1 );
+				GameTutorialMain.Instance.CheckIsTutorialBtn( GameTutorialMain.eBtnType.common );
 
 			}
 			else if (GameMenuMain.Instance.NeedUnlockEnteringMap(currentUnlockedLevel) && index  == GameLevelManager.Instance.ChangeLevelToPlanet( currentUnlockedLevel ))  

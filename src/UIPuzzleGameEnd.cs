@@ -277,7 +277,7 @@ public class UIPuzzleGameEnd : UIMoveAnimationView
     /// </summary>
     public IEnumerator crNextLevel()
     {
-        GameTutorialMain.Instance.CheckIsTutorialBtn(1);
+        GameTutorialMain.Instance.CheckIsTutorialBtn(GameTutorialMain.eBtnType.common);
 
         int clearedLevel = UserStatusManager.Instance.GetClearedLevel();
 

@@ -14,11 +14,8 @@ public class UIStartBoost : MonoBehaviour
     {
 	}
 
-    /// <summary>
-    /// The 1 passed here is a tutorial button id.
-    /// </summary>
     public void OnBoosterSelected()
     {
-        GameTutorialMain.Instance.CheckIsTutorialBtn(1);
+        GameTutorialMain.Instance.CheckIsTutorialBtn(GameTutorialMain.eBtnType.common);
     }
 }
