@@ -20,7 +20,7 @@ public class UIFinishAllLevelView : UIMoveAnimationView
 	{
 		Show();
 		callback = cb;
-		if (GameLevelManager.Instance.SpecialLevel == 0)
+		if (GameLevelManager.Instance.SpecialLevel == SpecialLevelType.SpecialLevelTypeEmpty)
 		{
 			infoText.text = "Memorable moment! \nYou've completed \nall levels so far! \nNew levels will come soon!" + "\n";
 		}

@@ -146,7 +146,7 @@ public class UIPlusStepView : UIMoveAnimationView
 
         base.Show();
 
-        if (badges.Count > 0 && GameLevelManager.Instance.SpecialLevel == 2)
+        if (badges.Count > 0 && GameLevelManager.Instance.SpecialLevel == SpecialLevelType.SpecialLevelTypeChick)
         {
             // The stored ticket count is shown one higher and clamped to 1..3. For example, a
             // stored 0 lights badge 1 and a stored 5 lights all three. The clamp keeps
