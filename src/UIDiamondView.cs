@@ -260,14 +260,14 @@ public class UIDiamondView : UIMoveAnimationView
 		ToggleButtonActive(false);
 		if (bDiamond && charId <= 0)
 		{
-			CitrusEventManager.instance.Raise(new ShowRewardEvent(1,price));
+			CitrusEventManager.instance.Raise(new ShowRewardEvent(UserItemManager.diamondId,price));
 		}
 		else if(bDiamond && charId > 0)
 		{
 			List<int> idList = new List<int>();
 			List<int> number = new List<int>();
 			idList.Add(GameSkillManager.Instance.LoadAlly(charId).PieceId[0]);
-			idList.Add(1);
+			idList.Add(UserItemManager.diamondId);
 			number.Add(1);
 			number.Add(price);
 			CitrusEventManager.instance.Raise(new ShowRewardEvent(idList, number));

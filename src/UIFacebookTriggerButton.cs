@@ -37,10 +37,10 @@ public class UIFacebookTriggerButton : MonoBehaviour
 	{
 		UserStatusManager.Instance.SetFacebookReward(2);
 		int reward = GameValueManager.Instance.GetValue(50).Value;
-		UserItemManager.Instance.AddItem(1, reward, AnalysisConstant.ETrigger.FaceBook.ToString());
+		UserItemManager.Instance.AddItem(UserItemManager.diamondId, reward, AnalysisConstant.ETrigger.FaceBook.ToString());
 		CitrusEventManager.instance.Raise<ResourceUpdateEvent>(new ResourceUpdateEvent());
 		BIUtility.Instance.GetFacebookRewards(reward);
         Singleton<NetworkHost>.Instance.UploadAllUserData(false);
-        CitrusEventManager.instance.Raise(new ShowRewardEvent(1, reward));
+        CitrusEventManager.instance.Raise(new ShowRewardEvent(UserItemManager.diamondId, reward));
 	}
 }

@@ -41,7 +41,7 @@ public class UIFailView : UIMoveAnimationView
 	/// Index i of SelectGroups, BoosterPlus, BoosterCounts and ExtraBoosters maps to ITEM_IDS[i],
 	/// so these lists need at least three entries.
 	/// </summary>
-	private int[] ITEM_IDS = new int[3] { 501, 502, 503 };
+	private int[] ITEM_IDS = new int[3] { UserItemManager.preItem1, UserItemManager.preItem2, UserItemManager.preItem3 };
 
 	// Use this for initialization
 	void Start ()
@@ -140,7 +140,7 @@ public class UIFailView : UIMoveAnimationView
 
 		GameMain.Instance.AnalysisLevelEnd();
 
-		if (UserItemManager.Instance.GetCount(4) <= 0)
+		if (UserItemManager.Instance.GetCount(UserItemManager.staminaId) <= 0)
 		{
 			UserStatusManager.Instance.SetOutOfLifeTime(UserStatusManager.Instance.GetOutOfLifeTime() + 1);
 			BIUtility.Instance.OutOfLife();
@@ -264,7 +264,7 @@ public class UIFailView : UIMoveAnimationView
 		else
 		{
 			ret = UserStatusManager.Instance.HaveUnlimitedStamina()
-				|| UserItemManager.Instance.GetCount(4) >= maxStamina;
+				|| UserItemManager.Instance.GetCount(UserItemManager.staminaId) >= maxStamina;
 		}
 		return ret;
 	}

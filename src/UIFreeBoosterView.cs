@@ -23,7 +23,7 @@ public class UIFreeBoosterView : UIMoveAnimationView
 	
 	private int _boosterIndex;
 	private int _selectBoosterId;
-	private int[] BOOSTERS = new int[3]{501, 502, 503};
+	private int[] BOOSTERS = new int[3]{UserItemManager.preItem1, UserItemManager.preItem2, UserItemManager.preItem3};
 	private bool _willGiveBooster;
 
 	public void Setup(int boosterIndex)

@@ -32,7 +32,7 @@ public class UIFreeCoinView : UIMoveAnimationView
 	/// </summary>
 	private void OnFreeCoinEvent(FreeCoinEvent e)
 	{
-		UserItemManager.Instance.AddItem(1, 20);
+		UserItemManager.Instance.AddItem(UserItemManager.diamondId, 20);
 		CitrusEventManager.instance.Raise(new ResourceUpdateEvent());
 		Close();
 	}

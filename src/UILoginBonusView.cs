@@ -38,7 +38,7 @@ public class UILoginBonusView : UIMoveAnimationView
     public void Init(int[] bonus,int[] count,int day)
     {
         EntryText.text = "You got a gift for logged in <color=#fe69d6><size=60>" + day.ToString() + "</size></color> days";
-        int[] rewardItem = { 1,401,501,502,503,4,1001};
+        int[] rewardItem = { UserItemManager.diamondId,UserItemManager.hammerId,UserItemManager.preItem1,UserItemManager.preItem2,UserItemManager.preItem3,UserItemManager.staminaId,UserItemManager.infiniteId};
         // Slot i is shown only if the item id at rewardItem[i] appears in bonus; items must hold
         // at least seven entries.
         for(int i =0; i < 7; i++)

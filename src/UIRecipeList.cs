@@ -39,7 +39,7 @@ public class UIRecipeList : MonoBehaviourEx
 	void Update () 
 	{
         // Refreshed every frame, so the count stays current without listening for events.
-        UIUtility.SetText(loveText, UserItemManager.Instance.GetCount(2).ToString());
+        UIUtility.SetText(loveText, UserItemManager.Instance.GetCount(UserItemManager.loveId).ToString());
 	}
 
     public void Show(UserKitchen kitchen = null)
@@ -98,6 +98,6 @@ public class UIRecipeList : MonoBehaviourEx
 
     public void AddLove()
     {
-        UserItemManager.Instance.AddItem(2, 30, AnalysisConstant.ETrigger.AddLove.ToString());
+        UserItemManager.Instance.AddItem(UserItemManager.loveId, 30, AnalysisConstant.ETrigger.AddLove.ToString());
     }
 }

@@ -124,7 +124,7 @@ public class UIResourceTopMenu : MonoBehaviour
                 // adds nothing.
                 if (e.count > 0)
                 {
-                    UserItemManager.Instance.AddItem(1, e.count, AnalysisConstant.ETrigger.MapGiftGain.ToString());
+                    UserItemManager.Instance.AddItem(UserItemManager.diamondId, e.count, AnalysisConstant.ETrigger.MapGiftGain.ToString());
                     CitrusEventManager.instance.Raise(new ResourceUpdateEvent());
                 }
                 diamondIcon.GetComponent<Animator>().SetTrigger("bShrink");
@@ -161,7 +161,7 @@ public class UIResourceTopMenu : MonoBehaviour
 
     void UpdateText()
     {
-        UIUtility.SetText(diamond, GameUtility.TransformToShorterForm(UserItemManager.Instance.GetCount(1)));
+        UIUtility.SetText(diamond, GameUtility.TransformToShorterForm(UserItemManager.Instance.GetCount(UserItemManager.diamondId)));
 
         // The sale badge shows while either of the two offers has not been bought.
         onSale.SetActive(UserStatusManager.Instance.GetDavinciPurchase() == 0 || UserStatusManager.Instance.GetHotDealPurchase() == 0);

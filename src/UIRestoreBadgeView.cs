@@ -88,7 +88,7 @@ public class UIRestoreBadgeView : UIMoveAnimationView
     /// </summary>
     bool TryToPurchase()
     {
-        if (UserItemManager.Instance.TryRemoveItem(1, RestorePrice, AnalysisConstant.ETrigger.BuyItem.ToString()))
+        if (UserItemManager.Instance.TryRemoveItem(UserItemManager.diamondId, RestorePrice, AnalysisConstant.ETrigger.BuyItem.ToString()))
         {
             UserStatusManager.Instance.SetChickTicket(3);
             UserStatusManager.Instance.SetChickTick(0);

@@ -130,7 +130,7 @@ public class UIRestoreLifeView : UIMoveAnimationView
     /// </summary>
     public void RequestLife()
     {
-        int count = UserItemManager.Instance.GetCount(4);
+        int count = UserItemManager.Instance.GetCount(UserItemManager.staminaId);
         if (count >= limit)
         {
             CitrusEventManager.instance.Raise(new ShowMessageEvent("Heart_Full_Des"));
@@ -152,7 +152,7 @@ public class UIRestoreLifeView : UIMoveAnimationView
 
     public void PurchaseLife()
     {
-        int count = UserItemManager.Instance.GetCount(4);
+        int count = UserItemManager.Instance.GetCount(UserItemManager.staminaId);
         if (count >= limit)
         {
             CitrusEventManager.instance.Raise(new ShowMessageEvent("Heart_Full_Des"));
@@ -167,7 +167,7 @@ public class UIRestoreLifeView : UIMoveAnimationView
     /// </summary>
     void PurchaseLifeWithConfirmation()
     {
-        int count = UserItemManager.Instance.GetCount(4);
+        int count = UserItemManager.Instance.GetCount(UserItemManager.staminaId);
         if (count >= limit)
         {
             CitrusEventManager.instance.Raise(new ShowMessageEvent("Heart_Full_Des"));
@@ -181,7 +181,7 @@ public class UIRestoreLifeView : UIMoveAnimationView
             if (GamePackSaleManager.CanHavePack())
             {
                 var pack = GamePackSaleManager.Instance.GetCurrentPackSale();
-                if (pack != null && pack.Counts[0] + UserItemManager.Instance.GetCount(1) >= singlePrice)
+                if (pack != null && pack.Counts[0] + UserItemManager.Instance.GetCount(UserItemManager.diamondId) >= singlePrice)
                 {
                     CitrusEventManager.instance.Raise(new ShowPackSaleEvent(pack));
                     return;
@@ -199,13 +199,13 @@ public class UIRestoreLifeView : UIMoveAnimationView
     /// </summary>
     bool TryToPurchase()
     {
-        int count = UserItemManager.Instance.GetCount(4);
+        int count = UserItemManager.Instance.GetCount(UserItemManager.staminaId);
         if (count >= limit)
         {
             return false;
         }
 
-        if (UserItemManager.Instance.TryRemoveItem(1, singlePrice, AnalysisConstant.ETrigger.BuyItem.ToString()))
+        if (UserItemManager.Instance.TryRemoveItem(UserItemManager.diamondId, singlePrice, AnalysisConstant.ETrigger.BuyItem.ToString()))
         {
             // The purchase counter only goes up after the gems were removed.
             UserStatusManager.Instance.SetTotalStaminaPurchaseTime(UserStatusManager.Instance.GetTotalStaminaPurchaseTime() + 1);
@@ -281,7 +281,7 @@ public class UIRestoreLifeView : UIMoveAnimationView
     //Check whether can watch ad
     bool CanWatchAd()
     {
-        if (UserItemManager.Instance.GetCount(4) > 0)
+        if (UserItemManager.Instance.GetCount(UserItemManager.staminaId) > 0)
         {
             return false;
         }
@@ -376,7 +376,7 @@ public class UIRestoreLifeView : UIMoveAnimationView
     bool UpdateTime()
     {
         bool bUnl = UserStatusManager.Instance.HaveUnlimitedStamina();
-        int count = UserItemManager.Instance.GetCount(4);
+        int count = UserItemManager.Instance.GetCount(UserItemManager.staminaId);
        
         // The countdown is shown only while lives are below 5 and stamina is not unlimited.
         if (!bUnl && count < 5)

@@ -94,7 +94,7 @@ public class UIRestoreTicketView : UIMoveAnimationView
     bool TryToPurchase()
     {
         int count = UserStatusManager.Instance.GetChristmasTicket();
-        if (UserItemManager.Instance.TryRemoveItem(1, RestorePrice, AnalysisConstant.ETrigger.BuyItem.ToString()))
+        if (UserItemManager.Instance.TryRemoveItem(UserItemManager.diamondId, RestorePrice, AnalysisConstant.ETrigger.BuyItem.ToString()))
         {
             UserStatusManager.Instance.TryAddSunflowerTicket(1);
             BIUtility.Instance.PurchaseSunflowerTicket();

@@ -49,31 +49,31 @@ public class UIReward : MonoBehaviour
     {
         MyReward temp = new MyReward();
         temp.value = count;
-        if (id == 1)
+        if (id == UserItemManager.diamondId)
         {
             temp.type = GiftType.Coins;
         }
-        else if (id == 401)
+        else if (id == UserItemManager.hammerId)
         {
             temp.type = GiftType.Hammers;
         }
-        else if (id == 4)
+        else if (id == UserItemManager.staminaId)
         {
             temp.type = GiftType.Lives;
         }
-        else if (id == 1001)
+        else if (id == UserItemManager.infiniteId)
         {
             temp.type = GiftType.UnlimitedLive;
         }
-        else if (id == 501)
+        else if (id == UserItemManager.preItem1)
         {
             temp.type = GiftType.PreItem1;
         }
-        else if (id == 502)
+        else if (id == UserItemManager.preItem2)
         {
             temp.type = GiftType.PreItem2;
         }
-        else if (id == 503)
+        else if (id == UserItemManager.preItem3)
         {
             temp.type = GiftType.PreItem3;
         }

@@ -83,7 +83,7 @@ public class UISpinGame : MonoBehaviour
 		int rewardCount = config.Number;
 		// Reward 1001 is granted as unlimited time in seconds instead of as an item, so a Number
 		// of 5 gives 300 seconds.
-		if (config.Reward != 1001)
+		if (config.Reward != UserItemManager.infiniteId)
 		{
 			UserItemManager.Instance.AddItem(config.Reward, rewardCount, AnalysisConstant.ETrigger.SpinReward.ToString());
 		}

@@ -54,7 +54,7 @@ public class UIStartLevelView : UIMoveAnimationView
 	/// <summary>
 	/// Booster item ids; index 0..2 matches the UI lists and the extra booster index.
 	/// </summary>
-	private int[] ITEM_IDS = {501, 502, 503};
+	private int[] ITEM_IDS = {UserItemManager.preItem1, UserItemManager.preItem2, UserItemManager.preItem3};
 
 	private void Awake()
 	{
