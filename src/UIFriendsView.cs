@@ -120,14 +120,14 @@ public class UIFriendsView : UIMoveAnimationView
         }
     }
 
-    void RefreshFriendBgs(int idx)
+    void RefreshFriendBgs(int count)
     {
-        RefreshBgs(friendBgGrid, idx);
+        RefreshBgs(friendBgGrid, count);
     }
 
-    void RefreshWorldBgs(int idx)
+    void RefreshWorldBgs(int count)
     {
-        RefreshBgs(worldBgGrid, idx);
+        RefreshBgs(worldBgGrid, count);
     }
 
     void RefreshBgs(Transform grid, int count)
