@@ -16,19 +16,19 @@ public class UIItem : MonoBehaviour
     /// Shows item itemId without a count. The callers' flag (false here, true with a count) is
     /// taken as whether the count shows.
     /// </summary>
-    public void SetItem(int itemId, bool bFlag)
+    public void SetItem(int itemId, bool bShowCount)
     {
-        SetItem(itemId, 0, bFlag);
+        SetItem(itemId, 0, bShowCount);
     }
 
     /// <summary>
     /// Shows item itemId with count.
     /// </summary>
-    public void SetItem(int itemId, int count, bool bFlag)
+    public void SetItem(int itemId, int count, bool bShowCount)
     {
         itemImage.sprite = UIUtilityManager.GetItemImage(itemId);
         countText.text = "x" + count;
-        countText.gameObject.SetActive(bFlag);
+        countText.gameObject.SetActive(bShowCount);
     }
 
     /// <summary>

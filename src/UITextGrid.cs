@@ -11,9 +11,9 @@ public class UITextGrid : MonoBehaviour
     /// first puts a dollar sign in front and the second shows the cents after a point (399 reads
     /// "$3.99"). The text stands for the digit images.
     /// </summary>
-    public void Setup(int value, bool bFlag, bool bFlag2)
+    public void Setup(int value, bool bDollar, bool bCents)
     {
-        string digits = bFlag2 ? (value / 100) + "." + (value % 100).ToString("00") : value.ToString();
-        GetComponent<Text>().text = (bFlag ? "$" : string.Empty) + digits;
+        string digits = bCents ? (value / 100) + "." + (value % 100).ToString("00") : value.ToString();
+        GetComponent<Text>().text = (bDollar ? "$" : string.Empty) + digits;
     }
 }
