@@ -187,8 +187,8 @@ public class UIPuzzleGameEnd : UIMoveAnimationView
 
             int packId =  UserStatusManager.Instance.FindNextValidPack();
 
-            var prefab = GameObject.Instantiate(packPrefab, bottomAnchor, false);
-            UIHotCell cell = prefab.GetComponent<UIHotCell> ();
+            var cellObj = GameObject.Instantiate(packPrefab, bottomAnchor, false);
+            UIHotCell cell = cellObj.GetComponent<UIHotCell> ();
             cell.Setup(packId, true, null);
         }
 
