@@ -79,7 +79,7 @@ public class UIMailItem : MonoBehaviourEx
     /// </summary>
     public void OnConfirmBtn()
     {
-        bool bShouldSortMail = false;
+        bool bKeepMail = false;
         List<string> l = new List<string>();
         l.Add(senderID);
         switch (mailType)
@@ -129,12 +129,12 @@ public class UIMailItem : MonoBehaviourEx
                     CitrusEventManager.instance.Raise(new ShowMessageEvent("Max_Notice"));
                     // A rejected heart stays in the list, and the mail refresh event is not
                     // raised.
-                    bShouldSortMail = true;
+                    bKeepMail = true;
                 }
                 else
                 {
                     CitrusEventManager.instance.Raise(new ShowMessageEvent("HeartFull_Notice"));
-                    bShouldSortMail = true;
+                    bKeepMail = true;
                 }
                 break;
             case MailType.UnlockResult:
@@ -142,7 +142,7 @@ public class UIMailItem : MonoBehaviourEx
                 UserSocialManager.Instance.SocialSave.RequestsList.Remove(currentRequest);
                 break;
         }
-        if(!bShouldSortMail)
+        if(!bKeepMail)
 			CitrusEventManager.instance.Raise(new UpdateMailEvent());      
     }
 
