@@ -112,8 +112,8 @@ public class UIRestoreBadgeView : UIMoveAnimationView
     /// </summary>
     IEnumerator SetupBadge()
     {
-        int life = UserStatusManager.Instance.GetChickTicket();
-        if (life > 0)
+        int ticket = UserStatusManager.Instance.GetChickTicket();
+        if (ticket > 0)
         {
             timerBG.SetActive(false);
             timerText.gameObject.SetActive(false);
