@@ -169,8 +169,8 @@ public class UIWeeklyCardSaleView : UIMoveAnimationView
         }
         else if(mode == ViewMode.Exclusive)
         {
-            long second = UserStatusManager.Instance.GetFailPackageTimer();
-            if(second < 0)
+            long tick = UserStatusManager.Instance.GetFailPackageTimer();
+            if(tick < 0)
             {
                 timeLabel.text = "0H Left";
             }
@@ -180,7 +180,7 @@ public class UIWeeklyCardSaleView : UIMoveAnimationView
                 DateTime now = UnbiasedTime.Instance.Now();
                 // The stored timer is taken as ticks counted from DateTime.MinValue, and the offer
                 // ends 24 hours after that moment.
-                DateTime futureTime = DateTime.MinValue.AddTicks(second).AddHours(24);
+                DateTime futureTime = DateTime.MinValue.AddTicks(tick).AddHours(24);
                 if (futureTime.CompareTo(now) > 0)
                 {
                     // Rounds up, so 2.3 hours left shows "3H Left". Once the end time has passed,
