@@ -50,8 +50,7 @@ public class UIHotCell : MonoBehaviour {
         DateTime current = UnbiasedTime.Instance.Now();
         // The stored tick count is an offset from DateTime's zero value, i.e. a DateTime.Ticks
         // value.
-        DateTime baseTicks = new DateTime();
-        DateTime expire = baseTicks.AddTicks (UserStatusManager.Instance.GetHotPackTick ());
+        DateTime expire = new DateTime().AddTicks (UserStatusManager.Instance.GetHotPackTick ());
         if (expire.CompareTo (current) > 0) {
             TimeSpan gap = expire - current;
 
