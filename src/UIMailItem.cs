@@ -161,8 +161,8 @@ public class UIMailItem : MonoBehaviourEx
         Dictionary<string, object> dict = request as Dictionary<string, object>;
         if (dict.ContainsKey("object"))
         {
-            Dictionary<string, object> dict1 = dict["object"] as Dictionary<string, object>;
-            string id = dict1["id"] as string;
+            Dictionary<string, object> requestObject = dict["object"] as Dictionary<string, object>;
+            string id = requestObject["id"] as string;
             string action_type = dict["action_type"] as string;
             // Known object ids paired with the action type set the mail type. An unknown
             // combination, or a missing object, counts as RequestStamina.
@@ -197,9 +197,9 @@ public class UIMailItem : MonoBehaviourEx
         else
             worldId = string.Empty;
         ShowMailGroup(mailType);
-        Dictionary<string, object> dict2 = dict["from"] as Dictionary<string, object>;
-        string name = dict2["name"] as string;
-        senderID = dict2["id"] as string;
+        Dictionary<string, object> sender = dict["from"] as Dictionary<string, object>;
+        string name = sender["name"] as string;
+        senderID = sender["id"] as string;
         switch (mailType)
         {
             case MailType.RequestStamina: nameText.text = string.Format(ScriptLocalization.Get("Email_Remain_Des_1"), name); break;
