@@ -6,9 +6,7 @@ namespace Garvibex
     public class RoationUtility : MonoBehaviour
     {
         public float m_RotSpeed = 0;
-        public bool m_IsCW
-
-= false;
+        public bool m_IsCW = false;
 
         void OnEnable()
         {
