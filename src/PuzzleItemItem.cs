@@ -190,7 +190,7 @@ public class PuzzleItemItem : PuzzleItemPicker
         {
             if (Prop.Type == PuzzleNodeInstance.NodeType.Normal)
             {
-                PuzzleNodeInstance trulyNode = node.GetEffectiveNode() as PuzzleNodeInstance;
+                PuzzleNodeInstance trulyNode = node.GetEffectiveNode();
                 GameSoundManager.Instance.PlaySFX(SFXName);
                 GameUtility.PlayPooledAuto("Hammer",
                     GameMain.Instance.GetPopEffLayer("Hammer"),
@@ -224,7 +224,7 @@ public class PuzzleItemItem : PuzzleItemPicker
                     GameMain.Instance.UnLockGame(GameMain.GameState.Running, false);
                     // The row pops rightwards from column 0 of the picked row, and the board stays
                     // locked for half a second.
-                    GameMain.Instance.GetScene(0).PopALineFrom((PuzzleBlockInstance)targetBlock.SceneInstance.GetBlockFromCoord(new Vector2(0, targetBlock.Coord.y)), PuzzleScene.PuzzleDir.Right, LinePopStepDelay);
+                    GameMain.Instance.GetScene(0).PopALineFrom(targetBlock.SceneInstance.GetBlockFromCoord(new Vector2(0, targetBlock.Coord.y)), PuzzleScene.PuzzleDir.Right, LinePopStepDelay);
                     GameMain.Instance.GetScene(0).SetLockAll(true);
                     UnityTimer.Start(GameMain.Instance, 0.5f, () =>
                     {
@@ -251,7 +251,7 @@ public class PuzzleItemItem : PuzzleItemPicker
                 UnityTimer.Start(GameMain.Instance, 0.0f, () =>
                 {
                     GameMain.Instance.UnLockGame(GameMain.GameState.Running, false);
-                    GameMain.Instance.GetScene(0).PopALineFrom((PuzzleBlockInstance)targetBlock.SceneInstance.GetBlockFromCoord(new Vector2(targetBlock.Coord.x, 0), true), PuzzleScene.PuzzleDir.Down, 0.025f);
+                    GameMain.Instance.GetScene(0).PopALineFrom(targetBlock.SceneInstance.GetBlockFromCoord(new Vector2(targetBlock.Coord.x, 0), true), PuzzleScene.PuzzleDir.Down, 0.025f);
                     GameMain.Instance.GetScene(0).SetLockAll(true);
                     UnityTimer.Start(GameMain.Instance, 0.5f, () =>
                     {
