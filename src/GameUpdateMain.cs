@@ -129,10 +129,10 @@ public class GameUpdateMain : MonoBehaviourEx
     public string GetMemoryInfo()
     {
         // Dividing by 1024 * 1024 turns bytes into megabytes, e.g. 52,428,800 bytes gives 50.
-        float TotalAllocatedMemory = (float)Profiler.GetTotalAllocatedMemory() / m_KBSize;
-        float TotalReservedMemory = (float)Profiler.GetTotalReservedMemory() / m_KBSize;
-        float MonoHeapSize = (float)Profiler.GetMonoHeapSize() / m_KBSize;
-        float MonoUsedSize = (float)Profiler.GetMonoUsedSize() / m_KBSize;
+        float TotalAllocatedMemory = Profiler.GetTotalAllocatedMemory() / m_KBSize;
+        float TotalReservedMemory = Profiler.GetTotalReservedMemory() / m_KBSize;
+        float MonoHeapSize = Profiler.GetMonoHeapSize() / m_KBSize;
+        float MonoUsedSize = Profiler.GetMonoUsedSize() / m_KBSize;
         return string.Format("chhh:TotalAllocatedMemory：{0}MB， TotalReservedMemory：{1}MB, MonoHeapSize:{2}MB, MonoUsedSize:{3}MB",
             TotalAllocatedMemory, TotalReservedMemory, MonoHeapSize, MonoUsedSize);
     }
