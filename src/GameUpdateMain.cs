@@ -29,7 +29,7 @@ public class GameUpdateMain : MonoBehaviourEx
         }
     }
 
-    public const float m_KBSize = 1024 * 1024;
+    public const float m_MBSize = 1024 * 1024;
 
     // Use this for initialization
     void Awake()
@@ -129,10 +129,10 @@ public class GameUpdateMain : MonoBehaviourEx
     public string GetMemoryInfo()
     {
         // Dividing by 1024 * 1024 turns bytes into megabytes, e.g. 52,428,800 bytes gives 50.
-        float TotalAllocatedMemory = Profiler.GetTotalAllocatedMemory() / m_KBSize;
-        float TotalReservedMemory = Profiler.GetTotalReservedMemory() / m_KBSize;
-        float MonoHeapSize = Profiler.GetMonoHeapSize() / m_KBSize;
-        float MonoUsedSize = Profiler.GetMonoUsedSize() / m_KBSize;
+        float TotalAllocatedMemory = Profiler.GetTotalAllocatedMemory() / m_MBSize;
+        float TotalReservedMemory = Profiler.GetTotalReservedMemory() / m_MBSize;
+        float MonoHeapSize = Profiler.GetMonoHeapSize() / m_MBSize;
+        float MonoUsedSize = Profiler.GetMonoUsedSize() / m_MBSize;
         return string.Format("chhh:TotalAllocatedMemory：{0}MB， TotalReservedMemory：{1}MB, MonoHeapSize:{2}MB, MonoUsedSize:{3}MB",
             TotalAllocatedMemory, TotalReservedMemory, MonoHeapSize, MonoUsedSize);
     }
