@@ -864,9 +864,7 @@ public class GameInitLoading : UnitySceneWithCommonPopups
 
     void UpdateTicket()
     {
-        int ticket = 0;
-        
-        ticket = UserStatusManager.Instance.GetChickTicket();
+        int ticket = UserStatusManager.Instance.GetChickTicket();
 
         SpecialEventText.text = Mathf.Max(ticket, 0).ToString();
         TryToShowFinger();
