@@ -964,9 +964,9 @@ public class GameInitLoading : UnitySceneWithCommonPopups
         
         BIUtility.Instance.GetBackRewards(text, rewards[1], rewards[0], rewards[2], rewards[3]);
 
-        UserItemManager.Instance.AddItem(1, rewards[0], AnalysisConstant.ETrigger.WelcomeBackReward.ToString());
-        UserItemManager.Instance.AddItem(401, rewards[1], AnalysisConstant.ETrigger.WelcomeBackReward.ToString());
-        UserItemManager.Instance.AddItem(4, rewards[2], AnalysisConstant.ETrigger.WelcomeBackReward.ToString());
+        UserItemManager.Instance.AddItem(UserItemManager.diamondId, rewards[0], AnalysisConstant.ETrigger.WelcomeBackReward.ToString());
+        UserItemManager.Instance.AddItem(UserItemManager.hammerId, rewards[1], AnalysisConstant.ETrigger.WelcomeBackReward.ToString());
+        UserItemManager.Instance.AddItem(UserItemManager.staminaId, rewards[2], AnalysisConstant.ETrigger.WelcomeBackReward.ToString());
         UserStatusManager.Instance.AddUnlimited(rewards[3] * 60);
         CitrusEventManager.instance.Raise(new ResourceUpdateEvent());
 
@@ -1085,7 +1085,7 @@ public class GameInitLoading : UnitySceneWithCommonPopups
                 if (ratingReward > 0)
                 {
                     UserStatusManager.Instance.SetRatingReward(0);
-                    UserItemManager.Instance.AddItem(1, ratingReward, AnalysisConstant.ETrigger.RatingReward.ToString());
+                    UserItemManager.Instance.AddItem(UserItemManager.diamondId, ratingReward, AnalysisConstant.ETrigger.RatingReward.ToString());
                     CitrusEventManager.instance.Raise(new ResourceUpdateEvent());
                 }
 
@@ -1093,7 +1093,7 @@ public class GameInitLoading : UnitySceneWithCommonPopups
                 if (likeReward > 0)
                 {
                     UserStatusManager.Instance.SetFBLikeReward(0);
-                    UserItemManager.Instance.AddItem(1, likeReward, AnalysisConstant.ETrigger.FBLikeReward.ToString());
+                    UserItemManager.Instance.AddItem(UserItemManager.diamondId, likeReward, AnalysisConstant.ETrigger.FBLikeReward.ToString());
                     CitrusEventManager.instance.Raise(new ResourceUpdateEvent());
                 }
 
@@ -1155,7 +1155,7 @@ public class GameInitLoading : UnitySceneWithCommonPopups
 
                 for(int i = 0; i < bonus.RewardIds.Count; ++i)
                 {
-                    if(bonus.RewardIds[i] == 1001)
+                    if(bonus.RewardIds[i] == UserItemManager.infiniteId)
                     {
                         UserStatusManager.Instance.AddUnlimited(bonus.RewardCounts[i]);
                     }
@@ -1193,7 +1193,7 @@ public class GameInitLoading : UnitySceneWithCommonPopups
         
         if (days1 >= 1 && days1 <= 7 && UserStatusManager.Instance.GetWeeklyCardStatus1() == 0)
         {
-            UserItemManager.Instance.AddItem(1, 100, AnalysisConstant.ETrigger.WeeklyCard.ToString());
+            UserItemManager.Instance.AddItem(UserItemManager.diamondId, 100, AnalysisConstant.ETrigger.WeeklyCard.ToString());
             UserStatusManager.Instance.SetWeeklyCardStatus1(1);
 
             CitrusEventManager.instance.Raise(new ResourceUpdateEvent());
@@ -1206,7 +1206,7 @@ public class GameInitLoading : UnitySceneWithCommonPopups
         }
         if (days2 >= 1 && days2 <= 7 && UserStatusManager.Instance.GetWeeklyCardStatus2() == 0)
         {
-            UserItemManager.Instance.AddItem(1, 100, AnalysisConstant.ETrigger.WeeklyCard.ToString());
+            UserItemManager.Instance.AddItem(UserItemManager.diamondId, 100, AnalysisConstant.ETrigger.WeeklyCard.ToString());
             UserStatusManager.Instance.SetWeeklyCardStatus2(1);
 
             CitrusEventManager.instance.Raise(new ResourceUpdateEvent());
@@ -1373,7 +1373,7 @@ public class GameInitLoading : UnitySceneWithCommonPopups
 
     IEnumerator crProcessDelayDiamonds(bool bWithUnlimitedLife, int price)
     {
-        CitrusEventManager.instance.Raise(new ShowRewardEvent(1, price));
+        CitrusEventManager.instance.Raise(new ShowRewardEvent(UserItemManager.diamondId, price));
         while (UnityScene.GetCurrentSceneWithCommonPopups().HaveMessage())
         {
             yield return null;
@@ -1545,8 +1545,8 @@ public class GameInitLoading : UnitySceneWithCommonPopups
     
     bool TryStartLevel()
     {
-        int minLive = GameValueManager.Instance.GetValue(34).Value;
-        bool stateForContinue = (UserStatusManager.Instance.HaveUnlimitedStamina() || UserItemManager.Instance.GetCount(4) >= minLive);
+        int minLive = GameValueManager.Instance.GetValue((int)WaitMinEnum.StaminaCostAmount).Value;
+        bool stateForContinue = (UserStatusManager.Instance.HaveUnlimitedStamina() || UserItemManager.Instance.GetCount(GameConstant.StaminaItemID) >= minLive);
 
         if (stateForContinue)
         {

@@ -868,7 +868,7 @@ public class GameMain : UnitySceneWithCommonPopups
         if (levels.GetLevelStarTotal() / 15 > starsBefore / 15)
         {
             reward = GameTurnTableManager.Instance.findReward(GameTurnTableManager.SpinMode.Ads);
-            if (reward.Reward != 1001)
+            if (reward.Reward != UserItemManager.infiniteId)
             {
                 UserItemManager.Instance.AddItem(reward.Reward, reward.Number, AnalysisConstant.ETrigger.SpinReward.ToString());
             }
