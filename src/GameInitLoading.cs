@@ -1519,7 +1519,7 @@ public class GameInitLoading : UnitySceneWithCommonPopups
     }
 
 
-    void crChangeMusic()
+    void ChangeMusic()
     {
         GameSoundManager.Instance.StopBGM();
         GameSoundManager.Instance.StopAllCoroutines();
