@@ -45,13 +45,13 @@ public class PuzzleSkillActRandomColoring : PuzzleSkillAct
 	{
 		int count = GameUtility.RandomFromList<int>(mData.Count, mData.CountProb);
 		List<int> TargetValues = GameSkillManager.Instance.LoadTarget(mData.TargetId).Values;
-		List<PuzzleNodeInstance.NodeValue> Dics = new  List<PuzzleNodeInstance.NodeValue>();
-		// A negative first target value adds no colour to Dics, so that list is left empty.
-		if (TargetValues[0] >= 0) Dics.Add((PuzzleNodeInstance.NodeValue)TargetValues[0]);
+		List<PuzzleNodeInstance.NodeValue> TargetColors = new  List<PuzzleNodeInstance.NodeValue>();
+		// A negative first target value adds no colour to TargetColors, so that list is left empty.
+		if (TargetValues[0] >= 0) TargetColors.Add((PuzzleNodeInstance.NodeValue)TargetValues[0]);
 
-		// Dics is passed with the NonAutoFirst priority; the colour in it is the one UseFromBlock
+		// TargetColors is passed with the NonAutoFirst priority; the colour in it is the one UseFromBlock
 		// repaints to.
-		List<PuzzleBlockInstance> randomFrontPopGroup = mPickNode.StayingBlock.PuzzleCoreScene.GetRandomNormalBlocks(count, mData, PuzzleSceneInstance.RandomPickPriority.NonAutoFirst, Dics);
+		List<PuzzleBlockInstance> randomFrontPopGroup = mPickNode.StayingBlock.PuzzleCoreScene.GetRandomNormalBlocks(count, mData, PuzzleSceneInstance.RandomPickPriority.NonAutoFirst, TargetColors);
 		for (int i = 0; i < randomFrontPopGroup.Count; i++)
 		{
 			PuzzleBlockInstance Front = randomFrontPopGroup[i];
