@@ -93,12 +93,12 @@ public class UserItem : UserData
         {
             case (int)IDs.COIN:
                 // The reported total is the balance after the change.
-                UPTraceAnalysisManager.TrackCurrencyChange(triggerEvent, AnalysisConstant.ECoinType.Coin, count, UserItems[(int)id]);
-                AppsFlyerTrackerManager.TrackAFCurrencyChange(triggerEvent, AnalysisConstant.ECoinType.Coin, count, UserItems[(int)id]);
+                UPTraceAnalysisManager.TrackCurrencyChange(triggerEvent, AnalysisConstant.ECoinType.Coin, count, UserItems[id]);
+                AppsFlyerTrackerManager.TrackAFCurrencyChange(triggerEvent, AnalysisConstant.ECoinType.Coin, count, UserItems[id]);
                 break;
             case (int)IDs.DIAMOND:
-                UPTraceAnalysisManager.TrackCurrencyChange(triggerEvent, AnalysisConstant.ECoinType.Diamond, count, UserItems[(int)id]);
-                AppsFlyerTrackerManager.TrackAFCurrencyChange(triggerEvent, AnalysisConstant.ECoinType.Diamond, count, UserItems[(int)id]);
+                UPTraceAnalysisManager.TrackCurrencyChange(triggerEvent, AnalysisConstant.ECoinType.Diamond, count, UserItems[id]);
+                AppsFlyerTrackerManager.TrackAFCurrencyChange(triggerEvent, AnalysisConstant.ECoinType.Diamond, count, UserItems[id]);
                 break;
             case (int)IDs.HEART:
             case (int)IDs.HAMMER:
@@ -108,8 +108,8 @@ public class UserItem : UserData
 			case (int)IDs.DICE:
             case (int)IDs.FORGE_BOX:
             case (int)IDs.ENERGY_BOTTLE:
-                UPTraceAnalysisManager.TrackItemChange(triggerEvent, id, count, UserItems[(int)id]);
-                AppsFlyerTrackerManager.TrackAFItemChange(triggerEvent, id, count, UserItems[(int)id]);
+                UPTraceAnalysisManager.TrackItemChange(triggerEvent, id, count, UserItems[id]);
+                AppsFlyerTrackerManager.TrackAFItemChange(triggerEvent, id, count, UserItems[id]);
                 break;
             case (int)IDs.ENERGY:
                 UPTraceAnalysisManager.TrackEventGetLife(triggerEvent, count);
@@ -172,12 +172,12 @@ public class UserItem : UserData
             switch (id)
             {
                 case (int)IDs.COIN:
-                    UPTraceAnalysisManager.TrackCurrencyChange(triggerEvent, AnalysisConstant.ECoinType.Coin, count, UserItems[(int)id], true);
-                    AppsFlyerTrackerManager.TrackAFCurrencyChange(triggerEvent, AnalysisConstant.ECoinType.Coin, count, UserItems[(int)id],true);
+                    UPTraceAnalysisManager.TrackCurrencyChange(triggerEvent, AnalysisConstant.ECoinType.Coin, count, UserItems[id], true);
+                    AppsFlyerTrackerManager.TrackAFCurrencyChange(triggerEvent, AnalysisConstant.ECoinType.Coin, count, UserItems[id],true);
                     break;
                 case (int)IDs.DIAMOND:
-                    UPTraceAnalysisManager.TrackCurrencyChange(triggerEvent, AnalysisConstant.ECoinType.Diamond, count, UserItems[(int)id], true);
-                    AppsFlyerTrackerManager.TrackAFCurrencyChange(triggerEvent, AnalysisConstant.ECoinType.Diamond, count, UserItems[(int)id], true);
+                    UPTraceAnalysisManager.TrackCurrencyChange(triggerEvent, AnalysisConstant.ECoinType.Diamond, count, UserItems[id], true);
+                    AppsFlyerTrackerManager.TrackAFCurrencyChange(triggerEvent, AnalysisConstant.ECoinType.Diamond, count, UserItems[id], true);
                     break;
                 case (int)IDs.HEART:
                 case (int)IDs.HAMMER:
@@ -188,8 +188,8 @@ public class UserItem : UserData
                 case (int)IDs.FORGE_BOX:
                 case (int)IDs.ENERGY_BOTTLE:
                     // The trailing true marks the change as a spend in the analytics calls.
-                    UPTraceAnalysisManager.TrackItemChange(triggerEvent, id, count, UserItems[(int)id], true);
-                    AppsFlyerTrackerManager.TrackAFItemChange(triggerEvent, id, count, UserItems[(int)id], true);
+                    UPTraceAnalysisManager.TrackItemChange(triggerEvent, id, count, UserItems[id], true);
+                    AppsFlyerTrackerManager.TrackAFItemChange(triggerEvent, id, count, UserItems[id], true);
                     break;
                 case (int)IDs.ENERGY:
                     UPTraceAnalysisManager.TrackEventGetLife(triggerEvent, count, true);
