@@ -243,8 +243,8 @@ public class AdsUtility : MonoBehaviour
         GameDebug.Log("You will get reward! Location is " + location);
         if (location == AdLocation.AddStamina)
         {
-            int currentLife = UserItemManager.Instance.GetCount(4);
-            int lifeMax = GameValueManager.Instance.GetValue(11).Value;
+            int currentLife = UserItemManager.Instance.GetCount(UserItemManager.staminaId);
+            int lifeMax = GameValueManager.Instance.GetValue((int)WaitMinEnum.StaminaMaxCount).Value;
             // Picks the sound from the life count after the ad: the fill sound when this life
             // reaches or passes the max.
             if (currentLife + 1 < lifeMax)
@@ -267,10 +267,10 @@ public class AdsUtility : MonoBehaviour
             // A fixed 20 coins of item 1 per CoinShop video.
             int coinCount = 20;
 
-            UserItemManager.Instance.AddItem(1, coinCount, AnalysisConstant.ETrigger.AdReward.ToString());
+            UserItemManager.Instance.AddItem(UserItemManager.diamondId, coinCount, AnalysisConstant.ETrigger.AdReward.ToString());
             CitrusEventManager.instance.Raise(new ResourceUpdateEvent());
             CitrusEventManager.instance.Raise(new AdCoinShopFinishEvent());
-            CitrusEventManager.instance.Raise(new ShowRewardEvent(1, coinCount));
+            CitrusEventManager.instance.Raise(new ShowRewardEvent(UserItemManager.diamondId, coinCount));
         }
         else if (location == AdLocation.FreeSpin)
         {
