@@ -326,15 +326,15 @@ public class CheatPanelMain : MonoBehaviour
     public void EmptyDiamond()
     {
         // Item id 1 is emptied by removing the full current count.
-        int v = UserItemManager.Instance.GetCount(1);
-        UserItemManager.Instance.TryRemoveItem(1, v, ETrigger.SetEmpty.ToString());
+        int v = UserItemManager.Instance.GetCount(UserItemManager.diamondId);
+        UserItemManager.Instance.TryRemoveItem(UserItemManager.diamondId, v, ETrigger.SetEmpty.ToString());
         CitrusEventManager.instance.Raise(new ResourceUpdateEvent());
     }
 
     public void EmptyGold()
     {
-        int v = UserItemManager.Instance.GetCount(0);
-        UserItemManager.Instance.TryRemoveItem(0, v, ETrigger.SetEmpty.ToString());
+        int v = UserItemManager.Instance.GetCount(UserItemManager.goldId);
+        UserItemManager.Instance.TryRemoveItem(UserItemManager.goldId, v, ETrigger.SetEmpty.ToString());
         CitrusEventManager.instance.Raise(new ResourceUpdateEvent());
     }
 
@@ -433,13 +433,13 @@ public class CheatPanelMain : MonoBehaviour
 
     public void GetSkinCoins()
     {
-        UserItemManager.Instance.AddItem(5, 300);
+        UserItemManager.Instance.AddItem(UserItemManager.skinCoinId, 300);
         CitrusEventManager.instance.Raise(new ResourceUpdateEvent());
     }
     public void EmptySkinCoins()
     {
-        int v = UserItemManager.Instance.GetCount(5);
-        UserItemManager.Instance.TryRemoveItem(5, v, "EmptySkin");
+        int v = UserItemManager.Instance.GetCount(UserItemManager.skinCoinId);
+        UserItemManager.Instance.TryRemoveItem(UserItemManager.skinCoinId, v, "EmptySkin");
         CitrusEventManager.instance.Raise(new ResourceUpdateEvent());
     }
 
