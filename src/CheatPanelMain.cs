@@ -183,7 +183,7 @@ public class CheatPanelMain : MonoBehaviour
     //输入框改变事件
     public void InputLevelId(string ID)
     {
-        int levelId = 0;
+        int levelId;
         // Unparseable text leaves the previous value in place rather than resetting it to zero.
         if (int.TryParse(ID, out levelId))
         {
@@ -445,7 +445,7 @@ public class CheatPanelMain : MonoBehaviour
 
     public void OnChangeLevel()
     {
-        int levelID = 1;
+        int levelID;
         // On a failed parse TryParse sets levelID to 0, so the cleared level becomes -1, not 0.
         int.TryParse(LevelInput.text, out levelID);
         // Stores levelID - 1 as cleared so the entered level is the next one to play; entering 10
@@ -456,7 +456,7 @@ public class CheatPanelMain : MonoBehaviour
     }
     public void OnChangeStar()
     {
-        int levelID = 1;
+        int levelID;
         int.TryParse(StarInput.text, out levelID);
         // Starts at index 0, unlike GetSkinMagician which starts at 1; entering 5 covers indices 0
         // to 4.
@@ -468,7 +468,7 @@ public class CheatPanelMain : MonoBehaviour
 
     public void OnChangeSpecialLevel()
     {
-        int levelID = 1;
+        int levelID;
         int.TryParse(SpecialLevelInput.text, out levelID);
         UserStatusManager.Instance.SetChickProgress(levelID - 1);
         // Period index from progress, e.g. level 25 with a period length of 10 gives progress 24
