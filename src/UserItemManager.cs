@@ -336,7 +336,7 @@ public class UserItemManager
         GameDataItem item = GameItemManager.Instance.GetItem(itemId);
         // Only item types 6 and 7 are skins that can be duplicates. Everything else is simply
         // added.
-        if (item.Type != 6 && item.Type != 7)
+        if (item.Type != (int)GameDataItem.ItemType.ThemeFragment && item.Type != (int)GameDataItem.ItemType.AllyCoupon)
         {
             typeId = 0;
             Instance.AddItem(itemId, count);
