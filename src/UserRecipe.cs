@@ -97,9 +97,9 @@ public class UserRecipe : UserData
     public List<int> GetRecipeLevlesValues()
     {
         List<int> list = new List<int>();
-        foreach (int id in mRecipeLevels.Values)
+        foreach (int level in mRecipeLevels.Values)
         {
-            list.Add(id);
+            list.Add(level);
         }
         return list;
     }
