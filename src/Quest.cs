@@ -119,8 +119,7 @@ public class Quest : ISerializable
             qt += baseCount;
         }
         // The bonus equals the total number of required items.
-        Quest quest = new Quest(ids, counts, qt);
-        return quest;
+        return new Quest(ids, counts, qt);
     }
 
 }
