@@ -63,14 +63,14 @@ public class Quest : ISerializable
         /**
          * 随机生成任务 首先生成任务条件数 然后根据该条件数随机生成每个条件的数量
          */
-        List<int> defineDic = questData.typeDict[count];
+        List<int> weights = questData.typeDict[count];
         // A roll of 1..99 is walked through the cumulative weights; with weights 30,70 a roll of
         // 45 gives minCount 2. If the weights never cover the roll, minCount stays 0.
         int rand = UnityEngine.Random.Range(1, 100);
         int minCount = 0;
-        for (int i = 0; i < defineDic.Count; ++i)
+        for (int i = 0; i < weights.Count; ++i)
         {
-            rand = rand - defineDic[i];
+            rand = rand - weights[i];
             if (rand <= 0)
             {
                 minCount = i + 1;
