@@ -124,8 +124,7 @@ namespace PelviRio
                 return new Dictionary<string, object>();
             }
             // Returns null when the JSON is not an object.
-            Dictionary<string, object> dir = MiniJSON.Json.Deserialize(str) as Dictionary<string, object>;
-            return dir;
+            return MiniJSON.Json.Deserialize(str) as Dictionary<string, object>;
         }
     }
 }
