@@ -43,7 +43,7 @@ public class UserSocialManager
 
     public FriendInfo GetFriendInfo(string id, bool immediately = true)
     {
-        FriendInfo ret = null;
+        FriendInfo ret;
         if (string.Compare(id, UserStatusManager.Instance.GetCurrentUserId()) == 0)//if is yoursefl
         {
             ret = new FriendInfo();
