@@ -31,17 +31,17 @@ public class Quest : ISerializable
     {
         if (ar.IsSending())
         {
-            ar.DoSomething("Source", Source);
-            ar.DoSomething("SourceCount", SourceCount);
-            ar.DoSomething("Bonus", ref Bonus);
-            ar.DoSomething("canShowTicks", ref canShowTicks);
+            ar.Serialize("Source", Source);
+            ar.Serialize("SourceCount", SourceCount);
+            ar.Serialize("Bonus", ref Bonus);
+            ar.Serialize("canShowTicks", ref canShowTicks);
         }
         else if (ar.IsReceiving())
         {
-            ar.DoSomething("Source", Source);
-            ar.DoSomething("SourceCount", SourceCount);
-            ar.DoSomething("Bonus", ref Bonus);
-            ar.DoSomething("canShowTicks", ref canShowTicks);
+            ar.Serialize("Source", Source);
+            ar.Serialize("SourceCount", SourceCount);
+            ar.Serialize("Bonus", ref Bonus);
+            ar.Serialize("canShowTicks", ref canShowTicks);
         }
     }
 

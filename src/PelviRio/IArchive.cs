@@ -3,15 +3,15 @@ using System.Collections.Generic;
 namespace PelviRio
 {
     /// <summary>
-    /// Both directions of a serialization: while sending, DoSomething writes the named value; while
+    /// Both directions of a serialization: while sending, Serialize writes the named value; while
     /// receiving, it reads the named value back into the reference or list.
     /// </summary>
     public interface IArchive
     {
         bool IsSending();
         bool IsReceiving();
-        void DoSomething(string key, List<int> values);
-        void DoSomething(string key, ref int value);
-        void DoSomething(string key, ref long value);
+        void Serialize(string key, List<int> values);
+        void Serialize(string key, ref int value);
+        void Serialize(string key, ref long value);
     }
 }
