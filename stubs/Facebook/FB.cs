@@ -17,7 +17,7 @@ namespace Facebook.Unity
 		const string NoNetwork = "No network: Facebook cannot be reached";
 
 		/// <summary>True once FB.Init ran in this engine's life; a fresh engine starts uninitialised.</summary>
-		public static bool IsInitialized { get { return FacebookFrames.Initialised; } }
+		public static bool IsInitialized { get { return FacebookStandIn.Initialised; } }
 
 		public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
 
@@ -32,7 +32,7 @@ namespace Facebook.Unity
 
 		public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
 		{
-			FacebookFrames.State.initialised = true;
+			FacebookStandIn.State.initialised = true;
 			Debug.Log("Facebook stand-in: initialised (no network; a login takes the account in facebook.json)");
 			if (onInitComplete != null)
 			{
@@ -60,14 +60,14 @@ namespace Facebook.Unity
 				Answer(callback, IsInitialized ? StandInResult.Cancel() : StandInResult.Fail(NotInitialised));
 				return;
 			}
-			FacebookFrames.State.token = new AccessToken((string)account["id"]);
+			FacebookStandIn.State.token = new AccessToken((string)account["id"]);
 			Debug.Log("Facebook stand-in: logged in as " + account["name"] + " (" + account["id"] + ") with read permissions [" + asked + "]");
 			Answer(callback, StandInResult.LogIn(AccessToken.CurrentAccessToken));
 		}
 
 		public static void LogOut()
 		{
-			FacebookFrames.State.token = null;
+			FacebookStandIn.State.token = null;
 			Debug.Log("Facebook stand-in: logged out");
 		}
 
@@ -99,17 +99,17 @@ namespace Facebook.Unity
 	}
 
 	/// <summary>Hidden object that holds whether the SDK is initialised and the login's token (Engine.Hidden).</summary>
-	class FacebookFrames : MonoBehaviour
+	class FacebookStandIn : MonoBehaviour
 	{
-		static FacebookFrames sRunner;
+		static FacebookStandIn sStandIn;
 
 		internal bool initialised;
 		internal AccessToken token;
 
-		public static bool Initialised { get { return sRunner != null && sRunner.initialised; } }
+		public static bool Initialised { get { return sStandIn != null && sStandIn.initialised; } }
 
-		public static AccessToken Token { get { return sRunner == null ? null : sRunner.token; } }
+		public static AccessToken Token { get { return sStandIn == null ? null : sStandIn.token; } }
 
-		public static FacebookFrames State { get { return Engine.Hidden(ref sRunner, "FacebookStandIn"); } }
+		public static FacebookStandIn State { get { return Engine.Hidden(ref sStandIn, "FacebookStandIn"); } }
 	}
 }

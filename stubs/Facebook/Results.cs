@@ -19,7 +19,7 @@ namespace Facebook.Unity
 	public class AccessToken
 	{
 		/// <summary>The logged-in user's token; null until a login, and in a fresh engine.</summary>
-		public static AccessToken CurrentAccessToken { get { return FacebookFrames.Token; } }
+		public static AccessToken CurrentAccessToken { get { return FacebookStandIn.Token; } }
 		public string TokenString { get; }
 		public string UserId { get; }
 
