@@ -18,7 +18,7 @@ namespace Polymer
 
 		public static UPConstant.UPAccessPrivacyInfoStatusEnum getAccessPrivacyInfoStatus()
 		{
-			return AdFrames.State.privacyStatus;
+			return PolymerStandIn.State.privacyStatus;
 		}
 
 		/// <summary>Answers from the region of the system's culture (no location service here).</summary>
@@ -56,7 +56,7 @@ namespace Polymer
 		/// <summary>There is no consent dialog to show here, so consent is not given.</summary>
 		public static void notifyAccessPrivacyInfoStatus(Action<UPConstant.UPAccessPrivacyInfoStatusEnum, string> callback)
 		{
-			AdFrames sdk = AdFrames.State;
+			PolymerStandIn sdk = PolymerStandIn.State;
 			sdk.privacyStatus = UPConstant.UPAccessPrivacyInfoStatusEnum.UPAccessPrivacyInfoStatusDenied;
 			Debug.Log("Polymer stand-in: no privacy dialog in this build, consent denied");
 			Engine.Later(() =>
@@ -70,7 +70,7 @@ namespace Polymer
 
 		public static void initPolyAdSDK(int zone)
 		{
-			AdFrames sdk = AdFrames.State;
+			PolymerStandIn sdk = PolymerStandIn.State;
 			if (sdk.initStarted)
 			{
 				Debug.Log("Polymer stand-in: init already started");
@@ -101,7 +101,7 @@ namespace Polymer
 
 		public static bool isRewardReady()
 		{
-			return !AdFrames.State.showing.Contains("rewarded video");
+			return !PolymerStandIn.State.showing.Contains("rewarded video");
 		}
 
 		public static void showRewardAd(string placeId)
@@ -117,7 +117,7 @@ namespace Polymer
 
 		public static bool isInterstitialReady(string placeId)
 		{
-			return !AdFrames.State.showing.Contains("interstitial");
+			return !PolymerStandIn.State.showing.Contains("interstitial");
 		}
 
 		public static void showInterstitialAd(string placeId)
@@ -128,7 +128,7 @@ namespace Polymer
 		/// <summary>Shows an ad of this kind unless one is showing: each step on its own later frame, then it closes.</summary>
 		static void Show(string kind, string placeId, Action<string, string> closed, params Action[] steps)
 		{
-			HashSet<string> showing = AdFrames.State.showing;
+			HashSet<string> showing = PolymerStandIn.State.showing;
 			if (!showing.Add(kind))
 			{
 				Debug.Log("Polymer stand-in: " + kind + " is showing already, " + placeId + " not shown");
@@ -153,15 +153,15 @@ namespace Polymer
 	}
 
 	/// <summary>Hidden object that holds the SDK's state (Engine.Hidden).</summary>
-	class AdFrames : MonoBehaviour
+	class PolymerStandIn : MonoBehaviour
 	{
-		static AdFrames sRunner;
+		static PolymerStandIn sStandIn;
 
 		internal UPConstant.UPAccessPrivacyInfoStatusEnum privacyStatus = UPConstant.UPAccessPrivacyInfoStatusEnum.UPAccessPrivacyInfoStatusUnset;
 		internal bool initStarted;
 		/// <summary>The kinds of ad showing now (a rewarded video, an interstitial).</summary>
 		internal readonly HashSet<string> showing = new HashSet<string>();
 
-		public static AdFrames State { get { return Engine.Hidden(ref sRunner, "PolymerStandIn"); } }
+		public static PolymerStandIn State { get { return Engine.Hidden(ref sStandIn, "PolymerStandIn"); } }
 	}
 }
