@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using Value = PuzzleNodeInstance.NodeValue;
 
-/// <summary>J7 (the puzzle scene and its hub) and the board: taps pop groups, spend moves, score, count toward targets, end the level.</summary>
+/// <summary>The puzzle scene, its hub and the board: taps pop groups, spend moves, score, count toward targets, end the level.</summary>
 public class BoardTests : GameTest
 {
 	/// <summary>Paints the board red and yellow with no two neighbours alike, then the given blocks blue.</summary>

@@ -3,7 +3,7 @@ using PelviRio;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J27: the cheat panel; J28: the log reporter.</summary>
+/// <summary>The cheat panel and the log reporter.</summary>
 public class CheatPanelTests : GameTest
 {
 	/// <summary>The game starts and the console opens the panel, as a scene's debug button hands its prefab to CheatPanelMain.ShowPanel.</summary>

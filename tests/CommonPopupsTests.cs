@@ -3,7 +3,7 @@ using PelviRio;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J5: the common popups of the loading scene open on their events and close with their buttons.</summary>
+/// <summary>The common popups of the loading scene open on their events and close with their buttons.</summary>
 public class CommonPopupsTests : GameTest
 {
 	const string Root = "GameInitLoading/root/";

@@ -2,7 +2,7 @@ using Garvibex;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J30: UV scrolling and rotation run on the frame loop.</summary>
+/// <summary>UV scrolling and rotation run on the frame loop.</summary>
 public class EffectsTests : GameTest
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J25: the weekly event's entry from the menu, its levels won and lost, its tickets restored for coins, its rewards per step.</summary>
+/// <summary>The weekly event's entry from the menu, its levels won and lost, its tickets restored for coins, its rewards per step.</summary>
 public class EventTests : GameTest
 {
 	const string Root = "GameInitLoading/root/";

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J26: the rating prompt after a level opens the store page and leaves its reward; its feedback form refuses mistakes and sends.</summary>
+/// <summary>The rating prompt after a level opens the store page and leaves its reward; its feedback form refuses mistakes and sends.</summary>
 public class FeedbackRatingTests : GameTest
 {
 	const string Root = "GameMain/";

@@ -2,7 +2,7 @@ using Xunit;
 
 public class GameDataTests : GameTest
 {
-	// J3: the start loads the data, and the game's own code gets its answers from it.
+	// The start loads the data, and the game's own code gets its answers from it.
 	[Fact]
 	public void GameDataLoadsAndAnswersTheGamesCode()
 	{

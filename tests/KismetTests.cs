@@ -5,7 +5,7 @@ using DG.Tweening;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J29: Kismet flows run their tasks in order, wait, and finish their groups.</summary>
+/// <summary>Kismet flows run their tasks in order, wait, and finish their groups.</summary>
 public class KismetTests : GameTest
 {
 	readonly List<string> mLog = new List<string>();

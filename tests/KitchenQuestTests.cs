@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J23 and J24: recipes listed and unlocked in the kitchen, quests taken, given up and submitted for the dishes.</summary>
+/// <summary>Recipes listed and unlocked in the kitchen, quests taken, given up and submitted for the dishes.</summary>
 public class KitchenQuestTests : GameTest
 {
 	[Fact]

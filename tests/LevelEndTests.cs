@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J11 (a won level), J22 (the spin wheel it shows) and J12 (out of moves: +5 moves, the fail view).</summary>
+/// <summary>A won level and the spin wheel it shows; out of moves, +5 moves and the fail view.</summary>
 public class LevelEndTests : GameTest
 {
 	/// <summary>Taps a pair of blue nodes, one move.</summary>

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J2: lives refill and days roll over while the game runs.</summary>
+/// <summary>Lives refill and days roll over while the game runs.</summary>
 public class LivesTests : GameTest
 {
 	[Fact]

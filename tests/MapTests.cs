@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J20 the world map and its gifts, J21 the claw machine, J22 the spin wheel.</summary>
+/// <summary>The world map and its gifts, and the claw machine.</summary>
 public class MapTests : GameTest
 {
 	/// <summary>The game starts, then the console loads the map.</summary>

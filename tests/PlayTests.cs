@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J7 from the menu into a level, J8 boosters, J10 pause, quit and retry, J13 tutorial.</summary>
+/// <summary>From the menu into a level, boosters, pause, quit and retry, the tutorial.</summary>
 public class PlayTests : GameTest
 {
 	const string View = "GameInitLoading/root/StartLevelView(Clone)/";

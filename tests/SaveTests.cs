@@ -4,7 +4,7 @@ using System.IO;
 using System.Text.Json.Nodes;
 using Xunit;
 
-/// <summary>J1: progress is saved and loaded.</summary>
+/// <summary>Progress is saved and loaded.</summary>
 public class SaveTests : GameTest
 {
 	void EditSave(string file, Action<JsonObject> edit)

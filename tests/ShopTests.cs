@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>J14 to J17: the coin shop, pack sales and the weekly card, rewarded ads, tracking.</summary>
+/// <summary>The coin shop, pack sales and the weekly card, rewarded ads, tracking.</summary>
 public class ShopTests : GameTest
 {
 	const string Shop = "GameInitLoading/root/DiamondView/";

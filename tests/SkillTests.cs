@@ -4,7 +4,7 @@ using Xunit;
 using Act = GameDataSkill.SkillActData;
 using Value = PuzzleNodeInstance.NodeValue;
 
-/// <summary>J9: the pets the player wins at the claw machine join the board, and their skills act on it.</summary>
+/// <summary>The pets the player wins at the claw machine join the board, and their skills act on it.</summary>
 public class SkillTests : GameTest
 {
 	/// <summary>The game starts, the player wins these pets (their pieces, as the claw machine gives a

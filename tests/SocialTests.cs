@@ -5,7 +5,7 @@ using PelviRio;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J18 Facebook (without the tester's file the sign-in stand-in refuses) and J19 friends, help and mail from that file.</summary>
+/// <summary>Facebook (without the tester's file the sign-in stand-in refuses), and friends, help and mail from that file.</summary>
 public class SocialTests : GameTest
 {
 	const string Refused = "CommonPopUpView/messageText: Text \"Could not connect to Facebook, try again later\"";

@@ -4,7 +4,7 @@ using PelviRio;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J4: the start, the menu and its start-up popups; J6: lives when they have run out.</summary>
+/// <summary>The start, the menu and its start-up popups; lives when they have run out.</summary>
 public class StartTests : GameTest
 {
 	const string Root = "GameInitLoading/root/";
