@@ -15,7 +15,6 @@ public class EventTests : GameTest
 		UserItemManager.Instance.AddItem(UserItemManager.diamondId, coins - UserItemManager.Instance.GetCount(UserItemManager.diamondId));
 	}
 
-
 	[Fact]
 	public void WithoutATicketTheBadgesAreRestoredForCoinsAndTheEventLevelStarts()
 	{

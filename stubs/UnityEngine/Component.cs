@@ -50,7 +50,6 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (routine == null) throw new NullReferenceException("routine is null");

@@ -69,7 +69,6 @@ namespace UnityEngine
 			}
 		}
 
-
 		/// <summary>The desktop player opens no browser: the address is logged.</summary>
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 	}
@@ -108,7 +107,6 @@ namespace UnityEngine
 		public static int height { get { return 1920; } }
 		public static bool fullScreen { get; set; }
 	}
-
 
 	public enum KeyCode { Escape, Home }
 
