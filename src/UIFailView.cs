@@ -251,11 +251,11 @@ public class UIFailView : UIMoveAnimationView
 
 	/// <summary>
 	/// Event levels (SpecialLevel &gt; 0) need a ticket; normal levels need unlimited stamina or
-	/// item 4 at least at the configured maximum.
+	/// as many lives (item 4) as a level costs.
 	/// </summary>
 	private bool CheckStamina()
 	{
-		var maxStamina = GameValueManager.Instance.GetValue(34).Value;
+		var minLive = GameValueManager.Instance.GetValue((int)WaitMinEnum.StaminaCostAmount).Value;
 		bool ret;
 		if (GameLevelManager.Instance.SpecialLevel > 0)
 		{
@@ -264,7 +264,7 @@ public class UIFailView : UIMoveAnimationView
 		else
 		{
 			ret = UserStatusManager.Instance.HaveUnlimitedStamina()
-				|| UserItemManager.Instance.GetCount(UserItemManager.staminaId) >= maxStamina;
+				|| UserItemManager.Instance.GetCount(UserItemManager.staminaId) >= minLive;
 		}
 		return ret;
 	}

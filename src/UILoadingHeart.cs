@@ -24,7 +24,7 @@ public class UILoadingHeart : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
-        maxStamina = GameValueManager.Instance.GetValue((int)GameValueManager.GameValue.player_max_heart).Value;
+        maxStamina = GameValueManager.Instance.GetValue((int)WaitMinEnum.StaminaMaxCount).Value;
         staminaRecover = GameValueManager.Instance.GetValue(3).Value;
 
         StartCoroutine(UpdateStamina());

@@ -270,7 +270,7 @@ public class UILottory : MonoBehaviour
             // The tutorial draw gives no duplicate exchange.
             if (!bShouldShowTutor)
             {
-                UserItemManager.Instance.AddItem(5, duplicateItemExchange, AnalysisConstant.ETrigger.Lottory.ToString());
+                UserItemManager.Instance.AddItem(UserItemManager.skinCoinId, duplicateItemExchange, AnalysisConstant.ETrigger.Lottory.ToString());
                 UserStatusManager.Instance.SetDuplicateItemExchange(duplicateItemExchange);
                 UserStatusManager.Instance.SetDuplicateItemType(duplicateItemType);
             }

@@ -50,7 +50,7 @@ public class UIRestoreLifeView : UIMoveAnimationView
     {
         //Prepare
         singlePrice = GameValueManager.Instance.GetValue(36).Value;
-        limit = GameValueManager.Instance.GetValue((int)GameValueManager.GameValue.player_max_heart).Value;
+        limit = GameValueManager.Instance.GetValue((int)WaitMinEnum.StaminaMaxCount).Value;
         price.text = singlePrice.ToString();
         productId = "600162.unlimitedone2";
     }
